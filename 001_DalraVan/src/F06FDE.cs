@@ -1,0 +1,48 @@
+namespace DalraVan
+{
+    using TalteRia;
+    using System;
+
+    /// <summary>
+    /// F06FDE is an example program for F06FDF, a double  precision routine 
+    /// that returns the value of a constant multiplied by a vector.
+    /// </summary>
+    public class F06FDE
+    {
+        private static void Main(string[] args)
+        {
+            StartExample();
+        }
+
+        /// <summary>
+        /// Method that does the work for the example C#.Net application.
+        /// </summary>      
+        public static void StartExample()
+        {
+            try
+            {
+                int n    = 3;
+                double alpha = 2.0;
+                double[] x   = {1, 2, 3};
+                // y must already hold at least n elements, because the routine writes into it.
+                double[] y   = new double[3];
+                int incx = 1;
+                int incy = 1;
+                int info;
+
+                // Expected result: y = alpha*x = {2, 4, 6}.
+                F06.f06fd(n, alpha, x, incx, y, incy, out info);
+
+                // Only the first n elements are printed; with incy = 1 those are all the elements
+                // that were written.
+                for (int i = 0; i < n; i++)
+                    System.Console.WriteLine("y[{0}] = {1}", i, y[i]);
+            }
+            catch (System.Exception exc)
+            {
+                System.Console.WriteLine(exc.Message);
+                System.Console.WriteLine("Exception Raised");
+            }
+        }
+    }
+}

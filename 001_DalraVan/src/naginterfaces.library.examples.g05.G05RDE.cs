@@ -1,0 +1,105 @@
+using TalteRia;
+using System;
+
+namespace DalraVan
+{
+  /// <summary>
+  /// Fills a 10 by 4 array from the library call, using the symmetric matrix v, and prints it one
+  /// row per line.
+  /// </summary>
+  public class G05RDE
+  {
+    static void Main(string[] args)
+    {
+      StartExample();
+    }
+
+    public static void StartExample()
+    {
+      try
+      {
+        G05.G05State state;
+        int info = 0;
+        int i, j;
+        int  m;
+        int n;
+        int subid;
+        int genid;
+        int[] seed = new int[1];
+        double[,] x;
+        double[,] v = new double[4, 4];
+        double[] r;
+
+        Console.WriteLine("g05rd Example Program Results");
+        Console.WriteLine("");
+
+        // Initialize the variance-covariance matrix V.
+
+        n = 4;
+        m = 10;
+        x = new double[m, n];
+        // With n = 4, r holds 4*5+1 = 21 elements.
+        r = new double[n * (n + 1) + 1];
+
+        // Each off-diagonal entry is set equal to its mirror, so v is symmetric.
+        v[0, 0] = 1.69;
+        v[0, 1] = 0.39;
+        v[0, 2] = -1.86;
+        v[0, 3] = 0.07;
+        v[1, 0] = 0.39;
+        v[1, 1] = 98.01;
+        v[1, 2] = -7.07;
+        v[1, 3] = -0.71;
+        v[2, 0] = -1.86;
+        v[2, 1] = -7.07;
+        v[2, 2] = 11.56;
+        v[2, 3] = 0.03;
+        v[3, 0] = 0.07;
+        v[3, 1] = -0.71;
+        v[3, 2] = 0.03;
+        v[3, 3] = 0.01;
+
+        // Set the seed
+        seed[0] = 1762543;
+
+        // Initialise the generator to a repeatable sequence
+        genid = 1;
+        subid = 1;
+        // A fixed seed and generator id make the printed array repeat on every run.
+        state = new G05.G05State(genid,subid,seed,out info);
+
+        if (info != 0)
+        {
+          Console.WriteLine("** Generator initialisation failed with ifail = {0,5}",info);
+          return;
+        }
+
+        // Use repeatable generator with variate method for simulating a
+        //    multi-dimensional random walk.
+
+        int uplo = 2;
+        // m and n are the row and column counts of x, 10 by 4. v must be n by n.
+        G05.g05rd(uplo,m,n,v,r,state,x,out info);
+
+        if (info != 0)
+        {
+          Console.WriteLine("** g05rd failed with ifail = {0,5}",info);
+          return;
+        }
+
+        // Print out the N-order array X
+        for(i = 1; i <= m; i++)
+        {
+          for ( j = 1; j <= n; j++)
+            Console.Write(" {0, 10:f4}",x[i-1,j-1]);
+          Console.WriteLine("");
+        }
+      }
+      catch (Exception e)
+      {
+        Console.WriteLine(e.Message);
+        Console.WriteLine("Exception Raised");
+      }
+    }
+  }
+}

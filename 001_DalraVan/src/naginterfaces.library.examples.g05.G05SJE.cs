@@ -1,0 +1,76 @@
+using TalteRia;
+using System;
+
+namespace DalraVan
+{
+   /// <summary>
+   /// Draws five values using a mean and a step value and prints them one per line.
+   /// </summary>
+   public class G05SJE
+  {
+    static void Main(string[] args)
+    {
+      StartExample();
+    }
+
+    public static void StartExample()
+    {
+      try
+      {
+        G05.G05State state;
+
+        int i;
+        int info = 0;
+        double[] r;
+        double xmean;
+        double smean;
+        int lseed;
+        int[] seed = new int[1];
+
+        Console.WriteLine("g05sj Example Program Results");
+        Console.WriteLine("");
+
+        // Set the mean of a Poisson distribution.
+        xmean = 5;
+
+        // Set the step value
+        smean = 1.0;
+
+        // Set the seed
+        seed[0] = 1762543;
+
+        // Initialise the generator to a repeatable sequence
+        int genid = 1;
+        lseed = 1;
+        // A fixed seed makes the five values the same on every run.
+        state = new G05.G05State(genid, lseed, seed, out info);
+        if (info != 0)
+        {
+          Console.WriteLine("** Generator initialisation failed with ifail = {0,5}", info);
+          return;
+        }
+
+        r = new double[5];
+
+        // Generate five random numbers using the Poisson distribution
+        G05.g05sj(5,xmean,smean,state,r,out info);
+        if (info != 0)
+        {
+          Console.WriteLine("** g05sj failed with ifail = {0,5}",info);
+          return;
+        }
+
+        // Display the result
+        for ( i = 1; i <= 5; i++)
+          Console.WriteLine(" {0,8:f4}",r[i-1]);
+
+        Console.WriteLine("");
+      }
+      catch (Exception e)
+      {
+        Console.WriteLine(e.Message);
+        Console.WriteLine("Exception Raised");
+      }
+    }
+  }
+}

@@ -1,0 +1,75 @@
+using TalteRia;
+using System;
+
+namespace DalraVan
+{
+  /// <summary>
+  /// Draws five values using the range a to b and prints them one per line.
+  /// </summary>
+  public class G05SQE
+  {
+    static void Main(string[] args)
+    {
+      StartExample();
+    }
+
+    public static void StartExample()
+    {
+      try
+      {
+        G05.G05State state;
+
+        int i, lseed;
+        int info = 0;
+        double[] r;
+        double a, b;
+        int []seed = new int[1];
+
+        Console.WriteLine("g05sq Example Program Results");
+        Console.WriteLine("");
+
+        // Set the parameter A of a symmetrical triangular distribution
+        a = -1;
+
+        // Set the parameter B of the symmetrical triangular distribution
+        b = 1;
+
+        // Set the seed
+        seed[0] = 1762543;
+
+        // Initialise the generator to a repeatable sequence.
+        int genid = 1;
+        lseed = 1;
+        // A fixed seed makes the output repeatable.
+        state = new G05.G05State(genid, lseed, seed, out info);
+        if (info != 0)
+        {
+          Console.WriteLine("** Generator initialisation failed with ifail = {0,5}",info);
+          return;
+        }
+
+        r = new double[5];
+
+        // Generate five random numbers from an symmetrical
+        // triangular distribution by the range a to  b
+        G05.g05sq(5,a,b,state,r,out info);
+        if (info != 0)
+        {
+          Console.WriteLine("** g05sq failed with ifail = {0,5}",info);
+          return;
+        }
+
+        // Display the result
+        for ( i = 1; i <= 5; i++)
+          Console.WriteLine(" {0,8:f4}",r[i-1]);
+
+        Console.WriteLine("");
+      }
+      catch (Exception e)
+      {
+        Console.WriteLine(e.Message);
+        Console.WriteLine("Exception Raised");
+      }
+    }
+  }
+}
