@@ -1,5 +1,5 @@
 using System.Runtime.InteropServices;
-using PrintManager;
+using static TalteRia.PrintManager;
 namespace TalteRia{
 	public static partial class E04 {
 		/// <summary>
@@ -317,17 +317,6 @@ namespace TalteRia{
 		[DllImport("DTW6402DA.dll", CharSet = CharSet.Ansi, ExactSpelling = false, EntryPoint = "E04PCFT")]
 		private static extern void E04PCFT64( ref int itype , ref int m , ref int n , [In, Out]  double[,] a , ref int lda , [In, Out]  double[] b , [In]  double[] bl , [In]  double[] bu , ref double tol , [Out]  double[] x , out double rnorm , out int nfree , [Out]  double[] w , [Out]  int[] indx , byte [] routine_name , byte [] errbuf , ref int ifail  , long routine_name_len, long errbuf_len);
 
-		/// <summary>
-		/// r is [In, Out] because it can carry a starting factor into the routine as well as return
-		/// one. Likewise cjac and clamda pass initial values in. c and objgrd are [Out] only. The
-		/// leading dimensions lda, ldcj and ldr must each match the row stride of the array they
-		/// describe.
-		/// </summary>
-		[DllImport("DTW3A02DA.dll", CharSet = CharSet.Ansi, ExactSpelling=false, EntryPoint = "E04UCFT")]
-		private static extern void E04UCFT32( ref int sorder , MessageLogger print_rec , PRINT_RECH32 print_rech , ref int n , ref int nclin , ref int ncnln , ref int lda , ref int ldcj , ref int ldr , [In] double[,] a , [In] double[] bl , [In] double[] bu , E04UC_CONFUN confun , E04UC_CONFNH confnh , E04UC_OBJFUN objfun , E04UC_OBJFNH objfnh , out int iter , [In, Out] int[] istate , [Out] double[] c , [In, Out] double[,] cjac , [In, Out] double[] clamda , out double objf , [Out] double[] objgrd , [In, Out] double[,] r , [In, Out] double[] x , [Out] int[] iwork , ref int liwork , [Out] double[] work , ref int lwork , [In, Out] int[] iuser , [In, Out] double[] ruser , [In, Out] int[] lwsav_boolean_int_array, [In, Out] int[] iwsav , [In, Out] double[] rwsav , byte [] routine_name , int routine_name_len , byte [] errbuf , int errbuf_len , ref int ifail );
-
-		[DllImport("DTW6402DA.dll", CharSet = CharSet.Ansi, ExactSpelling = false, EntryPoint = "E04UCFT")]
-		private static extern void E04UCFT64( ref int sorder , MessageLogger print_rec , PRINT_RECH64 print_rech , ref int n , ref int nclin , ref int ncnln , ref int lda , ref int ldcj , ref int ldr , [In]  double[,] a , [In]  double[] bl , [In]  double[] bu , E04UC_CONFUN confun , E04UC_CONFNH confnh , E04UC_OBJFUN objfun , E04UC_OBJFNH objfnh , out int iter , [In, Out]  int[] istate , [Out]  double[] c , [In, Out]  double[,] cjac , [In, Out]  double[] clamda , out double objf , [Out]  double[] objgrd , [In, Out]  double[,] r , [In, Out]  double[] x , [Out]  int[] iwork , ref int liwork , [Out]  double[] work , ref int lwork , [In, Out]  int[] iuser , [In, Out]  double[] ruser , [In, Out]  int[] lwsav_boolean_int_array, [In, Out]  int[] iwsav , [In, Out]  double[] rwsav , byte [] routine_name , byte [] errbuf , ref int ifail  , long routine_name_len, long errbuf_len);
 
 		/// <summary>
 		/// cwsav holds fixed-width character records, and cwsav_element_len is the width of one

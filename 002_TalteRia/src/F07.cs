@@ -1831,26 +1831,26 @@ namespace TalteRia
 				#region Check For Valid Parameters
 
 				if (!fact.Equals("F", StringComparison.Ordinal) && !fact.Equals("N", StringComparison.Ordinal) && !fact.Equals("E", StringComparison.Ordinal)) {
-					string s = " : parameter  fact has invalid value";
-					throw new SelteRia("Invalid Parameters  " + s, -6000);
+					string message = " : parameter  fact has invalid value";
+					throw new SelteRia("Invalid Parameters  " + message, -6000);
 				}
 				if (!uplo.Equals("U", StringComparison.Ordinal) && !uplo.Equals("L", StringComparison.Ordinal)) {
-					string s = " : parameter  uplo has invalid value";
-					throw new SelteRia("Invalid Parameters  " + s, -6000);
+					string message = " : parameter  uplo has invalid value";
+					throw new SelteRia("Invalid Parameters  " + message, -6000);
 				}
 				if (n < 0) {
-					string s = " : parameter  n has invalid value";
-					throw new SelteRia("Invalid Parameters  " + s, -6000);
+					string message = " : parameter  n has invalid value";
+					throw new SelteRia("Invalid Parameters  " + message, -6000);
 				}
 				if (nrhs < 0) {
-					string s = " : parameter  nrhs has invalid value";
-					throw new SelteRia("Invalid Parameters  " + s, -6000);
+					string message = " : parameter  nrhs has invalid value";
+					throw new SelteRia("Invalid Parameters  " + message, -6000);
 				}
 				// With fact "F", this routine accepts only N or Y for equed. That differs from the
 				// general solvers, which accept N, R, C or B.
 				if (fact.Equals("F", StringComparison.Ordinal) && !equed.Equals("N", StringComparison.Ordinal) && !equed.Equals("Y", StringComparison.Ordinal)) {
-					string s = " : parameter  equed has invalid value";
-					throw new SelteRia("Invalid Parameters  " + s, -6000);
+					string message = " : parameter  equed has invalid value";
+					throw new SelteRia("Invalid Parameters  " + message, -6000);
 				}
 
 				#endregion Check For Valid Parameters
@@ -2177,24 +2177,24 @@ namespace TalteRia
 				#region Check For Valid Parameters
 
 				if (!fact.Equals("F", StringComparison.Ordinal) && !fact.Equals("N", StringComparison.Ordinal) && !fact.Equals("E", StringComparison.Ordinal)) {
-					string s = " : parameter  fact has invalid value";
-					throw new SelteRia("Invalid Parameters  " + s, -6000);
+					string message = " : parameter  fact has invalid value";
+					throw new SelteRia("Invalid Parameters  " + message, -6000);
 				}
 				if (!uplo.Equals("U", StringComparison.Ordinal) && !uplo.Equals("L", StringComparison.Ordinal)) {
-					string s = " : parameter  uplo has invalid value";
-					throw new SelteRia("Invalid Parameters  " + s, -6000);
+					string message = " : parameter  uplo has invalid value";
+					throw new SelteRia("Invalid Parameters  " + message, -6000);
 				}
 				if (n < 0) {
-					string s = " : parameter  n has invalid value";
-					throw new SelteRia("Invalid Parameters  " + s, -6000);
+					string message = " : parameter  n has invalid value";
+					throw new SelteRia("Invalid Parameters  " + message, -6000);
 				}
 				if (nrhs < 0) {
-					string s = " : parameter  nrhs has invalid value";
-					throw new SelteRia("Invalid Parameters  " + s, -6000);
+					string message = " : parameter  nrhs has invalid value";
+					throw new SelteRia("Invalid Parameters  " + message, -6000);
 				}
 				if (fact.Equals("F", StringComparison.Ordinal) && !equed.Equals("N", StringComparison.Ordinal) && !equed.Equals("Y", StringComparison.Ordinal)) {
-					string s = " : parameter  equed has invalid value";
-					throw new SelteRia("Invalid Parameters  " + s, -6000);
+					string message = " : parameter  equed has invalid value";
+					throw new SelteRia("Invalid Parameters  " + message, -6000);
 				}
 
 				#endregion Check For Valid Parameters

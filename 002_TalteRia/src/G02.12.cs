@@ -14,7 +14,7 @@ namespace TalteRia
     /// they are written through PrintManager.Warning and reported only through ifail, so callers
     /// must test ifail after every call.
     /// </summary>
-    public static class G02
+    public static partial class G02
     {
         [DllImport("DTW6402DA.dll", EntryPoint="G02GNFT")]
         private static extern void G02GNFT64(ref int sorder, ref int ip, ref int irank, [In] double[] b, [In] double[] cov, [In] double[,] v, ref int ldv, [In] double[] f, out int est_boolean_int, out double stat, out double sestat, out double z, ref double tol, [Out] double[] wk, byte[] errbuf, ref int ifail, long errbuf_len);

@@ -8,7 +8,7 @@ namespace TalteRia
 	/// only in where the hidden string-length arguments go. Callers must pick the 32-bit or the
 	/// 64-bit entry point to match the process; mixing them passes arguments in the wrong slots.
 	/// </summary>
-	public static class G02
+	public static partial class G02
 	{
 		/// <summary>
 		/// In the 32-bit convention each Byte[] string is followed at once by its own Int32 length,
@@ -1031,83 +1031,6 @@ namespace TalteRia
 		private static extern void G02GKFT64(ref Int32 sorder, ref Int32 ip, ref Int32 iconst, [In] Double[,] v, ref Int32 ldv, 
 			[In] Double[,] c, ref Int32 ldc, [In] [Out] Double[] b, 
 			ref Double s, [Out] Double[] se, [Out] Double[] cov, [Out] Double[] wk, 
-			[MarshalAs(UnmanagedType.LPArray)] Byte[] errbuf, ref Int32 ifail, Int64 errbuf_len);
-		
-		/// <summary>
-		/// est_boolean_int is an Int32 logical. z is an out scalar.
-		/// </summary>
-		[DllImport("DTW3A02DA.dll", EntryPoint="G02GNFT", CharSet = CharSet.Ansi, CallingConvention=CallingConvention.StdCall)]
-		private static extern void G02GNFT32(
-			ref Int32 sorder, ref Int32 ip, ref Int32 irank, [In] Double[] b, [In] Double[] cov, [In] Double[,] v, ref Int32 ldv,
-			[In] Double[] f, out Int32 est_boolean_int, out Double stat, out Double sestat, out Double z, ref Double tol,
-			[Out] Double[] wk, [MarshalAs(UnmanagedType.LPArray)] Byte[] errbuf, Int32 errbuf_len, ref Int32 ifail);
-		
-		/// <summary>
-		/// The 64-bit twin.
-		/// </summary>
-		[DllImport("DTW6402DA.dll", EntryPoint="G02GNFT", CharSet = CharSet.Ansi, CallingConvention=CallingConvention.StdCall)]
-		private static extern void G02GNFT64(
-			ref Int32 sorder, ref Int32 ip, ref Int32 irank, [In] Double[] b, [In] Double[] cov, [In] Double[,] v, ref Int32 ldv,
-			[In] Double[] f, out Int32 est_boolean_int, out Double stat, out Double sestat, out Double z, ref Double tol,
-			[Out] Double[] wk, [MarshalAs(UnmanagedType.LPArray)] Byte[] errbuf, ref Int32 ifail, Int64 errbuf_len);
-		
-		/// <summary>
-		/// Five option strings, each with its Int32 length. lt, loff and lwt give the lengths of t,
-		/// off and wt. vfobs_boolean_int passes a logical as an Int32.
-		/// </summary>
-		[DllImport("DTW3A02DA.dll", EntryPoint="G02GPFT", CharSet = CharSet.Ansi, CallingConvention=CallingConvention.StdCall)]
-		private static extern void G02GPFT32(ref Int32 sorder, 
-			[MarshalAs(UnmanagedType.LPArray)] Byte[] errfn, Int32 errfn_len, 
-			[MarshalAs(UnmanagedType.LPArray)] Byte[] link, Int32 link_len, 
-			[MarshalAs(UnmanagedType.LPArray)] Byte[] mean, Int32 mean_len, 
-			[MarshalAs(UnmanagedType.LPArray)] Byte[] offset, Int32 offset_len, 
-			[MarshalAs(UnmanagedType.LPArray)] Byte[] weight, Int32 weight_len, 
-			ref Int32 n, [In] Double[,] x, ref Int32 ldx, ref Int32 m, [In] Int32[] isx, ref Int32 ip, 
-			ref Int32 lt, [In] Double[] t, ref Int32 loff, [In] Double[] off, ref Int32 lwt, [In] Double[] wt, 
-			ref Double s, ref Double a, [In] Double[] b, [In] Double[] cov, ref Int32 vfobs_boolean_int, 
-			[Out] Double[] eta, [Out] Double[] seeta, [Out] Double[] pred, [Out] Double[] sepred, 
-			[MarshalAs(UnmanagedType.LPArray)] Byte[] errbuf, Int32 errbuf_len, ref Int32 ifail);
-		
-		/// <summary>
-		/// Six trailing Int64 lengths, in this order: errfn, link, mean, offset, weight, errbuf.
-		/// </summary>
-		[DllImport("DTW6402DA.dll", EntryPoint="G02GPFT", CharSet = CharSet.Ansi, CallingConvention=CallingConvention.StdCall)]
-		private static extern void G02GPFT64(ref Int32 sorder, 
-			[MarshalAs(UnmanagedType.LPArray)] Byte[] errfn,
-			[MarshalAs(UnmanagedType.LPArray)] Byte[] link, 
-			[MarshalAs(UnmanagedType.LPArray)] Byte[] mean, 
-			[MarshalAs(UnmanagedType.LPArray)] Byte[] offset, 
-			[MarshalAs(UnmanagedType.LPArray)] Byte[] weight, 
-			ref Int32 n, [In] Double[,] x, ref Int32 ldx, ref Int32 m, [In] Int32[] isx, ref Int32 ip, 
-			ref Int32 lt, [In] Double[] t, ref Int32 loff, [In] Double[] off, ref Int32 lwt, [In] Double[] wt, 
-			ref Double s, ref Double a, [In] Double[] b, [In] Double[] cov, ref Int32 vfobs_boolean_int, 
-			[Out] Double[] eta, [Out] Double[] seeta, [Out] Double[] pred, [Out] Double[] sepred, 
-			[MarshalAs(UnmanagedType.LPArray)] Byte[] errbuf, ref Int32 ifail, 
-			Int64 errfn_len, Int64 link_len, Int64 mean_len, Int64 offset_len, Int64 weight_len, Int64 errbuf_len);
-		
-		/// <summary>
-		/// x and y are In/Out, so the caller's data may be changed. theta and sigma carry starting
-		/// values in and estimates out.
-		/// </summary>
-		[DllImport("DTW3A02DA.dll", EntryPoint="G02HAFT", CharSet = CharSet.Ansi, CallingConvention=CallingConvention.StdCall)]
-		private static extern void G02HAFT32(ref Int32 sorder, [MarshalAs(UnmanagedType.FunctionPtr)] PrintManager.MessageLogger print_rec, [MarshalAs(UnmanagedType.FunctionPtr)] PrintManager.PRINT_RECH32 print_rech, 
-			ref Int32 indw, ref Int32 ipsi, ref Int32 isigma, ref Int32 indc, ref Int32 n, ref Int32 m, [In][Out] Double[,] x, ref Int32 ldx,
-			[In][Out] Double[] y, 
-			ref Double cpsi, ref Double h1, ref Double h2, ref Double h3, ref Double cucv, ref Double dchi, 
-			[In][Out] Double[] theta, ref Double sigma, [Out] Double[,] c, ref Int32 ldc, 
-			[Out] Double[] rs, [Out] Double[] wgt, ref Double tol, ref Int32 maxit, ref Int32 nitmon, ref Int32 nout, [Out] Double[] work, 
-			[MarshalAs(UnmanagedType.LPArray)] Byte[] errbuf, Int32 errbuf_len, ref Int32 ifail);
-		
-		/// <summary>
-		/// The 64-bit twin.
-		/// </summary>
-		[DllImport("DTW6402DA.dll", EntryPoint="G02HAFT", CharSet = CharSet.Ansi, CallingConvention=CallingConvention.StdCall)]
-		private static extern void G02HAFT64(ref Int32 sorder, [MarshalAs(UnmanagedType.FunctionPtr)] PrintManager.MessageLogger print_rec, [MarshalAs(UnmanagedType.FunctionPtr)] PrintManager.PRINT_RECH64 print_rech, 
-			ref Int32 indw, ref Int32 ipsi, ref Int32 isigma, ref Int32 indc, ref Int32 n, ref Int32 m, [In][Out] Double[,] x, ref Int32 ldx,
-			[In][Out] Double[] y, 
-			ref Double cpsi, ref Double h1, ref Double h2, ref Double h3, ref Double cucv, ref Double dchi, 
-			[In][Out] Double[] theta, ref Double sigma, [Out] Double[,] c, ref Int32 ldc, 
-			[Out] Double[] rs, [Out] Double[] wgt, ref Double tol, ref Int32 maxit, ref Int32 nitmon, ref Int32 nout, [Out] Double[] work, 
 			[MarshalAs(UnmanagedType.LPArray)] Byte[] errbuf, ref Int32 ifail, Int64 errbuf_len);
 		
 		/// <summary>

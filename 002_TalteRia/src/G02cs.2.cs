@@ -9,17 +9,6 @@ namespace TalteRia
     {
         #region delegates
         #region G02EF_MONFUN
-        /// <summary>
-        /// Delegate to use in routine G02EF
-        /// </summary>
-        /// <param name="flag"> </param>
-        /// <param name="var"> </param>
-        /// <param name="val"> </param>
-        public delegate void G02EF_MONFUN(
-                                          String flag,
-                                          int var,
-                                          double val
-                                         );
 
         /// <summary>
         /// Delegate used in routine G02EF

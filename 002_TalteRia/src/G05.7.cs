@@ -1,5 +1,4 @@
 using System;
-using NAG;
 
 using System.Text;
 using System.Text.RegularExpressions;

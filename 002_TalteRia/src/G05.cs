@@ -120,45 +120,6 @@ namespace TalteRia
   [System.Runtime.InteropServices.DllImport("DTW6402DA.dll", EntryPoint="G05PJFT")]
   static extern void G05PJFT64(ref int sorder, ref int mode, ref int n, ref int k, [System.Runtime.InteropServices.In]  double[] xmean, ref int ip, [System.Runtime.InteropServices.In]  double[] phi, ref int iq, [System.Runtime.InteropServices.In]  double[] theta, [System.Runtime.InteropServices.In]  double[,] var, ref int ldvar, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out]  double[] r, ref int lr, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out]  int[] state, [System.Runtime.InteropServices.Out]  double[,] x, ref int ldx, ref int lstate, byte[] errbuf, ref int ifail, Int64 errbuf_len); 
   /// <summary>
-  /// param, init and e are input only, while r and state are updated in place. The length arguments
-  /// lparam, linit, lr and lstate come after x rather than beside their arrays, so positional
-  /// callers must keep this order.
-  /// </summary>
-  [System.Runtime.InteropServices.DllImport("DTW3A02DA.dll", EntryPoint="G05PMFT")]
-  static extern void G05PMFT32(ref int mode, ref int n, ref int itype, ref int p, [System.Runtime.InteropServices.In]  double[] param, [System.Runtime.InteropServices.In]  double[] init, ref double var, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out]  double[] r, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out]  int[] state, [System.Runtime.InteropServices.In]  double[] e, ref int en, [System.Runtime.InteropServices.Out]  double[] x, ref int lparam, ref int linit, ref int lr, ref int lstate, byte[] errbuf, Int32 errbuf_len, ref int ifail); 
-  [System.Runtime.InteropServices.DllImport("DTW6402DA.dll", EntryPoint="G05PMFT")]
-  static extern void G05PMFT64(ref int mode, ref int n, ref int itype, ref int p, [System.Runtime.InteropServices.In]  double[] param, [System.Runtime.InteropServices.In]  double[] init, ref double var, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out]  double[] r, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out]  int[] state, [System.Runtime.InteropServices.In]  double[] e, ref int en, [System.Runtime.InteropServices.Out]  double[] x, ref int lparam, ref int linit, ref int lr, ref int lstate, byte[] errbuf, ref int ifail, Int64 errbuf_len); 
-  /// <summary>
-  /// Two character arguments, side and init, each carry their own 32-bit length immediately after
-  /// the buffer. The matrix a is both read and written ([In][Out]), so its starting contents matter
-  /// to the routine and are overwritten on return.
-  /// </summary>
-  [System.Runtime.InteropServices.DllImport("DTW3A02DA.dll", EntryPoint="G05PXFT")]
-  static extern void G05PXFT32(ref int sorder, byte[] side, int side_len, byte[] init, int init_len, ref int m, ref int n, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out]  int[] state, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out]  double[,] a, ref int lda, ref int lstate, byte[] errbuf, Int32 errbuf_len, ref int ifail); 
-  /// <summary>
-  /// side_len, init_len and errbuf_len trail the list as Int64 in this exact order. Swapping any
-  /// two hands one buffer's length to another.
-  /// </summary>
-  [System.Runtime.InteropServices.DllImport("DTW6402DA.dll", EntryPoint="G05PXFT")]
-  static extern void G05PXFT64(ref int sorder, byte[] side, byte[] init, ref int m, ref int n, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out]  int[] state, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out]  double[,] a, ref int lda, ref int lstate, byte[] errbuf, ref int ifail, Int64 side_len, Int64 init_len, Int64 errbuf_len); 
-  /// <summary>
-  /// d and eps are inputs. c is output only and laid out with leading dimension ldc, which must
-  /// match the .NET array's real stride.
-  /// </summary>
-  [System.Runtime.InteropServices.DllImport("DTW3A02DA.dll", EntryPoint="G05PYFT")]
-  static extern void G05PYFT32(ref int sorder, ref int n, [System.Runtime.InteropServices.In]  double[] d, ref double eps, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out]  int[] state, [System.Runtime.InteropServices.Out]  double[,] c, ref int ldc, ref int lstate, byte[] errbuf, Int32 errbuf_len, ref int ifail); 
-  [System.Runtime.InteropServices.DllImport("DTW6402DA.dll", EntryPoint="G05PYFT")]
-  static extern void G05PYFT64(ref int sorder, ref int n, [System.Runtime.InteropServices.In]  double[] d, ref double eps, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out]  int[] state, [System.Runtime.InteropServices.Out]  double[,] c, ref int ldc, ref int lstate, byte[] errbuf, ref int ifail, Int64 errbuf_len); 
-  /// <summary>
-  /// totr and totc are read-only arrays of totals for nrow and ncol. x is an int matrix filled on
-  /// return with leading dimension ldx. r carries reference values between calls when mode asks for
-  /// reuse.
-  /// </summary>
-  [System.Runtime.InteropServices.DllImport("DTW3A02DA.dll", EntryPoint="G05PZFT")]
-  static extern void G05PZFT32(ref int sorder, ref int mode, ref int nrow, ref int ncol, [System.Runtime.InteropServices.In]  int[] totr, [System.Runtime.InteropServices.In]  int[] totc, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out]  double[] r, ref int lr, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out]  int[] state, [System.Runtime.InteropServices.Out]  int[,] x, ref int ldx, ref int lstate, byte[] errbuf, Int32 errbuf_len, ref int ifail); 
-  [System.Runtime.InteropServices.DllImport("DTW6402DA.dll", EntryPoint="G05PZFT")]
-  static extern void G05PZFT64(ref int sorder, ref int mode, ref int nrow, ref int ncol, [System.Runtime.InteropServices.In]  int[] totr, [System.Runtime.InteropServices.In]  int[] totc, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out]  double[] r, ref int lr, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out]  int[] state, [System.Runtime.InteropServices.Out]  int[,] x, ref int ldx, ref int lstate, byte[] errbuf, ref int ifail, Int64 errbuf_len); 
-  /// <summary>
   /// uplo is a character argument whose 32-bit length follows it directly, ahead of errbuf and its
   /// length. sorder, ldx and tdx describe how x is laid out for the callee. A .NET double[,] is one
   /// contiguous row-major block, so these values must agree with the array's real dimensions or the

@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 namespace TalteRia
 {
   /// [NP3586/21] provides namespace for g13 chapter
-  public static class G13
+  public static partial class G13
   {
     [System.Runtime.InteropServices.DllImportAttribute("DTW3A02DA.dll", EntryPoint="G13FGFT")]
      private extern static void 

@@ -43,30 +43,14 @@ namespace TalteRia
     [DllImport("DTW6402DA.DLL", EntryPoint = "G13AHFT")] static extern 
     void G13AHFT64 ( ref int iemode , [In] double[] st , ref int nst , [In] int[] mr , [In] double[] par , ref int npar , ref double c , ref double rms , ref int nfv , [Out] double[] fva , [Out] double[] fsd , [Out] double[] wa , ref int nwa , byte[] errbuf , ref int ifail , long errbuf_len);
 
-    [DllImport("DTW3A02DA.DLL", EntryPoint = "G13AJFT")] static extern 
-    void G13AJFT32 ( ref int iemode , [In] int[] mr , [In] double[] par , ref int npar , ref double c , ref int kfc , [In] double[] x , ref int nx , out double rms , [Out] double[] st , ref int ist , out int nst , ref int nfv , [Out] double[] fva , [Out] double[] fsd , ref int ifv , [Out] int[] isf , [Out] double[] w , ref int iw , byte[] errbuf , int errbuf_len , ref int ifail);
-    [DllImport("DTW6402DA.DLL", EntryPoint = "G13AJFT")] static extern 
-    void G13AJFT64 ( ref int iemode , [In] int[] mr , [In] double[] par , ref int npar , ref double c , ref int kfc , [In] double[] x , ref int nx , out double rms , [Out] double[] st , ref int ist , out int nst , ref int nfv , [Out] double[] fva , [Out] double[] fsd , ref int ifv , [Out] int[] isf , [Out] double[] w , ref int iw , byte[] errbuf , ref int ifail , long errbuf_len);
 
-    [DllImport("DTW3A02DA.DLL", EntryPoint = "G13AMFT")] static extern 
-    void G13AMFT32 ( ref int mode , ref int itype , ref int p , [In] double[] param , ref int n , [In] double[] y , ref int k , [In] [Out] double[] init , ref int nf , [Out] double[] fv , [Out] double[] fse , [Out] double[] yhat , [Out] double[] res , out double dv , out double ad , [In] [Out] double[] r , ref int lparam , ref int linit , ref int lr , byte[] errbuf , int errbuf_len , ref int ifail);
-    [DllImport("DTW6402DA.DLL", EntryPoint = "G13AMFT")] static extern 
-    void G13AMFT64 ( ref int mode , ref int itype , ref int p , [In] double[] param , ref int n , [In] double[] y , ref int k , [In] [Out] double[] init , ref int nf , [Out] double[] fv , [Out] double[] fse , [Out] double[] yhat , [Out] double[] res , out double dv , out double ad , [In] [Out] double[] r , ref int lparam , ref int linit , ref int lr , byte[] errbuf , ref int ifail , long errbuf_len);
  
     [DllImport("DTW3A02DA.DLL", EntryPoint = "G13ASFT")] static extern 
     void G13ASFT32 (ref int sorder , PrintManager.MessageLogger print_rec , PrintManager.PRINT_RECH32 print_rech , ref int iemode , ref int n , [In] double[] v , [In] int[] mr , ref int m , [In] double[] par , ref int npar , ref int ishow , ref int nadv , [Out] double[] r , [Out] double[,] rcm , ref int ldrcm , out double chi , out int idf , out double siglev , [Out] int[] iw , ref int liw , [Out] double[] work , ref int lwork , byte[] errbuf , int errbuf_len , ref int ifail);
     [DllImport("DTW6402DA.DLL", EntryPoint = "G13ASFT")] static extern 
     void G13ASFT64 (ref int sorder , PrintManager.MessageLogger print_rec , PrintManager.PRINT_RECH64 print_rech , ref int iemode , ref int n , [In] double[] v , [In] int[] mr , ref int m , [In] double[] par , ref int npar , ref int ishow , ref int nadv , [Out] double[] r , [Out] double[,] rcm , ref int ldrcm , out double chi , out int idf , out double siglev , [Out] int[] iw , ref int liw , [Out] double[] work , ref int lwork , byte[] errbuf , ref int ifail , long errbuf_len);
 
-    [DllImport("DTW3A02DA.DLL", EntryPoint = "G13AUFT")] static extern 
-    void G13AUFT32 ( ref int n , [In] double[] z , ref int m , ref int ngrps , byte[] rs , int rs_len , [Out] double[] y , [Out] double[] mean , byte[] errbuf , int errbuf_len , ref int ifail);
-    [DllImport("DTW6402DA.DLL", EntryPoint = "G13AUFT")] static extern 
-    void G13AUFT64 ( ref int n , [In] double[] z , ref int m , ref int ngrps , byte[] rs , [Out] double[] y , [Out] double[] mean , byte[] errbuf , ref int ifail , long rs_len, long errbuf_len);
 
-    [DllImport("DTW3A02DA.DLL", EntryPoint = "G13BAFT")] static extern 
-    void G13BAFT32 ( ref int iemode , [In] double[] y , ref int ny , [In] int[] mr , ref int nmr , [In] double[] par , ref int npar , ref double cy , [Out] double[] wa , ref int nwa , [Out] double[] b , ref int nb , byte[] errbuf , int errbuf_len , ref int ifail);
-    [DllImport("DTW6402DA.DLL", EntryPoint = "G13BAFT")] static extern 
-    void G13BAFT64 ( ref int iemode , [In] double[] y , ref int ny , [In] int[] mr , ref int nmr , [In] double[] par , ref int npar , ref double cy , [Out] double[] wa , ref int nwa , [Out] double[] b , ref int nb , byte[] errbuf , ref int ifail , long errbuf_len);
 
     [DllImport("DTW3A02DA.DLL", EntryPoint = "G13BBFT")] static extern 
     void G13BBFT32 ( ref int iemode , [In] double[] y , ref int ny , [In] int[] mr , ref int nmr , [In] double[] par , ref int npar , ref double cy , [Out] double[] wa , ref int iwa , [Out] double[] b , ref int nb , byte[] errbuf , int errbuf_len , ref int ifail);
@@ -188,15 +172,7 @@ namespace TalteRia
     [DllImport("DTW6402DA.DLL", EntryPoint = "G13FFFT")] static extern 
     void G13FFFT64 ( ref int num , ref int nt , ref int ip , ref int iq , [In] double[] theta , ref double gamma , [Out] double[] fht , [In] double[] ht , [In] double[] et , byte[] errbuf , ref int ifail , long errbuf_len);
 
-    [DllImport("DTW3A02DA.DLL", EntryPoint = "G13FGFT")] static extern 
-    void G13FGFT32 ( ref int sorder , PrintManager.MessageLogger print_rec , PrintManager.PRINT_RECH32 print_rech , ref int iemode , byte[] dist , int dist_len , [In] double[] yt , [In] double[,] x , ref int ldx , ref int num , ref int ip , ref int iq , ref int nreg , ref int mn , ref int npar , [In] [Out] double[] theta , [Out] double[] se , [Out] double[] sc , [Out] double[,] covr , ref int ldcovr , ref double hp , [Out] double[] et , [Out] double[] ht , out double lgf , ref int copts_boolean_int , ref int maxit , ref double tol , [Out] double[] work , ref int lwork , byte[] errbuf , int errbuf_len , ref int ifail);
-    [DllImport("DTW6402DA.DLL", EntryPoint = "G13FGFT")] static extern 
-    void G13FGFT64 ( ref int sorder , PrintManager.MessageLogger print_rec , PrintManager.PRINT_RECH64 print_rech , ref int iemode , byte[] dist , [In] double[] yt , [In] double[,] x , ref int ldx , ref int num , ref int ip , ref int iq , ref int nreg , ref int mn , ref int npar , [In] [Out] double[] theta , [Out] double[] se , [Out] double[] sc , [Out] double[,] covr , ref int ldcovr , ref double hp , [Out] double[] et , [Out] double[] ht , out double lgf , ref int copts_boolean_int , ref int maxit , ref double tol , [Out] double[] work , ref int lwork , byte[] errbuf , ref int ifail , long dist_len , long errbuf_len);
 
-    [DllImport("DTW3A02DA.DLL", EntryPoint = "G13FHFT")] static extern 
-    void G13FHFT32 ( ref int num , ref int nt , ref int ip , ref int iq , [In] double[] theta , [Out] double[] fht , [In] double[] ht , [In] double[] et , byte[] errbuf , int errbuf_len , ref int ifail);
-    [DllImport("DTW6402DA.DLL", EntryPoint = "G13FHFT")] static extern 
-    void G13FHFT64 ( ref int num , ref int nt , ref int ip , ref int iq , [In] double[] theta , [Out] double[] fht , [In] double[] ht , [In] double[] et , byte[] errbuf , ref int ifail , long errbuf_len);
 #endif
     #endregion
   }

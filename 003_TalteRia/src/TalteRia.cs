@@ -216,10 +216,20 @@ public class DataReader
   }
 
 }
+// Error numbers that the wrappers throw with SelteRia.
+
+internal static class SelteRiaType
+{
+  internal const int InvalidDimension = -4000;
+}
+
 // Exception Class
 
 internal class SelteRia : System.ApplicationException
 {
+  // The ifail code that the wrappers give to a missing licence key.
+  internal const int LicenceNotFound = -399;
+
   private int errorNumber;
   internal SelteRia( string message, int initErrorNumber )
 :

@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TalteRia.Tests
+{
+    /// <summary>
+    /// Runs code with the console captured, from the folder that holds ExampleData/, as a user
+    /// starts an example from 001_DalraVan.
+    /// </summary>
+    public static class ExampleRun
+    {
+        static string ExampleFolder()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (dir != null && !Directory.Exists(Path.Combine(dir, "001_DalraVan", "ExampleData")))
+                dir = Path.GetDirectoryName(dir);
+            return Path.Combine(dir, "001_DalraVan");
+        }
+
+        public static string Capture(Action run)
+        {
+            TextWriter saved = Console.Out;
+            string savedDir = Environment.CurrentDirectory;
+            var writer = new StringWriter();
+            Console.SetOut(writer);
+            Environment.CurrentDirectory = ExampleFolder();
+            try { run(); }
+            finally
+            {
+                Console.Out.Flush();
+                Console.SetOut(saved);
+                Environment.CurrentDirectory = savedDir;
+            }
+            return writer.ToString();
+        }
+
+        /// <summary>The numbers printed on the first line that contains label, after the label.</summary>
+        public static double[] Numbers(string output, string label)
+        {
+            foreach (string line in output.Split('\n'))
+            {
+                int at = line.IndexOf(label, StringComparison.Ordinal);
+                if (at < 0) continue;
+                var values = new List<double>();
+                foreach (Match m in Regex.Matches(line.Substring(at + label.Length), @"[-+]?(\d+\.?\d*|\.\d+)([eE][-+]?\d+)?"))
+                    values.Add(double.Parse(m.Value, CultureInfo.InvariantCulture));
+                return values.ToArray();
+            }
+            throw new Xunit.Sdk.XunitException("no line with '" + label + "' in:\n" + output);
+        }
+    }
+}
