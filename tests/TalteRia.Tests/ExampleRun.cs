@@ -18,7 +18,7 @@ namespace TalteRia.Tests
         static string ExampleFolder()
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (dir != null && !Directory.Exists(Path.Combine(dir, "001_DalraVan", "ExampleData")))
+            while (dir != null && !File.Exists(Path.Combine(dir, "001_DalraVan", "DalraVan.csproj")))
                 dir = Path.GetDirectoryName(dir);
             return Path.Combine(dir, "001_DalraVan");
         }
