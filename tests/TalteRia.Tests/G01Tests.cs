@@ -1,0 +1,315 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace TalteRia.Tests
+{
+    public class G01Tests
+    {
+        /// <summary>The numbers on each non-empty line after the first line containing header.</summary>
+        static List<double[]> Rows(string output, string header)
+        {
+            var rows = new List<double[]>();
+            foreach (string line in output.Substring(output.IndexOf(header, StringComparison.Ordinal) + header.Length).Split('\n').Skip(1))
+            {
+                var v = Regex.Matches(line, @"-?\d+\.?\d*").Cast<Match>().Select(m => double.Parse(m.Value, CultureInfo.InvariantCulture)).ToArray();
+                if (v.Length > 0) rows.Add(v);
+            }
+            return rows;
+        }
+
+        static string After(string output, string mark) => output.Substring(output.IndexOf(mark, StringComparison.Ordinal));
+
+        static double Choose(int n, int k)
+        {
+            double r = 1;
+            for (int i = 1; i <= k; i++) r = r * (n - k + i) / i;
+            return r;
+        }
+
+        [Fact]
+        public void G01ADE_MomentsOfTheClassMidpointsMatchHandComputation()
+        {
+            string output = ExampleRun.Capture(() => DalraVan.G01ADE.StartExample());
+            // Midpoints 1 3 5 with frequencies 1 2 1: deviations -2 0 2, sum of squares 8, fourth powers 32.
+            Assert.Equal(3.0, ExampleRun.Numbers(output, "Mean")[0], 4);
+            Assert.Equal(Math.Sqrt(8.0 / 3), ExampleRun.Numbers(output, "Std devn")[0], 4);
+            Assert.Equal(0.0, ExampleRun.Numbers(output, "Skewness")[0], 4);
+            Assert.Equal(32.0 / 4 / (64.0 / 9) - 3, ExampleRun.Numbers(output, "Kurtosis")[0], 4);
+            // Midpoints 15 25 35 45 with frequencies 2 5 2 1: mean 270/10, squared deviations 760 over 9.
+            string second = After(output, "Problem    2");
+            Assert.Equal(27.0, ExampleRun.Numbers(second, "Mean")[0], 4);
+            Assert.Equal(Math.Sqrt(760.0 / 9), ExampleRun.Numbers(second, "Std devn")[0], 4);
+            Assert.Equal(10, ExampleRun.Numbers(second, "Number of cases")[0]);
+        }
+
+        [Fact]
+        public void G01AEE_CountsTheValuesOneToTenPerClass()
+        {
+            string output = ExampleRun.Capture(() => DalraVan.G01AEE.StartExample());
+            string second = After(output, "Problem    2");
+            // Given boundaries 2.5 5.5 8.5: {1,2} {3,4,5} {6,7,8} {9,10}.
+            Assert.Equal(new double[] { 2.5, 2 }, ExampleRun.Numbers(output, "Up to"));
+            Assert.Equal(new double[] { 5.5, 3 }, ExampleRun.Numbers(output, "2.50 to"));
+            Assert.Equal(new double[] { 2 }, ExampleRun.Numbers(output, "and over"));
+            // Boundaries from the data, equally spaced from 1 to 10: 1 4 7 10, lower bounds inclusive.
+            Assert.Equal(new double[] { 1, 0 }, ExampleRun.Numbers(second, "Up to"));
+            Assert.Equal(new double[] { 10, 3 }, ExampleRun.Numbers(second, "7.00 to"));
+            Assert.Equal(new double[] { 1 }, ExampleRun.Numbers(second, "and over"));
+        }
+
+        [Fact]
+        public void G01AFE_ChiSquaredByHandAndFisherProbabilitiesAreHypergeometric()
+        {
+            string output = ExampleRun.Capture(() => DalraVan.G01AFE.StartExample());
+            // Empty row dropped; every expected value is 60*40/120 = 20: (100+0+100+100+0+100)/20 = 20 on 2 d.f.
+            Assert.Equal(new double[] { 3, 2 }, ExampleRun.Numbers(output, "No. of rows reduced from"));
+            Assert.Equal(new double[] { 20, 2 }, ExampleRun.Numbers(output, "Chi-squared ="));
+            // Margins 4 4 / 4 4: P(cell (1,1) = x) = C(4,x) C(4,4-x) / C(8,4); observed x = 3 is element 4.
+            Assert.Equal(4, ExampleRun.Numbers(output, "corresponds to element")[0]);
+            var p = Rows(output, "P(I)");
+            Assert.Equal(5, p.Count);
+            for (int x = 0; x <= 4; x++)
+                Assert.Equal(Choose(4, x) * Choose(4, 4 - x) / 70, p[x][1], 10);
+        }
+
+        [Fact]
+        public void G01ALE_GivesTukeysHinges()
+        {
+            // Sorted: 1 2 4 7 11 16 22 29 37 46 56; median at depth 6, hinges at depth 3.5 from each end.
+            string output = ExampleRun.Capture(() => DalraVan.G01ALE.StartExample());
+            Assert.Equal(56, ExampleRun.Numbers(output, "Maximum")[0]);
+            Assert.Equal((29 + 37) / 2.0, ExampleRun.Numbers(output, "Upper Hinge")[0]);
+            Assert.Equal(16, ExampleRun.Numbers(output, "Median")[0]);
+            Assert.Equal((4 + 7) / 2.0, ExampleRun.Numbers(output, "Lower Hinge")[0]);
+            Assert.Equal(1, ExampleRun.Numbers(output, "Minimum")[0]);
+        }
+
+        [Fact]
+        public void G01AME_QuantilesOfOneToTenAreOnePlusNineQ()
+        {
+            string output = ExampleRun.Capture(() => DalraVan.G01AME.StartExample());
+            var rows = Rows(output, "\tResult");
+            Assert.Equal(6, rows.Count);
+            foreach (var r in rows) Assert.Equal(1 + 9 * r[0], r[1], 2);
+        }
+
+        [Fact]
+        public void G01BJE_MatchesDirectBinomialSums()
+        {
+            string output = ExampleRun.Capture(() => DalraVan.G01BJE.StartExample());
+            var rows = Rows(output, "PEQK");
+            Assert.Equal(4, rows.Count);
+            Assert.Equal(new[] { 11 / 16.0, 5 / 16.0, 6 / 16.0 }, rows[0].Skip(3).ToArray());
+            foreach (var r in rows)
+            {
+                int n = (int)r[0], k = (int)r[2];
+                double p = r[1], le = 0;
+                for (int j = 0; j <= k; j++) le += Choose(n, j) * Math.Pow(p, j) * Math.Pow(1 - p, n - j);
+                Assert.Equal(le, r[3], 5);
+                Assert.Equal(1 - le, r[4], 5);
+                Assert.Equal(Choose(n, k) * Math.Pow(p, k) * Math.Pow(1 - p, n - k), r[5], 5);
+            }
+        }
+
+        [Fact]
+        public void G01BKE_MatchesDirectPoissonSums()
+        {
+            string output = ExampleRun.Capture(() => DalraVan.G01BKE.StartExample());
+            var rows = Rows(output, "PEQK");
+            Assert.Equal(3, rows.Count);
+            foreach (var r in rows)
+            {
+                double lam = r[0], term = Math.Exp(-lam), le = term;
+                for (int j = 1; j <= (int)r[1]; j++) { term *= lam / j; le += term; }
+                Assert.Equal(le, r[2], 5);
+                Assert.Equal(1 - le, r[3], 5);
+                Assert.Equal(term, r[4], 5);
+            }
+        }
+
+        [Fact]
+        public void G01BLE_MatchesCountingHypergeometricTables()
+        {
+            string output = ExampleRun.Capture(() => DalraVan.G01BLE.StartExample());
+            var rows = Rows(output, "PEQK");
+            Assert.Equal(3, rows.Count);
+            foreach (var r in rows)
+            {
+                int n = (int)r[0], l = (int)r[1], m = (int)r[2], k = (int)r[3];
+                Func<int, double> pr = j => Choose(l, j) * Choose(n - l, m - j) / Choose(n, m);
+                double le = 0;
+                for (int j = Math.Max(0, l + m - n); j <= k; j++) le += pr(j);
+                Assert.Equal(le, r[4], 5);
+                Assert.Equal(1 - le, r[5], 5);
+                Assert.Equal(pr(k), r[6], 5);
+            }
+        }
+
+        [Fact]
+        public void G01DAE_ScoresMatchTheClosedFormAndTables()
+        {
+            string output = ExampleRun.Capture(() => DalraVan.G01DAE.StartExample());
+            var five = Rows(output, "Normal scores")[0];
+            // E(max of 5 normals) = 5/(4 sqrt(pi)) (1 + (6/pi) asin(1/3)); the scores are antisymmetric.
+            Assert.Equal(5 / (4 * Math.Sqrt(Math.PI)) * (1 + 6 / Math.PI * Math.Asin(1.0 / 3)), five[4], 3);
+            Assert.Equal(0.0, five.Sum(), 3);
+            // Tabled expected normal order statistics for n = 10.
+            var ten = Rows(After(output, "Set size = 10"), "Normal scores");
+            Assert.Equal(new[] { 0.123, 0.376, 0.656, 1.001, 1.539 }, ten[1]);
+            Assert.InRange(ExampleRun.Numbers(output, "Error estimate (output) =")[0], 0, 1e-3);
+        }
+
+        [Fact]
+        public void G01DBE_BlomScoresAreCloseToTheExactScores()
+        {
+            string output = ExampleRun.Capture(() => DalraVan.G01DBE.StartExample());
+            var rows = Rows(output, "Normal scores");
+            double[] exact = { 0.12267, 0.37576, 0.65606, 1.00136, 1.53875 };
+            for (int i = 0; i < 5; i++)
+            {
+                Assert.InRange(rows[1][i] - exact[i], -0.01, 0.01);
+                Assert.Equal(-rows[1][i], rows[0][4 - i], 4);
+            }
+        }
+
+        [Fact]
+        public void G01DCE_CovarianceRowsSumToOneAndTraceIsNMinusSumOfSquaredScores()
+        {
+            string output = ExampleRun.Capture(() => DalraVan.G01DCE.StartExample());
+            var low = Rows(output, "Variance-covariance matrix");
+            Func<int, int, double> v = (i, j) => i >= j ? low[i][j] : low[j][i];
+            double trace = 0;
+            for (int i = 0; i < 6; i++)
+            {
+                Assert.Equal(1.0, Enumerable.Range(0, 6).Sum(j => v(i, j)), 3);
+                for (int j = 0; j < 6; j++) Assert.Equal(v(i, j), v(5 - j, 5 - i), 4);
+                trace += v(i, i);
+            }
+            // Tabled expected values for n = 6: 1.26721 0.64176 0.20155.
+            Assert.Equal(6 - 2 * (1.26721 * 1.26721 + 0.64176 * 0.64176 + 0.20155 * 0.20155), trace, 3);
+            Assert.Equal(0.4159, v(0, 0), 4);
+        }
+
+        [Fact]
+        public void G01DDE_GivesTheShapiroWilkValues()
+        {
+            string output = ExampleRun.Capture(() => DalraVan.G01DDE.StartExample());
+            // Shapiro and Wilk's weights example: W = 0.79, significant at 1%.
+            Assert.Equal(0.79, ExampleRun.Numbers(output, "sample number 1, value of W statistic =")[0], 2);
+            Assert.InRange(ExampleRun.Numbers(output, "Significance level is")[0], 0, 0.01);
+            // Data at the normal scores: W near 1, far from significant.
+            Assert.InRange(ExampleRun.Numbers(output, "sample number 2, value of W statistic =")[0], 0.98, 1);
+            Assert.InRange(ExampleRun.Numbers(After(output, "sample number 2"), "Significance level is")[0], 0.5, 1);
+            // n = 3 is exact: W = (x3 - x1)^2 / (2 SS) = 4.5 / (42/9), P = (6/pi)(asin sqrt(W) - pi/3).
+            double w, pw;
+            int ifail;
+            G01.g01dd(new double[] { 0, 1, 3 }, 3, true, new double[3], out w, out pw, out ifail);
+            Assert.Equal(0, ifail);
+            Assert.Equal(27.0 / 28, w, 10);
+            Assert.Equal(6 / Math.PI * (Math.Asin(Math.Sqrt(27.0 / 28)) - Math.PI / 3), pw, 10);
+        }
+
+        [Fact]
+        public void G01DHE_SavageScoresAreExpectedExponentialOrderStatistics()
+        {
+            string output = ExampleRun.Capture(() => DalraVan.G01DHE.StartExample());
+            var s = Rows(output, "(Average").Select(r => r[0]).ToArray();
+            // For rank r of 6, sum of 1/j for j = 7-r..6; the tie at ranks 4 and 5 gets their mean.
+            Func<int, double> e = r => Enumerable.Range(7 - r, r).Sum(j => 1.0 / j);
+            double[] want = { e(2), (e(4) + e(5)) / 2, e(1), (e(4) + e(5)) / 2, e(3), e(6) };
+            for (int i = 0; i < 6; i++) Assert.Equal(want[i], s[i], 4);
+            Assert.Equal(6.0, s.Sum(), 3);
+        }
+
+        [Fact]
+        public void G01EAE_GivesTheNormalTailsAtOnePointNineSix()
+        {
+            // Phi(1.96) = 0.9750021.
+            string output = ExampleRun.Capture(() => DalraVan.G01EAE.StartExample());
+            var p = Rows(output, "Probability").Select(r => r[1]).ToArray();
+            Assert.Equal(new[] { 0.975, 0.975, 0.05, 0.95 }, p);
+        }
+
+        [Fact]
+        public void DistributionRoutinesRejectBadParametersWithTheirOwnMessages()
+        {
+            double a, b, c;
+            int f1 = 0, f2 = 0, f3 = 0;
+            string output = ExampleRun.Capture(() =>
+            {
+                G01.g01bj(-1, 0.5, 0, out a, out b, out c, out f1);
+                G01.g01bk(0.0, 1, out a, out b, out c, out f2);
+                G01.g01bl(10, 3, 5, 4, out a, out b, out c, out f3);
+            });
+            Assert.Equal(new[] { 1, 1, 4 }, new[] { f1, f2, f3 });
+            Assert.Contains("On entry, n = -1.\n Constraint: n >= 0.", output);
+            Assert.Contains("On entry, rlamda = 0.\n Constraint: rlamda > 0.0.", output);
+            Assert.Contains("On entry, k = 4 and l = 3.\n Constraint: k <= l.", output);
+            Assert.DoesNotContain("-9000", output);
+        }
+
+        [Fact]
+        public void SampleRoutinesRejectTooFewValues()
+        {
+            int f1 = 0, f2 = 0, f3 = 0;
+            string output = ExampleRun.Capture(() =>
+            {
+                double m, s, k, u, w, p;
+                int n;
+                G01.g01ad(1, new double[] { 0 }, new int[] { 1 }, out m, out s, out k, out u, out n, out f1);
+                G01.g01al(4, new double[4], new double[5], out f2);
+                G01.g01dd(new double[2], 2, true, new double[2], out w, out p, out f3);
+            });
+            Assert.Equal(new[] { 1, 1, 2 }, new[] { f1, f2, f3 });
+            Assert.Contains("On entry, k = 1.\n Constraint: k > 1.", output);
+            Assert.Contains("On entry, n = 4.\n Constraint: n >= 5.", output);
+            Assert.Contains("On entry, n = 2.\n Constraint: n >= 3.", output);
+            Assert.DoesNotContain("-9000", output);
+        }
+
+        [Fact]
+        public void RoutinesRejectDisorderedOrInvalidInput()
+        {
+            int f1 = 0, f2 = 0, f3 = 0, f4 = 0, f5 = 0;
+            string output = ExampleRun.Capture(() =>
+            {
+                double lo, hi, w, p;
+                G01.g01ae(3, 3, new double[] { 1, 2, 3 }, 1, new double[] { 2, 1 }, new int[3], out lo, out hi, out f1);
+                G01.g01am(3, new double[] { 1, 2, 3 }, 2, new double[] { 0.5, 0.25 }, new double[2], out f2);
+                G01.g01dd(new double[] { 1, 3, 2, 4 }, 4, true, new double[4], out w, out p, out f3);
+                int num = 0, k, df, r, c;
+                G01.g01af(3, 3, new int[,] { { 1, -1, 0 }, { 2, 2, 0 }, { 0, 0, 0 } }, ref num, new double[3, 3], out w, new double[1], out k, out df, out r, out c, out f4);
+                G01.g01ea("Z", 1.0, out f5);
+            });
+            Assert.Equal(new[] { 3, 4, 1, 2, 1 }, new[] { f1, f2, f3, f4, f5 });
+            Assert.Contains("On entry, cb[(1)-1] = 2\nand cb[(2)-1] = 1.", output);
+            Assert.Contains("On entry, q was not in ascending order.", output);
+            Assert.Contains("On entry, elements of x not in order.", output);
+            Assert.Contains("At least one frequency is negative, or all frequencies are zero.", output);
+            Assert.Contains("On entry, tail is an invalid character: tail = 'Z'.", output);
+            Assert.DoesNotContain("-9000", output);
+        }
+
+        [Fact]
+        public void ScoreRoutinesRejectBadSizesAndOptions()
+        {
+            int f1 = 0, f2 = 0, f3 = 0;
+            string output = ExampleRun.Capture(() =>
+            {
+                double e;
+                G01.g01da(0, new double[1], 1e-3, out e, out f1);
+                G01.g01da(5, new double[5], 0.0, out e, out f2);
+                G01.g01dh("Q", "A", 3, new double[3], new double[3], out f3);
+            });
+            Assert.Equal(new[] { 1, 2, 1 }, new[] { f1, f2, f3 });
+            Assert.Contains("On entry, n = 0.\n Constraint: n > 0.", output);
+            Assert.Contains("On entry, etol = 0.\n Constraint: etol > 0.0.", output);
+            Assert.Contains("On entry, scores is an invalid character: scores = 'Q'.", output);
+            Assert.DoesNotContain("-9000", output);
+        }
+    }
+}
