@@ -1,0 +1,159 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using Xunit;
+
+namespace TalteRia.Tests
+{
+    /// <summary>S special functions: each example against closed forms and series, then the wrappers' error paths.</summary>
+    public class STests
+    {
+        const double Euler = 0.57721566490153286;
+        static readonly double Ln2 = Math.Log(2), Ln3 = Math.Log(3), SqrtPi = Math.Sqrt(Math.PI);
+
+        /// <summary>The rows an example prints (x, y and, where printed, ifail); a value past the double range reads as infinite.</summary>
+        static double[][] Rows(Action run) =>
+            ExampleRun.Capture(run).Split('\n').Select(l => l.Split((char[])null, StringSplitOptions.RemoveEmptyEntries))
+                .Where(t => t.Length > 0 && double.TryParse(t[0], NumberStyles.Float, CultureInfo.InvariantCulture, out _))
+                .Select(t => t.Select(Num).ToArray()).ToArray();
+
+        static double Num(string s) => double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out double v) ? v
+            : s.StartsWith("-") ? double.NegativeInfinity : double.PositiveInfinity;
+
+        /// <summary>Rows agree with ys within 6e-4 |y| + abs (the printed digits) with ifail 0, then the rows that follow carry the ifail codes bad.</summary>
+        static void CheckAbs(double[][] rows, double[] ys, double abs, params int[] bad)
+        {
+            Assert.Equal(ys.Length + bad.Length, rows.Length);
+            for (int i = 0; i < ys.Length; i++)
+            {
+                double tol = 6e-4 * Math.Abs(ys[i]) + abs;
+                Assert.InRange(rows[i][1], ys[i] - tol, ys[i] + tol);
+                if (rows[i].Length > 2) Assert.Equal(0, rows[i][2]);
+            }
+            for (int i = 0; i < bad.Length; i++) Assert.Equal(bad[i], rows[ys.Length + i][2]);
+        }
+
+        static void Check(double[][] rows, double[] ys, params int[] bad) => CheckAbs(rows, ys, 0, bad);
+
+        // Power series, independent of the stub's GSL: E1(x) = -g - ln|x| - sum (-x)^k/(k k!),
+        // Ci(x) = g + ln x + sum (-1)^k x^2k/(2k (2k)!), Si(x) = sum (-1)^k x^(2k+1)/((2k+1)(2k+1)!).
+        static double E1(double x) { double s = 0, t = 1; for (int k = 1; k < 60; k++) { t *= -x / k; s += t / k; } return -Euler - Math.Log(Math.Abs(x)) - s; }
+        static double Ci(double x) { double s = 0, t = 1; for (int k = 1; k < 40; k++) { t *= -x * x / ((2 * k - 1) * 2 * k); s += t / (2 * k); } return Euler + Math.Log(x) + s; }
+        static double Si(double x) { double s = x, t = x; for (int k = 1; k < 40; k++) { t *= -x * x / (2 * k * (2 * k + 1)); s += t / (2 * k + 1); } return s; }
+
+        [Fact] public void S01BAE_Log1p() =>
+            Check(Rows(DalraVan.S01BAE.StartExample), new[] { 0, Ln2, 1, -Ln2, 1e-10 }, 1);
+
+        [Fact] public void S07AAE_Tan() =>
+            Check(Rows(DalraVan.S07AAE.StartExample), new[] { 0, 1, Math.Sqrt(3), -1 / Math.Sqrt(3) }, 2, 1);
+
+        [Fact] public void S09AAE_Arcsin() =>
+            Check(Rows(DalraVan.S09AAE.StartExample), new[] { 0, Math.PI / 6, Math.PI / 2, -Math.PI / 4 }, 1);
+
+        [Fact] public void S09ABE_Arccos() =>
+            Check(Rows(DalraVan.S09ABE.StartExample), new[] { 0, Math.PI / 3, Math.PI / 2, Math.PI }, 1);
+
+        [Fact] public void S10AAE_Tanh() =>
+            Check(Rows(DalraVan.S10AAE.StartExample), new[] { 0, 0.6, -0.8, 1 });
+
+        [Fact] public void S10ABE_Sinh() =>
+            Check(Rows(DalraVan.S10ABE.StartExample), new[] { 0, 0.75, -4.0 / 3, (Math.E - 1 / Math.E) / 2 }, 1);
+
+        [Fact] public void S10ACE_Cosh() =>
+            Check(Rows(DalraVan.S10ACE.StartExample), new[] { 1, 1.25, 5.0 / 3, (Math.E + 1 / Math.E) / 2 }, 1);
+
+        [Fact] public void S11AAE_Arctanh() =>
+            Check(Rows(DalraVan.S11AAE.StartExample), new[] { 0, Ln2, -Ln3, Ln3 / 2 }, 1);
+
+        [Fact] public void S11ABE_Arcsinh() =>
+            Check(Rows(DalraVan.S11ABE.StartExample), new[] { 0, Ln2, -Ln3, Math.Log(1 + Math.Sqrt(2)) });
+
+        [Fact] public void S11ACE_Arccosh() =>
+            Check(Rows(DalraVan.S11ACE.StartExample), new[] { 0, Ln2, Ln3, Math.Log(2 + Math.Sqrt(3)) }, 1);
+
+        [Fact] public void S13AAE_E1() =>
+            Check(Rows(DalraVan.S13AAE.StartExample), new[] { E1(0.5), E1(1), E1(2), E1(-0.5) }, 1, 2);
+
+        [Fact] public void S13ACE_Ci() =>
+            Check(Rows(DalraVan.S13ACE.StartExample), new[] { Ci(0.2), Ci(1), Ci(2), Ci(5) }, 1, 1);
+
+        [Fact] public void S13ADE_Si() =>
+            Check(Rows(DalraVan.S13ADE.StartExample), new[] { 0, Si(0.5), Si(1), -Si(1), Si(3) });
+
+        [Fact] public void S14AAE_Gamma() =>
+            Check(Rows(DalraVan.S14AAE.StartExample), new[] { 1, 24, SqrtPi, SqrtPi / 2, 4 * SqrtPi / 3 }, 1, 2, 3, 4);
+
+        [Fact] public void S14ABE_LogGamma() =>
+            Check(Rows(DalraVan.S14ABE.StartExample), new[] { 0, 0, Math.Log(24), Math.Log(SqrtPi), Math.Log(362880) }, 1, 2);
+
+        [Fact]
+        public void S14ACE_PsiMinusLog()
+        {
+            // psi(1/4) = -g - pi/2 - 3 ln 2, psi(1/2) = -g - 2 ln 2, psi(n) = H(n-1) - g.
+            double h99 = Enumerable.Range(1, 99).Sum(k => 1.0 / k);
+            var ys = new[] { -Euler - Math.PI / 2 - Ln2, -Euler - Ln2, -Euler, 1 - Euler - Ln2, 1.5 - Euler - Ln3, h99 - Euler - Math.Log(100) };
+            CheckAbs(Rows(DalraVan.S14ACE.StartExample), ys, 6e-5, 1);
+        }
+
+        delegate double Call(double x, out int ifail);
+
+        /// <summary>Calls f(x) with warnings captured; checks the ifail and the wrapper's own text. Returns the result.</summary>
+        static double Fails(Call f, double x, int code, string text)
+        {
+            var sb = new StringBuilder();
+            PrintManager.MessageLogger saved = PrintManager.Warning;
+            PrintManager.Warning = m => sb.Append(m);
+            int ifail = 0;
+            double y;
+            try { y = f(x, out ifail); }
+            finally { PrintManager.Warning = saved; }
+            Assert.Equal(code, ifail);
+            Assert.Contains(text, sb.ToString());
+            Assert.Contains("returned with ifail = " + code, sb.ToString());
+            return y;
+        }
+
+        [Fact]
+        public void OutsideDomain_GivesConstraintMessage()
+        {
+            Fails(S.s01ba, -1.0, 1, "On entry, x = -1.\n Constraint: x > ( - 1.0).");
+            Fails(S.s09aa, 1.5, 1, "On entry, x = 1.5.\n Constraint: Math.Abs( x) <= 1.");
+            Fails(S.s09ab, -2.0, 1, "On entry, x = -2.\n Constraint: Math.Abs( x) <= 1.");
+            Fails(S.s11aa, 1.0, 1, "arctanh is not defined");
+            Fails(S.s11ac, 0.5, 1, "On entry, x = 0.5.\n Constraint: x >= 1.0.");
+            Fails(S.s13ac, 0.0, 1, "Ci(x) is not defined");
+            Fails(S.s14ab, -1.5, 1, "On entry, x = -1.5.\n Constraint: x > 0.0.");
+            Fails(S.s14ac, 0.0, 1, "On entry, x = 0.\n Constraint: x > 0.0.");
+        }
+
+        [Fact]
+        public void Tan_TooLargeOrAtPole()
+        {
+            Assert.Equal(0, Fails(S.s07aa, 1e16, 1, "the default result returned is zero"));
+            Assert.True(Fails(S.s07aa, Math.PI / 2, 2, "odd multiple of pi / 2") > 1e15);
+        }
+
+        [Fact]
+        public void OverflowAndUnderflow_Reported()
+        {
+            double s = Fails(S.s10ab, -1000, 1, "value\nof sinh(x) at the closest argument");
+            Assert.True(s < -1e300 && !double.IsInfinity(s));
+            Assert.True(Fails(S.s10ac, 1000, 1, "of cosh(x) at the nearest valid argument") > 1e300);
+            Fails(S.s13aa, 0.0, 1, "On entry, x = 0.0 and the function is infinite.");
+            Fails(S.s13aa, -800, 2, "The argument x < ( - xhi).");
+            Fails(S.s14ac, 1e-310, 3, "likelihood of overflow");
+            Fails(S.s14ac, 1e308, 2, "likelihood of underflow");
+        }
+
+        [Fact]
+        public void Gamma_OutOfRangeCodes()
+        {
+            Assert.True(Fails(S.s14aa, 200, 1, "Constraint: x <= 171.6.") > 1e307);
+            Assert.Equal(0, Fails(S.s14aa, -200.5, 2, "Constraint: x >= -170.5."));
+            Fails(S.s14aa, 0.0, 3, "The argument is too close to zero");
+            Fails(S.s14aa, -3.0, 4, "On entry, x = -3.\n Constraint: x must not be a negative integer.");
+            Fails(S.s14ab, 1e306, 2, "Constraint: x <= xbig.");
+        }
+    }
+}
