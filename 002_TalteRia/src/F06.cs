@@ -1273,10 +1273,10 @@ namespace TalteRia
                 if (!errstr.Equals(""))
                     throw new SelteRia("Invalid Parameters  " + errstr, 6000);
 
-                // The second value fills the order argument here. It is 2 rather than the 1 used
-                // by the other matrix routines.
+                // The second value fills the order argument: 1, column-major, as the swapped
+                // operands below need.
                 Int32 call_vendor_boolean_int1 = 1;
-                Int32 call_vendor_boolean_int2 = 2;
+                Int32 call_vendor_boolean_int2 = 1;
                 if (IntPtr.Size == 4)
                 {
                     // The operands are swapped: B first with n and m exchanged, then A. Read
@@ -1382,14 +1382,6 @@ namespace TalteRia
                     diag = diag.Substring(0, 1).ToUpper();
                 }
                 Int32 sorder = 1;
-                if (transa.Equals('N'))
-                {
-                    transa = "T";
-                }
-                else
-                {
-                    transa = "N";
-                }
                 // This is a separate name buffer for the native routine. Its length is sent
                 // alongside.
                 String routine_name = "F06YJF";
