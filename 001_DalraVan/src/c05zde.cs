@@ -139,7 +139,7 @@ namespace DalraVan
 				{ 
 					tmp1 = I;
 					tmp2 = (m+1) - I;
-					tmp3 = tmp2;
+					tmp3 = tmp1;
 					if(I > (m+1)/2)
 					{
 						tmp3 = tmp2;

@@ -10,7 +10,7 @@ namespace TalteRia.Tests
         [Fact]
         public void D01AHE_IntegratesFourOverOnePlusXSquaredToPi()
         {
-            string output = ExampleRun.Capture(() => DalraVan.D01AHE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.D01AHE));
             Assert.Equal(Math.PI, ExampleRun.Numbers(output, "Integral =")[0], 5);
             Assert.InRange(ExampleRun.Numbers(output, "Estimated relative error =")[0], 0.0, 1e-5);
         }
@@ -19,7 +19,7 @@ namespace TalteRia.Tests
         public void D01AJE_MatchesTheBesselClosedForm()
         {
             // x = 2 pi u turns it into 4 pi^2 (pi/2) J1(60 pi) = 2 pi^3 J1(60 pi) = -2.5432596...
-            string output = ExampleRun.Capture(() => DalraVan.D01AJE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.D01AJE));
             Assert.Equal(-2.5432596, Result(output), 4);
         }
 
@@ -27,21 +27,21 @@ namespace TalteRia.Tests
         public void D01AKE_MatchesTheClosedForm()
         {
             // sin 30x cos x = (sin 31x + sin 29x)/2 and the integral of x sin kx over [0, 2 pi] is -2 pi/k.
-            string output = ExampleRun.Capture(() => DalraVan.D01AKE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.D01AKE));
             Assert.Equal(-(Math.PI / 31 + Math.PI / 29), Result(output), 4);
         }
 
         [Fact]
         public void D01ALE_IntegratesTheInteriorSingularity()
         {
-            string output = ExampleRun.Capture(() => DalraVan.D01ALE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.D01ALE));
             Assert.Equal(2 * Math.Sqrt(1.0 / 7) + 2 * Math.Sqrt(6.0 / 7), Result(output), 4);
         }
 
         [Fact]
         public void D01AME_IntegratesToPiOverTheHalfLine()
         {
-            string output = ExampleRun.Capture(() => DalraVan.D01AME.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.D01AME));
             Assert.Equal(Math.PI, Result(output), 4);
         }
 
@@ -49,7 +49,7 @@ namespace TalteRia.Tests
         public void D01ANE_MatchesTheCosineIntegralClosedForm()
         {
             // Integral of ln x sin(w x) over [0,1] = -(gamma + ln w - Ci(w))/w, w = 10 pi: -0.1281368...
-            string output = ExampleRun.Capture(() => DalraVan.D01ANE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.D01ANE));
             Assert.Equal(-0.1281368, Result(output), 4);
         }
 
@@ -57,7 +57,7 @@ namespace TalteRia.Tests
         public void D01APE_MatchesBothClosedForms()
         {
             // -Si(10 pi)/(10 pi) = -0.0489888...; x = (1 + cos t)/2 gives pi sin(5) J0(5) = 0.5350191...
-            string output = ExampleRun.Capture(() => DalraVan.D01APE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.D01APE));
             Assert.Equal(-0.0489888, Result(output), 4);
             Assert.Equal(0.5350191, Result(output.Substring(output.LastIndexOf("ALFa"))), 4);
         }
@@ -67,14 +67,14 @@ namespace TalteRia.Tests
         {
             // 1/((x^2+s^2)(x-c)) = A/(x-c) - A(x+c)/(x^2+s^2), A = 1/(c^2+s^2): PV = A ln(1/3) - (2cA/s) atan(1/s).
             double s = 0.01, c = 0.5, a = 1 / (c * c + s * s);
-            string output = ExampleRun.Capture(() => DalraVan.D01AQE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.D01AQE));
             Assert.Equal(a * Math.Log(1.0 / 3) - 2 * c * a / s * Math.Atan(1 / s), Result(output), 2);
         }
 
         [Fact]
         public void D01ARE_GivesDefiniteAndIndefiniteIntegrals()
         {
-            string output = ExampleRun.Capture(() => DalraVan.D01ARE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.D01ARE));
             const string label = "Estimated value of the integral =";
             Assert.Equal(Math.PI, ExampleRun.Numbers(output, label)[0], 5);
             Assert.Equal(8.0 / 9 * (Math.Pow(2, 1.125) - 1),
@@ -87,14 +87,14 @@ namespace TalteRia.Tests
         public void D01ASE_GivesTheFresnelTypeIntegralOne()
         {
             // Integral of cos(w x)/sqrt(x) over [0, inf) is sqrt(pi/(2w)) = 1 for w = pi/2; epsabs is 1e-3.
-            string output = ExampleRun.Capture(() => DalraVan.D01ASE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.D01ASE));
             Assert.InRange(Result(output), 0.999, 1.001);
         }
 
         [Fact]
         public void D01BCE_LaguerreRuleIntegratesMomentsToFactorials()
         {
-            string output = ExampleRun.Capture(() => DalraVan.D01BCE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.D01BCE));
             string[] lines = output.Substring(output.IndexOf("Weights")).Split('\n');
             var x = new double[7];
             var w = new double[7];

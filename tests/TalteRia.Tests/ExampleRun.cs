@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -27,6 +28,8 @@ namespace TalteRia.Tests
         {
             TextWriter saved = Console.Out;
             string savedDir = Environment.CurrentDirectory;
+            // Some examples switch warnings off through PrintManager; each run starts as the program does.
+            PrintManager.MessageLogger message = PrintManager.Message, warning = PrintManager.Warning;
             var writer = new StringWriter();
             Console.SetOut(writer);
             Environment.CurrentDirectory = ExampleFolder();
@@ -36,8 +39,20 @@ namespace TalteRia.Tests
                 Console.Out.Flush();
                 Console.SetOut(saved);
                 Environment.CurrentDirectory = savedDir;
+                PrintManager.Message = message;
+                PrintManager.Warning = warning;
             }
             return writer.ToString();
+        }
+
+        /// <summary>
+        /// Starts an example as the program does, through its Main with no arguments (some examples
+        /// set their data file there), and returns what it printed.
+        /// </summary>
+        public static string Start(Type example)
+        {
+            MethodInfo main = example.GetMethod("Main", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            return Capture(() => main.Invoke(null, new object[] { new string[0] }));
         }
 
         /// <summary>The numbers printed on the first line that contains label, after the label.</summary>

@@ -42,67 +42,67 @@ namespace TalteRia.Tests
 
         // Rectangular full packed layouts of A (the standard RFP definition: n even gives an (n+1) by n/2
         // array, n odd n by (n+1)/2, one half of the triangle transposed and, when complex, conjugated).
-        [Fact] public void F01VCE_PackedLowerToFull() => Triangle(Block(ExampleRun.Capture(DalraVan.F01VCE.StartExample), "Unpacked Matrix A:"), 4, false, false);
+        [Fact] public void F01VCE_PackedLowerToFull() => Triangle(Block(ExampleRun.Start(typeof(DalraVan.F01VCE)), "Unpacked Matrix A:"), 4, false, false);
 
-        [Fact] public void F01VDE_ComplexPackedUpperToFull() => Triangle(Block(ExampleRun.Capture(DalraVan.F01VDE.StartExample), "Unpacked Matrix A:"), 3, true, true);
+        [Fact] public void F01VDE_ComplexPackedUpperToFull() => Triangle(Block(ExampleRun.Start(typeof(DalraVan.F01VDE)), "Unpacked Matrix A:"), 3, true, true);
 
         [Fact] public void F01VEE_FullUpperToRfp() =>
-            Same(new[] { 1.3, 2.3, 3.3, 1.1, 1.2, 1.4, 2.4, 3.4, 4.4, 2.2 }, Column(ExampleRun.Capture(DalraVan.F01VEE.StartExample), "RFP Packed Array ARF:"));
+            Same(new[] { 1.3, 2.3, 3.3, 1.1, 1.2, 1.4, 2.4, 3.4, 4.4, 2.2 }, Column(ExampleRun.Start(typeof(DalraVan.F01VEE)), "RFP Packed Array ARF:"));
 
         [Fact] public void F01VFE_ComplexFullLowerToConjugateTransposedRfp() =>
-            Same(new[] { 1.1, -1.1, 3.3, 3.3, 2.1, -2.1, 2.2, -2.2, 3.1, -3.1, 3.2, -3.2 }, Column(ExampleRun.Capture(DalraVan.F01VFE.StartExample), "RFP Packed Array ARF:"));
+            Same(new[] { 1.1, -1.1, 3.3, 3.3, 2.1, -2.1, 2.2, -2.2, 3.1, -3.1, 3.2, -3.2 }, Column(ExampleRun.Start(typeof(DalraVan.F01VFE)), "RFP Packed Array ARF:"));
 
-        [Fact] public void F01VGE_TransposedRfpLowerToFull() => Triangle(Block(ExampleRun.Capture(DalraVan.F01VGE.StartExample), "Unpacked Matrix A:"), 5, false, false);
+        [Fact] public void F01VGE_TransposedRfpLowerToFull() => Triangle(Block(ExampleRun.Start(typeof(DalraVan.F01VGE)), "Unpacked Matrix A:"), 5, false, false);
 
-        [Fact] public void F01VHE_ComplexRfpUpperToFull() => Triangle(Block(ExampleRun.Capture(DalraVan.F01VHE.StartExample), "Unpacked Matrix A:"), 4, true, true);
+        [Fact] public void F01VHE_ComplexRfpUpperToFull() => Triangle(Block(ExampleRun.Start(typeof(DalraVan.F01VHE)), "Unpacked Matrix A:"), 4, true, true);
 
         [Fact] public void F01VJE_PackedUpperToRfp() =>
-            Same(new[] { 1.3, 2.3, 3.3, 1.1, 1.2, 1.4, 2.4, 3.4, 4.4, 2.2, 1.5, 2.5, 3.5, 4.5, 5.5 }, Column(ExampleRun.Capture(DalraVan.F01VJE.StartExample), "RFP Packed Array ARF:"));
+            Same(new[] { 1.3, 2.3, 3.3, 1.1, 1.2, 1.4, 2.4, 3.4, 4.4, 2.2, 1.5, 2.5, 3.5, 4.5, 5.5 }, Column(ExampleRun.Start(typeof(DalraVan.F01VJE)), "RFP Packed Array ARF:"));
 
         [Fact] public void F01VKE_ComplexPackedLowerToRfp() =>
             Same(new[] { 3.3, -3.3, 1.1, 1.1, 2.1, 2.1, 3.1, 3.1, 4.1, 4.1, 4.3, -4.3, 4.4, -4.4, 2.2, 2.2, 3.2, 3.2, 4.2, 4.2 },
-                 Column(ExampleRun.Capture(DalraVan.F01VKE.StartExample), "RFP Packed Array ARF:"));
+                 Column(ExampleRun.Start(typeof(DalraVan.F01VKE)), "RFP Packed Array ARF:"));
 
-        [Fact] public void F01VLE_TransposedRfpLowerToPacked() => Same(Packed(4, false, false), Column(ExampleRun.Capture(DalraVan.F01VLE.StartExample), "Packed Array AP:"));
+        [Fact] public void F01VLE_TransposedRfpLowerToPacked() => Same(Packed(4, false, false), Column(ExampleRun.Start(typeof(DalraVan.F01VLE)), "Packed Array AP:"));
 
-        [Fact] public void F01VME_ComplexRfpUpperToPacked() => Same(Packed(3, true, true), Column(ExampleRun.Capture(DalraVan.F01VME.StartExample), "Packed Array AP:"));
+        [Fact] public void F01VME_ComplexRfpUpperToPacked() => Same(Packed(3, true, true), Column(ExampleRun.Start(typeof(DalraVan.F01VME)), "Packed Array AP:"));
 
         static double V(string output, string label) => ExampleRun.Numbers(output, label)[0];
 
         static double[] Vs(string output, string format, int n) => Enumerable.Range(0, n).Select(i => V(output, string.Format(format, i))).ToArray();
 
-        [Fact] public void F06BNE_HypotenuseOf3And4() => Assert.Equal(5, V(ExampleRun.Capture(DalraVan.F06BNE.StartExample), "Return value ="), 12);
+        [Fact] public void F06BNE_HypotenuseOf3And4() => Assert.Equal(5, V(ExampleRun.Start(typeof(DalraVan.F06BNE)), "Return value ="), 12);
 
-        [Fact] public void F06DBE_LoadsEverySecondElement() => Assert.Equal(new double[] { 2, 0, 2, 0, 2 }, Vs(ExampleRun.Capture(DalraVan.F06DBE.StartExample), "x[{0}] =", 5));
+        [Fact] public void F06DBE_LoadsEverySecondElement() => Assert.Equal(new double[] { 2, 0, 2, 0, 2 }, Vs(ExampleRun.Start(typeof(DalraVan.F06DBE)), "x[{0}] =", 5));
 
-        [Fact] public void F06EAE_DotProduct() => Assert.Equal(14, V(ExampleRun.Capture(DalraVan.F06EAE.StartExample), "x and y :"), 12);
+        [Fact] public void F06EAE_DotProduct() => Assert.Equal(14, V(ExampleRun.Start(typeof(DalraVan.F06EAE)), "x and y :"), 12);
 
-        [Fact] public void F06EFE_Copy() => Assert.Equal(new double[] { 1, 2, 3 }, Vs(ExampleRun.Capture(DalraVan.F06EFE.StartExample), "y[{0}] =", 3));
+        [Fact] public void F06EFE_Copy() => Assert.Equal(new double[] { 1, 2, 3 }, Vs(ExampleRun.Start(typeof(DalraVan.F06EFE)), "y[{0}] =", 3));
 
-        [Fact] public void F06EJE_EuclideanNorm() => Assert.Equal(Math.Sqrt(14), V(ExampleRun.Capture(DalraVan.F06EJE.StartExample), "norm of x :"), 12);
+        [Fact] public void F06EJE_EuclideanNorm() => Assert.Equal(Math.Sqrt(14), V(ExampleRun.Start(typeof(DalraVan.F06EJE)), "norm of x :"), 12);
 
-        [Fact] public void F06FDE_ScaledCopy() => Assert.Equal(new double[] { 2, 4, 6 }, Vs(ExampleRun.Capture(DalraVan.F06FDE.StartExample), "y[{0}] =", 3));
+        [Fact] public void F06FDE_ScaledCopy() => Assert.Equal(new double[] { 2, 4, 6 }, Vs(ExampleRun.Start(typeof(DalraVan.F06FDE)), "y[{0}] =", 3));
 
         // |1+i|^2 + |1+2i|^2 + |2+i|^2 = 2 + 5 + 5.
-        [Fact] public void F06JJE_ComplexEuclideanNorm() => Assert.Equal(Math.Sqrt(12), V(ExampleRun.Capture(DalraVan.F06JJE.StartExample), "norm of x :"), 12);
+        [Fact] public void F06JJE_ComplexEuclideanNorm() => Assert.Equal(Math.Sqrt(12), V(ExampleRun.Start(typeof(DalraVan.F06JJE)), "norm of x :"), 12);
 
         // [1 2; 3 4] (1, 1) + (1, 1).
-        [Fact] public void F06PAE_MatrixVectorProduct() => Assert.Equal(new double[] { 4, 8 }, Vs(ExampleRun.Capture(DalraVan.F06PAE.StartExample), "y[{0}] =", 2));
+        [Fact] public void F06PAE_MatrixVectorProduct() => Assert.Equal(new double[] { 4, 8 }, Vs(ExampleRun.Start(typeof(DalraVan.F06PAE)), "y[{0}] =", 2));
 
         // Upper triangle of [1 2 3; 4 5 6; 7 8 9] times (1, 2, 3): (1+4+9, 10+18, 27).
-        [Fact] public void F06PJE_UpperTriangularTimesVector() => Assert.Equal(new double[] { 14, 28, 27 }, Vs(ExampleRun.Capture(DalraVan.F06PJE.StartExample), "x[{0}] =", 3));
+        [Fact] public void F06PJE_UpperTriangularTimesVector() => Assert.Equal(new double[] { 14, 28, 27 }, Vs(ExampleRun.Start(typeof(DalraVan.F06PJE)), "x[{0}] =", 3));
 
         [Fact]
         public void F06QFE_CopiesTheWholeMatrix()
         {
-            string o = ExampleRun.Capture(DalraVan.F06QFE.StartExample);
+            string o = ExampleRun.Start(typeof(DalraVan.F06QFE));
             for (int i = 0; i < 3; i++) Assert.Equal(new double[] { 3 * i + 1, 3 * i + 2, 3 * i + 3 }, Vs(o, "b[" + i + ",{0}] =", 3));
         }
 
         [Fact]
         public void F06QHE_SetsDiagonalAndOffDiagonal()
         {
-            string o = ExampleRun.Capture(DalraVan.F06QHE.StartExample);
+            string o = ExampleRun.Start(typeof(DalraVan.F06QHE));
             for (int i = 0; i < 3; i++) Assert.Equal(Enumerable.Range(0, 3).Select(j => i == j ? 2.0 : 1.0), Vs(o, "a[" + i + ",{0}] =", 3));
         }
 
@@ -112,7 +112,7 @@ namespace TalteRia.Tests
         [Fact]
         public void F06YAE_ProductsPlainAndTransposed()
         {
-            var parts = ExampleRun.Capture(DalraVan.F06YAE.StartExample).Split(new[] { "RESULTANT MATRIX C" }, StringSplitOptions.None);
+            var parts = ExampleRun.Start(typeof(DalraVan.F06YAE)).Split(new[] { "RESULTANT MATRIX C" }, StringSplitOptions.None);
             Assert.Equal(new[] { new double[] { 19, 22 }, new double[] { 43, 50 } }, NumberLines(parts[1]).Take(2));
             Assert.Equal(new[] { new double[] { 23, 31 }, new double[] { 34, 46 } }, NumberLines(parts[2]).Take(2));
         }
@@ -121,7 +121,7 @@ namespace TalteRia.Tests
         [Fact]
         public void F06YJE_TriangularTimesMatrix() =>
             Assert.Equal(new[] { new double[] { 2, 6, 10, 8 }, new double[] { 0, 10, 22, 12 }, new double[] { 0, 0, 18, 18 } },
-                         NumberLines(ExampleRun.Capture(DalraVan.F06YJE.StartExample)));
+                         NumberLines(ExampleRun.Start(typeof(DalraVan.F06YJE))));
 
         // A = S T1 U, B = S T2 U with T1, T2 upper triangular: the eigenvalues are T1(i,i)/T2(i,i), and each
         // printed right eigenvector v satisfies A v = lambda B v.
@@ -131,7 +131,7 @@ namespace TalteRia.Tests
             string[] rows = { "2 4 2 3 1 -1 1 1", "-1 3 5 3 4 1 2 -1", "0 0 4 0 3 -1 1 1", "3 1 1 0 0 -5 0 5",
                               "2 2 2 2 0 0 1 0", "1 1 3 1 1 -1 1 1", "0 0 2 0 1 0 1 0", "1 1 1 1 -1 2 2 -2" };
             Complex[][] m = rows.Select(r => { var x = Nums(r); return Enumerable.Range(0, 4).Select(j => new Complex(x[2 * j], x[2 * j + 1])).ToArray(); }).ToArray();
-            string o = ExampleRun.Capture(DalraVan.F08WPE.StartExample);
+            string o = ExampleRun.Start(typeof(DalraVan.F08WPE));
             string[] lines = o.Split('\n');
             var want = new[] { new Complex(2, 1), new Complex(1, 2), new Complex(2, 0), new Complex(-1, 1) };
             for (int k = 1; k <= 4; k++)

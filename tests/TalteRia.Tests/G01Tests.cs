@@ -33,7 +33,7 @@ namespace TalteRia.Tests
         [Fact]
         public void G01ADE_MomentsOfTheClassMidpointsMatchHandComputation()
         {
-            string output = ExampleRun.Capture(() => DalraVan.G01ADE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.G01ADE));
             // Midpoints 1 3 5 with frequencies 1 2 1: deviations -2 0 2, sum of squares 8, fourth powers 32.
             Assert.Equal(3.0, ExampleRun.Numbers(output, "Mean")[0], 4);
             Assert.Equal(Math.Sqrt(8.0 / 3), ExampleRun.Numbers(output, "Std devn")[0], 4);
@@ -49,7 +49,7 @@ namespace TalteRia.Tests
         [Fact]
         public void G01AEE_CountsTheValuesOneToTenPerClass()
         {
-            string output = ExampleRun.Capture(() => DalraVan.G01AEE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.G01AEE));
             string second = After(output, "Problem    2");
             // Given boundaries 2.5 5.5 8.5: {1,2} {3,4,5} {6,7,8} {9,10}.
             Assert.Equal(new double[] { 2.5, 2 }, ExampleRun.Numbers(output, "Up to"));
@@ -64,7 +64,7 @@ namespace TalteRia.Tests
         [Fact]
         public void G01AFE_ChiSquaredByHandAndFisherProbabilitiesAreHypergeometric()
         {
-            string output = ExampleRun.Capture(() => DalraVan.G01AFE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.G01AFE));
             // Empty row dropped; every expected value is 60*40/120 = 20: (100+0+100+100+0+100)/20 = 20 on 2 d.f.
             Assert.Equal(new double[] { 3, 2 }, ExampleRun.Numbers(output, "No. of rows reduced from"));
             Assert.Equal(new double[] { 20, 2 }, ExampleRun.Numbers(output, "Chi-squared ="));
@@ -80,7 +80,7 @@ namespace TalteRia.Tests
         public void G01ALE_GivesTukeysHinges()
         {
             // Sorted: 1 2 4 7 11 16 22 29 37 46 56; median at depth 6, hinges at depth 3.5 from each end.
-            string output = ExampleRun.Capture(() => DalraVan.G01ALE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.G01ALE));
             Assert.Equal(56, ExampleRun.Numbers(output, "Maximum")[0]);
             Assert.Equal((29 + 37) / 2.0, ExampleRun.Numbers(output, "Upper Hinge")[0]);
             Assert.Equal(16, ExampleRun.Numbers(output, "Median")[0]);
@@ -91,7 +91,7 @@ namespace TalteRia.Tests
         [Fact]
         public void G01AME_QuantilesOfOneToTenAreOnePlusNineQ()
         {
-            string output = ExampleRun.Capture(() => DalraVan.G01AME.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.G01AME));
             var rows = Rows(output, "\tResult");
             Assert.Equal(6, rows.Count);
             foreach (var r in rows) Assert.Equal(1 + 9 * r[0], r[1], 2);
@@ -100,7 +100,7 @@ namespace TalteRia.Tests
         [Fact]
         public void G01BJE_MatchesDirectBinomialSums()
         {
-            string output = ExampleRun.Capture(() => DalraVan.G01BJE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.G01BJE));
             var rows = Rows(output, "PEQK");
             Assert.Equal(4, rows.Count);
             Assert.Equal(new[] { 11 / 16.0, 5 / 16.0, 6 / 16.0 }, rows[0].Skip(3).ToArray());
@@ -118,7 +118,7 @@ namespace TalteRia.Tests
         [Fact]
         public void G01BKE_MatchesDirectPoissonSums()
         {
-            string output = ExampleRun.Capture(() => DalraVan.G01BKE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.G01BKE));
             var rows = Rows(output, "PEQK");
             Assert.Equal(3, rows.Count);
             foreach (var r in rows)
@@ -134,7 +134,7 @@ namespace TalteRia.Tests
         [Fact]
         public void G01BLE_MatchesCountingHypergeometricTables()
         {
-            string output = ExampleRun.Capture(() => DalraVan.G01BLE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.G01BLE));
             var rows = Rows(output, "PEQK");
             Assert.Equal(3, rows.Count);
             foreach (var r in rows)
@@ -152,7 +152,7 @@ namespace TalteRia.Tests
         [Fact]
         public void G01DAE_ScoresMatchTheClosedFormAndTables()
         {
-            string output = ExampleRun.Capture(() => DalraVan.G01DAE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.G01DAE));
             var five = Rows(output, "Normal scores")[0];
             // E(max of 5 normals) = 5/(4 sqrt(pi)) (1 + (6/pi) asin(1/3)); the scores are antisymmetric.
             Assert.Equal(5 / (4 * Math.Sqrt(Math.PI)) * (1 + 6 / Math.PI * Math.Asin(1.0 / 3)), five[4], 3);
@@ -166,7 +166,7 @@ namespace TalteRia.Tests
         [Fact]
         public void G01DBE_BlomScoresAreCloseToTheExactScores()
         {
-            string output = ExampleRun.Capture(() => DalraVan.G01DBE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.G01DBE));
             var rows = Rows(output, "Normal scores");
             double[] exact = { 0.12267, 0.37576, 0.65606, 1.00136, 1.53875 };
             for (int i = 0; i < 5; i++)
@@ -179,7 +179,7 @@ namespace TalteRia.Tests
         [Fact]
         public void G01DCE_CovarianceRowsSumToOneAndTraceIsNMinusSumOfSquaredScores()
         {
-            string output = ExampleRun.Capture(() => DalraVan.G01DCE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.G01DCE));
             var low = Rows(output, "Variance-covariance matrix");
             Func<int, int, double> v = (i, j) => i >= j ? low[i][j] : low[j][i];
             double trace = 0;
@@ -197,7 +197,7 @@ namespace TalteRia.Tests
         [Fact]
         public void G01DDE_GivesTheShapiroWilkValues()
         {
-            string output = ExampleRun.Capture(() => DalraVan.G01DDE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.G01DDE));
             // Shapiro and Wilk's weights example: W = 0.79, significant at 1%.
             Assert.Equal(0.79, ExampleRun.Numbers(output, "sample number 1, value of W statistic =")[0], 2);
             Assert.InRange(ExampleRun.Numbers(output, "Significance level is")[0], 0, 0.01);
@@ -216,7 +216,7 @@ namespace TalteRia.Tests
         [Fact]
         public void G01DHE_SavageScoresAreExpectedExponentialOrderStatistics()
         {
-            string output = ExampleRun.Capture(() => DalraVan.G01DHE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.G01DHE));
             var s = Rows(output, "(Average").Select(r => r[0]).ToArray();
             // For rank r of 6, sum of 1/j for j = 7-r..6; the tie at ranks 4 and 5 gets their mean.
             Func<int, double> e = r => Enumerable.Range(7 - r, r).Sum(j => 1.0 / j);
@@ -229,7 +229,7 @@ namespace TalteRia.Tests
         public void G01EAE_GivesTheNormalTailsAtOnePointNineSix()
         {
             // Phi(1.96) = 0.9750021.
-            string output = ExampleRun.Capture(() => DalraVan.G01EAE.StartExample());
+            string output = ExampleRun.Start(typeof(DalraVan.G01EAE));
             var p = Rows(output, "Probability").Select(r => r[1]).ToArray();
             Assert.Equal(new[] { 0.975, 0.975, 0.05, 0.95 }, p);
         }

@@ -13,8 +13,8 @@ namespace TalteRia.Tests
         static readonly double Ln2 = Math.Log(2), Ln3 = Math.Log(3), SqrtPi = Math.Sqrt(Math.PI);
 
         /// <summary>The rows an example prints (x, y and, where printed, ifail); a value past the double range reads as infinite.</summary>
-        static double[][] Rows(Action run) =>
-            ExampleRun.Capture(run).Split('\n').Select(l => l.Split((char[])null, StringSplitOptions.RemoveEmptyEntries))
+        static double[][] Rows(Type example) =>
+            ExampleRun.Start(example).Split('\n').Select(l => l.Split((char[])null, StringSplitOptions.RemoveEmptyEntries))
                 .Where(t => t.Length > 0 && double.TryParse(t[0], NumberStyles.Float, CultureInfo.InvariantCulture, out _))
                 .Select(t => t.Select(Num).ToArray()).ToArray();
 
@@ -43,49 +43,49 @@ namespace TalteRia.Tests
         static double Si(double x) { double s = x, t = x; for (int k = 1; k < 40; k++) { t *= -x * x / (2 * k * (2 * k + 1)); s += t / (2 * k + 1); } return s; }
 
         [Fact] public void S01BAE_Log1p() =>
-            Check(Rows(DalraVan.S01BAE.StartExample), new[] { 0, Ln2, 1, -Ln2, 1e-10 }, 1);
+            Check(Rows(typeof(DalraVan.S01BAE)), new[] { 0, Ln2, 1, -Ln2, 1e-10 }, 1);
 
         [Fact] public void S07AAE_Tan() =>
-            Check(Rows(DalraVan.S07AAE.StartExample), new[] { 0, 1, Math.Sqrt(3), -1 / Math.Sqrt(3) }, 2, 1);
+            Check(Rows(typeof(DalraVan.S07AAE)), new[] { 0, 1, Math.Sqrt(3), -1 / Math.Sqrt(3) }, 2, 1);
 
         [Fact] public void S09AAE_Arcsin() =>
-            Check(Rows(DalraVan.S09AAE.StartExample), new[] { 0, Math.PI / 6, Math.PI / 2, -Math.PI / 4 }, 1);
+            Check(Rows(typeof(DalraVan.S09AAE)), new[] { 0, Math.PI / 6, Math.PI / 2, -Math.PI / 4 }, 1);
 
         [Fact] public void S09ABE_Arccos() =>
-            Check(Rows(DalraVan.S09ABE.StartExample), new[] { 0, Math.PI / 3, Math.PI / 2, Math.PI }, 1);
+            Check(Rows(typeof(DalraVan.S09ABE)), new[] { 0, Math.PI / 3, Math.PI / 2, Math.PI }, 1);
 
         [Fact] public void S10AAE_Tanh() =>
-            Check(Rows(DalraVan.S10AAE.StartExample), new[] { 0, 0.6, -0.8, 1 });
+            Check(Rows(typeof(DalraVan.S10AAE)), new[] { 0, 0.6, -0.8, 1 });
 
         [Fact] public void S10ABE_Sinh() =>
-            Check(Rows(DalraVan.S10ABE.StartExample), new[] { 0, 0.75, -4.0 / 3, (Math.E - 1 / Math.E) / 2 }, 1);
+            Check(Rows(typeof(DalraVan.S10ABE)), new[] { 0, 0.75, -4.0 / 3, (Math.E - 1 / Math.E) / 2 }, 1);
 
         [Fact] public void S10ACE_Cosh() =>
-            Check(Rows(DalraVan.S10ACE.StartExample), new[] { 1, 1.25, 5.0 / 3, (Math.E + 1 / Math.E) / 2 }, 1);
+            Check(Rows(typeof(DalraVan.S10ACE)), new[] { 1, 1.25, 5.0 / 3, (Math.E + 1 / Math.E) / 2 }, 1);
 
         [Fact] public void S11AAE_Arctanh() =>
-            Check(Rows(DalraVan.S11AAE.StartExample), new[] { 0, Ln2, -Ln3, Ln3 / 2 }, 1);
+            Check(Rows(typeof(DalraVan.S11AAE)), new[] { 0, Ln2, -Ln3, Ln3 / 2 }, 1);
 
         [Fact] public void S11ABE_Arcsinh() =>
-            Check(Rows(DalraVan.S11ABE.StartExample), new[] { 0, Ln2, -Ln3, Math.Log(1 + Math.Sqrt(2)) });
+            Check(Rows(typeof(DalraVan.S11ABE)), new[] { 0, Ln2, -Ln3, Math.Log(1 + Math.Sqrt(2)) });
 
         [Fact] public void S11ACE_Arccosh() =>
-            Check(Rows(DalraVan.S11ACE.StartExample), new[] { 0, Ln2, Ln3, Math.Log(2 + Math.Sqrt(3)) }, 1);
+            Check(Rows(typeof(DalraVan.S11ACE)), new[] { 0, Ln2, Ln3, Math.Log(2 + Math.Sqrt(3)) }, 1);
 
         [Fact] public void S13AAE_E1() =>
-            Check(Rows(DalraVan.S13AAE.StartExample), new[] { E1(0.5), E1(1), E1(2), E1(-0.5) }, 1, 2);
+            Check(Rows(typeof(DalraVan.S13AAE)), new[] { E1(0.5), E1(1), E1(2), E1(-0.5) }, 1, 2);
 
         [Fact] public void S13ACE_Ci() =>
-            Check(Rows(DalraVan.S13ACE.StartExample), new[] { Ci(0.2), Ci(1), Ci(2), Ci(5) }, 1, 1);
+            Check(Rows(typeof(DalraVan.S13ACE)), new[] { Ci(0.2), Ci(1), Ci(2), Ci(5) }, 1, 1);
 
         [Fact] public void S13ADE_Si() =>
-            Check(Rows(DalraVan.S13ADE.StartExample), new[] { 0, Si(0.5), Si(1), -Si(1), Si(3) });
+            Check(Rows(typeof(DalraVan.S13ADE)), new[] { 0, Si(0.5), Si(1), -Si(1), Si(3) });
 
         [Fact] public void S14AAE_Gamma() =>
-            Check(Rows(DalraVan.S14AAE.StartExample), new[] { 1, 24, SqrtPi, SqrtPi / 2, 4 * SqrtPi / 3 }, 1, 2, 3, 4);
+            Check(Rows(typeof(DalraVan.S14AAE)), new[] { 1, 24, SqrtPi, SqrtPi / 2, 4 * SqrtPi / 3 }, 1, 2, 3, 4);
 
         [Fact] public void S14ABE_LogGamma() =>
-            Check(Rows(DalraVan.S14ABE.StartExample), new[] { 0, 0, Math.Log(24), Math.Log(SqrtPi), Math.Log(362880) }, 1, 2);
+            Check(Rows(typeof(DalraVan.S14ABE)), new[] { 0, 0, Math.Log(24), Math.Log(SqrtPi), Math.Log(362880) }, 1, 2);
 
         [Fact]
         public void S14ACE_PsiMinusLog()
@@ -93,7 +93,7 @@ namespace TalteRia.Tests
             // psi(1/4) = -g - pi/2 - 3 ln 2, psi(1/2) = -g - 2 ln 2, psi(n) = H(n-1) - g.
             double h99 = Enumerable.Range(1, 99).Sum(k => 1.0 / k);
             var ys = new[] { -Euler - Math.PI / 2 - Ln2, -Euler - Ln2, -Euler, 1 - Euler - Ln2, 1.5 - Euler - Ln3, h99 - Euler - Math.Log(100) };
-            CheckAbs(Rows(DalraVan.S14ACE.StartExample), ys, 6e-5, 1);
+            CheckAbs(Rows(typeof(DalraVan.S14ACE)), ys, 6e-5, 1);
         }
 
         delegate double Call(double x, out int ifail);

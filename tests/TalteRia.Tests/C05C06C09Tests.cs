@@ -1,0 +1,205 @@
+using System;
+using System.Linq;
+using Xunit;
+
+namespace TalteRia.Tests
+{
+    public class C05C06C09Tests
+    {
+        /// <summary>The numbers on the count non-empty lines after the first line holding header.</summary>
+        static double[][] Rows(string output, string header, int count)
+        {
+            string[] lines = output.Substring(output.IndexOf(header, StringComparison.Ordinal)).Split('\n');
+            return lines.Skip(1).Where(l => l.Trim().Length > 0).Take(count).Select(l => ExampleRun.Numbers(l, "")).ToArray();
+        }
+
+        static double[] Flat(double[][] rows) => rows.SelectMany(r => r).ToArray();
+
+        /// <summary>(1/sqrt n) sum_j x_j exp(-2 pi i jk/n), as (re, im) pairs.</summary>
+        static double[,] Dft(double[] x)
+        {
+            int n = x.Length;
+            var z = new double[n, 2];
+            for (int k = 0; k < n; k++)
+                for (int j = 0; j < n; j++)
+                {
+                    z[k, 0] += x[j] * Math.Cos(2 * Math.PI * j * k / n) / Math.Sqrt(n);
+                    z[k, 1] -= x[j] * Math.Sin(2 * Math.PI * j * k / n) / Math.Sqrt(n);
+                }
+            return z;
+        }
+
+        static void Near(double[] want, double[] got, double tol)
+        {
+            Assert.Equal(want.Length, got.Length);
+            for (int i = 0; i < want.Length; i++) Assert.InRange(got[i], want[i] - tol, want[i] + tol);
+        }
+
+        [Fact]
+        public void C05ZDE_FindsTheBardJacobianConsistent()
+        {
+            // Bard residuals f_i = y_i - (x1 + i/(x2 (16-i) + x3 min(i, 16-i))); a right Jacobian scores near 1 on every row.
+            double[] y = { 0.14, 0.18, 0.22, 0.25, 0.29, 0.32, 0.35, 0.39, 0.37, 0.58, 0.73, 0.96, 1.34, 2.10, 4.39 };
+            string output = ExampleRun.Start(typeof(DalraVan.C05ZDE));
+            double[] fvec = Flat(Rows(output, "fvec at x =", 6)).Skip(3).ToArray();
+            Near(Enumerable.Range(1, 15).Select(i => y[i - 1] - (0.92 + i / (0.13 * (16 - i) + 0.54 * Math.Min(i, 16 - i)))).ToArray(), fvec, 1e-4);
+            Assert.All(Flat(Rows(output, "     err", 5)), e => Assert.InRange(e, 0.99, 1.0));
+        }
+
+        [Fact]
+        public void C06EAE_MatchesTheDirectSumAndRestoresTheData()
+        {
+            string output = ExampleRun.Start(typeof(DalraVan.C06EAE));
+            // 1 + cos(2 pi j/8) + 2 sin(4 pi j/8): z0 = sqrt 8, z1 = z7 = sqrt 2, z2 = -i sqrt 8, z6 = i sqrt 8.
+            double s8 = Math.Sqrt(8), s2 = Math.Sqrt(2);
+            Near(new[] { s8, 0, s2, 0, 0, -s8, 0, 0, 0, 0, 0, 0, 0, s8, s2, 0 },
+                 Flat(Rows(output, "Real      Imag", 8)).Where((v, i) => i % 3 != 0).ToArray(), 1e-5);
+            // The unit impulse at j = 1 (n = 7): z_k = exp(-2 pi i k/7)/sqrt 7.
+            double[] second = Flat(Rows(output.Substring(output.IndexOf("Restored")), "Real      Imag", 7));
+            double[,] z = Dft(new double[] { 0, 1, 0, 0, 0, 0, 0 });
+            for (int k = 0; k < 7; k++) Near(new[] { k, z[k, 0], z[k, 1] }, second.Skip(3 * k).Take(3).ToArray(), 1e-5);
+            foreach (double[] r in Rows(output, "Original  Restored", 8)) Assert.Equal(r[1], r[2], 5);
+        }
+
+        [Fact]
+        public void C06EBE_GivesTheCosineAndSineOfItsHermitianData()
+        {
+            // z1 = z7 = 2 sqrt 2, z2 = conj z6 = 2i sqrt 2 give 2 cos(2 pi j/8) + 2 sin(4 pi j/8).
+            string output = ExampleRun.Start(typeof(DalraVan.C06EBE));
+            double[][] rows = Rows(output, "Components of discrete Fourier transform", 8);
+            for (int j = 0; j < 8; j++) Assert.Equal(2 * Math.Cos(Math.PI * j / 4) + 2 * Math.Sin(Math.PI * j / 2), rows[j][1], 4);
+            foreach (double[] r in Rows(output, "Original  Restored", 8)) Assert.Equal(r[1], r[2], 5);
+        }
+
+        [Fact]
+        public void C06GBE_ConjugatesTheTransformOfZeroToThree()
+        {
+            // x = 0,1,2,3: z = (6, -2+2i, -2, -2-2i)/2; conjugated (3, -1-i, -1, -1+i).
+            string output = ExampleRun.Start(typeof(DalraVan.C06GBE));
+            Near(new double[] { 0, 3, 0, 1, -1, -1, 2, -1, 0, 3, -1, 1 }, Flat(Rows(output, "Real      Imag", 4)), 1e-5);
+        }
+
+        [Fact]
+        public void C06FPE_MatchesTheDirectSumForEachSequenceAndRestoresThem()
+        {
+            string output = ExampleRun.Start(typeof(DalraVan.C06FPE));
+            double[][] data = Rows(output, "Original data values", 3);
+            double[][] full = Rows(output, "Fourier transforms in full complex form", 6);
+            for (int j = 0; j < 3; j++)
+            {
+                double[,] z = Dft(data[j]);
+                Near(Enumerable.Range(0, 6).Select(k => z[k, 0]).ToArray(), full[2 * j], 1e-4);
+                Near(Enumerable.Range(0, 6).Select(k => z[k, 1]).ToArray(), full[2 * j + 1], 1e-4);
+                Near(data[j], Rows(output, "restored by inverse transform", 3)[j], 1e-4);
+            }
+        }
+
+        [Fact]
+        public void C06FQE_GivesConstantAndCosineFromSingleTermsAndRestoresThem()
+        {
+            // z0 = sqrt 6 gives 1 everywhere; z1 = z5 = 1 gives (2/sqrt 6) cos(pi j/3).
+            string output = ExampleRun.Start(typeof(DalraVan.C06FQE));
+            double[][] real = Rows(output, "Discrete Fourier transforms (real values)", 2);
+            Near(Enumerable.Repeat(1.0, 6).ToArray(), real[0], 1e-4);
+            Near(Enumerable.Range(0, 6).Select(j => 2 / Math.Sqrt(6) * Math.Cos(Math.PI * j / 3)).ToArray(), real[1], 1e-4);
+            double[][] data = Rows(output, "Original data values", 3), back = Rows(output, "restored by inverse transform", 3);
+            for (int j = 0; j < 3; j++) Near(data[j], back[j], 1e-4);
+        }
+
+        [Fact]
+        public void C06GQE_NegatesTheImaginaryPartsOnly()
+        {
+            string output = ExampleRun.Start(typeof(DalraVan.C06GQE));
+            double[][] before = Rows(output, "Original data written in full complex form", 6);
+            double[][] after = Rows(output, "Conjugated data written in full complex form", 6);
+            // Row 1 is 1 2 3 4 5 in Hermitian storage: z1 = 2 + 5i, z2 = 3 + 4i.
+            Near(new double[] { 1, 2, 3, 3, 2 }, before[0], 1e-4);
+            Near(new double[] { 0, 5, 4, -4, -5 }, before[1], 1e-4);
+            for (int j = 0; j < 6; j++) Near(before[j].Select(v => j % 2 == 0 ? v : -v).ToArray(), after[j], 1e-4);
+        }
+
+        [Fact]
+        public void C09CAE_GivesHaarSumsAndDifferencesAndReconstructs()
+        {
+            // x = 2 4 1 3 5 9 7, half-point extension repeats the last 7: pairs (2,4) (1,3) (5,9) (7,7).
+            string output = ExampleRun.Start(typeof(DalraVan.C09CAE));
+            double r = Math.Sqrt(0.5);
+            Near(new[] { 6 * r, 4 * r, 14 * r, 14 * r }, Rows(output, "Approximation coefficients CA", 1)[0], 1e-4);
+            Near(new[] { -2 * r, -2 * r, -4 * r, 0 }, Rows(output, "Detail coefficients", 1)[0], 1e-4);
+            Near(new double[] { 2, 4, 1, 3, 5, 9, 7 }, Rows(output, "Reconstruction", 1)[0], 1e-4);
+        }
+
+        [Fact]
+        public void C09CCE_KeepsTheEnergyOfThePeriodicDb2TransformAndReconstructs()
+        {
+            string output = ExampleRun.Start(typeof(DalraVan.C09CCE));
+            double[] x = Flat(Rows(output, "Input Data", 2)), c = Flat(Rows(output, "Wavelet coefficients C", 2));
+            Assert.Equal(new double[] { 4, 4, 8 }, Rows(output, "Number of coefficients in each level", 1)[0]);
+            // Orthogonal periodic transform: sum c^2 = sum x^2; each level-2 approximation has taps summing to 1/2 per sample.
+            Assert.InRange(c.Sum(v => v * v), x.Sum(v => v * v) - 0.05, x.Sum(v => v * v) + 0.05);
+            Assert.InRange(c.Take(4).Sum(), x.Sum() / 2 - 1e-3, x.Sum() / 2 + 1e-3);
+            Near(x, Flat(Rows(output, "Reconstruction", 2)), 1e-4);
+        }
+
+        [Fact]
+        public void C05AndC06RejectBadArgumentsWithTheirOwnMessages()
+        {
+            int ifail = 0;
+            string output = ExampleRun.Capture(() => TalteRia.C05.c05zd(3, 2, 1, new double[1], new double[2], new double[2, 1], new double[1], new double[2], new double[2], out ifail));
+            Assert.Equal(1, ifail);
+            Assert.Contains("On entry, mode = 3.", output);
+
+            output = ExampleRun.Capture(() => TalteRia.C06.c06ea(new double[1], 1, out ifail));
+            Assert.Equal(3, ifail);
+            Assert.Contains("On entry, n = 1.\n Constraint: n > 1.", output);
+            output = ExampleRun.Capture(() => TalteRia.C06.c06eb(new double[46], 46, out ifail));
+            Assert.Equal(1, ifail);
+            Assert.Contains("prime factors of n is greater than 19.\n n = 46.", output);
+            output = ExampleRun.Capture(() => TalteRia.C06.c06gs(0, 4, new double[4], new double[4], new double[4], out ifail));
+            Assert.Equal(1, ifail);
+            Assert.Contains("On entry, m = 0.", output);
+        }
+
+        [Fact]
+        public void C06MultipleTransformsCheckInitAndTrig()
+        {
+            int ifail = 0;
+            string output = ExampleRun.Capture(() => TalteRia.C06.c06fp(1, 4, new double[4], "X", new double[8], out ifail));
+            Assert.Equal(3, ifail);
+            Assert.Contains("'X' is an invalid value of init.", output);
+            output = ExampleRun.Capture(() => TalteRia.C06.c06fq(1, 4, new double[4], "Subsequent", new double[8], out ifail));
+            Assert.Equal(4, ifail);
+            Assert.Contains("trig array never initialized", output);
+            double[] trig = new double[8];
+            TalteRia.C06.c06fp(1, 4, new double[4], "Initial", trig, out ifail);
+            output = ExampleRun.Capture(() => TalteRia.C06.c06fp(1, 3, new double[3], "Subsequent", trig, out ifail));
+            Assert.Equal(5, ifail);
+            Assert.Contains("n and trig array incompatible", output);
+        }
+
+        [Fact]
+        public void C09RoutinesRejectBadArgumentsWithTheirOwnMessages()
+        {
+            int ifail = 0;
+            string output = ExampleRun.Capture(() => new TalteRia.C09.C09Communications("Haar", "S", "P", 1, out ifail));
+            Assert.Equal(4, ifail);
+            Assert.Contains("On entry, n = 1.\n Constraint: n >= 2.", output);
+
+            var single = new TalteRia.C09.C09Communications("DB2", "S", "Z", 8, out ifail);
+            output = ExampleRun.Capture(() => TalteRia.C09.c09ca(6, new double[6], new double[5], new double[5], single, out ifail));
+            Assert.Equal(1, ifail);
+            Assert.Contains("n = 6,\n n should be 8.", output);
+            output = ExampleRun.Capture(() => TalteRia.C09.c09cc(8, new double[8], new double[20], new int[4], single, out ifail));
+            Assert.Equal(7, ifail);
+            Assert.Contains("itrans in routine c09aa = 1", output);
+
+            var multi = new TalteRia.C09.C09Communications("Haar", "M", "P", 8, out ifail);
+            output = ExampleRun.Capture(() => TalteRia.C09.c09cc(8, new double[8], new double[7], new int[4], multi, out ifail));
+            Assert.Equal(3, ifail);
+            Assert.Contains("dimension of array c = 7.\n Constraint: dimension of array c >= 8.", output);
+            output = ExampleRun.Capture(() => TalteRia.C09.c09cd(0, new double[8], 8, new double[8], multi, out ifail));
+            Assert.Equal(1, ifail);
+            Assert.Contains("On entry, nwlinv = 0.", output);
+        }
+    }
+}
