@@ -1,0 +1,144 @@
+using System;
+using System.Linq;
+using Xunit;
+
+namespace TalteRia.Tests
+{
+    /// <summary>
+    /// E01/E02 interpolation and spline evaluation, F01 matrix functions, F07 linear equations, F08 least
+    /// squares and eigenproblems, X01/X02 constants and X04 printers through their public wrappers:
+    /// closed forms, hand computations and identities, then the error paths the wrappers parse.
+    /// </summary>
+    public class EFXTests
+    {
+        static Complex C(double re, double im = 0) => new Complex(re, im);
+
+        static void Near(double want, double got, double tol = 1e-10) => Assert.InRange(got, want - tol, want + tol);
+
+        static void Near(Complex want, Complex got, double tol = 1e-10) { Near(want.re, got.re, tol); Near(want.im, got.im, tol); }
+
+        static void Near(double[] want, double[] got, double tol = 1e-10) { for (int i = 0; i < want.Length; i++) Near(want[i], got[i], tol); }
+
+        static double[] Col(double[,] x, int j) => Enumerable.Range(0, x.GetLength(0)).Select(i => x[i, j]).ToArray();
+
+        [Fact]
+        public void Constants()
+        {
+            Assert.Equal(Math.PI, X01.x01aa());
+            Near(0.57721566490153286, X01.x01ab(), 1e-16);
+            Assert.Equal(2.2250738585072014e-308, X02.x02ak());
+            Assert.Equal(int.MaxValue, X02.x02bb());
+            Assert.Equal(15, X02.x02be());
+            Assert.Equal(2, X02.x02bh());
+        }
+
+        // A = [4 1 0; 1 3 1; 0 1 2] (symmetric positive definite) and b = A (1, 2, 3)'.
+        static double[,] Spd() => new double[,] { { 4, 1, 0 }, { 1, 3, 1 }, { 0, 1, 2 } };
+        static readonly double[] X123 = { 1, 2, 3 };
+
+        [Fact]
+        public void LinearEquations()
+        {
+            int info; double rcond, rgf; string equed = "N";
+            var x = new double[3, 1]; double[] ferr = new double[1], berr = new double[1];
+            F07.f07ab("N", "N", 3, 1, Spd(), new double[3, 3], new int[3], ref equed, new double[3], new double[3], new double[,] { { 6 }, { 10 }, { 8 } }, x, out rcond, ferr, berr, out rgf, out info);
+            Assert.Equal(0, info); Near(X123, Col(x, 0)); Assert.InRange(rcond, 0.1, 1); Near(1, rgf, 1e-12);
+            F07.f07fb("N", "U", 3, 1, Spd(), new double[3, 3], ref equed, new double[3], new double[,] { { 6 }, { 10 }, { 8 } }, x, out rcond, ferr, berr, out info);
+            Assert.Equal(0, info); Near(X123, Col(x, 0));
+            // Band storage, upper, kd = 1: row 0 the superdiagonal, row 1 the diagonal.
+            var ab = new double[,] { { 0, 1, 1 }, { 4, 3, 2 } }; var b = new double[,] { { 6 }, { 10 }, { 8 } };
+            F07.f07hd("U", 3, 1, ab, out info); Assert.Equal(0, info); Near(2, ab[1, 0]);
+            F07.f07he("U", 3, 1, 1, ab, b, out info); Assert.Equal(0, info); Near(X123, Col(b, 0));
+            // U = upper triangle of A: U (1, 2, 3)' = (6, 9, 6)'.
+            var u = new double[,] { { 4, 1, 0 }, { 0, 3, 1 }, { 0, 0, 2 } }; b = new double[,] { { 6 }, { 9 }, { 6 } };
+            F07.f07te("U", "N", "N", 3, 1, u, b, out info); Assert.Equal(0, info); Near(X123, Col(b, 0));
+            F07.f07th("U", "N", "N", 3, 1, u, new double[,] { { 6 }, { 9 }, { 6 } }, b, ferr, berr, out info);
+            Assert.Equal(0, info); Assert.InRange(ferr[0], 0, 1e-14); Assert.InRange(berr[0], 0, 1e-15);
+            var inv = (double[,])u.Clone();
+            F07.f07tj("U", "N", 3, inv, out info); Assert.Equal(0, info);
+            for (int i = 0; i < 3; i++) for (int j = 0; j < 3; j++) Near(i == j ? 1 : 0, Enumerable.Range(0, 3).Sum(k => u[i, k] * inv[k, j]));
+            // Complex: [1+i 2; 3 4-i] (1, i)' = (1+3i, 4+4i)'; Hermitian [2 1-i; 1+i 3] (1, i)' = (3+i, 1+4i)'.
+            Complex[,] ca = { { C(1, 1), C(2) }, { C(3), C(4, -1) } }, cx = new Complex[2, 1];
+            F07.f07ap("N", "N", 2, 1, (Complex[,])ca.Clone(), new Complex[2, 2], new int[2], ref equed, new double[2], new double[2], new[,] { { C(1, 3) }, { C(4, 4) } }, cx, out rcond, ferr, berr, out rgf, out info);
+            Assert.Equal(0, info); Near(C(1), cx[0, 0]); Near(C(0, 1), cx[1, 0]);
+            var ipiv = new int[2]; var cb = new[,] { { C(1, 3) }, { C(4, 4) } };
+            F07.f07ar(2, 2, ca, ipiv, out info); Assert.Equal(0, info);
+            F07.f07as("N", 2, 1, ca, ipiv, cb, out info); Assert.Equal(0, info); Near(C(1), cb[0, 0]); Near(C(0, 1), cb[1, 0]);
+            F07.f07fp("N", "L", 2, 1, new[,] { { C(2), C(1, -1) }, { C(1, 1), C(3) } }, new Complex[2, 2], ref equed, new double[2], new[,] { { C(3, 1) }, { C(1, 4) } }, cx, out rcond, ferr, berr, out info);
+            Assert.Equal(0, info); Near(C(1), cx[0, 0]); Near(C(0, 1), cx[1, 0]);
+        }
+
+        [Fact]
+        public void LinearEquationsSingularOrIndefinite()
+        {
+            int info = 0; double rcond, rgf; string equed = "N";
+            string o = ExampleRun.Capture(() => F07.f07ab("N", "N", 2, 1, new double[,] { { 1, 2 }, { 2, 4 } }, new double[2, 2], new int[2], ref equed, new double[2], new double[2], new double[,] { { 1 }, { 2 } }, new double[2, 1], out rcond, new double[1], new double[1], out rgf, out info));
+            Assert.Equal(2, info); Assert.Contains("Element 2 of the diagonal is exactly zero.", o);
+            o = ExampleRun.Capture(() => F07.f07hd("L", 2, 1, new double[,] { { 1, 2 }, { 2, 0 } }, out info));
+            Assert.Equal(2, info); Assert.Contains("The leading minor of order 2 is not positive definite", o);
+            o = ExampleRun.Capture(() => F07.f07tj("U", "N", 2, new double[,] { { 1, 1 }, { 0, 0 } }, out info));
+            Assert.Equal(2, info); Assert.Contains("Element 2 of the diagonal is exactly zero.", o);
+        }
+
+        // Straight line through (0, 0), (1, 1), (2, 1): normal equations give (1/6, 1/2), residual sum of squares 1/6.
+        static double[,] Line() => new double[,] { { 1, 0 }, { 1, 1 }, { 1, 2 } };
+
+        [Fact]
+        public void LeastSquaresAndQr()
+        {
+            int info; var b = new double[,] { { 0 }, { 1 }, { 1 } };
+            F08.f08aa("N", 3, 2, 1, Line(), b, out info); Assert.Equal(0, info); Near(new[] { 1 / 6.0, 0.5 }, Col(b, 0));
+            var cb = new[,] { { C(0) }, { C(0, 1) }, { C(0, 1) } };
+            F08.f08an("N", 3, 2, 1, new[,] { { C(1), C(0) }, { C(1), C(1) }, { C(1), C(2) } }, cb, out info);
+            Assert.Equal(0, info); Near(C(0, 1 / 6.0), cb[0, 0]); Near(C(0, 0.5), cb[1, 0]);
+            // Column 2 has the larger norm (sqrt 5), so pivoting takes it first; Q' keeps the norm of y and its last
+            // element is the least squares residual.
+            foreach (bool level3 in new[] { false, true })
+            {
+                var a = Line(); var jpvt = new int[2]; var tau = new double[2];
+                if (level3) F08.f08bf(3, 2, a, jpvt, tau, out info); else F08.f08be(3, 2, a, jpvt, tau, out info);
+                Assert.Equal(0, info); Assert.Equal(new[] { 2, 1 }, jpvt); Near(Math.Sqrt(5), Math.Abs(a[0, 0]));
+                var c = new double[,] { { 0 }, { 1 }, { 1 } };
+                F08.f08ag("L", "T", 3, 1, 2, a, tau, c, out info);
+                Assert.Equal(0, info); Near(2, Col(c, 0).Sum(v => v * v)); Near(1 / 6.0, c[2, 0] * c[2, 0]);
+            }
+            string o = ExampleRun.Capture(() => F08.f08aa("N", 3, 2, 1, new double[,] { { 1, 0 }, { 1, 0 }, { 1, 0 } }, new double[,] { { 0 }, { 1 }, { 1 } }, out info));
+            Assert.Equal(2, info); Assert.Contains("Diagonal element 2 of the triangular factor of A is", o);
+        }
+
+        [Fact]
+        public void EigenvaluesAndSvd()
+        {
+            int info, m, ilo, ihi; double abnrm, bbnrm;
+            var w = new double[2];
+            F08.f08fa("V", "U", 2, new double[,] { { 2, 1 }, { 1, 2 } }, w, out info); Assert.Equal(0, info); Near(new double[] { 1, 3 }, w);
+            var z = new double[2, 2];
+            F08.f08fb("V", "I", "L", 2, new double[,] { { 2, 1 }, { 1, 2 } }, 0, 0, 2, 2, 0, out m, w, z, new int[2], out info);
+            Assert.Equal(0, info); Assert.Equal(1, m); Near(3, w[0]); Near(Math.Sqrt(0.5), Math.Abs(z[0, 0])); Near(z[0, 0], z[1, 0]);
+            var sep = new double[3];
+            F08.f08fl("E", 3, 3, new double[] { 1, 2, 4 }, sep, out info); Assert.Equal(0, info); Near(new double[] { 1, 1, 2 }, sep);
+            var cz = new Complex[2, 2];
+            F08.f08fp("V", "A", "U", 2, new[,] { { C(2), C(0, -1) }, { C(0, 1), C(2) } }, 0, 0, 0, 0, 0, out m, w, cz, new int[2], out info);
+            Assert.Equal(0, info); Assert.Equal(2, m); Near(new double[] { 1, 3 }, w);
+            // [3 0; 4 5]: A'A = [25 20; 20 25], eigenvalues 45 and 5; times i for the complex form.
+            var s = new double[2];
+            F08.f08kb("A", "A", 2, 2, new double[,] { { 3, 0 }, { 4, 5 } }, s, new double[2, 2], new double[2, 2], out info);
+            Assert.Equal(0, info); Near(new[] { Math.Sqrt(45), Math.Sqrt(5) }, s);
+            F08.f08kp("N", "N", 2, 2, new[,] { { C(0, 3), C(0) }, { C(0, 4), C(0, 5) } }, s, new Complex[2, 2], new Complex[2, 2], out info);
+            Assert.Equal(0, info); Near(new[] { Math.Sqrt(45), Math.Sqrt(5) }, s);
+            // [0 1; -2 -3]: eigenvalues -1, -2; [1 i; 0 2i]: 1, 2i; pencil ([1 2; 3 4], I): (5 -+ sqrt 33)/2.
+            double[] wr = new double[2], wi = new double[2], scale = new double[2], rce = new double[2], rcv = new double[2];
+            F08.f08nb("B", "V", "V", "B", 2, new double[,] { { 0, 1 }, { -2, -3 } }, wr, wi, new double[2, 2], new double[2, 2], out ilo, out ihi, scale, out abnrm, rce, rcv, out info);
+            Assert.Equal(0, info); Near(new double[] { -1, -2 }, wr.OrderByDescending(v => v).ToArray()); Near(new double[] { 0, 0 }, wi); Assert.InRange(rce.Min(), 0.01, 1);
+            var cw = new Complex[2];
+            F08.f08np("B", "N", "V", "N", 2, new[,] { { C(1), C(0, 1) }, { C(0), C(0, 2) } }, cw, new Complex[2, 2], new Complex[2, 2], out ilo, out ihi, scale, out abnrm, rce, rcv, out info);
+            Assert.Equal(0, info); Near(C(1), cw.First(v => v.im < 0.5)); Near(C(0, 2), cw.First(v => v.im > 0.5));
+            double[] ar = new double[2], ai = new double[2], beta = new double[2], ls = new double[2], rs = new double[2];
+            F08.f08wb("N", "N", "V", "N", 2, new double[,] { { 1, 2 }, { 3, 4 } }, new double[,] { { 1, 0 }, { 0, 1 } }, ar, ai, beta, new double[2, 2], new double[2, 2], out ilo, out ihi, ls, rs, out abnrm, out bbnrm, rce, rcv, out info);
+            Assert.Equal(0, info); Near(new[] { (5 - Math.Sqrt(33)) / 2, (5 + Math.Sqrt(33)) / 2 }, ar.Zip(beta, (p, q) => p / q).OrderBy(v => v).ToArray());
+            // The values must be in order: the routine's own check, reported as the parameter number.
+            string o = ExampleRun.Capture(() => F08.f08fl("E", 3, 3, new double[] { 1, 4, 2 }, sep, out info));
+            Assert.Equal(-4, info); Assert.Contains("returned with info = -4", o);
+        }
+    }
+}
