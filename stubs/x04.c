@@ -1,4 +1,4 @@
-/* Stand-in for the native library's X04 matrix printers (X04CAFT, X04CBFT, X04CCFT, X04DBFT), printing through print_rec. */
+/* Stand-in for the native library's X04 matrix printers (X04CAFT, X04CBFT, X04CCFT, X04CEFT, X04DAFT, X04DBFT), printing through print_rec. */
 #include "stub.h"
 #include <ctype.h>
 #include <math.h>
@@ -10,12 +10,14 @@
 
 /* What to print and how: shape ('G' full, 'U'/'L' triangle, packed or not), diagonal ('N' as stored,
    'U' unit, 'B' left blank), element width (1 real, 2 complex) and complex layout ('B' bracketed
-   (re,im), 'D' re im side by side, 'A' real part above imaginary part), edit descriptor. */
+   (re,im), 'D' re im side by side, 'A' real part above imaginary part), edit descriptor; band
+   storage (kl sub- and ku superdiagonals, column j of the band in column j of a). */
 typedef struct {
     int sorder, m, n, lda, w, packed;
     char shape, diag, use, conv;
     int width, prec;
     const double *a;
+    int band, kl, ku;
 } mat_t;
 
 static char up(char c) { return (char)toupper((unsigned char)c); }
@@ -28,7 +30,9 @@ static const double *elem(const mat_t *t, int i, int j)
         char u = t->shape;
         if (t->sorder == 2) { int s = i; i = j; j = s; u = u == 'U' ? 'L' : 'U'; }
         k = u == 'U' ? i + (long)j * (j + 1) / 2 : i + (long)j * (2 * t->n - j - 1) / 2;
-    } else
+    } else if (t->band)
+        k = t->sorder == 2 ? (long)(t->ku + i - j) * t->lda + j : t->ku + i - j + (long)j * t->lda;
+    else
         k = t->sorder == 2 ? (long)i * t->lda + j : i + (long)j * t->lda;
     return t->a + k * t->w;
 }
@@ -37,6 +41,7 @@ static int shown(const mat_t *t, int i, int j)
 {
     if (t->shape == 'U' && i > j) return 0;
     if (t->shape == 'L' && i < j) return 0;
+    if (t->band && (i - j > t->kl || j - i > t->ku)) return 0;
     return !(i == j && t->diag == 'B' && t->shape != 'G');
 }
 
@@ -196,16 +201,50 @@ static void form_token(char *out, const char *form, int64_t len)
     out[k] = 0;
 }
 
+/* Prints in a format chosen from the values, rows and columns labelled 1, 2, ...; with matrix given,
+   checks the shape first. */
+static void print_easy(print_rec_t pr, print_rech_t prh, mat_t *t, char *matrix, char *diag, char *title,
+                       int64_t title_len, char *errbuf, int64_t errbuf_len, int *ifail)
+{
+    if (matrix && check_shape(t, matrix, diag, errbuf, errbuf_len, ifail)) return;
+    auto_form(t);
+    print_mat(pr, prh, t, title, title_len, 'I', NULL, 0, 'I', NULL, 0, 80, 0);
+    *ifail = 0;
+}
+
 void X04CAFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, char *matrix, char *diag, int *m, int *n,
              double *a, int *lda, char *title, int *nout, char *errbuf, int *ifail,
              int64_t matrix_len, int64_t diag_len, int64_t title_len, int64_t errbuf_len)
 {
     mat_t t = {*sorder, *m, *n, *lda, 1, 0};
     t.a = a;
-    if (check_shape(&t, matrix, diag, errbuf, errbuf_len, ifail)) return;
-    auto_form(&t);
-    print_mat(print_rec, print_rech, &t, title, title_len, 'I', NULL, 0, 'I', NULL, 0, 80, 0);
-    *ifail = 0;
+    print_easy(print_rec, print_rech, &t, matrix, diag, title, title_len, errbuf, errbuf_len, ifail);
+}
+
+/* Complex general or triangular matrix in a format chosen from its values, (re,im) bracketed. */
+void X04DAFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, char *matrix, char *diag, int *m, int *n,
+             double *a, int *lda, char *title, int *nout, char *errbuf, int *ifail,
+             int64_t matrix_len, int64_t diag_len, int64_t title_len, int64_t errbuf_len)
+{
+    mat_t t = {*sorder, *m, *n, *lda, 2, 0};
+    t.a = a;
+    t.use = 'B';
+    print_easy(print_rec, print_rech, &t, matrix, diag, title, title_len, errbuf, errbuf_len, ifail);
+}
+
+/* Real m by n band matrix with kl sub- and ku superdiagonals; places outside the band are left blank. */
+void X04CEFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, int *m, int *n, int *kl, int *ku, double *a,
+             int *lda, char *title, char *errbuf, int *ifail, int64_t title_len, int64_t errbuf_len)
+{
+    mat_t t = {*sorder, *m, *n, *lda, 1, 0};
+    t.a = a;
+    t.shape = 'G';
+    t.diag = 'N';
+    t.band = 1; t.kl = *kl; t.ku = *ku;
+    if (*kl < 0) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d", *kl); return; }
+    if (*ku < 0) { stub_err(errbuf, errbuf_len, ifail, 2, 99998, "%d", *ku); return; }
+    if (*sorder != 2 && *lda < *kl + *ku + 1) { stub_err(errbuf, errbuf_len, ifail, 3, 99997, "%d %d %d", *lda, *kl, *ku); return; }
+    print_easy(print_rec, print_rech, &t, NULL, NULL, title, title_len, errbuf, errbuf_len, ifail);
 }
 
 /* Checks of the format, labels and line width shared by X04CB and X04DB; codes[] are the ifail
@@ -278,7 +317,5 @@ void X04CCFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, char *
     t.diag = up(*diag) == 'U' ? 'B' : 'N';
     if (t.shape != 'U' && t.shape != 'L') { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%c", *uplo); return; }
     if (up(*diag) != 'U' && up(*diag) != 'N') { stub_err(errbuf, errbuf_len, ifail, 2, 99998, "%c", *diag); return; }
-    auto_form(&t);
-    print_mat(print_rec, print_rech, &t, title, title_len, 'I', NULL, 0, 'I', NULL, 0, 80, 0);
-    *ifail = 0;
+    print_easy(print_rec, print_rech, &t, NULL, NULL, title, title_len, errbuf, errbuf_len, ifail);
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace TalteRia.Tests
@@ -139,6 +141,28 @@ namespace TalteRia.Tests
             // The values must be in order: the routine's own check, reported as the parameter number.
             string o = ExampleRun.Capture(() => F08.f08fl("E", 3, 3, new double[] { 1, 4, 2 }, sep, out info));
             Assert.Equal(-4, info); Assert.Contains("returned with info = -4", o);
+        }
+
+        static double[][] NumberLines(string s) => s.Split('\n').Where(l => Regex.IsMatch(l, @"^\s*-?\d")).Select(l =>
+            Regex.Matches(l, @"-?\d+(\.\d+)?").Cast<Match>().Select(m => double.Parse(m.Value, CultureInfo.InvariantCulture)).ToArray()).ToArray();
+
+        [Fact]
+        public void MatrixPrinting()
+        {
+            int ifail = 1;
+            // 3 by 4 band matrix, kl = ku = 1, A(i,j) = 10 i + j; band row 0 holds the superdiagonal, 1 the diagonal, 2 the subdiagonal.
+            string o = ExampleRun.Capture(() => X04.x04ce(3, 4, 1, 1, new double[,] { { 0, 12, 23, 34 }, { 11, 22, 33, 0 }, { 21, 32, 0, 0 } }, "Band", out ifail));
+            Assert.Equal(0, ifail); Assert.Contains("Band", o);
+            Assert.Equal(new[] { new double[] { 1, 2, 3, 4 }, new double[] { 1, 11, 12 }, new double[] { 2, 21, 22, 23 }, new double[] { 3, 32, 33, 34 } }, NumberLines(o));
+            o = ExampleRun.Capture(() => X04.x04da("G", "N", 2, 2, new[,] { { C(1, 2), C(3, -1) }, { C(0.5), C(0, 4) } }, "Complex", out ifail));
+            Assert.Equal(0, ifail);
+            Assert.Equal(new[] { new double[] { 1, 2 }, new double[] { 1, 1, 2, 3, -1 }, new double[] { 2, 0.5, 0, 0, 4 } }, NumberLines(o));
+            o = ExampleRun.Capture(() => X04.x04da("U", "U", 2, 2, new[,] { { C(7, 7), C(3, -1) }, { C(9), C(9) } }, "Unit", out ifail));
+            Assert.Equal(new[] { new double[] { 1, 2 }, new double[] { 1, 1, 0, 3, -1 }, new double[] { 2, 1, 0 } }, NumberLines(o));
+            o = ExampleRun.Capture(() => X04.x04ce(3, 3, -1, 1, new double[1, 3], "", out ifail));
+            Assert.Equal(1, ifail); Assert.Contains("On entry, kl = -1.", o);
+            o = ExampleRun.Capture(() => X04.x04da("X", "N", 1, 1, new Complex[1, 1], "", out ifail));
+            Assert.Equal(1, ifail); Assert.Contains("On entry, matrix is not valid: matrix = 'X'.", o);
         }
     }
 }
