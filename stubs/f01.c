@@ -1,6 +1,14 @@
-/* Stand-in for the native library's F01V storage conversions (full, packed, rectangular full packed; real and complex). */
+/* Stand-in for the native library's F01 matrix functions (exp and f of symmetric, Hermitian and complex general
+   matrices, through LAPACKE and BLAS) and F01V storage conversions (full, packed, rectangular full packed). */
 #include "stub.h"
 #include <ctype.h>
+#include <math.h>
+#include <stdlib.h>
+#include <string.h>
+#include <cblas.h>
+#include <lapacke.h>
+
+typedef lapack_complex_double zd;
 
 /* Elements are w doubles wide: w = 1 real, w = 2 complex (re, im). */
 
@@ -112,3 +120,111 @@ void F01VLFT(int *cv, int *sorder, char *transr, char *uplo, int *n, double *arf
 void F01VMFT(int *cv, int *sorder, char *transr, char *uplo, int *n, double *arf, double *ap, int *info,
              int64_t transr_len, int64_t uplo_len)
 { conv(2, *sorder, transr, uplo, n, 1, RFP, arf, PACKED, ap, 0, info); }
+
+void F01VAFT(int *cv, int *sorder, char *uplo, int *n, double *a, int *lda, double *ap, int *info, int64_t uplo_len)
+{ conv(1, *sorder, NULL, uplo, n, 0, FULL, a, PACKED, ap, *lda, info); }
+
+void F01VBFT(int *cv, int *sorder, char *uplo, int *n, double *a, int *lda, double *ap, int *info, int64_t uplo_len)
+{ conv(2, *sorder, NULL, uplo, n, 0, FULL, a, PACKED, ap, *lda, info); }
+
+/* The wrappers' helper for f: called with the user's delegate, then iflag, n, x, fx, iuser, ruser. */
+typedef void (*f01_fh_t)(void *f, int *iflag, int *n, double *x, double *fx, int *iuser, double *ruser);
+
+/* f(A) = V diag(f(lambda)) V^H for A symmetric (w = 1) or Hermitian (w = 2), only the uplo triangle read;
+   f is the user's function through its helper, or exp when fh is NULL. With sorder 2 (row-major) the
+   column-major view of the array is A' (= conj(A) when Hermitian): its other triangle, and f of it is
+   f(A)', which is f(A) read row by row. uval: whether the uplo error names the value. */
+static void spectral(int w, int sorder, char *uplo, int *n, double *a, int *lda, void *f, f01_fh_t fh, int *iuser,
+                     double *ruser, int *iflag, char *errbuf, int64_t errbuf_len, int *ifail, int uval)
+{
+    char u = (char)toupper((unsigned char)*uplo);
+    int nn = *n, info;
+    if (iflag) *iflag = 0;
+    if (u != 'U' && u != 'L') { stub_err(errbuf, errbuf_len, ifail, -1, 1011, uval ? "%c" : NULL, *uplo); return; }
+    if (nn < 0) { stub_err(errbuf, errbuf_len, ifail, -2, 1012, "%d", nn); return; }
+    if (*lda < (nn > 1 ? nn : 1)) { stub_err(errbuf, errbuf_len, ifail, -4, 1014, "%d %d", *lda, nn); return; }
+    *ifail = 0;
+    if (nn == 0) return;
+    if (sorder == 2) u = u == 'U' ? 'L' : 'U';
+    size_t sz = (size_t)w * nn * nn;
+    double *v = malloc(sizeof(double) * (2 * sz + 2 * nn)), *t = v + sz, *ev = t + sz, *fv = ev + nn;
+    if (!v) { stub_err(errbuf, errbuf_len, ifail, -999, 9999, NULL); return; }
+    for (int j = 0; j < nn; j++) memcpy(v + (size_t)w * j * nn, a + (size_t)w * j * *lda, sizeof(double) * w * nn);
+    info = w == 1 ? LAPACKE_dsyev(LAPACK_COL_MAJOR, 'V', u, nn, v, nn, ev)
+                  : LAPACKE_zheev(LAPACK_COL_MAJOR, 'V', u, nn, (zd *)v, nn, ev);
+    if (info < 0) stub_err(errbuf, errbuf_len, ifail, -3, 1210, NULL);
+    else if (info > 0) stub_err(errbuf, errbuf_len, ifail, info, 1000, NULL);
+    else if (fh) {
+        fh(f, iflag, n, ev, fv, iuser, ruser);
+        if (*iflag) stub_err(errbuf, errbuf_len, ifail, -6, 1006, NULL);
+    } else
+        for (int i = 0; i < nn; i++) fv[i] = exp(ev[i]);
+    if (!*ifail) {
+        for (size_t k = 0; k < sz; k++) t[k] = v[k] * fv[k / ((size_t)w * nn)];
+        zd one = 1, zero = 0;
+        if (w == 1) cblas_dgemm(CblasColMajor, CblasNoTrans, CblasTrans, nn, nn, nn, 1, t, nn, v, nn, 0, a, *lda);
+        else cblas_zgemm(CblasColMajor, CblasNoTrans, CblasConjTrans, nn, nn, nn, &one, t, nn, v, nn, &zero, a, *lda);
+    }
+    free(v);
+}
+
+void F01EDFT(int *sorder, char *uplo, int *n, double *a, int *lda, char *errbuf, int *ifail, int64_t uplo_len,
+             int64_t errbuf_len)
+{ spectral(1, *sorder, uplo, n, a, lda, NULL, NULL, NULL, NULL, NULL, errbuf, errbuf_len, ifail, 1); }
+
+void F01EFFT(int *sorder, char *uplo, int *n, double *a, int *lda, void *f, f01_fh_t fh, int *iuser, double *ruser,
+             int *iflag, char *errbuf, int *ifail, int64_t uplo_len, int64_t errbuf_len)
+{ spectral(1, *sorder, uplo, n, a, lda, f, fh, iuser, ruser, iflag, errbuf, errbuf_len, ifail, 1); }
+
+void F01FDFT(int *sorder, char *uplo, int *n, double *a, int *lda, char *errbuf, int *ifail, int64_t uplo_len,
+             int64_t errbuf_len)
+{ spectral(2, *sorder, uplo, n, a, lda, NULL, NULL, NULL, NULL, NULL, errbuf, errbuf_len, ifail, 0); }
+
+void F01FFFT(int *sorder, char *uplo, int *n, double *a, int *lda, void *f, f01_fh_t fh, int *iuser, double *ruser,
+             int *iflag, char *errbuf, int *ifail, int64_t uplo_len, int64_t errbuf_len)
+{ spectral(2, *sorder, uplo, n, a, lda, f, fh, iuser, ruser, iflag, errbuf, errbuf_len, ifail, 1); }
+
+/* exp(A), A complex general: the (6,6) Pade approximant r(B) = D(B)^-1 N(B), N(B) = sum c_k B^k,
+   D(B) = N(-B), c_k = (12-k)! 6! / (12! k! (6-k)!), of B = A / 2^s with ||B||_1 <= 1/2, squared s times.
+   With sorder 2 the column-major view is A', and exp(A') = exp(A)'. */
+void F01FCFT(int *sorder, int *n, zd *a, int *lda, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    int nn = *n, q = 6, s = 0;
+    if (nn < 0) { stub_err(errbuf, errbuf_len, ifail, -1, 1012, "%d", nn); return; }
+    if (*lda < (nn > 1 ? nn : 1)) { stub_err(errbuf, errbuf_len, ifail, -3, 1014, "%d %d", *lda, nn); return; }
+    *ifail = 0;
+    if (nn == 0) return;
+    size_t sz = (size_t)nn * nn;
+    zd *b = malloc(sizeof(zd) * 5 * sz), *x = b + sz, *t = x + sz, *num = t + sz, *den = num + sz, one = 1, zero = 0;
+    int *ipiv = malloc(sizeof(int) * nn);
+    if (!b || !ipiv) { free(b); free(ipiv); stub_err(errbuf, errbuf_len, ifail, -999, 9999, NULL); return; }
+    double norm = 0, c = 1;
+    for (int j = 0; j < nn; j++) {
+        double cs = 0;
+        for (int i = 0; i < nn; i++) cs += cabs(a[i + (size_t)j * *lda]);
+        if (cs > norm) norm = cs;
+    }
+    while (norm > 0.5) { norm /= 2; s++; }
+    for (int j = 0; j < nn; j++)
+        for (int i = 0; i < nn; i++) {
+            size_t k = i + (size_t)j * nn;
+            b[k] = ldexp(1.0, -s) * a[i + (size_t)j * *lda];
+            x[k] = num[k] = den[k] = i == j;
+        }
+    for (int k = 1; k <= q; k++) {
+        c *= (double)(q - k + 1) / (k * (2 * q - k + 1));
+        cblas_zgemm(CblasColMajor, CblasNoTrans, CblasNoTrans, nn, nn, nn, &one, b, nn, x, nn, &zero, t, nn);
+        memcpy(x, t, sizeof(zd) * sz);
+        for (size_t e = 0; e < sz; e++) { num[e] += c * x[e]; den[e] += (k % 2 ? -c : c) * x[e]; }
+    }
+    if (LAPACKE_zgesv(LAPACK_COL_MAJOR, nn, nn, den, nn, ipiv, num, nn) > 0)
+        stub_err(errbuf, errbuf_len, ifail, 1, 1001, NULL);
+    else {
+        for (; s > 0; s--) {
+            cblas_zgemm(CblasColMajor, CblasNoTrans, CblasNoTrans, nn, nn, nn, &one, num, nn, num, nn, &zero, t, nn);
+            memcpy(num, t, sizeof(zd) * sz);
+        }
+        for (int j = 0; j < nn; j++) memcpy(a + (size_t)j * *lda, num + (size_t)j * nn, sizeof(zd) * nn);
+    }
+    free(b); free(ipiv);
+}

@@ -164,5 +164,50 @@ namespace TalteRia.Tests
             o = ExampleRun.Capture(() => X04.x04da("X", "N", 1, 1, new Complex[1, 1], "", out ifail));
             Assert.Equal(1, ifail); Assert.Contains("On entry, matrix is not valid: matrix = 'X'.", o);
         }
+
+        [Fact]
+        public void MatrixFunctions()
+        {
+            int ifail, iflag; double e3 = Math.Exp(3), em1 = Math.Exp(-1);
+            // [1 2; 2 1] has eigenvalues 3 and -1 on (1, 1) and (1, -1): exp(A) = [p q; q p], p, q = (e^3 +- e^-1) / 2.
+            var a = new double[,] { { 1, 2 }, { 2, 1 } };
+            F01.f01ed("U", 2, a, out ifail); Assert.Equal(0, ifail);
+            Near(new[] { (e3 + em1) / 2, (e3 - em1) / 2 }, Col(a, 0), 1e-12); Near((e3 + em1) / 2, a[1, 1], 1e-12);
+            a = new double[,] { { 1, 0 }, { 2, 1 } };
+            F01.f01ef("L", 2, a, (ref int fl, int n, double[] x, double[] fx) => { for (int k = 0; k < n; k++) fx[k] = x[k] * x[k]; }, out iflag, out ifail);
+            Assert.Equal(0, ifail); Near(new double[] { 5, 4 }, Col(a, 0)); Near(new double[] { 4, 5 }, Col(a, 1));
+            // [2 -i; i 2] = 2I + S with S^2 = I: exp = e^2 (cosh 1 I + sinh 1 S), square = 5I + 4S.
+            double ch = Math.Exp(2) * Math.Cosh(1), sh = Math.Exp(2) * Math.Sinh(1);
+            var h = new[,] { { C(2), C(0, -1) }, { C(0, 1), C(2) } };
+            F01.f01fd("L", 2, h, out ifail); Assert.Equal(0, ifail);
+            Near(C(ch), h[0, 0], 1e-12); Near(C(0, -sh), h[0, 1], 1e-12); Near(C(0, sh), h[1, 0], 1e-12); Near(C(ch), h[1, 1], 1e-12);
+            h = new[,] { { C(2), C(0, -1) }, { C(0), C(2) } };
+            F01.f01ff("U", 2, h, (ref int fl, int n, double[] x, double[] fx) => { for (int k = 0; k < n; k++) fx[k] = x[k] * x[k]; }, out iflag, out ifail);
+            Assert.Equal(0, ifail); Near(C(5), h[0, 0]); Near(C(0, -4), h[0, 1]); Near(C(0, 4), h[1, 0]); Near(C(5), h[1, 1]);
+            // Jordan block [2i 3; 0 2i]: exp = e^2i [1 3; 0 1].
+            var g = new[,] { { C(0, 2), C(3) }, { C(0), C(0, 2) } }; var e2i = C(Math.Cos(2), Math.Sin(2));
+            F01.f01fc(2, g, out ifail); Assert.Equal(0, ifail);
+            Near(e2i, g[0, 0], 1e-13); Near(3 * e2i, g[0, 1], 1e-13); Near(C(0), g[1, 0], 1e-13); Near(e2i, g[1, 1], 1e-13);
+            // Triangles to packed storage, column by column.
+            var ap = new double[6]; var full = new double[,] { { 11, 12, 13 }, { 21, 22, 23 }, { 31, 32, 33 } };
+            F01.f01va("U", 3, full, ap, out int info); Assert.Equal(0, info); Assert.Equal(new double[] { 11, 12, 22, 13, 23, 33 }, ap);
+            var cp = new Complex[3];
+            F01.f01vb("L", 2, new[,] { { C(1, 1), C(9) }, { C(2, -1), C(3) } }, cp, out info); Assert.Equal(0, info);
+            Assert.Equal(new[] { C(1, 1), C(2, -1), C(3) }, cp);
+        }
+
+        [Fact]
+        public void MatrixFunctionErrors()
+        {
+            int ifail = 0, iflag = 0, info = 0;
+            string o = ExampleRun.Capture(() => F01.f01ed("X", 2, new double[2, 2], out ifail));
+            Assert.Equal(-1, ifail); Assert.Contains("On entry, uplo = 'X'.", o);
+            o = ExampleRun.Capture(() => F01.f01ef("U", 3, new double[2, 2], (ref int fl, int n, double[] x, double[] fx) => { }, out iflag, out ifail));
+            Assert.Equal(-4, ifail); Assert.Contains("first dimension of array a = 2 and n = 3", o);
+            o = ExampleRun.Capture(() => F01.f01ff("U", 2, new Complex[2, 2], (ref int fl, int n, double[] x, double[] fx) => { fl = 7; }, out iflag, out ifail));
+            Assert.Equal(-6, ifail); Assert.Equal(7, iflag); Assert.Contains("iflag was set to a nonzero value in f.", o);
+            o = ExampleRun.Capture(() => F01.f01va("X", 2, new double[2, 2], new double[3], out info));
+            Assert.Equal(-1, info); Assert.Contains("returned with info = -1", o);
+        }
     }
 }
