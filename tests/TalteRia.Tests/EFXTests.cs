@@ -209,5 +209,56 @@ namespace TalteRia.Tests
             o = ExampleRun.Capture(() => F01.f01va("X", 2, new double[2, 2], new double[3], out info));
             Assert.Equal(-1, info); Assert.Contains("returned with info = -1", o);
         }
+
+        // Cubic and bicubic polynomials lie in the spline spaces, so the interpolating splines reproduce them.
+        [Fact]
+        public void SplineInterpolationAndEvaluation()
+        {
+            int ifail; double v;
+            double[] x = { 0, 1, 2, 3, 4, 5 }, lamda = new double[10], c = new double[10];
+            E01.e01ba(6, x, x.Select(t => t * t * t - t).ToArray(), lamda, c, out ifail); Assert.Equal(0, ifail);
+            Assert.Equal(new double[] { 0, 0, 0, 0, 2, 3, 5, 5, 5, 5 }, lamda);
+            foreach (double t in new[] { 0, 0.5, 2.5, 4.9, 5 }) { E02.e02bb(10, lamda, c, t, out v, out ifail); Assert.Equal(0, ifail); Near(t * t * t - t, v, 1e-12); }
+            Func<double, double, double> f = (p, q) => p * p * p * q * q - 2 * p * q + q * q * q;
+            double[] gx = { 0, 1, 2, 3, 4 }, gy = { -1, 0, 0.5, 2 }, lam = new double[9], mu = new double[8], cc = new double[20];
+            var grid = gy.SelectMany(q => gx.Select(p => f(p, q))).ToArray();
+            E01.e01da(5, 4, gx, gy, grid, out int px, out int py, lam, mu, cc, out ifail); Assert.Equal(0, ifail); Assert.Equal(9, px); Assert.Equal(8, py);
+            double[] sx = { 0.3, 2.5, 4 }, sy = { -1, 1.7, 0.25 }, ff = new double[3];
+            E02.e02de(3, px, py, sx, sy, lam, mu, cc, ff, out ifail); Assert.Equal(0, ifail);
+            Near(sx.Zip(sy, f).ToArray(), ff, 1e-11);
+            double[] mx = { 0.5, 1, 3.5 }, my = { -0.5, 1.5 }, mesh = new double[6];
+            E02.e02df(3, 2, px, py, mx, my, lam, mu, cc, mesh, out ifail); Assert.Equal(0, ifail);
+            Near(my.SelectMany(q => mx.Select(p => f(p, q))).ToArray(), mesh, 1e-11);
+            // Monotone Hermite: linear data stay linear; a flat step keeps zero derivatives and stays flat.
+            double[] hx = { 0, 1, 2, 3, 4 }, hf = { 0, 1, 1, 1, 3 }, d = new double[5], pf = new double[3];
+            E01.e01be(5, hx, hf, d, out ifail); Assert.Equal(0, ifail); Near(new double[] { 0, 0, 0 }, d.Skip(1).Take(3).ToArray());
+            E01.e01bf(5, hx, hf, d, 3, new[] { 0.5, 1.5, 2.5 }, pf, out ifail); Assert.Equal(0, ifail);
+            Assert.InRange(pf[0], 0, 1); Near(new double[] { 1, 1 }, pf.Skip(1).ToArray());
+            double[] lf = hx.Select(t => 2 * t + 1).ToArray();
+            E01.e01be(5, hx, lf, d, out ifail); Near(new double[] { 2, 2, 2, 2, 2 }, d);
+            string o = ExampleRun.Capture(() => E01.e01bf(5, hx, lf, d, 2, new[] { 3.25, 5 }, pf, out ifail));
+            Assert.Equal(4, ifail); Near(new[] { 7.5, 11 }, pf); Assert.Contains("Values at these points are unreliable", o);
+        }
+
+        [Fact]
+        public void SplineErrors()
+        {
+            int ifail = 0; double v = 0;
+            string o = ExampleRun.Capture(() => E01.e01ba(3, new double[] { 0, 1, 2 }, new double[3], new double[7], new double[7], out ifail));
+            Assert.Equal(1, ifail); Assert.Contains("On entry, m = 3.", o);
+            o = ExampleRun.Capture(() => E01.e01ba(4, new double[] { 0, 1, 1, 2 }, new double[4], new double[8], new double[8], out ifail));
+            Assert.Equal(2, ifail); Assert.Contains("On entry, I_vardef = 3, x[(I_vardef)-1] = 1", o);
+            o = ExampleRun.Capture(() => E01.e01be(3, new double[] { 0, 2, 1 }, new double[3], new double[3], out ifail));
+            Assert.Equal(2, ifail); Assert.Contains("On entry, r = 3, x[(r - 1)-1] = 2", o);
+            o = ExampleRun.Capture(() => E01.e01da(3, 4, new double[3], new double[4], new double[12], out int px, out int py, new double[7], new double[8], new double[12], out ifail));
+            Assert.Equal(1, ifail); Assert.Contains("On entry, mx = 3.", o);
+            double[] knots = { 0, 0, 0, 0, 1, 1, 1, 1 };
+            o = ExampleRun.Capture(() => E02.e02bb(8, knots, new double[4], 1.5, out v, out ifail));
+            Assert.Equal(1, ifail); Assert.Contains("On entry, x = 1.5, ncap7 = 8", o);
+            o = ExampleRun.Capture(() => E02.e02de(2, 8, 8, new[] { 0.5, 2 }, new[] { 0.5, 0.5 }, knots, knots, new double[16], new double[2], out ifail));
+            Assert.Equal(3, ifail); Assert.Contains("K_vardef = 2, x[(K_vardef)-1] = 2", o);
+            o = ExampleRun.Capture(() => E02.e02df(1, 1, 7, 8, new[] { 0.5 }, new[] { 0.5 }, knots, knots, new double[16], new double[1], out ifail));
+            Assert.Equal(1, ifail); Assert.Contains("On entry, px = 7.", o);
+        }
     }
 }
