@@ -123,15 +123,17 @@ namespace TalteRia.Tests
             F08.f08fp("V", "A", "U", 2, new[,] { { C(2), C(0, -1) }, { C(0, 1), C(2) } }, 0, 0, 0, 0, 0, out m, w, cz, new int[2], out info);
             Assert.Equal(0, info); Assert.Equal(2, m); Near(new double[] { 1, 3 }, w);
             // [3 0; 4 5]: A'A = [25 20; 20 25], eigenvalues 45 and 5; times i for the complex form.
-            var s = new double[2];
-            F08.f08kb("A", "A", 2, 2, new double[,] { { 3, 0 }, { 4, 5 } }, s, new double[2, 2], new double[2, 2], out info);
+            double[] s = new double[2]; double[,] u = new double[2, 2], vt = new double[2, 2], vr = new double[2, 2];
+            F08.f08kb("A", "A", 2, 2, new double[,] { { 3, 0 }, { 4, 5 } }, s, u, vt, out info);
             Assert.Equal(0, info); Near(new[] { Math.Sqrt(45), Math.Sqrt(5) }, s);
+            Near(new double[] { 3, 0, 4, 5 }, new[] { 0, 1, 2, 3 }.Select(k => u[k / 2, 0] * s[0] * vt[0, k % 2] + u[k / 2, 1] * s[1] * vt[1, k % 2]).ToArray());
             F08.f08kp("N", "N", 2, 2, new[,] { { C(0, 3), C(0) }, { C(0, 4), C(0, 5) } }, s, new Complex[2, 2], new Complex[2, 2], out info);
             Assert.Equal(0, info); Near(new[] { Math.Sqrt(45), Math.Sqrt(5) }, s);
             // [0 1; -2 -3]: eigenvalues -1, -2; [1 i; 0 2i]: 1, 2i; pencil ([1 2; 3 4], I): (5 -+ sqrt 33)/2.
             double[] wr = new double[2], wi = new double[2], scale = new double[2], rce = new double[2], rcv = new double[2];
-            F08.f08nb("B", "V", "V", "B", 2, new double[,] { { 0, 1 }, { -2, -3 } }, wr, wi, new double[2, 2], new double[2, 2], out ilo, out ihi, scale, out abnrm, rce, rcv, out info);
+            F08.f08nb("B", "V", "V", "B", 2, new double[,] { { 0, 1 }, { -2, -3 } }, wr, wi, new double[2, 2], vr, out ilo, out ihi, scale, out abnrm, rce, rcv, out info);
             Assert.Equal(0, info); Near(new double[] { -1, -2 }, wr.OrderByDescending(v => v).ToArray()); Near(new double[] { 0, 0 }, wi); Assert.InRange(rce.Min(), 0.01, 1);
+            for (int k = 0; k < 2; k++) { Near(wr[k] * vr[0, k], vr[1, k]); Near(wr[k] * vr[1, k], -2 * vr[0, k] - 3 * vr[1, k]); }
             var cw = new Complex[2];
             F08.f08np("B", "N", "V", "N", 2, new[,] { { C(1), C(0, 1) }, { C(0), C(0, 2) } }, cw, new Complex[2, 2], new Complex[2, 2], out ilo, out ihi, scale, out abnrm, rce, rcv, out info);
             Assert.Equal(0, info); Near(C(1), cw.First(v => v.im < 0.5)); Near(C(0, 2), cw.First(v => v.im > 0.5));
