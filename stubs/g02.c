@@ -17,7 +17,7 @@
 #define CM(a, ld, i, j) (a)[(size_t)(j) * (ld) + (i)]
 #define PK(i, j) ((j) * ((j) + 1) / 2 + (i)) /* packed upper triangle, column by column, i <= j */
 
-static double *get2(int so, const double *a, int ld, int nr, int nc)
+double *get2(int so, const double *a, int ld, int nr, int nc)
 {
     double *w = calloc((size_t)nr * nc + 1, sizeof *w);
     for (int j = 0; j < nc; j++)
@@ -26,7 +26,7 @@ static double *get2(int so, const double *a, int ld, int nr, int nc)
     return w;
 }
 
-static void put2(int so, double *a, int ld, int nr, int nc, const double *w)
+void put2(int so, double *a, int ld, int nr, int nc, const double *w)
 {
     for (int j = 0; j < nc; j++)
         for (int i = 0; i < nr; i++)
@@ -37,12 +37,12 @@ static int up(const char *c) { return toupper((unsigned char)*c); }
 
 /* ---------- correlations and sums of squares (g02bl .. g02by) ---------- */
 
-static int ismiss(double v, double xm, int type) { return type == 1 ? v <= xm : v == xm; }
+int ismiss(double v, double xm, int type) { return type == 1 ? v <= xm : v == xm; }
 
 /* Means, standard deviations and sums of squares and cross-products about zero of the variables kvar
    (casewise: cases with a missing value in any of them are dropped; pairwise: each pair uses the
    cases where both are present, with its count in cnt). */
-static void sspz_common(int so, int n, int m, const double *x, int ldx, const int *miss, const double *xmiss,
+void sspz_common(int so, int n, int m, const double *x, int ldx, const int *miss, const double *xmiss,
                         int mistyp, int nv, const int *kvar, double *xbar, double *std, double *sspz, int lds,
                         double *rz, int ldr, int *ncases, double *cnt, int ldc, int pairwise, char *errbuf,
                         int *ifail, int64_t errbuf_len, int few_code, int few_ifail)
@@ -93,7 +93,7 @@ static void sspz_common(int so, int n, int m, const double *x, int ldx, const in
     free(X); free(S); free(R); free(C); free(ok); free(keep);
 }
 
-static int sspz_check(int n, int m, int ldx, int nv, const int *kvar, int lds, int ldr, char *errbuf, int *ifail,
+int sspz_check(int n, int m, int ldx, int nv, const int *kvar, int lds, int ldr, char *errbuf, int *ifail,
                       int64_t errbuf_len)
 {
     if (n < 2) stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d", n);
