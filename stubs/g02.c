@@ -432,7 +432,7 @@ void G02BYFT(int *sorder, int *m, int *ny, int *nx, int *isz, double *r, int *ld
 
 /* result: means, standard deviations, r, slope, constant, their standard errors and t values, then the
    analysis of regression table (SS, df, MS, F for regression; SS, df, MS about it; SS, df total). */
-static int simple_reg(int n, const double *x, const double *y, const char *use, int icpt, double *res)
+int simple_reg(int n, const double *x, const double *y, const char *use, int icpt, double *res)
 {
     double k = 0, mx = 0, my = 0, sxx = 0, syy = 0, sxy = 0, zxx = 0, zyy = 0, zxy = 0;
     for (int i = 0; i < n; i++) if (use[i]) { mx += x[i]; my += y[i]; k++; }

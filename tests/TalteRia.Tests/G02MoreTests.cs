@@ -73,5 +73,47 @@ namespace TalteRia.Tests
             Fails(() => { G02.g02bb(5, 3, x, new[] { 1, 0, 0 }, new double[3] { 9, 0, 0 }, new double[3], new double[3], new double[3, 3], new double[3, 3], out _, out int f); return f; },
                 5, "only one case remained");
         }
+            [Fact]
+        public void RegressionFromCorrelations_MatchesLeastSquares()
+        {
+            // numpy lstsq of column 3 on columns 1, 2 of X5: with constant b = (-0.0375, -0.1125, 0.8125),
+            // se (2.58225616, 1.26734836, 1.10308516), rss 7.7875; through the origin b = (-0.10948905, 0.80291971),
+            // se (1.02089802, 0.72188391), rss 7.78832117.
+            double[,] x = X5(), s = new double[3, 3], r = new double[3, 3], coef = new double[2, 3], ri = new double[2, 2], c = new double[2, 2];
+            double[] xb = new double[3], sd = new double[3], res = new double[21], con = new double[3];
+            G02.g02ba(5, 3, x, xb, sd, s, r, out int f);
+            G02.g02cg(5, 3, 2, xb, s, r, res, coef, con, ri, c, out f);
+            Assert.Equal(0, f);
+            Near(-0.1125, coef[0, 0]); Near(0.8125, coef[1, 0]); Near(1.26734836, coef[0, 1]); Near(-0.0375, con[0]); Near(2.58225616, con[1]);
+            Near(7.7875, res[4]); Near(1 - 7.7875 / 14.8, res[9]);
+            Near(1, ri[0, 0] * r[0, 0] + ri[0, 1] * r[1, 0]); Near(0, ri[1, 0] * r[0, 0] + ri[1, 1] * r[1, 0], 1e-9);
+            G02.g02bd(5, 3, x, xb, sd, s, r, out f);
+            G02.g02ch(5, 3, 2, s, r, res, coef, ri, c, out f);
+            Near(-0.10948905, coef[0, 0]); Near(0.80291971, coef[1, 0]); Near(0.72188391, coef[1, 1]); Near(7.78832117, res[4]);
+            // selecting and re-ordering variables 3, 1 of the about-mean matrices gives their sub-block
+            G02.g02ba(5, 3, x, xb, sd, s, r, out f);
+            double[,] s2 = new double[2, 2], r2 = new double[2, 2];
+            double[] xb2 = new double[2], sd2 = new double[2];
+            G02.g02ce(3, xb, sd, s, r, 2, new[] { 3, 1 }, xb2, sd2, s2, r2, out f);
+            Assert.Equal(new[] { 3.2, 3 }, xb2); Near(7, s2[0, 1]); Near(0.57539646, r2[1, 0]);
+            G02.g02cf(3, new[] { 3, 1, 2 }, xb, sd, s, r, out f);
+            Assert.Equal(new[] { 3.2, 3, 4.4 }, xb); Near(14.8, s[0, 0]); Near(9.6, s[0, 2]); Near(0.87038828, r[1, 2]);
+            // through the origin with a missing x: b = (2 + 8 + 21 + 32) / 30
+            G02.g02cd(5, new[] { 1.0, 2, 3, 4, 99 }, new[] { 2.0, 4, 7, 8, 5 }, 99, -1, res, out f);
+            Assert.Equal(0, f); Near(2.1, res[5]); Assert.Equal(4, res[20]);
+        }
+
+        [Fact]
+        public void RegressionFromCorrelationArguments_GiveConstraintMessages()
+        {
+            Fails(() => { G02.g02cg(3, 3, 2, new double[3], new double[3, 3], new double[3, 3], new double[13], new double[2, 3], new double[3], new double[2, 2], new double[2, 2], out int f); return f; },
+                3, "On entry, n = 3 and k1 = 3.\n Constraint: n > k1.");
+            Fails(() => { G02.g02ch(5, 3, 2, new double[3, 3], new double[3, 3], new double[13], new double[2, 3], new double[2, 2], new double[2, 2], out int f); return f; },
+                5, "partition of rz which requires inversion is\nnot positive definite.");
+            Fails(() => { G02.g02cf(2, new[] { 1, 1 }, new double[2], new double[2], new double[2, 2], new double[2, 2], out int f); return f; },
+                4, "no one-to-one correspondence");
+            Fails(() => { G02.g02cd(3, new[] { 1.0, 2, 3 }, new[] { 1.0, 1, 1 }, 3, 1, new double[21], out int f); return f; },
+                2, "fewer than two cases remained");
+        }
     }
 }
