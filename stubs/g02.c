@@ -507,7 +507,7 @@ void G02CCFT(int *n, double *x, double *y, double *xmiss, double *ymiss, double 
    Q'y, through the SVD R = U S P': rank k = number of s_i > tol s_1 (kfix > 0 fixes it), b = P S+ U' c1.
    sv, pt get S and P', cv the ip by ip matrix P S+^2 P' (each may be NULL); *extra is the part of |c1|^2
    outside the rank. Returns the LAPACK info. */
-static int fit_r(int ip, const double *r, int ldr, const double *c1, double tol, int kfix, double *b, double *sv,
+int fit_r(int ip, const double *r, int ldr, const double *c1, double tol, int kfix, double *b, double *sv,
                  double *pt, double *cv, int *rank, double *extra)
 {
     size_t q = (size_t)ip * ip;
@@ -541,7 +541,7 @@ static int fit_r(int ip, const double *r, int ldr, const double *c1, double tol,
 }
 
 /* Covariance s2 cv packed (upper triangle by columns) and standard errors. */
-static void cov_se(int ip, const double *cv, double s2, double *cov, double *se)
+void cov_se(int ip, const double *cv, double s2, double *cov, double *se)
 {
     for (int j = 0; j < ip; j++) {
         for (int i = 0; i <= j; i++) cov[PK(i, j)] = s2 * CM(cv, ip, i, j);
@@ -1101,7 +1101,7 @@ typedef struct { int binom; int link; double a; } glm_t;
 
 /* Inverse link, dmu/deta, link: normal links I, L (log), R (reciprocal), S (square root), E (power a);
    binomial links (on the proportion mu/t) G (logistic), P (probit), C (complementary log-log). */
-static double g_mu(const glm_t *g, double eta, double t)
+double g_mu(const glm_t *g, double eta, double t)
 {
     switch (g->link) {
     case 'L': return exp(eta);
@@ -1114,7 +1114,7 @@ static double g_mu(const glm_t *g, double eta, double t)
     default: return eta;
     }
 }
-static double g_dmu(const glm_t *g, double eta, double t)
+double g_dmu(const glm_t *g, double eta, double t)
 {
     switch (g->link) {
     case 'L': return exp(eta);
@@ -1150,7 +1150,7 @@ static double g_dev(const glm_t *g, double y, double mu, double t)
 /* Fits eta = X b + offset by IRLS; fills b, rank, cv (= (X'WX)+), the deviance and the columns of v:
    0 eta, 1 fitted value, 2 variance function, 3 working weight, 4 deviance residual, 5 leverage,
    6 offset. Returns 0, or 1 when maxit iterations did not converge. */
-static int glm_fit(const glm_t *g, int n, int ip, const double *D, const double *y, const double *t, const double *pw,
+int glm_fit(const glm_t *g, int n, int ip, const double *D, const double *y, const double *t, const double *pw,
                    const double *off, double tol, int maxit, double eps, int iprint, print_rec_t pr, print_rech_t prh,
                    double *b, double *cv, int *rank, double *dev, double *V, int ldv)
 {

@@ -115,5 +115,68 @@ namespace TalteRia.Tests
             Fails(() => { G02.g02cd(3, new[] { 1.0, 2, 3 }, new[] { 1.0, 1, 1 }, 3, 1, new double[21], out int f); return f; },
                 2, "fewer than two cases remained");
         }
+            [Fact]
+        public void PoissonAndGammaModels_MatchIrls()
+        {
+            // log link, y on x = 1..6; numpy IRLS: Poisson b = (0.7567837, 0.26004739), se (0.47566806, 0.10514708),
+            // deviance 0.98033904; gamma b = (0.59410227, 0.30209786), deviance 0.20514712, Pearson scale 0.05432427,
+            // se (0.21698164, 0.05571574).
+            var x = new double[6, 1] { { 1 }, { 2 }, { 3 }, { 4 }, { 5 }, { 6 } };
+            double[] y = { 2, 3, 6, 7, 8, 9 }, b = new double[2], se = new double[2], cov = new double[3];
+            var v = new double[6, 9];
+            G02.g02gc("L", "M", "N", "U", 6, x, 1, new[] { 1 }, 2, y, null, 0, out double dev, out int idf, b, out int rank, se, cov, v, 1e-8, 50, 0, 1e-8, out int f);
+            Assert.Equal(0, f); Assert.Equal(4, idf); Assert.Equal(2, rank);
+            Near(0.7567837, b[0], 1e-5); Near(0.26004739, b[1], 1e-5); Near(0.10514708, se[1], 1e-5); Near(0.98033904, dev, 1e-5);
+            double s0 = 0, s1 = 0; // the Poisson score equations: sum(y - mu) = sum(x (y - mu)) = 0
+            for (int i = 0; i < 6; i++) { s0 += y[i] - v[i, 1]; s1 += (i + 1) * (y[i] - v[i, 1]); }
+            Near(0, s0, 1e-6); Near(0, s1, 1e-6);
+            // predictions at the data: the fitted means, se of eta from cov, se of the mean by the delta method
+            double[] eta = new double[6], seeta = new double[6], pred = new double[6], sepred = new double[6];
+            G02.g02gp("P", "L", "M", "N", "U", 6, x, 1, new[] { 1 }, 2, null, null, null, 1, 0, b, cov, false, eta, seeta, pred, sepred, out f);
+            Assert.Equal(0, f);
+            Near(v[3, 1], pred[3]); Near(Math.Sqrt(cov[0] + 2 * 4 * cov[1] + 16 * cov[2]), seeta[3]); Near(pred[3] * seeta[3], sepred[3]);
+            double s = 0;
+            G02.g02gd("L", "M", "N", "U", 6, x, 1, new[] { 1 }, 2, y, null, ref s, 0, out dev, out idf, b, out rank, se, cov, v, 1e-8, 50, 0, 1e-8, out f);
+            Assert.Equal(0, f);
+            Near(0.59410227, b[0], 1e-5); Near(0.30209786, b[1], 1e-5); Near(0.20514712, dev, 1e-5); Near(0.05432427, s, 1e-5); Near(0.05571574, se[1], 1e-5);
+        }
+
+        [Fact]
+        public void RankDeficientPoissonModel_ConstraintsAndEstimableFunctions()
+        {
+            // mean plus both group dummies (rank 2); Poisson log link fits the group means 3 and 8, so under
+            // a1 + a2 = 0: mu = (ln 3 + ln 8) / 2, a1 = (ln 3 - ln 8) / 2, var(ln mean) = 1 / (2 mean).
+            var x = new double[4, 2] { { 1, 0 }, { 1, 0 }, { 0, 1 }, { 0, 1 } };
+            double[] y = { 2, 4, 6, 10 }, b = new double[3], se = new double[3], cov = new double[6];
+            var v = new double[4, 10];
+            G02.g02gc("L", "M", "N", "U", 4, x, 2, new[] { 1, 1 }, 3, y, null, 0, out _, out _, b, out int rank, se, cov, v, 1e-8, 50, 0, 1e-8, out int f);
+            Assert.Equal(2, rank);
+            G02.g02gn(3, rank, b, cov, v, new[] { 1.0, 1, 0 }, out bool est, out double stat, out double sestat, out double z, 1e-6, out f);
+            Assert.True(est); Near(Math.Log(3), stat, 1e-6); Near(Math.Sqrt(1 / 6.0), sestat, 1e-5); Near(stat / sestat, z);
+            G02.g02gn(3, rank, b, cov, v, new[] { 0.0, 1, 0 }, out est, out _, out _, out _, 1e-6, out f);
+            Assert.False(est);
+            var c = new double[3, 1] { { 0 }, { 1 }, { 1 } };
+            G02.g02gk(3, 1, v, c, b, 1, se, cov, out f);
+            Assert.Equal(0, f);
+            Near((Math.Log(3) + Math.Log(8)) / 2, b[0], 1e-6); Near((Math.Log(3) - Math.Log(8)) / 2, b[1], 1e-6);
+            Near(0.5 * Math.Sqrt(1 / 6.0 + 1 / 16.0), se[0], 1e-5); Near(0.5 * Math.Sqrt(1 / 6.0 + 1 / 16.0), se[2], 1e-5);
+        }
+
+        [Fact]
+        public void GlmArguments_GiveConstraintMessages()
+        {
+            var x = new double[3, 1] { { 1 }, { 2 }, { 3 } };
+            Fails(() => { G02.g02gc("L", "M", "N", "U", 3, x, 1, new[] { 1 }, 2, new[] { 1.0, -2, 3 }, null, 0, out _, out _, new double[2], out _, new double[2], new double[3], new double[3, 9], 0, 10, 0, 0, out int f); return f; },
+                4, "On entry, y[(");
+            double s = -1;
+            Fails(() => { G02.g02gd("L", "M", "N", "U", 3, x, 1, new[] { 1 }, 2, new[] { 1.0, 2, 3 }, null, ref s, 0, out _, out _, new double[2], out _, new double[2], new double[3], new double[3, 9], 0, 10, 0, 0, out int f); return f; },
+                1, "On entry, s = ");
+            Fails(() => { G02.g02gk(3, 3, new double[3, 10], new double[3, 3], new double[3], 1, new double[3], new double[6], out int f); return f; },
+                1, "On entry, iconst = ");
+            Fails(() => { G02.g02gn(2, 2, new double[2], new[] { 1.0, 0, 1 }, new double[2, 9], new[] { 1.0, 0 }, out _, out _, out _, out _, 0, out int f); return f; },
+                2, "On entry, irank = ip, i.e., model of full rank.");
+            Fails(() => { G02.g02gp("B", "L", "M", "N", "U", 3, x, 1, new[] { 1 }, 2, new double[3], null, null, 1, 0, new double[2], new double[3], false, new double[3], new double[3], new double[3], new double[3], out int f); return f; },
+                102, "errfn and link combination is invalid");
+        }
     }
 }
