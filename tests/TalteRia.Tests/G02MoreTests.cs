@@ -178,5 +178,42 @@ namespace TalteRia.Tests
             Fails(() => { G02.g02gp("B", "L", "M", "N", "U", 3, x, 1, new[] { 1 }, 2, new double[3], null, null, 1, 0, new double[2], new double[3], false, new double[3], new double[3], new double[3], new double[3], out int f); return f; },
                 102, "errfn and link combination is invalid");
         }
+            [Fact]
+        public void RidgeRegression_MatchesNumpy()
+        {
+            // y = column 3 of X5 on columns 1, 2. At h = 0: least squares b = (-0.0375, -0.1125, 0.8125), VIF 1 / (1 - r^2)
+            // = 4.125, nep 3, GCV n rss / (n - nep)^2 = 9.734375, leave-one-out CV 23.32967 (numpy). numpy grid: GCV
+            // is least, 4.2247356, at h = 2.2264 (variables centred and scaled to unit sum of squares).
+            double[,] x = X5(), b = new double[3, 2], vf = new double[2, 2], pe = new double[2, 2];
+            double[] y = { 3, 1, 4, 2, 6 }, nep = new double[2];
+            G02.g02kb(5, 3, x, new[] { 1, 1, 0 }, 2, y, 2, new[] { 0.0, 2 }, nep, 1, b, 1, vf, 2, new[] { "L", "G" }, pe, out int f);
+            Assert.Equal(0, f);
+            Near(-0.0375, b[0, 0]); Near(-0.1125, b[1, 0]); Near(0.8125, b[2, 0]); Near(4.125, vf[1, 0]); Near(3, nep[0]);
+            Near(23.32967, pe[0, 0], 1e-6); Near(9.734375, pe[1, 0]);
+            // h = 2: b_s = (R + 2I)^-1 Z'y with R the correlation matrix and Z'y_j = S_jy / sqrt(S_jj); b_j = b_s,j / sqrt(S_jj)
+            double r = 10 / Math.Sqrt(132), z1 = 7 / Math.Sqrt(10), z2 = 9.6 / Math.Sqrt(13.2), det = 9 - r * r;
+            Near((3 * z1 - r * z2) / det / Math.Sqrt(10), b[1, 1]); Near((3 * z2 - r * z1) / det / Math.Sqrt(13.2), b[2, 1]);
+            Near(3.2 - b[1, 1] * 3 - b[2, 1] * 4.4, b[0, 1]);
+            double h = 1, rss;
+            int niter = 100;
+            double[] bb = new double[3], vif = new double[2], res = new double[5], perr = new double[5];
+            G02.g02ka(5, 3, x, new[] { 1, 1, 0 }, 2, 0, y, ref h, 1, ref niter, 1e-8, out double ne, 1, bb, vif, res, out rss, out int df, 2, perr, out f);
+            Assert.Equal(0, f);
+            Near(2.2264, h, 2e-3); Near(4.2247356, perr[0], 1e-6);
+            double ss = 0;
+            for (int i = 0; i < 5; i++) { double e = y[i] - bb[0] - bb[1] * x[i, 0] - bb[2] * x[i, 1]; Near(e, res[i], 1e-9); ss += e * e; }
+            Near(ss, rss); Near(5 * rss / Math.Pow(5 - ne, 2), perr[0]);
+        }
+
+        [Fact]
+        public void RidgeArguments_GiveConstraintMessages()
+        {
+            double h = -1;
+            int niter = 10;
+            Fails(() => { G02.g02ka(5, 3, X5(), new[] { 1, 1, 0 }, 2, 0, new double[5], ref h, 1, ref niter, 1e-6, out _, 1, new double[3], new double[2], new double[5], out _, out _, 1, new double[5], out int f); return f; },
+                1, "On entry, h = -1.\n Constraint: h > 0.0.");
+            Fails(() => { G02.g02kb(5, 3, X5(), new[] { 1, 1, 0 }, 2, new double[5], 1, new[] { 1.0 }, new double[1], 1, new double[3, 1], 0, new double[1, 1], 1, new[] { "Q" }, new double[1, 1], out int f); return f; },
+                1, "pec[(i)-1] is invalid");
+        }
     }
 }
