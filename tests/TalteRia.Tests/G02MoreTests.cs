@@ -215,5 +215,39 @@ namespace TalteRia.Tests
             Fails(() => { G02.g02kb(5, 3, X5(), new[] { 1, 1, 0 }, 2, new double[5], 1, new[] { 1.0 }, new double[1], 1, new double[3, 1], 0, new double[1, 1], 1, new[] { "Q" }, new double[1, 1], out int f); return f; },
                 1, "pec[(i)-1] is invalid");
         }
+            [Fact]
+        public void NearestCorrelationMatrices_MatchAlternatingProjections()
+        {
+            // numpy, Higham's alternating projections with Dykstra's correction (20000 sweeps): the nearest correlation
+            // matrix to G has x12 = 0.76068985, x13 = 0.15729811; with weights w = (1, 2, 3) (entries weighted w_i w_j)
+            // x12 = 0.66774961, x23 = 0.84557496; scipy L-BFGS-B: the nearest one-factor matrix has loadings
+            // (0.6823278, 1, 0.6823278).
+            double[,] g = { { 1, 1, 0 }, { 1, 1, 1 }, { 0, 1, 1 } }, x = new double[3, 3];
+            G02.g02aa(g, 3, 1e-9, 100, 50, x, out int iter, out int fev, out double nrm, out int f);
+            Assert.Equal(0, f); Assert.True(nrm <= 1e-9);
+            Near(0.76068985, x[0, 1]); Near(0.15729811, x[2, 0]); Near(1, x[1, 1]);
+            G02.g02ab(g, 3, "W", 0.5, new[] { 1.0, 2, 3 }, 1e-9, 100, 50, x, out iter, out fev, out nrm, out f);
+            Assert.Equal(0, f); Near(0.66774961, x[0, 1]); Near(0.84557496, x[2, 1]);
+            // with alpha the least eigenvalue is alpha: x = alpha I + (1 - alpha) * (nearest correlation matrix to (G - alpha I) / (1 - alpha))
+            G02.g02ab(g, 3, "A", 0.1, new double[3], 1e-9, 100, 50, x, out iter, out fev, out nrm, out f);
+            Assert.Equal(0, f);
+            double a = x[0, 1], c = x[0, 2]; // symmetric 3x3 with x12 = x23: eigenvalues 1 - c and (2 + c -+ sqrt(c^2 + 8 a^2)) / 2
+            Near(0.1, (2 + c - Math.Sqrt(c * c + 8 * a * a)) / 2, 1e-6);
+            var l = new double[3, 1];
+            G02.g02ae(g, 3, 1, 1e-10, 0, l, out iter, out fev, out nrm, out f);
+            Assert.Equal(0, f); Near(0.6823278, Math.Abs(l[0, 0]), 1e-6); Near(1, Math.Abs(l[1, 0]), 1e-6);
+        }
+
+        [Fact]
+        public void NearestCorrelationArguments_GiveConstraintMessages()
+        {
+            var g = new double[2, 2];
+            Fails(() => { G02.g02ab(g, 2, "A", 1.5, new double[2], 0, 10, 10, new double[2, 2], out _, out _, out _, out int f); return f; },
+                1, "On entry, alpha = 1.5.\n Constraint: 0.0 < alpha < 1.0.");
+            Fails(() => { G02.g02ae(g, 2, 3, 0, 10, new double[2, 3], out _, out _, out _, out int f); return f; },
+                1, "On entry, k = 3 and n = 2.\n Constraint: 0 < k <= n.");
+            Fails(() => { G02.g02aa(new double[,] { { 1, 1, 0 }, { 1, 1, 1 }, { 0, 1, 1 } }, 3, 1e-14, 1, 50, new double[3, 3], out _, out _, out _, out int f); return f; },
+                2, "Newton iteration fails to converge in 1 iterations.");
+        }
     }
 }
