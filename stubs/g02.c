@@ -17,7 +17,7 @@
 #define CM(a, ld, i, j) (a)[(size_t)(j) * (ld) + (i)]
 #define PK(i, j) ((j) * ((j) + 1) / 2 + (i)) /* packed upper triangle, column by column, i <= j */
 
-static double *get2(int so, const double *a, int ld, int nr, int nc)
+double *get2(int so, const double *a, int ld, int nr, int nc)
 {
     double *w = calloc((size_t)nr * nc + 1, sizeof *w);
     for (int j = 0; j < nc; j++)
@@ -26,7 +26,7 @@ static double *get2(int so, const double *a, int ld, int nr, int nc)
     return w;
 }
 
-static void put2(int so, double *a, int ld, int nr, int nc, const double *w)
+void put2(int so, double *a, int ld, int nr, int nc, const double *w)
 {
     for (int j = 0; j < nc; j++)
         for (int i = 0; i < nr; i++)
@@ -37,12 +37,12 @@ static int up(const char *c) { return toupper((unsigned char)*c); }
 
 /* ---------- correlations and sums of squares (g02bl .. g02by) ---------- */
 
-static int ismiss(double v, double xm, int type) { return type == 1 ? v <= xm : v == xm; }
+int ismiss(double v, double xm, int type) { return type == 1 ? v <= xm : v == xm; }
 
 /* Means, standard deviations and sums of squares and cross-products about zero of the variables kvar
    (casewise: cases with a missing value in any of them are dropped; pairwise: each pair uses the
    cases where both are present, with its count in cnt). */
-static void sspz_common(int so, int n, int m, const double *x, int ldx, const int *miss, const double *xmiss,
+void sspz_common(int so, int n, int m, const double *x, int ldx, const int *miss, const double *xmiss,
                         int mistyp, int nv, const int *kvar, double *xbar, double *std, double *sspz, int lds,
                         double *rz, int ldr, int *ncases, double *cnt, int ldc, int pairwise, char *errbuf,
                         int *ifail, int64_t errbuf_len, int few_code, int few_ifail)
@@ -93,7 +93,7 @@ static void sspz_common(int so, int n, int m, const double *x, int ldx, const in
     free(X); free(S); free(R); free(C); free(ok); free(keep);
 }
 
-static int sspz_check(int n, int m, int ldx, int nv, const int *kvar, int lds, int ldr, char *errbuf, int *ifail,
+int sspz_check(int n, int m, int ldx, int nv, const int *kvar, int lds, int ldr, char *errbuf, int *ifail,
                       int64_t errbuf_len)
 {
     if (n < 2) stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d", n);
@@ -432,7 +432,7 @@ void G02BYFT(int *sorder, int *m, int *ny, int *nx, int *isz, double *r, int *ld
 
 /* result: means, standard deviations, r, slope, constant, their standard errors and t values, then the
    analysis of regression table (SS, df, MS, F for regression; SS, df, MS about it; SS, df total). */
-static int simple_reg(int n, const double *x, const double *y, const char *use, int icpt, double *res)
+int simple_reg(int n, const double *x, const double *y, const char *use, int icpt, double *res)
 {
     double k = 0, mx = 0, my = 0, sxx = 0, syy = 0, sxy = 0, zxx = 0, zyy = 0, zxy = 0;
     for (int i = 0; i < n; i++) if (use[i]) { mx += x[i]; my += y[i]; k++; }
@@ -507,7 +507,7 @@ void G02CCFT(int *n, double *x, double *y, double *xmiss, double *ymiss, double 
    Q'y, through the SVD R = U S P': rank k = number of s_i > tol s_1 (kfix > 0 fixes it), b = P S+ U' c1.
    sv, pt get S and P', cv the ip by ip matrix P S+^2 P' (each may be NULL); *extra is the part of |c1|^2
    outside the rank. Returns the LAPACK info. */
-static int fit_r(int ip, const double *r, int ldr, const double *c1, double tol, int kfix, double *b, double *sv,
+int fit_r(int ip, const double *r, int ldr, const double *c1, double tol, int kfix, double *b, double *sv,
                  double *pt, double *cv, int *rank, double *extra)
 {
     size_t q = (size_t)ip * ip;
@@ -541,7 +541,7 @@ static int fit_r(int ip, const double *r, int ldr, const double *c1, double tol,
 }
 
 /* Covariance s2 cv packed (upper triangle by columns) and standard errors. */
-static void cov_se(int ip, const double *cv, double s2, double *cov, double *se)
+void cov_se(int ip, const double *cv, double s2, double *cov, double *se)
 {
     for (int j = 0; j < ip; j++) {
         for (int i = 0; i <= j; i++) cov[PK(i, j)] = s2 * CM(cv, ip, i, j);
@@ -1101,7 +1101,7 @@ typedef struct { int binom; int link; double a; } glm_t;
 
 /* Inverse link, dmu/deta, link: normal links I, L (log), R (reciprocal), S (square root), E (power a);
    binomial links (on the proportion mu/t) G (logistic), P (probit), C (complementary log-log). */
-static double g_mu(const glm_t *g, double eta, double t)
+double g_mu(const glm_t *g, double eta, double t)
 {
     switch (g->link) {
     case 'L': return exp(eta);
@@ -1114,7 +1114,7 @@ static double g_mu(const glm_t *g, double eta, double t)
     default: return eta;
     }
 }
-static double g_dmu(const glm_t *g, double eta, double t)
+double g_dmu(const glm_t *g, double eta, double t)
 {
     switch (g->link) {
     case 'L': return exp(eta);
@@ -1150,7 +1150,7 @@ static double g_dev(const glm_t *g, double y, double mu, double t)
 /* Fits eta = X b + offset by IRLS; fills b, rank, cv (= (X'WX)+), the deviance and the columns of v:
    0 eta, 1 fitted value, 2 variance function, 3 working weight, 4 deviance residual, 5 leverage,
    6 offset. Returns 0, or 1 when maxit iterations did not converge. */
-static int glm_fit(const glm_t *g, int n, int ip, const double *D, const double *y, const double *t, const double *pw,
+int glm_fit(const glm_t *g, int n, int ip, const double *D, const double *y, const double *t, const double *pw,
                    const double *off, double tol, int maxit, double eps, int iprint, print_rec_t pr, print_rech_t prh,
                    double *b, double *cv, int *rank, double *dev, double *V, int ldv)
 {
