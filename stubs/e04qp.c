@@ -330,7 +330,7 @@ static void qp_bounds(int mt, const double *bl, const double *bu, double big, do
 }
 
 /* e04nc/e04nf bound checks (ifail 6): inconsistent (130/131) or equal and infinite (120/121). */
-static int qp_check_bounds(int n, int mt, const double *bl, const double *bu, double big, char *errbuf, int64_t len, int *ifail)
+int qp_check_bounds(int n, int mt, const double *bl, const double *bu, double big, char *errbuf, int64_t len, int *ifail)
 {
     for (int j = 0; j < mt; j++) {
         int k = j < n ? j + 1 : j - n + 1, lin = j >= n;
@@ -353,7 +353,7 @@ static void qp_states(int mt, const double *ax, const double *l, const double *u
 }
 
 /* The solver's own listing: a summary at print level >= 1, the final table at >= 10. */
-static void qp_print(print_rec_t pr, print_rech_t prh, int level, const char *kind, int n, int mt, const double *ax,
+void qp_print(print_rec_t pr, print_rech_t prh, int level, const char *kind, int n, int mt, const double *ax,
                      const double *l, const double *u, const int *istate, const double *clamda, double obj, int iter, int st)
 {
     static const char *stname[] = { "--", "++", "FR", "LL", "UL", "EQ" };

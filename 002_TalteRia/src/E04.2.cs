@@ -497,13 +497,13 @@ namespace TalteRia
             // doubles.
             System.Runtime.InteropServices.Marshal.Copy(sim_transpose_ptr, sim_transpose_array, 0, (n + 1) * n);
         
-            for (int i = 0; i < n; i++)
+            for (int i = 0; i < n + 1; i++)
             {
                 for (int j = 0; j < n; j++)
                 {
-                    // Element (i, j) is read from flat position j * n + i. For n = 2, sim[1, 0]
-                    // comes from index 1 and sim[0, 1] from index 2.
-                    sim[i, j] = sim_transpose_array[j * n + i];
+                    // Element (i, j) is read from flat position j * (n + 1) + i (column-major, all
+                    // n + 1 vertices). For n = 2, sim[1, 0] comes from index 1 and sim[0, 1] from index 3.
+                    sim[i, j] = sim_transpose_array[j * (n + 1) + i];
                 }
             }
 
