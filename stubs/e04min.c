@@ -5,6 +5,7 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <strings.h>
 #include <lapacke.h>
 #include <nlopt.h>
 
@@ -28,6 +29,7 @@ void E04HEFT(int *sorder, int *m, int *n, void *lsqfun, lsqfnh_t lsqfnh, void *l
 void E04NEFT(print_rec_t pr, print_rech_t prh, char *str, int *dlist, char *rname, int *lwsav, int *iwsav,
              double *rwsav, int *inform, int64_t str_len, int64_t rname_len);
 enum { IW_PRINT = 1, IW_ITLIM = 2 };   /* e04qp.c's slots in iwsav */
+enum { RW_OPTTOL = 2 };                 /* a free slot in rwsav: e04dg's optimality tolerance (0: default) */
 
 /* ---- Minimum of a function of one variable ---- */
 typedef void (*abh_t)(void *f, double *xc, double *fc, int *iuser, double *ruser);
@@ -206,7 +208,7 @@ typedef void (*dgh_t)(void *f, int *mode, int *n, double *x, double *objf, doubl
 typedef void (*fn2h_t)(void *f, int *n, double *x, double *fc, double *gc, int *iuser, double *ruser);
 
 typedef struct {
-    nlopt_opt opt; void *f; dgh_t dg; fn2h_t f2; int n, nf, iters, mode, *iuser; double *ruser, *best, fbest, *gbest;
+    nlopt_opt opt; void *f; dgh_t dg; fn2h_t f2; int n, nf, iters, mode, *iuser; double *ruser, *best, fbest, *gbest, gtol;
 } lb_ctx;
 
 static double lb_fun(unsigned un, const double *x, double *grad, void *data)
@@ -221,6 +223,9 @@ static double lb_fun(unsigned un, const double *x, double *grad, void *data)
     if (c->nf == 1 || fx < c->fbest) {
         if (c->nf > 1) c->iters++;
         c->fbest = fx; memcpy(c->best, x, sizeof(double) * c->n); memcpy(c->gbest, g, sizeof(double) * c->n);
+        double gn = 0.0;
+        for (int j = 0; j < c->n; j++) gn = fmax(gn, fabs(g[j]));
+        if (gn <= c->gtol * (1.0 + fabs(fx))) nlopt_force_stop(c->opt);   /* optimal to the tolerance asked */
     }
     return fx;
 }
@@ -257,7 +262,8 @@ static double proj_gnorm(int n, const double *x, const double *g, const double *
     return s;
 }
 
-/* e04dg: options from iwsav (iteration limit; print level). */
+/* e04dg: options from iwsav (iteration limit; print level) and rwsav (optimality tolerance r: the search
+   ends once the largest gradient component is within sqrt(r) (1 + |f|)). */
 void E04DGFT(print_rec_t pr, print_rech_t prh, int *n, void *objfun, dgh_t objfnh, int *iter, double *objf,
              double *objgrd, double *x, int *iwork, double *work, int *iuser, double *ruser, int *lwsav, int *iwsav,
              double *rwsav, char *rname, char *errbuf, int *ifail, int64_t rname_len, int64_t errbuf_len)
@@ -266,11 +272,12 @@ void E04DGFT(print_rec_t pr, print_rech_t prh, int *n, void *objfun, dgh_t objfn
     char line[120];
     *iter = 0; *objf = 0.0;
     if (N < 1) { stub_err(errbuf, errbuf_len, ifail, 9, 1, "%d", N); return; }
-    lb_ctx c = { .f = objfun, .dg = objfnh, .n = N, .iuser = iuser, .ruser = ruser };
+    double rtol = rwsav[RW_OPTTOL] > 0 ? rwsav[RW_OPTTOL] : pow(EPS, 0.8);
+    lb_ctx c = { .f = objfun, .dg = objfnh, .n = N, .iuser = iuser, .ruser = ruser, .gtol = sqrt(rtol) };
     nlopt_result r = lb_run(&c, x, NULL, NULL, 10 * itlim + 10, objf, objgrd);
     *iter = c.iters;
     double gn = proj_gnorm(N, x, objgrd, NULL, NULL);
-    int ok = gn <= pow(EPS, 0.4) * (1.0 + fabs(*objf));
+    int ok = gn <= sqrt(rtol) * (1.0 + fabs(*objf));
     if (iwsav[IW_PRINT] > 0) {
         snprintf(line, sizeof line, " Exit from E04DG after %d iterations; objective %.8e, gradient norm %.2e", *iter, *objf, gn);
         stub_print(pr, prh, line);
@@ -281,10 +288,18 @@ void E04DGFT(print_rec_t pr, print_rech_t prh, int *n, void *objfun, dgh_t objfn
     else *ifail = 0;
 }
 
-/* e04dg's option lines go into iwsav/rwsav as e04nc's do. */
+/* e04dg's option lines go into iwsav/rwsav as e04nc's do; "Optimality Tolerance r" (its own) into
+   rwsav[RW_OPTTOL]. */
 void E04DKFT(print_rec_t pr, print_rech_t prh, char *str, int *dlist, char *rname, int *lwsav, int *iwsav,
              double *rwsav, int *inform, int64_t str_len, int64_t rname_len)
-{ E04NEFT(pr, prh, str, dlist, rname, lwsav, iwsav, rwsav, inform, str_len, rname_len); }
+{
+    char *s = stub_str(str, str_len), w1[32] = "", w2[32] = "", *last = strrchr(s, ' '), *end;
+    double r = strtod(last ? last + 1 : s, &end);
+    if (sscanf(s, " %31s %31s", w1, w2) == 2 && !strncasecmp(w1, "optimality", 4) && !strncasecmp(w2, "tolerance", 4)
+        && last && *end == '\0' && r >= EPS && r < 1.0) { rwsav[RW_OPTTOL] = r; *inform = 0; }
+    else E04NEFT(pr, prh, str, dlist, rname, lwsav, iwsav, rwsav, inform, str_len, rname_len);
+    free(s);
+}
 
 /* ---- Bound-constrained minimisation ---- */
 
