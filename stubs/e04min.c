@@ -395,6 +395,10 @@ static double bnd_factor(int n, const double *H, const int *istate, double *K)
             for (int j = 0; j < n; j++)
                 K[i + j * n] = istate[i] > 0 && istate[j] > 0 ? H[i + j * n] + (i == j ? mu : 0.0) : (double)(i == j);
         if (LAPACKE_dpotrf(LAPACK_COL_MAJOR, 'L', n, K, n) == 0) return mu;
+        if (!(mu < 1e20 * (1.0 + dmax))) {   /* no usable Hessian (not finite): steepest descent */
+            for (int i = 0; i < n * n; i++) K[i] = i % (n + 1) == 0;
+            return mu;
+        }
         mu = mu > 0 ? 4 * mu : 1e-8 * (1.0 + dmax);
     }
 }
