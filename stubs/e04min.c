@@ -115,20 +115,23 @@ typedef void (*cbfh_t)(void *f, int *n, double *xc, double *fc, int *iuser, doub
 typedef void (*cbmh_t)(void *m, double *fmin, double *fmax, double *sim, int *n, int *ncall, double *serror,
                        double *vratio, int *iuser, double *ruser);
 
-/* |det| of the edge vectors of the simplex (n+1 rows of n, column-major with leading dimension n+1). */
-static double simplex_vol(int n, const double *s)
+/* Vertex i, coordinate j of the simplex: sorder 2 row-major, else column-major with leading dimension n+1. */
+#define SIM(s, so, n, i, j) (*((so) == 2 ? &(s)[(size_t)(i) * (n) + (j)] : &(s)[(i) + (size_t)(j) * ((n) + 1)]))
+
+/* |det| of the edge vectors of the simplex. */
+static double simplex_vol(int n, int so, const double *s)
 {
     double *e = malloc(sizeof(double) * n * n), v = 1.0;
     int *ip = malloc(sizeof(int) * n);
-    for (int i = 0; i < n; i++) for (int j = 0; j < n; j++) e[i + j * n] = s[i + 1 + j * (n + 1)] - s[j * (n + 1)];
+    for (int i = 0; i < n; i++) for (int j = 0; j < n; j++) e[i + j * n] = SIM(s, so, n, i + 1, j) - SIM(s, so, n, 0, j);
     LAPACKE_dgetrf(LAPACK_COL_MAJOR, n, n, e, n, ip);
     for (int i = 0; i < n; i++) v *= fabs(e[i + i * n]);
     free(e); free(ip);
     return v;
 }
 
-/* Reflection, expansion, contraction and shrink on the simplex sim (vertex i in row i, column-major,
-   leading dimension n+1). Stops when the standard deviation of the vertex values is at most tolf and
+/* Reflection, expansion, contraction and shrink on the simplex sim (vertex i in row i, in the storage
+   sorder says). Stops when the standard deviation of the vertex values is at most tolf and
    every vertex lies within tolx of the best (a zero tolerance drops its test). The monitor sees the
    simplex after each iteration, its volume relative to the first one in vratio. */
 void E04CBFT(int *sorder, int *n, double *x, double *f, double *tolf, double *tolx, void *funct, cbfh_t functh,
@@ -143,7 +146,7 @@ void E04CBFT(int *sorder, int *n, double *x, double *f, double *tolf, double *to
     if (*maxcal < 1) { stub_err(errbuf, errbuf_len, ifail, 1, 1005, "%d", *maxcal); return; }
     double *s = malloc(sizeof(double) * ld * N), *fs = malloc(sizeof(double) * ld), *c = malloc(sizeof(double) * N),
            *xr = malloc(sizeof(double) * N), *xe = malloc(sizeof(double) * N), fr, fe, v0;
-#define V(i, j) s[(i) + (size_t)(j) * ld]
+#define V(i, j) SIM(s, *sorder, N, i, j)
 #define EVAL(p, fp) (functh(funct, n, (p), &(fp), iuser, ruser), ncall++)
     for (int i = 0; i <= N; i++) {
         for (int j = 0; j < N; j++) V(i, j) = x[j];
@@ -151,7 +154,7 @@ void E04CBFT(int *sorder, int *n, double *x, double *f, double *tolf, double *to
         for (int j = 0; j < N; j++) xr[j] = V(i, j);
         EVAL(xr, fs[i]);
     }
-    v0 = simplex_vol(N, s);
+    v0 = simplex_vol(N, *sorder, s);
     int st = 0;
     for (;;) {
         int lo = 0, hi = 0, nh = 0;   /* best, worst, second worst */
@@ -162,7 +165,7 @@ void E04CBFT(int *sorder, int *n, double *x, double *f, double *tolf, double *to
         for (int i = 0; i <= N; i++) mean += fs[i] / ld;
         for (int i = 0; i <= N; i++) var += (fs[i] - mean) * (fs[i] - mean) / ld;
         for (int i = 0; i <= N; i++) for (int j = 0; j < N; j++) size = fmax(size, fabs(V(i, j) - V(lo, j)));
-        double serror = sqrt(var), vratio = v0 > 0 ? simplex_vol(N, s) / v0 : 0.0, fmn = fs[lo], fmx = fs[hi];
+        double serror = sqrt(var), vratio = v0 > 0 ? simplex_vol(N, *sorder, s) / v0 : 0.0, fmn = fs[lo], fmx = fs[hi];
         if (monit) monith(monit, &fmn, &fmx, s, n, &ncall, &serror, &vratio, iuser, ruser);
         if ((*tolf == 0.0 || serror <= *tolf) && (*tolx == 0.0 || size <= *tolx)) break;
         if (ncall >= *maxcal) { st = 1; break; }
