@@ -464,3 +464,13 @@ void D01BCFT(int *itype, double *a, double *b, double *c, double *d, int *n, dou
     else if (tiny) stub_err(errbuf, errbuf_len, ifail, 5, 99994, NULL);
     else *ifail = 0;
 }
+
+/* d01bd: the non-adaptive Gauss-Kronrod-Patterson rules 21, 43, 87 (gsl_integration_qng); no error channel. */
+void D01BDFT(void *f, void *fh, double *a, double *b, double *epsabs, double *epsrel, double *result, double *abserr,
+             int *iuser, double *ruser)
+{
+    size_t neval;
+    D01_BEGIN(fh, f);
+    gsl_integration_qng(&gf, *a, *b, *epsabs, *epsrel, result, abserr, &neval);
+    gsl_set_error_handler(old);
+}

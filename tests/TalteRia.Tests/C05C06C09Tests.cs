@@ -201,5 +201,104 @@ namespace TalteRia.Tests
             Assert.Equal(1, ifail);
             Assert.Contains("On entry, nwlinv = 0.", output);
         }
+    
+
+        [Fact]
+        public void C05ZeroOfOneVariableFromABracketOrAStartPoint()
+        {
+            int ifail;
+            double x, a, b;
+            C05.c05ay(0, 2, 1e-10, 0, t => t * t - 2, out x, out ifail);
+            Assert.Equal(0, ifail);
+            Assert.Equal(Math.Sqrt(2), x, 8);
+            // The fixed point of cos, 0.7390851332151607 (the Dottie number).
+            x = 1;
+            C05.c05au(ref x, 0.1, 1e-10, 0, t => Math.Cos(t) - t, out a, out b, out ifail);
+            Assert.Equal(0, ifail);
+            Assert.Equal(0.7390851332151607, x, 8);
+            Assert.True(a <= x && x <= b && b - a < 1e-8);
+        }
+
+        [Fact]
+        public void C05ZeroFindersRejectBadInputWithTheirOwnMessages()
+        {
+            int ifail = 0;
+            double x = 0, a, b;
+            string output = ExampleRun.Capture(() => C05.c05ay(1, 1, 1e-6, 0, t => t, out x, out ifail));
+            Assert.Equal(1, ifail);
+            Assert.Contains("Constraint: a != b.", output);
+            output = ExampleRun.Capture(() => C05.c05ay(1, 2, 1e-6, 0, t => t, out x, out ifail));
+            Assert.Equal(1, ifail);
+            Assert.Contains("have the same sign with neither equalling 0.0:\n f( a) = 1 and f( b) = 2.", output);
+            output = ExampleRun.Capture(() => C05.c05au(ref x, 0.1, 0, 0, t => t, out a, out b, out ifail));
+            Assert.Equal(1, ifail);
+            Assert.Contains("On entry, eps = 0.", output);
+            output = ExampleRun.Capture(() => C05.c05au(ref x, 0.1, 1e-6, 0, t => t * t + 1, out a, out b, out ifail));
+            Assert.Equal(2, ifail);
+            Assert.Contains("An interval containing the zero could not be found.", output);
+        }
+
+        // x0^2 + x1^2 = 4 and x0 = x1: the root from (1, 2) is (sqrt 2, sqrt 2).
+        static void Circle(int n, double[] x, double[] f) { f[0] = x[0] * x[0] + x[1] * x[1] - 4; f[1] = x[0] - x[1]; }
+        static void CircleJ(double[] x, double[,] j) { j[0, 0] = 2 * x[0]; j[0, 1] = 2 * x[1]; j[1, 0] = 1; j[1, 1] = -1; }
+
+        [Fact]
+        public void C05SystemsOfNonlinearEquationsSolve()
+        {
+            int ifail, nfev, njev;
+            double[] x = { 1, 2 }, f = new double[2], r = new double[3], qtf = new double[2];
+            C05.c05qb((int n, double[] xx, double[] ff, ref int fl) => Circle(n, xx, ff), 2, x, f, 1e-10, out ifail);
+            Assert.Equal(0, ifail);
+            Assert.Equal(Math.Sqrt(2), x[0], 8);
+            Assert.Equal(Math.Sqrt(2), x[1], 8);
+
+            x = new double[] { 1, 2 };
+            var fjac = new double[2, 2];
+            C05.c05qc((int n, double[] xx, double[] ff, ref int fl) => Circle(n, xx, ff), 2, x, f, 1e-10, 200, 1, 1, 0, 1,
+                      new double[2], 100, 0, out nfev, fjac, r, qtf, out ifail);
+            Assert.Equal(0, ifail);
+            Assert.Equal(Math.Sqrt(2), x[1], 8);
+            Assert.True(nfev > 2);
+            // fjac returns the orthogonal Q of the final Jacobian's QR: its columns are orthonormal.
+            Assert.Equal(0, fjac[0, 0] * fjac[0, 1] + fjac[1, 0] * fjac[1, 1], 10);
+
+            x = new double[] { 1, 2 };
+            C05.c05rb((int n, double[] xx, double[] ff, double[,] jj, ref int fl) => { if (fl == 1) Circle(n, xx, ff); else CircleJ(xx, jj); },
+                      2, x, f, fjac, 1e-10, out ifail);
+            Assert.Equal(0, ifail);
+            Assert.Equal(Math.Sqrt(2), x[0], 8);
+
+            x = new double[] { 1, 2 };
+            C05.c05rc((int n, double[] xx, double[] ff, double[,] jj, ref int fl) => { if (fl == 1) Circle(n, xx, ff); else CircleJ(xx, jj); },
+                      2, x, f, fjac, 1e-10, 100, 1, new double[2], 100, 0, out nfev, out njev, r, qtf, out ifail);
+            Assert.Equal(0, ifail);
+            Assert.Equal(Math.Sqrt(2), x[1], 8);
+            Assert.True(njev >= 1);
+        }
+
+        [Fact]
+        public void C05SystemSolversRejectBadInputWithTheirOwnMessages()
+        {
+            int ifail = 0, nfev, njev;
+            double[] x = { 1, 2 }, f = new double[2];
+            var fjac = new double[2, 2];
+            string output = ExampleRun.Capture(() => C05.c05qb((int n, double[] xx, double[] ff, ref int fl) => Circle(n, xx, ff), 2, x, f, -1, out ifail));
+            Assert.Equal(12, ifail);
+            Assert.Contains("On entry, xtol = -1.", output);
+            output = ExampleRun.Capture(() => C05.c05qb((int n, double[] xx, double[] ff, ref int fl) => fl = -3, 2, x, f, 0, out ifail));
+            Assert.Equal(5, ifail);
+            Assert.Contains("iflag was set negative in fcn.\n iflag = -3.", output);
+            output = ExampleRun.Capture(() => C05.c05qc((int n, double[] xx, double[] ff, ref int fl) => Circle(n, xx, ff), 2, x, f, 0, 200, 1, 1, 0, 3,
+                                                        new double[2], 100, 0, out nfev, fjac, new double[3], new double[2], out ifail));
+            Assert.Equal(13, ifail);
+            Assert.Contains("On entry, mode = 3.", output);
+            output = ExampleRun.Capture(() => C05.c05rb((int n, double[] xx, double[] ff, double[,] jj, ref int fl) => { }, 0, x, f, fjac, 0, out ifail));
+            Assert.Equal(11, ifail);
+            Assert.Contains("On entry, n = 0.", output);
+            output = ExampleRun.Capture(() => C05.c05rc((int n, double[] xx, double[] ff, double[,] jj, ref int fl) => { }, 2, x, f, fjac, 0, 100, 2,
+                                                        new double[] { 1, 0 }, 100, 0, out nfev, out njev, new double[3], new double[2], out ifail));
+            Assert.Equal(15, ifail);
+            Assert.Contains("mode = 2 and diag contained a non-positive element.", output);
+        }
     }
 }

@@ -176,5 +176,19 @@ namespace TalteRia.Tests
             Assert.Equal(2, ifail);
             Assert.Contains("Constraint: n > 0.", output);
         }
+    
+
+        [Fact]
+        public void NonAdaptiveRuleIntegratesSmoothFunctions()
+        {
+            int ifail;
+            double r, e;
+            D01.d01bd(Math.Sin, 0, Math.PI, 0, 1e-10, out r, out e, out ifail);
+            Assert.Equal(0, ifail);
+            Assert.Equal(2.0, r, 10);
+            D01.d01bd(Math.Exp, 0, 1, 1e-12, 0, out r, out e, out ifail);
+            Assert.Equal(Math.E - 1, r, 10);
+            Assert.InRange(e, 0, 1e-10);
+        }
     }
 }
