@@ -190,5 +190,93 @@ namespace TalteRia.Tests
             Assert.Equal(Math.E - 1, r, 10);
             Assert.InRange(e, 0, 1e-10);
         }
+    
+
+        [Fact]
+        public void MultidimensionalIntegratorsMatchClosedForms()
+        {
+            int ifail, npts, minpts = 0, nev;
+            double ans, acc, err;
+            // Triangle 0 <= x <= y <= 1: the integral of x + y is 1/2.
+            D01.d01da(0, 1, y => 0, y => y, (x, y) => x + y, 1e-10, out ans, out npts, out ifail);
+            Assert.Equal(0, ifail);
+            Assert.Equal(0.5, ans, 9);
+            Assert.True(npts >= 3);
+            D01.d01fc(2, new double[] { 0, 0 }, new double[] { 1, 1 }, ref minpts, 20000, (n, z) => Math.Exp(z[0] + z[1]), 1e-8, out acc, out ans, out ifail);
+            Assert.Equal(0, ifail);
+            Assert.Equal((Math.E - 1) * (Math.E - 1), ans, 7);
+            Assert.True(minpts > 0 && acc <= 1e-8);
+            // Ball of radius 1 in 3-D: the integral of |x|^2 is 4 pi/5, in Cartesian form or with f in polar
+            // coordinates (rho first); the unit disc's area is pi; the cube [-1,1]^2 gives (2/3)^2 for x^2 y^2.
+            D01.d01ja((n, x) => x[0] * x[0] + x[1] * x[1] + x[2] * x[2], 3, 1, 1e-8, 1e-8, 0, 1, out ans, out err, out nev, out ifail);
+            Assert.Equal(0, ifail);
+            Assert.Equal(4 * Math.PI / 5, ans, 6);
+            D01.d01ja((n, x) => x[0] * x[0], 3, 1, 1e-8, 1e-8, 3, 2, out ans, out err, out nev, out ifail);
+            Assert.Equal(4 * Math.PI / 5, ans, 6);
+            D01.d01ja((n, x) => 1, 2, 1, 1e-8, 1e-8, 0, 0, out ans, out err, out nev, out ifail);
+            Assert.Equal(Math.PI, ans, 6);
+            D01.d01ja((n, x) => x[0] * x[0] * x[1] * x[1], 2, 0, 1e-10, 1e-10, 1, 0, out ans, out err, out nev, out ifail);
+            Assert.Equal(4.0 / 9, ans, 8);
+            Assert.True(nev > 0);
+            // Unit 3-simplex: the integral of x y z is 1! 1! 1!/6! = 1/720; rules of degree 1, 3, 5.
+            var vert = new double[4, 8];
+            for (int k = 0; k < 3; k++) vert[k + 1, k] = 1;
+            double[] finvls = new double[3];
+            int minord = 0;
+            D01.d01pa(3, vert, (n, x) => x[0] * x[1] * x[2], ref minord, 3, finvls, out err, out ifail);
+            Assert.Equal(0, ifail);
+            Assert.Equal(3, minord);
+            Assert.Equal(1.0 / 720, finvls[2], 12);
+        }
+
+        [Fact]
+        public void KorobovRulesIntegrateOverVariableRegions()
+        {
+            int ifail;
+            double res, err;
+            double[] vk = new double[2], vz = new double[2];
+            D01.d01gy(2, 1009, vk, out ifail);
+            Assert.Equal(0, ifail);
+            Assert.Equal(1, vk[0]);
+            D01.d01gz(2, 89, 7, vz, out ifail);
+            Assert.Equal(0, ifail);
+            // Over 0 <= x2 <= x1 <= 1 (vecreg gives dimension 2 the limits 0 .. x1), x1 + x2 integrates to 1/2.
+            D01.D01GD_VECREG reg = (n, x, j, c, d, m) => { for (int i = 0; i < m; i++) { c[i] = 0; d[i] = j == 1 ? 1 : x[i, 0]; } };
+            D01.D01GD_VECFUN fun = (n, x, fv, m) => { for (int i = 0; i < m; i++) fv[i] = x[i, 0] + x[i, 1]; };
+            D01.d01gd(2, fun, reg, 1009, vk, 4, 0, out res, out err, out ifail);
+            Assert.Equal(0, ifail);
+            Assert.Equal(0.5, res, 4);
+            Assert.InRange(err, 0, 1e-3);
+            D01.d01gd(2, fun, reg, 89 * 7, vz, 4, 0, out res, out err, out ifail);
+            Assert.Equal(0.5, res, 3);
+        }
+
+        [Fact]
+        public void MultidimensionalIntegratorsRejectBadInput()
+        {
+            int ifail = 0, npts = 0, minpts = 0, nev = 0, minord = 2;
+            double ans = 0, acc = 0, err = 0;
+            string output = ExampleRun.Capture(() => D01.d01da(0, 1, y => 0, y => 1, (x, y) => 1 / Math.Sqrt(x), 1e-14, out ans, out npts, out ifail));
+            Assert.Equal(10 * npts, ifail);
+            Assert.Contains("The outer integral has converged, but n of the inner integrals\nhave not converged with 255 points: n = " + npts, output);
+            output = ExampleRun.Capture(() => D01.d01fc(1, new double[1], new double[1], ref minpts, 100, (n, z) => 1, 1e-4, out acc, out ans, out ifail));
+            Assert.Equal(1, ifail);
+            Assert.Contains("Constraint: ndim >= 2.", output);
+            output = ExampleRun.Capture(() => D01.d01gy(1, 9, new double[1], out ifail));
+            Assert.Equal(3, ifail);
+            Assert.Contains("npts must be a prime number.", output);
+            output = ExampleRun.Capture(() => D01.d01gz(1, 7, 11, new double[1], out ifail));
+            Assert.Equal(2, ifail);
+            Assert.Contains("np1 = 7 and np2 = 11.\n Constraint: np1 > np2.", output);
+            output = ExampleRun.Capture(() => D01.d01gd(2, (n, x, fv, m) => { }, (n, x, j, c, d, m) => { }, 5, new double[2], 0, 0, out ans, out err, out ifail));
+            Assert.Equal(3, ifail);
+            Assert.Contains("nrand must be at least 1: nrand = 0.", output);
+            output = ExampleRun.Capture(() => D01.d01ja((n, x) => 1, 2, 1, 1e-4, 1e-4, 3, 0, out ans, out err, out nev, out ifail));
+            Assert.Equal(4, ifail);
+            Assert.Contains("On entry, method = 3, but icoord != 2: icoord = 0.", output);
+            output = ExampleRun.Capture(() => D01.d01pa(2, new double[3, 6], (n, x) => 1, ref minord, 2, new double[2], out err, out ifail));
+            Assert.Equal(1, ifail);
+            Assert.Contains("maxord = 2 and\n minord = 2.", output);
+        }
     }
 }
