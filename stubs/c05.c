@@ -149,23 +149,23 @@ static int c05_jac(void *p, int n, const double *x, double *fvec, double *fjac, 
     return iflag;
 }
 
-/* cminpack's info as the routine's ifail: code = {maxfev, xtol, no progress, iflag < 0}; full: the
-   expert form (maxfev quoted, ifail 4/5 quoting 5 Jacobians/10 iterations). */
-static void c05_info(int info, int full, int maxfev, double xtol, const int *code, int negifail, char *eb,
+/* cminpack's info as the routine's ifail: code = {maxfev, xtol, no progress, iflag < 0, no progress
+   over 10 iterations}; full: the expert form (maxfev quoted, ifail 4/5 quoting 5 Jacobians/10 iterations). */
+void c05_info(int info, int full, int maxfev, double xtol, const int *code, int negifail, char *eb,
                      int64_t el, int *ifail)
 {
     if (info < 0) stub_err(eb, el, ifail, negifail, code[3], "%d", info);
     else if (info == 2 && full) stub_err(eb, el, ifail, 2, code[0], "%d", maxfev);
     else if (info == 2) stub_err(eb, el, ifail, 2, code[0], NULL);
     else if (info == 3) stub_err(eb, el, ifail, 3, code[1], "%g", xtol);
-    else if (info >= 4 && full) stub_err(eb, el, ifail, info, code[2], "%d", info == 4 ? 5 : 10);
+    else if (info >= 4 && full) stub_err(eb, el, ifail, info, code[info == 4 ? 2 : 4], "%d", info == 4 ? 5 : 10);
     else if (info >= 4) stub_err(eb, el, ifail, 4, code[2], NULL);
     else *ifail = 0;
 }
 
 /* The expert forms' argument checks, in the order of their ifail codes: code = {n, xtol, factor, diag,
    maxfev}; mode's code is 1001. Returns nonzero after reporting. */
-static int c05_check(int n, double xtol, int mode, const double *diag, double factor, int maxfev, const int *code,
+int c05_check(int n, double xtol, int mode, const double *diag, double factor, int maxfev, const int *code,
                      char *eb, int64_t el, int *ifail)
 {
     int bad = 0;
@@ -180,7 +180,7 @@ static int c05_check(int n, double xtol, int mode, const double *diag, double fa
 }
 
 /* A square Jacobian left column-major by cminpack, turned row-major for sorder 2. */
-static void c05_order(int sorder, int n, double *a)
+void c05_order(int sorder, int n, double *a)
 {
     for (int i = 0; sorder == 2 && i < n; i++)
         for (int j = 0; j < i; j++) { double t = a[i + j * n]; a[i + j * n] = a[j + i * n]; a[j + i * n] = t; }
@@ -190,7 +190,7 @@ static void c05_order(int sorder, int n, double *a)
 void C05QBFT(void *fcn, void *fcnh, int *n, double *x, double *fvec, double *xtol, int *iuser, double *ruser,
              char *errbuf, int *ifail, int64_t errbuf_len)
 {
-    static const int code[] = { 99994, 99996, 99993, 99995 };
+    static const int code[] = { 99994, 99996, 99993, 99995, 99993 };
     c05_cb cb = { fcn, fcnh, iuser, ruser, *n };
     if (*n <= 0) { stub_err(errbuf, errbuf_len, ifail, 11, 99999, "%d", *n); return; }
     if (*xtol < 0.0) { stub_err(errbuf, errbuf_len, ifail, 12, 99998, "%g", *xtol); return; }
@@ -208,7 +208,7 @@ void C05QCFT(int *sorder, void *fcn, void *fcnh, int *n, double *x, double *fvec
              int *ldfjac, double *r, double *qtf, int *iuser, double *ruser, char *errbuf, int *ifail,
              int64_t errbuf_len)
 {
-    static const int code[] = { 99989, 99988, 99987, 99991 }, chk[] = { 99997, 99995, 99993, 99990, 99994 };
+    static const int code[] = { 99989, 99988, 99987, 99991, 99987 }, chk[] = { 99997, 99995, 99993, 99990, 99994 };
     c05_cb cb = { fcn, fcnh, iuser, ruser, *n };
     *nfev = 0;
     if (*n > 0 && *ml < 0) { stub_err(errbuf, errbuf_len, ifail, 16, 99999, "%d", *ml); return; }
@@ -226,7 +226,7 @@ void C05QCFT(int *sorder, void *fcn, void *fcnh, int *n, double *x, double *fvec
 void C05RBFT(int *sorder, void *fcn, void *fcnh, int *n, double *x, double *fvec, double *fjac, int *ldfjac,
              double *xtol, int *iuser, double *ruser, char *errbuf, int *ifail, int64_t errbuf_len)
 {
-    static const int code[] = { 99994, 99993, 99992, 99995 };
+    static const int code[] = { 99994, 99993, 99992, 99995, 99992 };
     c05_cb cb = { fcn, fcnh, iuser, ruser, *n };
     if (*n <= 0) { stub_err(errbuf, errbuf_len, ifail, 11, 99999, "%d", *n); return; }
     if (*xtol < 0.0) { stub_err(errbuf, errbuf_len, ifail, 12, 99997, "%g", *xtol); return; }
@@ -243,7 +243,7 @@ void C05RCFT(int *sorder, void *fcn, void *fcnh, int *n, double *x, double *fvec
              double *xtol, int *maxfev, int *mode, double *diag, double *factor, int *nprint, int *nfev, int *njev,
              double *r, double *qtf, int *iuser, double *ruser, char *errbuf, int *ifail, int64_t errbuf_len)
 {
-    static const int code[] = { 99991, 99990, 99989, 99993 }, chk[] = { 99999, 99997, 99995, 99992, 99996 };
+    static const int code[] = { 99991, 99990, 99989, 99993, 99989 }, chk[] = { 99999, 99997, 99995, 99992, 99996 };
     c05_cb cb = { fcn, fcnh, iuser, ruser, *n };
     *nfev = *njev = 0;
     if (c05_check(*n, *xtol, *mode, diag, *factor, *maxfev, chk, errbuf, errbuf_len, ifail)) return;

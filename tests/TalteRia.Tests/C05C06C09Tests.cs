@@ -300,5 +300,90 @@ namespace TalteRia.Tests
             Assert.Equal(15, ifail);
             Assert.Contains("mode = 2 and diag contained a non-positive element.", output);
         }
+    
+
+        [Fact]
+        public void C05ReverseCommunicationAndContinuationFindZeros()
+        {
+            Func<double, double> f = t => t * t * t - 2;
+            double cbrt2 = Math.Pow(2, 1.0 / 3), x = 1, y = 2, fx = f(1), h = 0.5;
+            int ind = -1, ifail;
+            double[] c = new double[26];
+            do { C05.c05az(ref x, ref y, fx, 1e-12, 0, c, ref ind, out ifail); fx = f(x); } while (ind != 0);
+            Assert.Equal(0, ifail);
+            Assert.Equal(cbrt2, x, 10);
+            x = 0; y = 0; fx = f(0); ind = 1;
+            do { C05.c05av(ref x, fx, ref h, -10, 10, ref y, c, ref ind, out ifail); fx = f(x); } while (ind != 0);
+            Assert.Equal(0, ifail);
+            Assert.True(f(x) * f(y) <= 0 && Math.Min(x, y) <= cbrt2 && cbrt2 <= Math.Max(x, y));
+            x = 1; ind = -1;
+            do { C05.c05ax(ref x, fx, 1e-12, 0, 0.1, c, ref ind, out ifail); fx = f(x); } while (ind != 0);
+            Assert.Equal(0, ifail);
+            Assert.Equal(cbrt2, x, 10);
+            // exp(-x) = x at the omega constant 0.5671432904097838.
+            x = 1;
+            C05.c05aw(ref x, 1e-12, 0, t => Math.Exp(-t) - t, 200, out ifail);
+            Assert.Equal(0, ifail);
+            Assert.Equal(0.5671432904097838, x, 10);
+        }
+
+        [Fact]
+        public void C05ReverseCommunicationSystemsSolve()
+        {
+            int irevcm = 0, ifail, calls = 0;
+            double[] x = { 1, 2 }, f = new double[2], r = new double[3], qtf = new double[2];
+            var fjac = new double[2, 2];
+            var qd = new C05.c05qdCommunications(2);
+            do
+            {
+                C05.c05qd(ref irevcm, 2, x, f, 1e-10, 1, 1, 0, 1, new double[2], 100, fjac, r, qtf, qd, out ifail);
+                if (irevcm == 2) { Circle(2, x, f); calls++; }
+            } while (irevcm != 0);
+            Assert.Equal(0, ifail);
+            Assert.Equal(Math.Sqrt(2), x[0], 8);
+            Assert.True(calls > 2);
+            x = new double[] { 1, 2 };
+            var rd = new C05.c05rdCommunications(2);
+            do
+            {
+                C05.c05rd(ref irevcm, 2, x, f, fjac, 1e-10, 1, new double[2], 100, r, qtf, rd, out ifail);
+                if (irevcm == 2) Circle(2, x, f);
+                if (irevcm == 3) CircleJ(x, fjac);
+            } while (irevcm != 0);
+            Assert.Equal(0, ifail);
+            Assert.Equal(Math.Sqrt(2), x[1], 8);
+            Assert.Equal(0, f[0], 8);
+        }
+
+        [Fact]
+        public void C05ReverseCommunicationRejectsBadInputWithTheirOwnMessages()
+        {
+            int ifail = 0, ind = 1, irevcm = 5;
+            double x = 0, y = 1, h = 0.1;
+            double[] c = new double[26], v = new double[2];
+            string output = ExampleRun.Capture(() => C05.c05az(ref x, ref y, -1, 0, 0, c, ref ind, out ifail));
+            Assert.Equal(3, ifail);
+            Assert.Contains("On entry, tolx = 0.", output);
+            ind = 1;
+            output = ExampleRun.Capture(() => C05.c05av(ref x, 1, ref h, 1, 1, ref y, c, ref ind, out ifail));
+            Assert.Equal(1, ifail);
+            Assert.Contains("boundl = 1 and\n boundu = 1.", output);
+            ind = -1;
+            output = ExampleRun.Capture(() => C05.c05ax(ref x, 1, 1e-6, 5, 0.1, c, ref ind, out ifail));
+            Assert.Equal(1, ifail);
+            Assert.Contains("On entry, ir = 5.", output);
+            output = ExampleRun.Capture(() => C05.c05aw(ref x, 1e-6, 0, t => t, 0, out ifail));
+            Assert.Equal(1, ifail);
+            Assert.Contains("On entry, nfmax = 0.", output);
+            output = ExampleRun.Capture(() => C05.c05qd(ref irevcm, 2, v, v, 0, 1, 1, 0, 1, v, 100, new double[2, 2], new double[3], v,
+                                                        new C05.c05qdCommunications(2), out ifail));
+            Assert.Equal(2, ifail);
+            Assert.Contains("On entry, irevcm = 5.", output);
+            irevcm = 0;
+            output = ExampleRun.Capture(() => C05.c05rd(ref irevcm, 2, v, v, new double[2, 2], 0, 1, v, 0, new double[3], v,
+                                                        new C05.c05rdCommunications(2), out ifail));
+            Assert.Equal(14, ifail);
+            Assert.Contains("On entry, factor = 0.", output);
+        }
     }
 }
