@@ -140,8 +140,8 @@ void C05AZFT(double *x, double *y, double *fx, double *tolx, int *ir, double *c,
    theta falling from 1 to 0 in steps that double after a success and halve after a failure, each by
    secant steps from the last solution, the slope first from f(x0 + scal). An iterate is accepted when its
    step is within tol (1 + |x|) (ir 0), tol (ir 1) or tol |x| (ir 2). ind -1 starts asking for f(x),
-   1 starts with fx = f(x); exits with ind 2, 3, 4 ask for fx = f(x); ind 0 ends. c (12 entries) keeps
-   {stage, f0, theta, step, target, solution, slope, last x, last f, iterations, scal, x0}. */
+   1 starts with fx = f(x); exits with ind 2, 3, 4 ask for fx = f(x); ind 0 ends. c (13 entries) keeps
+   {stage, f0, theta, step, target, solution, slope, last x, last f, iterations, scal, x0, slope there}. */
 void C05AXFT(double *x, double *fx, double *tol, int *ir, double *scal, double *c, int *ind, char *errbuf, int *ifail,
              int64_t errbuf_len)
 {
@@ -151,7 +151,7 @@ void C05AXFT(double *x, double *fx, double *tol, int *ir, double *scal, double *
         if (*tol <= 0.0) { *ind = 0; stub_err(errbuf, errbuf_len, ifail, 1, 1011, "%g", *tol); return; }
         if (*ir < 0 || *ir > 2) { *ind = 0; stub_err(errbuf, errbuf_len, ifail, 1, 1012, "%d", *ir); return; }
         if (*x + *scal == *x) { *ind = 0; stub_err(errbuf, errbuf_len, ifail, 3, 1031, "%g", *scal); return; }
-        memset(c, 0, 12 * sizeof *c);
+        memset(c, 0, 13 * sizeof *c);
         c[10] = *scal; c[11] = *x;
         *ifail = 0;
         if (*ind == -1) { c[0] = 1; *ind = 2; return; }
@@ -173,6 +173,7 @@ void C05AXFT(double *x, double *fx, double *tol, int *ir, double *scal, double *
         c[6] = (*fx - c[1]) / c[10];
         if (c[6] == 0.0 || !isfinite(c[6])) { *x = c[11]; *ind = 0; stub_err(errbuf, errbuf_len, ifail, 3, 1032, NULL); return; }
         c[0] = 3;
+        c[12] = c[6];
         goto next_problem;
     }
     g = *fx - c[4] * c[1];                   /* an iterate of the current problem */
@@ -183,7 +184,7 @@ void C05AXFT(double *x, double *fx, double *tol, int *ir, double *scal, double *
             if (s != 0.0 && isfinite(s)) c[6] = s;
         }
         if (dx <= lim || g == 0.0) {
-            c[2] = c[4]; c[5] = *x;
+            c[2] = c[4]; c[5] = *x; c[12] = c[6];
             if (c[2] == 0.0) { *ind = 0; return; }
             c[3] = fmin(2.0 * c[3], c[2]);
             c[7] = *x; c[8] = *fx;
@@ -201,7 +202,7 @@ void C05AXFT(double *x, double *fx, double *tol, int *ir, double *scal, double *
         else stub_err(errbuf, errbuf_len, ifail, 4, 1041, NULL);
         return;
     }
-    c[7] = c[5]; c[8] = c[2] * c[1];
+    c[7] = c[5]; c[8] = c[2] * c[1]; c[6] = c[12];
 next_problem:
     c[4] = fmax(0.0, c[2] - c[3]);
     c[9] = 0;
@@ -214,7 +215,7 @@ next_problem:
 void C05AWFT(double *x, double *eps, double *eta, void *f, void *fh, int *nfmax, int *iuser, double *ruser,
              char *errbuf, int *ifail, int64_t errbuf_len)
 {
-    double c[12], fx, scal = sqrt(DBL_EPSILON) * (1.0 + fabs(*x)), x0 = *x;
+    double c[13], fx, scal = sqrt(DBL_EPSILON) * (1.0 + fabs(*x)), x0 = *x;
     int ind = 1, ir = 0, nf = 1, sub;
     char eb[200];
     if (*eps <= 0.0) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%g", *eps); return; }
@@ -235,10 +236,11 @@ void C05AWFT(double *x, double *eps, double *eta, void *f, void *fh, int *nfmax,
 
 /* c05qd/c05rd: cminpack's hybrd/hybrj run on a worker thread whose function calls become the exits
    (irevcm 1: a new iteration, x and fvec current; 2: fvec wanted at x; 3: fjac wanted at x); the handle
-   lives in iwsav[0..1], a mark in iwsav[2]. The final fjac (Q), r, qtf and diag return at irevcm 0. */
+   lives in iwsav[0..1], a mark in iwsav[2]. The final fjac (Q), r, qtf and diag return at irevcm 0; a new
+   start (irevcm 0) on a run still in progress stops that run first. */
 typedef struct {
     pthread_t th; pthread_mutex_t mu; pthread_cond_t cv;
-    int turn, req, n, jac, ml, mu_, mode, info, nfev, njev;
+    int turn, req, n, jac, ml, mu_, mode, info, nfev, njev, abort;
     double xtol, epsfcn, factor, *x, *fv, *fj, *X, *F, *J, *R, *Q, *D, *wa;
 } c05_rc;
 
@@ -257,13 +259,27 @@ static void c05_rc_ask(c05_rc *s, int req, const double *x, double *fv, double *
 static int c05_rc_fcn(void *p, int n, const double *x, double *fvec, int iflag)
 {
     c05_rc_ask(p, iflag == 0 ? 1 : 2, x, fvec, NULL);
-    return 0;
+    return ((c05_rc *)p)->abort ? -1 : 0;
 }
 
 static int c05_rc_jac(void *p, int n, const double *x, double *fvec, double *fjac, int ldfjac, int iflag)
 {
     c05_rc_ask(p, iflag == 0 ? 1 : iflag == 1 ? 2 : 3, x, fvec, fjac);
-    return 0;
+    return ((c05_rc *)p)->abort ? -1 : 0;
+}
+
+/* Lets the worker (waiting in its last exit, mutex held here) finish, and frees the run. */
+static void c05_rc_free(c05_rc *s, int *iwsav)
+{
+    s->turn = 0;
+    pthread_cond_broadcast(&s->cv);
+    pthread_mutex_unlock(&s->mu);
+    pthread_join(s->th, NULL);
+    pthread_cond_destroy(&s->cv);
+    pthread_mutex_destroy(&s->mu);
+    free(s->X);
+    free(s);
+    memset(iwsav, 0, 3 * sizeof *iwsav);
 }
 
 static void *c05_rc_run(void *p)
@@ -287,6 +303,17 @@ static int c05_rc_step(int jac, int sorder, int *irevcm, int n, double *x, doubl
     c05_rc *s;
     size_t nn = (size_t)n * n;
     if (*irevcm == 0) {
+        if (iwsav[2] == C05_MARK) {
+            memcpy(&s, iwsav, sizeof s);
+            pthread_mutex_lock(&s->mu);
+            s->abort = 1;
+            while (s->req) {
+                s->turn = 0;
+                pthread_cond_broadcast(&s->cv);
+                while (s->turn == 0) pthread_cond_wait(&s->cv, &s->mu);
+            }
+            c05_rc_free(s, iwsav);
+        }
         s = calloc(1, sizeof *s);
         s->X = malloc((9 * (size_t)n + nn + (size_t)n * (n + 1) / 2) * sizeof(double));
         s->F = s->X + n; s->Q = s->F + n; s->D = s->Q + n; s->wa = s->D + n; s->J = s->wa + 4 * n; s->R = s->J + nn;
@@ -322,15 +349,7 @@ static int c05_rc_step(int jac, int sorder, int *irevcm, int n, double *x, doubl
     memcpy(r, s->R, (size_t)n * (n + 1) / 2 * sizeof *r);
     memcpy(qtf, s->Q, n * sizeof *qtf);
     memcpy(diag, s->D, n * sizeof *diag);
-    s->turn = 0;
-    pthread_cond_broadcast(&s->cv);
-    pthread_mutex_unlock(&s->mu);
-    pthread_join(s->th, NULL);
-    pthread_cond_destroy(&s->cv);
-    pthread_mutex_destroy(&s->mu);
-    free(s->X);
-    free(s);
-    memset(iwsav, 0, 3 * sizeof *iwsav);
+    c05_rc_free(s, iwsav);
     return info;
 }
 
