@@ -1149,7 +1149,7 @@ static double g_dev(const glm_t *g, double y, double mu, double t)
 
 /* Fits eta = X b + offset by IRLS; fills b, rank, cv (= (X'WX)+), the deviance and the columns of v:
    0 eta, 1 fitted value, 2 variance function, 3 working weight, 4 deviance residual, 5 leverage,
-   6 offset. Returns 0, or 1 when maxit iterations did not converge. */
+   6 offset, and the R of the weighted QR in rows 0..ip-1 of columns 7..ip+6. Returns 0, or 1 when maxit iterations did not converge. */
 int glm_fit(const glm_t *g, int n, int ip, const double *D, const double *y, const double *t, const double *pw,
                    const double *off, double tol, int maxit, double eps, int iprint, print_rec_t pr, print_rech_t prh,
                    double *b, double *cv, int *rank, double *dev, double *V, int ldv)
@@ -1194,6 +1194,8 @@ int glm_fit(const glm_t *g, int n, int ip, const double *D, const double *y, con
     memcpy(Aw, A, (size_t)n * ip * sizeof *A);
     LAPACKE_dgeqrf(LAPACK_COL_MAJOR, n, ip, A, n, tau);
     fit_r(ip, A, n, z, tol, *rank, z, NULL, NULL, cv, rank, &extra);
+    for (int j = 0; j < ip; j++) /* R, for g02gk and g02gn */
+        for (int i = 0; i < ip && i < n; i++) CM(V, ldv, i, 7 + j) = i <= j ? CM(A, n, i, j) : 0;
     for (int i = 0; i < n; i++) {
         double hh = 0, dv = g_dev(g, y[i], mu[i], t[i]);
         for (int j = 0; j < ip; j++)

@@ -163,6 +163,20 @@ namespace TalteRia.Tests
         }
 
         [Fact]
+        public void RankDeficientNormalModel_EstimableFunctionFromItsFit()
+        {
+            // groups {2, 4} and {6, 10}: a1 - a2 = 3 - 8, rss = 10 on 2 df, so its se is sqrt(5 / 2 + 5 / 2)
+            var x = new double[4, 2] { { 1, 0 }, { 1, 0 }, { 0, 1 }, { 0, 1 } };
+            double[] b = new double[3], se = new double[3], cov = new double[6];
+            var v = new double[4, 10];
+            double s = 0;
+            G02.g02ga("I", "M", "N", "U", 4, x, 2, new[] { 1, 1 }, 3, new double[] { 2, 4, 6, 10 }, null, ref s, 0, out double rss, out _, b, out int rank, se, cov, v, 1e-8, 50, 0, 1e-8, out int f);
+            Assert.Equal(2, rank); Near(10, rss);
+            G02.g02gn(3, rank, b, cov, v, new[] { 0.0, 1, -1 }, out bool est, out double stat, out double sestat, out _, 1e-6, out f);
+            Assert.True(est); Near(-5, stat); Near(Math.Sqrt(5), sestat);
+        }
+
+        [Fact]
         public void GlmArguments_GiveConstraintMessages()
         {
             var x = new double[3, 1] { { 1 }, { 2 }, { 3 } };
