@@ -953,7 +953,7 @@ static void sweep(double *s, int d, int k, int dir)
 
 /* Forward selection with backward elimination (Efroymson) by sweeps of the sums of squares and
    cross-products about the mean (packed c, m independent variables then the dependent one). isx: 1 free,
-   2 forced in, 0 not available; on exit 0 for the free variables left out. */
+   2 forced in, 0 not available; on exit 0 for the free variables left out. tau: switching, see below. */
 void G02EFFT(print_rec_t print_rec, print_rech_t print_rech, int *m, int *n, double *wmean, double *c, double *sw,
              int *isx, double *fin, double *fout, double *tau, double *b, double *se, double *rsq, double *rms,
              int *df, int *monlev, void *monfun, g02ef_monfunh_t monfunh, int *iuser, double *ruser, char *errbuf,
@@ -971,7 +971,30 @@ void G02EFFT(print_rec_t print_rec, print_rech_t print_rech, int *m, int *n, dou
     MON("S", 0, 0.0);
     for (int j = 0; j < M; j++)
         if (isx[j] == 2 && CM(S, d, j, j) > 1e-10 * c[PK(j, j)]) { sweep(S, d, j, 1); in[j] = 1; k++; MON("A", j + 1, 0.0); }
+    double tsw = *tau == 0 ? 0.01 : *tau, *T = malloc((size_t)d * d * sizeof *T);
     for (int step = 0; step < 4 * d; step++) {
+        /* switching (tau >= 0; 0: the default 0.01): swap a free variable in the model for one outside when, in the
+           model without it, the newcomer's variance ratio beats its own by more than the relative change tau */
+        for (int sw_ = 0; *tau >= 0 && sw_ < 4 * d; sw_++) {
+            double gain = 0;
+            int ja = -1, la = -1;
+            for (int j = 0; j < M; j++) {
+                if (isx[j] != 1 || !in[j]) continue;
+                memcpy(T, S, (size_t)d * d * sizeof *T);
+                sweep(T, d, j, -1);
+                double r0 = CM(T, d, y, y), rj = CM(T, d, j, y) * CM(T, d, j, y) / CM(T, d, j, j);
+                rj /= r0 - rj;   /* variance ratios up to their common degrees of freedom */
+                for (int l = 0; l < M; l++) {
+                    if (isx[l] != 1 || in[l] || CM(T, d, l, l) <= 1e-10 * c[PK(l, l)]) continue;
+                    double rl = CM(T, d, l, y) * CM(T, d, l, y) / CM(T, d, l, l);
+                    rl /= r0 - rl;
+                    if (rl > rj * (1 + tsw) && rl - rj > gain) { gain = rl - rj; ja = j; la = l; }
+                }
+            }
+            if (ja < 0) break;
+            sweep(S, d, ja, -1); in[ja] = 0; MON("D", ja + 1, 0.0);
+            sweep(S, d, la, 1); in[la] = 1; MON("A", la + 1, 0.0);
+        }
         double rss = CM(S, d, y, y), best = 0;
         int jb = -1, dfr = (int)lround(*sw) - 1 - k;
         MON("F", 0, 0.0);
@@ -1000,6 +1023,7 @@ void G02EFFT(print_rec_t print_rec, print_rech_t print_rech, int *m, int *n, dou
     }
     MON("X", 0, 0.0);
 #undef MON
+    free(T);
     double rss = CM(S, d, y, y), v0 = 1 / *sw;
     *df = (int)lround(*sw) - 1 - k;
     *rms = *df > 0 ? rss / *df : 0;

@@ -324,7 +324,8 @@ void G05SSFT(int *n, double *a, double *b, int *state, double *x, int *lstate, c
 }
 
 /* ---- Multivariate normal and Student's t, Gaussian and Student's t copulas.
-   r: [0] tag, [1] m, [2..] the lower Cholesky factor L of c (m by m, column-major).
+   r: [0] tag, [1] m, [2..] a factor L of c = L L' (m by m, column-major): the eigenvectors of c scaled by the square roots
+   of its eigenvalues, so that every positive semidefinite c, singular ones too, is accepted.
    codes: mode n df m psd ldc m-changed r-short state col-ldx col-tdx row-ldx row-tdx (0: no such error). ---- */
 enum { C_MODE, C_N, C_DF, C_M, C_PSD, C_LDC, C_MCHG, C_RSHORT, C_STATE, C_COLLD, C_COLTD, C_ROWLD, C_ROWTD };
 enum { MV_NORMAL = 1, MV_T, COP_GAUSS, COP_T };
@@ -339,12 +340,16 @@ static void mvgen(int kind, const int *codes, int rmin, int *mode, int *n, int d
     if (M <= 0) FAIL(codes[C_M], "%d", M);
     if (*lr < rmin) FAIL(codes[C_RSHORT], "%d %d", *lr, rmin);
     if (*mode != 1) {
-        double *L = r + 2;
+        double *L = r + 2, w[M], wmax = 0;
         if (*ldc < M) FAIL(codes[C_LDC], "%d %d", *ldc, M);
         for (int j = 0; j < M; j++)
             for (int i = 0; i < M; i++) L[i + j * M] = i >= j ? AT(c, *sorder, *ldc, i, j) : 0;
-        if (LAPACKE_dpotrf(LAPACK_COL_MAJOR, 'L', M, L, M) != 0) FAIL(codes[C_PSD], NULL);
-        for (int j = 0; j < M; j++) for (int i = 0; i < j; i++) L[i + j * M] = 0;
+        if (LAPACKE_dsyev(LAPACK_COL_MAJOR, 'V', 'L', M, L, M, w) != 0) FAIL(codes[C_PSD], NULL);
+        for (int j = 0; j < M; j++) wmax = fmax(wmax, fabs(w[j]));
+        for (int j = 0; j < M; j++) {
+            if (w[j] < -100 * M * DBL_EPSILON * wmax) FAIL(codes[C_PSD], NULL);
+            for (int i = 0; i < M; i++) L[i + j * M] *= sqrt(fmax(w[j], 0));
+        }
         r[0] = kind; r[1] = M;
     } else if (r[0] != kind || r[1] != M)
         FAIL(codes[C_MCHG], "%d %d", (int)r[1], M);
@@ -359,7 +364,7 @@ static void mvgen(int kind, const int *codes, int rmin, int *mode, int *n, int d
     double z[M], sd[M];
     for (int i = 0; i < M; i++) {
         sd[i] = 0;
-        for (int j = 0; j <= i; j++) sd[i] += L[i + j * M] * L[i + j * M];
+        for (int j = 0; j < M; j++) sd[i] += L[i + j * M] * L[i + j * M];
         sd[i] = sqrt(sd[i]);
     }
     for (int k = 0; k < *n; k++) {
@@ -369,7 +374,7 @@ static void mvgen(int kind, const int *codes, int rmin, int *mode, int *n, int d
         if (kind == COP_T) w = sqrt(df / gsl_ran_chisq(rng, df));
         for (int i = 0; i < M; i++) {
             double y = 0;
-            for (int j = 0; j <= i; j++) y += L[i + j * M] * z[j];
+            for (int j = 0; j < M; j++) y += L[i + j * M] * z[j];
             AT(x, *sorder, *ldx, k, i) = kind == MV_NORMAL ? xmu[i] + y : kind == MV_T ? xmu[i] + w * y
                 : kind == COP_GAUSS ? gsl_cdf_ugaussian_P(y / sd[i]) : gsl_cdf_tdist_P(w * y / sd[i], df);
         }

@@ -54,9 +54,16 @@ void G07GAFT(int *n, int *p, const double *y, double *mean, double *var, int *io
     *ifail = 0;
 }
 
-/* Cutoff for the largest absolute residual e of a normal sample of n values: Grubbs' critical
-   value times sqrt(var1) at the 5% level (x), the 10% level (lx) and the 1% level (ux); returns
-   whether e exceeds x. var2 (variance without e) must lie between 0 and var1. */
+/* Cutoff for the largest absolute residual e of a normal sample of n values, var1 the variance of all n
+   (n - 1 divisor) and var2 that of the n - 1 without e (n - 2 divisor). Removing e lowers the sum of squares
+   by D = (n-1) var1 - (n-2) var2 = e^2 / (1 - h), so t = sqrt(D / var2) is e's externally studentized
+   residual, t on n - 2 df; e is an outlier when t exceeds the Bonferroni point t_c at level a / n.
+   x, lx, ux: the cutoffs t_c |e| sqrt(var2 / D) on the scale of e at the 5%, 10% and 1% levels. */
+static double esd_cut(int n, double e, double var2, double d, double alpha)
+{
+    return gsl_cdf_tdist_Qinv(alpha / (2.0 * n), n - 2.0) * fabs(e) * sqrt(var2 / d);
+}
+
 int G07GBFT(int *n, double *e, double *var1, double *var2, double *x, double *lx, double *ux, int *mncall,
             int *niter, char *errbuf, int *ifail, int64_t errbuf_len)
 {
@@ -65,11 +72,11 @@ int G07GBFT(int *n, double *e, double *var1, double *var2, double *x, double *lx
     if (*var1 <= 0.0) { stub_err(errbuf, errbuf_len, ifail, 3, 3, "%g", *var1); return 0; }
     if (*var2 <= 0.0) { stub_err(errbuf, errbuf_len, ifail, 4, 4, "%g", *var2); return 0; }
     if (*var1 <= *var2) { stub_err(errbuf, errbuf_len, ifail, 41, 41, "%g %g", *var1, *var2); return 0; }
-    double s = sqrt(*var1);
-    *x = grubbs_crit(*n, 1, 0.05) * s;
-    *lx = grubbs_crit(*n, 1, 0.10) * s;
-    *ux = grubbs_crit(*n, 1, 0.01) * s;
+    double d = (*n - 1) * *var1 - (*n - 2) * *var2;
+    *x = esd_cut(*n, *e, *var2, d, 0.05);
+    *lx = esd_cut(*n, *e, *var2, d, 0.10);
+    *ux = esd_cut(*n, *e, *var2, d, 0.01);
     *niter = 1;
     *ifail = 0;
-    return fabs(*e) > *x;
+    return d / *var2 > pow(gsl_cdf_tdist_Qinv(0.05 / (2.0 * *n), *n - 2.0), 2);
 }

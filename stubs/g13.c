@@ -661,6 +661,8 @@ typedef struct {
     int k, n, p, q, mean, npar, nfree, *freeidx, neval, maxeval;
     const double *w;
     double *full, *e, sig[64];
+    int exact;
+    double lsig[64];   /* exact: lower Cholesky factor of Sigma, row by row (free parameters after the model's) */
 } varma_t;
 
 /* Conditional residuals (t >= p; e_t = 0 before) and the concentrated log-likelihood
@@ -693,10 +695,53 @@ static double varma_cll(varma_t *m, const double *par)
     return -0.5 * N * (k * log(2 * M_PI) + ld + k);
 }
 
+/* Exact Gaussian log-likelihood -1/2 (nk ln 2pi + ln det G + w' G^-1 w), G the covariance of all nk values,
+   from the autocovariances Gamma(h) = sum_j Psi_{j+h} Sigma Psi_j' of the MA(infinity) weights Psi_j. */
+static double varma_ell(varma_t *m, const double *par)
+{
+    int k = m->k, n = m->n, p = m->p, q = m->q, kk = k * k, J = n, cap = n + 5000, nk = n * k;
+    const double *mu = m->mean ? par + (p + q) * kk : NULL;
+    double S[64] = {0}, *psi = malloc((size_t)cap * kk * sizeof(double)), *G, *x, ll = 0;
+    for (int i = 0; i < k; i++) for (int j = 0; j < k; j++) for (int l = 0; l <= i && l <= j; l++) S[i * k + j] += m->lsig[i * k + l] * m->lsig[j * k + l];
+    for (int j = 0; j < cap; j++) {
+        double *P = psi + (size_t)j * kk, mx = 0;
+        for (int a = 0; a < kk; a++) P[a] = j == 0 ? (a % (k + 1) == 0) : j <= q ? -par[(p + j - 1) * kk + a] : 0;
+        for (int l = 1; l <= p && l <= j; l++)
+            for (int a = 0; a < k; a++) for (int b = 0; b < k; b++)
+                for (int c = 0; c < k; c++) P[a * k + b] += par[(l - 1) * kk + a * k + c] * psi[(size_t)(j - l) * kk + c * k + b];
+        for (int a = 0; a < kk; a++) mx = fmax(mx, fabs(P[a]));
+        J = j + 1;
+        if (j >= n + q && mx < 1e-13) break;
+    }
+    G = calloc((size_t)nk * nk, sizeof(double)); x = malloc(nk * sizeof(double));
+    for (int h = 0; h < n; h++) {   /* Gamma(h), placed in the blocks (t + h, t) */
+        double Gh[64] = {0}, T[64];
+        for (int j = 0; j + h < J; j++) {
+            const double *A = psi + (size_t)(j + h) * kk, *B = psi + (size_t)j * kk;
+            for (int a = 0; a < k; a++) for (int b = 0; b < k; b++) { T[a * k + b] = 0; for (int c = 0; c < k; c++) T[a * k + b] += A[a * k + c] * S[c * k + b]; }
+            for (int a = 0; a < k; a++) for (int b = 0; b < k; b++) for (int c = 0; c < k; c++) Gh[a * k + b] += T[a * k + c] * B[b * k + c];
+        }
+        for (int t = 0; t + h < n; t++) for (int a = 0; a < k; a++) for (int b = 0; b < k; b++) G[(size_t)((t + h) * k + a) * nk + t * k + b] = Gh[a * k + b];
+    }
+    for (int t = 0; t < n; t++) for (int i = 0; i < k; i++) x[t * k + i] = m->w[t * k + i] - (mu ? mu[i] : 0);
+    if (LAPACKE_dpotrf(LAPACK_ROW_MAJOR, 'L', nk, G, nk)) ll = -1e300;
+    else {
+        LAPACKE_dtrtrs(LAPACK_ROW_MAJOR, 'L', 'N', 'N', nk, 1, G, nk, x, 1);
+        for (int i = 0; i < nk; i++) ll -= log(G[(size_t)i * nk + i]) + 0.5 * x[i] * x[i];
+        ll -= 0.5 * nk * log(2 * M_PI);
+    }
+    free(psi); free(G); free(x);
+    m->neval++;
+    return ll;
+}
+
+/* x: the free parameters, then (exact) the k(k+1)/2 entries of the Cholesky factor of Sigma. */
 static double varma_at(varma_t *m, const double *x)
 {
     for (int i = 0; i < m->nfree; i++) m->full[m->freeidx[i]] = x[i];
-    return varma_cll(m, m->full);
+    if (!m->exact) return varma_cll(m, m->full);
+    for (int i = 0, c = m->nfree; i < m->k; i++) for (int j = 0; j <= i; j++) m->lsig[i * m->k + j] = x[c++];
+    return varma_ell(m, m->full);
 }
 
 static double varma_obj(unsigned nx, const double *x, double *grad, void *data)
@@ -721,7 +766,8 @@ static double varma_obj(unsigned nx, const double *x, double *grad, void *data)
    parhld entries stay at their starting values; the covariance matrix is profiled out). Returns
    par, qq (residual covariance), v (residuals), g (gradient of the log-likelihood), cm (inverse of
    the negative Hessian over the free parameters), rlogl; ishow > 0 prints the fit, 2 also the
-   residuals. exact is accepted, the likelihood used is the conditional one. */
+   residuals. exact: the conditional fit is then refined on the exact likelihood (varma_ell) with Sigma's
+   Cholesky factor as further free parameters; v keeps the conditional residuals at the final estimates. */
 void G13DDFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, int *k, int *n, int *ip, int *iq, int *mean,
              double *par, int *npar, double *qq, int *kmax, const double *w, const int *parhld, int *exact,
              int *iprint, double *cgetol, int *maxcal, int *ishow, int *lp, int *niter, double *rlogl, double *v,
@@ -759,8 +805,8 @@ void G13DDFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, int *k
         }
     }
     for (int i = 0; i < np; i++) if (!parhld[i]) m.freeidx[m.nfree++] = i;
-    int nf = m.nfree, fail = 0;
-    double *x = malloc((nf + 1) * sizeof(double)), fmin = 0;
+    int nf = m.nfree, fail = 0, nx = nf + (*exact ? K * (K + 1) / 2 : 0);
+    double *x = malloc((nx + 1) * sizeof(double)), fmin = 0, sig[64];
     for (int i = 0; i < nf; i++) x[i] = m.full[m.freeidx[i]];
     if (nf > 0) {
         nlopt_opt o = nlopt_create(NLOPT_LD_LBFGS, nf);
@@ -775,16 +821,39 @@ void G13DDFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, int *k
         nlopt_destroy(o);
     }
     *rlogl = varma_at(&m, x);
+    if (*exact) {
+        memcpy(sig, m.sig, sizeof sig);
+        if (LAPACKE_dpotrf(LAPACK_ROW_MAJOR, 'L', K, sig, K) == 0) {
+            for (int i = 0, c = nf; i < K; i++) for (int j = 0; j <= i; j++) x[c++] = sig[i * K + j];
+            m.exact = 1;
+            nlopt_opt o = nlopt_create(NLOPT_LD_LBFGS, nx);
+            nlopt_set_min_objective(o, varma_obj, &m);
+            nlopt_set_ftol_rel(o, *cgetol > 0 ? *cgetol * 1e-6 : 1e-12);
+            nlopt_set_xtol_rel(o, 1e-10);
+            nlopt_set_maxeval(o, *maxcal);
+            int r = nlopt_optimize(o, x, &fmin);
+            if (r == NLOPT_MAXEVAL_REACHED) fail = 4;
+            else if (r < 0 && r != NLOPT_ROUNDOFF_LIMITED) fail = 5;
+            *niter += nlopt_get_numevals(o);
+            nlopt_destroy(o);
+            *rlogl = varma_at(&m, x);
+        }
+    }
     memcpy(par, m.full, np * sizeof(double));
-    for (int i = 0; i < K; i++) for (int j = 0; j < K; j++) qq[j * *kmax + i] = m.sig[i * K + j];
+    memcpy(sig, m.sig, sizeof sig);
+    if (m.exact) {
+        for (int i = 0; i < K; i++) for (int j = 0; j < K; j++) { sig[i * K + j] = 0; for (int l = 0; l <= i && l <= j; l++) sig[i * K + j] += m.lsig[i * K + l] * m.lsig[j * K + l]; }
+        varma_cll(&m, m.full);   /* the residuals v */
+    }
+    for (int i = 0; i < K; i++) for (int j = 0; j < K; j++) qq[j * *kmax + i] = sig[i * K + j];
     for (int t = 0; t < N; t++) for (int i = 0; i < K; i++) v[t * *kmax + i] = m.e[t * K + i];
     /* gradient and Hessian of the log-likelihood over the free parameters by central differences */
-    double *H = calloc((size_t)nf * nf + 1, sizeof(double)), *xx = malloc((nf + 1) * sizeof(double));
+    double *H = calloc((size_t)nf * nf + 1, sizeof(double)), *xx = malloc((nx + 1) * sizeof(double));
     memset(g, 0, np * sizeof(double));
     for (int i = 0; i < np; i++) for (int j = 0; j < np; j++) cm[j * *ldcm + i] = 0.0;
     for (int a = 0; a < nf; a++) {
         double ha = 1e-4 * fmax(1.0, fabs(x[a]));
-        memcpy(xx, x, nf * sizeof(double));
+        memcpy(xx, x, nx * sizeof(double));
         xx[a] = x[a] + ha; double fp = varma_at(&m, xx);
         xx[a] = x[a] - ha; double fm = varma_at(&m, xx);
         g[m.freeidx[a]] = (fp - fm) / (2 * ha);
@@ -792,7 +861,7 @@ void G13DDFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, int *k
         for (int b = 0; b < a; b++) {
             double hb = 1e-4 * fmax(1.0, fabs(x[b])), f4 = 0;
             for (int s = 0; s < 4; s++) {
-                memcpy(xx, x, nf * sizeof(double));
+                memcpy(xx, x, nx * sizeof(double));
                 xx[a] += (s & 1 ? -ha : ha); xx[b] += (s & 2 ? -hb : hb);
                 f4 += ((s == 0 || s == 3) ? 1 : -1) * varma_at(&m, xx);
             }
@@ -804,7 +873,7 @@ void G13DDFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, int *k
     else for (int a = 0; a < nf; a++) for (int b = 0; b < nf; b++) cm[m.freeidx[b] * *ldcm + m.freeidx[a]] = H[b * nf + a];
     if (*ishow > 0) {
         char line[512], *s;
-        stub_print(print_rec, print_rech, " VARMA model fitted by conditional maximum likelihood");
+        stub_print(print_rec, print_rech, m.exact ? " VARMA model fitted by exact maximum likelihood" : " VARMA model fitted by conditional maximum likelihood");
         snprintf(line, sizeof line, " Number of likelihood evaluations = %d", *niter); stub_print(print_rec, print_rech, line);
         snprintf(line, sizeof line, " Log-likelihood value = %.6f", *rlogl); stub_print(print_rec, print_rech, line);
         stub_print(print_rec, print_rech, "");
@@ -827,7 +896,7 @@ void G13DDFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, int *k
         stub_print(print_rec, print_rech, " Residual covariance matrix");
         for (int i = 0; i < K; i++) {
             s = line + sprintf(line, " SIGMA row %d:", i + 1);
-            for (int j = 0; j < K; j++) s += sprintf(s, " %10.4f", m.sig[i * K + j]);
+            for (int j = 0; j < K; j++) s += sprintf(s, " %10.4f", sig[i * K + j]);
             stub_print(print_rec, print_rech, line);
         }
         if (*ishow == 2) {

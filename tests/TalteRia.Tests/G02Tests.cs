@@ -372,6 +372,27 @@ namespace TalteRia.Tests
             Eq(new[] { 0.816 }, ExampleRun.Numbers(o, "RMS:"), 1e-3);
         }
 
+        [Fact]
+        public void G02EF_TauSwitchesToTheBetterSubset()
+        {
+            // Forward selection with backward elimination keeps x1, x2, x3 (residual SS 1.10529); switching (tau >= 0)
+            // swaps x1 for x4 (1.00137). Both by least squares in numpy over the subsets; df = 8 - 1 - 3.
+            double[,] a = { { -0.6, -0.4, 0.2, -0.8, -0.2 }, { -0.8, 0.8, 0.2, 1.7, 1.7 }, { -1.0, -1.8, 0.9, 0.9, 0.0 }, { -0.8, -1.5, -0.1, -1.8, -1.9 },
+                            { -0.4, -2.2, -0.3, -2.2, -3.1 }, { -0.3, 1.5, -0.3, 0.7, 0.3 }, { -0.7, -0.9, -1.5, 1.0, -1.8 }, { -0.1, 1.6, -1.2, -0.3, 0.3 } };
+            double wt, rsq, rms;
+            double[] mean = new double[5], l = new double[15];
+            int df, ifail;
+            G02.g02bu("M", "U", 8, 5, a, new double[1], out wt, mean, l, out ifail);
+            foreach (double tau in new[] { -1.0, 0.0 })
+            {
+                double[] b = new double[5], se = new double[5];
+                G02.g02ef(4, 8, mean, l, wt, new[] { 1, 1, 1, 1 }, 4, 2, tau, b, se, out rsq, out rms, out df, 0, null, out ifail);
+                Assert.Equal(0, ifail);
+                Assert.Equal(tau < 0 ? new[] { true, true, true, false } : new[] { false, true, true, true }, b.Skip(1).Select(v => v != 0));
+                Assert.Equal((tau < 0 ? 1.105287317 : 1.001365716) / 4, rms, 6);
+            }
+        }
+
         // ---- diagnostics and generalised linear models ----
 
         [Fact]

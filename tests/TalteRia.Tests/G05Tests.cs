@@ -133,6 +133,21 @@ namespace TalteRia.Tests
             for (int j = 0; j < 4; j++) Moments("g05rd", Enumerable.Range(0, n).Select(i => x[i, j]).ToArray(), 0.5, Math.Sqrt(1 / 12.0));
         }
 
+        // a singular positive semidefinite covariance [[1,1],[1,1]] is accepted: x1 = x2 in every draw, each with variance 1
+        [Fact]
+        public void MultivariateNormalSingularCovariance()
+        {
+            const int n = 20000;
+            var x = new double[n, 2];
+            int f;
+            G05.g05rz(2, n, 2, new[] { 1.0, 1 }, new double[,] { { 1, 1 }, { 1, 1 } }, new double[7], Seeded(), x, out f);
+            Assert.Equal(0, f);
+            for (int i = 0; i < n; i++) Assert.Equal(x[i, 0], x[i, 1], 10);
+            double[] x1 = Enumerable.Range(0, n).Select(i => x[i, 0]).ToArray();
+            Moments("g05rz", x1, 1, 1);
+            Assert.InRange(x1.Sum(v => (v - 1) * (v - 1)) / n, 0.95, 1.05);
+        }
+
         // the first 2^4 (Faure in base 3: 3^2) points put one value in each interval of that width, in every dimension
         [Theory] [InlineData(1, 16)] [InlineData(2, 16)] [InlineData(3, 16)] [InlineData(4, 9)]
         public void QuasiRandomStratifies(int genid, int n)

@@ -59,14 +59,19 @@ namespace TalteRia.Tests
         }
 
         [Fact]
-        public void G07GBE_CutoffsAreGrubbsTableValues()
+        public void G07GBE_CutoffsFromTheVarianceWithoutE()
         {
             string output = ExampleRun.Start(typeof(DalraVan.G07GBE));
-            // Grubbs' two-sided critical values: n = 20: 2.708 (5%), 3.001 (1%); n = 10: 2.290 (5%).
-            Near(new[] { 2.708, 2.290 }, All(output, "Estimate for cutoff (X)").Select(v => v[0]).ToArray(), 0.002);
+            // scipy: t.isf(a/(2n), n-2) |e| sqrt(var2/D), D = (n-1) var1 - (n-2) var2: n = 20: 2.4887 (5%), 3.0014 (1%); n = 10: 2.7434 (5%).
+            Near(new[] { 2.4887, 2.7434 }, All(output, "Estimate for cutoff (X)").Select(v => v[0]).ToArray(), 0.001);
             Assert.Equal(3.001, All(output, "Upper limit for cutoff (UX)")[0][0], 3);
             Assert.Contains("E is a potential outlier", output);
             Assert.Contains("E does not appear to be an outlier", output);
+            // var2 = 0.8 instead of 0.5292 (scipy: 4.3914, 3.9992, 5.2961): e = 3 is then no outlier.
+            double x, lx, ux;
+            int ifail;
+            Assert.False(G07.g07gb(20, 3.0, 1.0, 0.8, out x, out lx, out ux, out ifail));
+            Near(new[] { 4.3914, 3.9992, 5.2961 }, new[] { x, lx, ux }, 0.001);
         }
 
         [Fact]
@@ -207,20 +212,30 @@ namespace TalteRia.Tests
             Near(new[] { 9.0 }.Concat(Enumerable.Range(1, 9).Select(k => k * Math.Log(2))).ToArray(), Nums(parts[2]), 1e-3);
         }
 
-        /// <summary>Conditional VAR(1) residual covariance and log-likelihood of the g13dd.d series.</summary>
+        /// <summary>Exact VAR(1) log-likelihood of the g13dd.d series, Sigma = sig (s11, s12, s22): the conditional terms
+        /// t >= 2 plus the density of z_1 under the stationary covariance Gamma0 = sum_j Phi^j Sigma Phi^j'.</summary>
         static double VarLogLik(double[][] z, double[] phi, double[] mu, double[] sig)
         {
-            int n = z[0].Length;
-            double s11 = 0, s12 = 0, s22 = 0;
-            for (int t = 1; t < n; t++)
+            Func<double[], double, double, double> lnN = (S, x, y) =>
+            {
+                double det = S[0] * S[2] - S[1] * S[1];
+                return -Math.Log(2 * Math.PI) - 0.5 * Math.Log(det) - 0.5 * (S[2] * x * x - 2 * S[1] * x * y + S[0] * y * y) / det;
+            };
+            double[] g = sig.ToArray(), P = { 1, 0, 0, 1 };
+            for (int j = 0; j < 2000; j++)
+            {
+                P = new[] { phi[0] * P[0] + phi[1] * P[2], phi[0] * P[1] + phi[1] * P[3], phi[2] * P[0] + phi[3] * P[2], phi[2] * P[1] + phi[3] * P[3] };
+                g[0] += P[0] * P[0] * sig[0] + 2 * P[0] * P[1] * sig[1] + P[1] * P[1] * sig[2];
+                g[1] += P[0] * P[2] * sig[0] + (P[0] * P[3] + P[1] * P[2]) * sig[1] + P[1] * P[3] * sig[2];
+                g[2] += P[2] * P[2] * sig[0] + 2 * P[2] * P[3] * sig[1] + P[3] * P[3] * sig[2];
+            }
+            double ll = lnN(g, z[0][0] - mu[0], z[1][0] - mu[1]);
+            for (int t = 1; t < z[0].Length; t++)
             {
                 double d1 = z[0][t - 1] - mu[0], d2 = z[1][t - 1] - mu[1];
-                double e1 = z[0][t] - mu[0] - phi[0] * d1 - phi[1] * d2, e2 = z[1][t] - mu[1] - phi[2] * d1 - phi[3] * d2;
-                s11 += e1 * e1; s12 += e1 * e2; s22 += e2 * e2;
+                ll += lnN(sig, z[0][t] - mu[0] - phi[0] * d1 - phi[1] * d2, z[1][t] - mu[1] - phi[2] * d1 - phi[3] * d2);
             }
-            int N = n - 1;
-            if (sig != null) { sig[0] = s11 / N; sig[1] = s12 / N; sig[2] = s22 / N; }
-            return -0.5 * N * (2 * Math.Log(2 * Math.PI) + Math.Log(s11 / N * s22 / N - s12 * s12 / N / N) + 2);
+            return ll;
         }
 
         static (double[] phi, double[] mu, double[] sig) DdFit(string output)
@@ -238,9 +253,8 @@ namespace TalteRia.Tests
             string output = ExampleRun.Start(typeof(DalraVan.G13DDE));
             var (phi, mu, sig) = DdFit(output);
             Assert.Equal(0.0, phi[2]);   // held at its start
-            double[] s = new double[3];
-            double ll = VarLogLik(z, phi, mu, s);
-            Near(sig, s, 2e-4);
+            // exact is set: the printed log-likelihood is the exact one at the printed estimates
+            double ll = VarLogLik(z, phi, mu, sig);
             Assert.Equal(ExampleRun.Numbers(output, "Log-likelihood value =")[0], ll, 2);
             // No step of 0.01 in a free parameter raises the likelihood.
             foreach (int i in new[] { 0, 1, 3, 4, 5 })
@@ -248,7 +262,7 @@ namespace TalteRia.Tests
                 {
                     double[] p = phi.ToArray(), m = mu.ToArray();
                     if (i < 4) p[i] += h; else m[i - 4] += h;
-                    Assert.True(VarLogLik(z, p, m, null) < ll);
+                    Assert.True(VarLogLik(z, p, m, sig) < ll);
                 }
         }
 
