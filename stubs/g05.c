@@ -5,7 +5,9 @@
 #include <limits.h>
 #include <math.h>
 #include <stdint.h>
+#include <stdlib.h>
 #include <string.h>
+#include <ctype.h>
 #include <time.h>
 #include <unistd.h>
 #include <gsl/gsl_cdf.h>
@@ -19,26 +21,35 @@
 /* sorder 1: column-major, 2: row-major (the layouts the G05 wrappers pass); element (i, j) of x with leading dimension ld. */
 #define AT(x, so, ld, i, j) ((x)[(so) == 1 ? (long)(j) * (ld) + (i) : (long)(i) * (ld) + (j)])
 
-/* ---- Base generator (genid 1): x <- 13^13 x mod 2^59, the whole state in the caller's int array:
-   [0] length, [1] genid, [2] subid, [3] G05_MAGIC, [4] low and [5] high 32 bits of x (odd). ---- */
+/* ---- Base generator (genid 1): x <- a x mod 2^59, the whole state in the caller's int array:
+   [0] length, [1] genid, [2] subid, [3] G05_MAGIC, [4] low and [5] high 32 bits of x (odd),
+   [6] low and [7] high 32 bits of the multiplier a (13^13, or a power of it after leap-frog). ---- */
 #define G05_MAGIC 0x47303546
-#define G05_LSTATE 6
+#define G05_LSTATE 8
 static const uint64_t MCG_A = 302875106592253ULL, MCG_MASK = (1ULL << 59) - 1;
+#define W64(st, i) ((uint32_t)(st)[i] | (uint64_t)(uint32_t)(st)[(i) + 1] << 32)
+#define SET64(st, i, v) ((st)[i] = (int)(uint32_t)(v), (st)[(i) + 1] = (int)(uint32_t)((v) >> 32))
 
 static double u01(int *st)
 {
-    uint64_t x = (uint32_t)st[4] | (uint64_t)(uint32_t)st[5] << 32;
-    x = x * MCG_A & MCG_MASK;
-    st[4] = (int)(uint32_t)x;
-    st[5] = (int)(uint32_t)(x >> 32);
+    uint64_t x = W64(st, 4) * W64(st, 6) & MCG_MASK;
+    SET64(st, 4, x);
     return ((double)(x >> 6) + 0.5) * 0x1p-53;   /* strictly inside (0, 1) */
+}
+
+/* a^e mod 2^59 */
+static uint64_t mcg_pow(uint64_t a, uint64_t e)
+{
+    uint64_t r = 1;
+    for (; e; e >>= 1, a = a * a & MCG_MASK) if (e & 1) r = r * a & MCG_MASK;
+    return r;
 }
 
 double stub_g05_next(int *state) { return u01(state); }
 
 static int bad_state(const int *st, int lstate)
 {
-    return !st || lstate < G05_LSTATE || st[0] != lstate || st[1] != 1 || st[3] != G05_MAGIC || !(st[4] & 1);
+    return !st || lstate < G05_LSTATE || st[0] != lstate || st[1] != 1 || st[3] != G05_MAGIC || !(st[4] & 1) || !(st[6] & 1);
 }
 
 static uint64_t mix(uint64_t z)
@@ -54,7 +65,8 @@ static void seed_state(int *st, int lstate, int genid, int subid, uint64_t h)
     uint64_t x = (mix(h) & MCG_MASK) | 1;
     memset(st, 0, (size_t)lstate * sizeof(int));
     st[0] = lstate; st[1] = genid; st[2] = subid; st[3] = G05_MAGIC;
-    st[4] = (int)(uint32_t)x; st[5] = (int)(uint32_t)(x >> 32);
+    SET64(st, 4, x);
+    SET64(st, 6, MCG_A);
 }
 
 /* Length check shared by G05KFFT and G05KGFT: 0 when lstate is usable, else the code to report. */
@@ -95,12 +107,58 @@ void G05KGFT(int *genid, int *subid, int *state, int *lstate, char *errbuf, int 
     *ifail = 0;
 }
 
+/* ---- Stream control. Leap-frog: the k-th of n interleaved streams, x_k, x_{k+n}, ...: multiplier a^n, and x set back
+   to a^(k-n) x (a has order dividing 2^57 modulo 2^59). Skip-ahead: x <- a^n x. ---- */
+void G05KHFT(int *n, int *k, int *state, int *lstate, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    if (*n < 1) FAIL(1, "%d", *n);
+    if (*k < 1 || *k > *n) FAIL(2, "%d %d", *k, *n);
+    STATE(3);
+    uint64_t a = W64(state, 6), x = W64(state, 4) * mcg_pow(a, (1ULL << 57) - (uint64_t)(*n - *k)) & MCG_MASK;
+    SET64(state, 4, x);
+    SET64(state, 6, mcg_pow(a, (uint64_t)*n));
+    *ifail = 0;
+}
+
+static void skip_ahead(int *n, int *state, int *lstate, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    if (*n < 0) FAIL(1, "%d", *n);
+    STATE(2);
+    uint64_t x = W64(state, 4) * mcg_pow(W64(state, 6), (uint64_t)*n) & MCG_MASK;
+    SET64(state, 4, x);
+    *ifail = 0;
+}
+
+void G05KJFT(int *n, int *state, int *lstate, char *errbuf, int *ifail, int64_t errbuf_len) { skip_ahead(n, state, lstate, errbuf, ifail, errbuf_len); }
+void G05KKFT(int *n, int *state, int *lstate, char *errbuf, int *ifail, int64_t errbuf_len) { skip_ahead(n, state, lstate, errbuf, ifail, errbuf_len); }
+
 /* ---- A gsl_rng whose draws come from the caller's state array, so that GSL's samplers use it. ---- */
 static unsigned long g05_get(void *s) { return (unsigned long)(u01(*(int **)s) * 4294967296.0); }
 static double g05_get_double(void *s) { return u01(*(int **)s); }
 static void g05_set(void *s, unsigned long seed) { }
 static const gsl_rng_type g05_rng_type = { "g05", 0xffffffffUL, 0, sizeof(int *), g05_set, g05_get, g05_get_double };
 #define RNG(st) int *rng_st_ = (st); gsl_rng rng_ = { &g05_rng_type, &rng_st_ }; gsl_rng *rng = &rng_
+
+/* ---- Permutations and samples ---- */
+void G05NCFT(int *indx, int *n, int *state, int *lstate, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    if (*n < 1) FAIL(2, "%d", *n);
+    STATE(3);
+    RNG(state);
+    gsl_ran_shuffle(rng, indx, (size_t)*n, sizeof(int));
+    *ifail = 0;
+}
+
+/* m of the n values of ipop without replacement, in their order in ipop */
+void G05NDFT(int *ipop, int *n, int *isampl, int *m, int *state, int *lstate, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    if (*n < 1) FAIL(2, "%d", *n);
+    if (*m < 1 || *m > *n) FAIL(4, "%d %d", *m, *n);
+    STATE(5);
+    RNG(state);
+    gsl_ran_choose(rng, isampl, (size_t)*m, ipop, (size_t)*n, sizeof(int));
+    *ifail = 0;
+}
 
 /* ---- Continuous distributions ---- */
 void G05SAFT(int *n, int *state, double *x, int *lstate, char *errbuf, int *ifail, int64_t errbuf_len)
@@ -323,9 +381,24 @@ void G05SSFT(int *n, double *a, double *b, int *state, double *x, int *lstate, c
     *ifail = 0;
 }
 
+/* L (m by m, column-major) with c = L L': the eigenvectors of c (lower triangle read) scaled by the square roots of its
+   eigenvalues, so that every positive semidefinite c, singular ones too, is accepted. Nonzero when c is not. */
+static int psd_factor(int M, const double *c, int so, int ld, double *L)
+{
+    double w[M], wmax = 0;
+    for (int j = 0; j < M; j++)
+        for (int i = 0; i < M; i++) L[i + j * M] = i >= j ? AT(c, so, ld, i, j) : 0;
+    if (LAPACKE_dsyev(LAPACK_COL_MAJOR, 'V', 'L', M, L, M, w) != 0) return 1;
+    for (int j = 0; j < M; j++) wmax = fmax(wmax, fabs(w[j]));
+    for (int j = 0; j < M; j++) {
+        if (w[j] < -100 * M * DBL_EPSILON * wmax) return 1;
+        for (int i = 0; i < M; i++) L[i + j * M] *= sqrt(fmax(w[j], 0));
+    }
+    return 0;
+}
+
 /* ---- Multivariate normal and Student's t, Gaussian and Student's t copulas.
-   r: [0] tag, [1] m, [2..] a factor L of c = L L' (m by m, column-major): the eigenvectors of c scaled by the square roots
-   of its eigenvalues, so that every positive semidefinite c, singular ones too, is accepted.
+   r: [0] tag, [1] m, [2..] the factor L of c = L L' from psd_factor (m by m, column-major).
    codes: mode n df m psd ldc m-changed r-short state col-ldx col-tdx row-ldx row-tdx (0: no such error). ---- */
 enum { C_MODE, C_N, C_DF, C_M, C_PSD, C_LDC, C_MCHG, C_RSHORT, C_STATE, C_COLLD, C_COLTD, C_ROWLD, C_ROWTD };
 enum { MV_NORMAL = 1, MV_T, COP_GAUSS, COP_T };
@@ -340,16 +413,8 @@ static void mvgen(int kind, const int *codes, int rmin, int *mode, int *n, int d
     if (M <= 0) FAIL(codes[C_M], "%d", M);
     if (*lr < rmin) FAIL(codes[C_RSHORT], "%d %d", *lr, rmin);
     if (*mode != 1) {
-        double *L = r + 2, w[M], wmax = 0;
         if (*ldc < M) FAIL(codes[C_LDC], "%d %d", *ldc, M);
-        for (int j = 0; j < M; j++)
-            for (int i = 0; i < M; i++) L[i + j * M] = i >= j ? AT(c, *sorder, *ldc, i, j) : 0;
-        if (LAPACKE_dsyev(LAPACK_COL_MAJOR, 'V', 'L', M, L, M, w) != 0) FAIL(codes[C_PSD], NULL);
-        for (int j = 0; j < M; j++) wmax = fmax(wmax, fabs(w[j]));
-        for (int j = 0; j < M; j++) {
-            if (w[j] < -100 * M * DBL_EPSILON * wmax) FAIL(codes[C_PSD], NULL);
-            for (int i = 0; i < M; i++) L[i + j * M] *= sqrt(fmax(w[j], 0));
-        }
+        if (psd_factor(M, c, *sorder, *ldc, r + 2)) FAIL(codes[C_PSD], NULL);
         r[0] = kind; r[1] = M;
     } else if (r[0] != kind || r[1] != M)
         FAIL(codes[C_MCHG], "%d %d", (int)r[1], M);
@@ -909,5 +974,230 @@ void G05YMFT(int *n, int *rcord, double *quas, int *ldquas, int *iref, int *idim
             quas[*rcord == 1 ? (long)d * *tdquas + i : (long)i * *tdquas + d] = u;
         }
     iref[3] = (int)c;
+    *ifail = 0;
+}
+
+/* ---- Simulated time series. VARMA(p, q) in k series: x_t - mu = sum_l Phi_l (x_{t-l} - mu) + e_t - sum_j Theta_j e_{t-j},
+   e_t = L z_t with z standard normal; Phi_l(i, j) at phi[(l-1) k^2 + i k + j] (row by row), Theta_j likewise.
+   st holds the p latest deviations x - mu (latest first), then the q latest innovations, k values each. A fresh start
+   runs from zero through enough terms that the dropped start has decayed to 1e-12 (AR spectral radius rho):
+   the series then starts in the stationary distribution. ---- */
+double max_root(int k, int p, const double *par);   /* stubs/g13.c: largest modulus of the companion eigenvalues */
+
+static int burn_len(double rho, int p, int q) { return p + q + (rho > 0 ? (int)fmin(10000, ceil(log(1e-12) / log(rho))) : 0); }
+
+static void varma_run(int k, int p, int q, const double *phi, const double *theta, const double *L, const double *mu, double *st,
+                      int fresh, int n, double *x, int *state)
+{
+    int burn = fresh ? burn_len(max_root(k, p, phi), p, q) : 0, kk = k * k;
+    double *dv = st, *ev = st + p * k, z[k], e[k], y[k];
+    RNG(state);
+    if (fresh) memset(st, 0, (size_t)(p + q) * k * sizeof(double));
+    for (int t = -burn; t < n; t++) {
+        for (int i = 0; i < k; i++) z[i] = gsl_ran_gaussian(rng, 1.0);
+        for (int i = 0; i < k; i++) {
+            e[i] = 0;
+            for (int j = 0; j < k; j++) e[i] += L[i + j * k] * z[j];
+            y[i] = e[i];
+            for (int l = 0; l < p; l++) for (int j = 0; j < k; j++) y[i] += phi[l * kk + i * k + j] * dv[l * k + j];
+            for (int l = 0; l < q; l++) for (int j = 0; j < k; j++) y[i] -= theta[l * kk + i * k + j] * ev[l * k + j];
+        }
+        if (p) { memmove(dv + k, dv, (size_t)(p - 1) * k * sizeof(double)); memcpy(dv, y, sizeof y); }
+        if (q) { memmove(ev + k, ev, (size_t)(q - 1) * k * sizeof(double)); memcpy(ev, e, sizeof e); }
+        if (t >= 0) for (int i = 0; i < k; i++) x[(long)t * k + i] = mu[i] + y[i];
+    }
+}
+
+/* ARMA: mode 0 sets r up, 1 continues the series r holds, 2 both. r: [0] tag, [1] ip, [2] iq, [3] started, then the state.
+   var: the process variance avar sum psi_j^2 (psi the MA(infinity) weights). */
+void G05PHFT(int *mode, int *n, double *xmean, int *ip, double *phi, int *iq, double *theta, double *avar, double *r, int *lr,
+             int *state, double *var, double *x, int *lstate, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    int P = *ip, Q = *iq, need = 4 + P + Q;
+    double sd = sqrt(fmax(*avar, 0));
+    *var = 0;
+    if (*mode < 0 || *mode > 2) FAIL(1, "%d", *mode);
+    if (*n < 0) FAIL(2, "%d", *n);
+    if (P < 0) FAIL(4, "%d", P);
+    if (Q < 0) FAIL(6, "%d", Q);
+    if (*avar < 0) FAIL(8, "%.6g", *avar);
+    if (max_root(1, P, phi) >= 1) FAIL(5, NULL);
+    if (*lr < need) FAIL(10, "%d %d", *lr, need);
+    if (*mode == 1) {
+        if (r[0] != 21 || r[3] < 0 || r[3] > 1) FAIL(9, NULL);
+        if (r[1] != P || r[2] != Q) FAIL(91, "%d %d %d %d", (int)r[1], P, (int)r[2], Q);
+    } else { r[0] = 21; r[1] = P; r[2] = Q; r[3] = 0; }
+    int B = burn_len(max_root(1, P, phi), P, Q) + 1;
+    double psi[B], v = 0;
+    for (int j = 0; j < B; j++) {
+        psi[j] = j == 0 ? 1 : j <= Q ? -theta[j - 1] : 0;
+        for (int l = 1; l <= P && l <= j; l++) psi[j] += phi[l - 1] * psi[j - l];
+        v += psi[j] * psi[j];
+    }
+    *var = *avar * v;
+    if (*mode == 0) { *ifail = 0; return; }
+    STATE(11);
+    varma_run(1, P, Q, phi, theta, &sd, xmean, r + 4, r[3] == 0, *n, x, state);
+    r[3] = 1;
+    *ifail = 0;
+}
+
+/* VARMA: mode 0 sets r up, 1 continues the series r holds, 2 both, 3 a fresh series from the r already set up.
+   r: [0] tag, [1] k, [2] ip, [3] iq, [4] started, [5..] the factor L of var (k by k), then the state. x(i, t) at t ldx + i. */
+void G05PJFT(int *sorder, int *mode, int *n, int *k, double *xmean, int *ip, double *phi, int *iq, double *theta, double *var,
+             int *ldvar, double *r, int *lr, int *state, double *x, int *ldx, int *lstate, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    int K = *k, P = *ip, Q = *iq, need = 5 + K * K + K * (P + Q);
+    if (*mode < 0 || *mode > 3) FAIL(1, "%d", *mode);
+    if (*n < 0) FAIL(2, "%d", *n);
+    if (K < 1) FAIL(3, "%d", K);
+    if (P < 0) FAIL(5, "%d", P);
+    if (Q < 0) FAIL(7, "%d", Q);
+    if (*ldvar < K) FAIL(10, "%d %d", *ldvar, K);
+    if (*ldx < K) FAIL(15, "%d %d", *ldx, K);
+    if (max_root(K, P, phi) >= 1) FAIL(26, NULL);
+    if (max_root(K, Q, theta) >= 1) FAIL(8, NULL);
+    if (*lr < need) FAIL(12, "%d %d", *lr, need);
+    if (*mode == 0 || *mode == 2) {
+        if (psd_factor(K, var, *sorder, *ldvar, r + 5)) FAIL(9, NULL);
+        r[0] = 22; r[1] = K; r[2] = P; r[3] = Q; r[4] = 0;
+    } else if (r[0] != 22 || r[1] != K || r[2] != P || r[3] != Q) FAIL(11, "%d %d", (int)r[1], K);
+    if (*mode == 0) { *ifail = 0; return; }
+    STATE(13);
+    double *y = malloc((size_t)*n * K * sizeof(double) + 1);
+    varma_run(K, P, Q, phi, theta, r + 5, xmean, r + 5 + K * K, *mode != 1 || r[4] == 0, *n, y, state);
+    for (int t = 0; t < *n; t++) for (int i = 0; i < K; i++) AT(x, *sorder, *ldx, i, t) = y[(long)t * K + i];
+    free(y);
+    r[4] = 1;
+    *ifail = 0;
+}
+
+/* Exponential smoothing realisation x_t = f_t + e_t, e_t ~ N(0, var), the smoothing equations updated with x_t:
+   itype 1 level L and trend b (param alpha, gamma): f = L + b; 2 damped trend (beta = param[2]): f = L + beta b;
+   3 multiplicative trend: f = L b; 4 additive season s of period p (seasonal coefficient param[2]): f = L + b + s;
+   5 multiplicative season: f = (L + b) s. r: [0] tag, [1] itype, [2] p, [3] L, [4] b, [5] position in the season,
+   [6..6+p) the seasonal values. init: L0, b0, then the p seasonal values. */
+void G05PMFT(int *mode, int *n, int *itype, int *p, double *param, double *init, double *var, double *r, int *state, double *e, int *en,
+             double *x, int *lparam, int *linit, int *lr, int *lstate, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    int ty = *itype, seas = ty >= 4, P = seas ? *p : 0, np = ty == 1 || ty == 3 ? 2 : 3;
+    if (*mode < 0 || *mode > 2) FAIL(1, "%d", *mode);
+    if (*n < 0) FAIL(2, "%d", *n);
+    if (ty < 1 || ty > 5) FAIL(3, "%d", ty);
+    if (seas && *p < 2) FAIL(4, "%d", *p);
+    for (int i = 0; i < np; i++) {
+        if (ty == 2 && i == 2 && !(param[i] > 0 && param[i] <= 1)) FAIL(52, "%d %.6g", i, param[i]);
+        if (param[i] < 0 || param[i] > 1) FAIL(5, "%d %.6g", i, param[i]);
+    }
+    if (*mode != 1) {
+        r[0] = 23; r[1] = ty; r[2] = P; r[3] = init[0]; r[4] = init[1]; r[5] = 0;
+        for (int j = 0; j < P; j++) r[6 + j] = init[2 + j];
+    } else if (r[0] != 23 || r[1] != ty || r[2] != P || r[5] < 0 || r[5] >= (P ? P : 1)) FAIL(8, NULL);
+    if (*mode == 0) { *ifail = 0; return; }
+    STATE(9);
+    RNG(state);
+    double a = param[0], g = param[1], d = np > 2 ? param[2] : 0, L = r[3], b = r[4], sd = sqrt(fmax(*var, 0));
+    int pos = (int)r[5];
+    for (int t = 0; t < *n; t++) {
+        double *s = P ? r + 6 + pos : NULL, f, xt, Ln;
+        f = ty == 1 ? L + b : ty == 2 ? L + d * b : ty == 3 ? L * b : ty == 4 ? L + b + *s : (L + b) * *s;
+        xt = x[t] = f + gsl_ran_gaussian(rng, sd);
+        if (ty == 1) Ln = a * xt + (1 - a) * (L + b);
+        else if (ty == 2) Ln = a * xt + (1 - a) * (L + d * b);
+        else if (ty == 3) Ln = a * xt + (1 - a) * L * b;
+        else if (ty == 4) Ln = a * (xt - *s) + (1 - a) * (L + b);
+        else Ln = *s > 0 ? a * xt / *s + (1 - a) * (L + b) : 0;
+        if ((ty == 3 || ty == 5) && !(Ln > 0 && L > 0)) FAIL(12, NULL);
+        b = ty == 3 ? g * Ln / L + (1 - g) * b : g * (Ln - L) + (1 - g) * (ty == 2 ? d * b : b);
+        if (ty == 4) *s = d * (xt - Ln) + (1 - d) * *s;
+        if (ty == 5) *s = d * xt / Ln + (1 - d) * *s;
+        L = Ln;
+        if (P) pos = (pos + 1) % P;
+        r[3] = L; r[4] = b; r[5] = pos;
+    }
+    *ifail = 0;
+}
+
+/* ---- Random matrices ---- */
+
+/* Q (m by m, column-major), Haar distributed: the Q of a Gaussian matrix's QR factors, columns signed by R's diagonal. */
+static void haar(int m, int *state, double *Q)
+{
+    double tau[m], d[m];
+    RNG(state);
+    for (long i = 0; i < (long)m * m; i++) Q[i] = gsl_ran_gaussian(rng, 1.0);
+    LAPACKE_dgeqrf(LAPACK_COL_MAJOR, m, m, Q, m, tau);
+    for (int j = 0; j < m; j++) d[j] = Q[j + (long)j * m] < 0 ? -1 : 1;
+    LAPACKE_dorgqr(LAPACK_COL_MAJOR, m, m, m, Q, m, tau);
+    for (int j = 0; j < m; j++) for (int i = 0; i < m; i++) Q[i + (long)j * m] *= d[j];
+}
+
+/* side 'L': a <- Q a (Q m by m), 'R': a <- a Q (Q n by n), Q random orthogonal; init 'I': a is set to the identity
+   first (the result is then Q's leading m by n block), 'N': the given a is transformed. */
+void G05PXFT(int *sorder, const char *side, const char *init, int *m, int *n, int *state, double *a, int *lda, int *lstate,
+             char *errbuf, int *ifail, int64_t side_len, int64_t init_len, int64_t errbuf_len)
+{
+    char sd = (char)toupper((unsigned char)side[0]), in = (char)toupper((unsigned char)init[0]);
+    int M = *m, N = *n, left = sd == 'L', q;
+    if (sd != 'L' && sd != 'R') FAIL(1, "%c", isalnum((unsigned char)sd) ? sd : '?');
+    if (in != 'I' && in != 'N') FAIL(2, "%c", isalnum((unsigned char)in) ? in : '?');
+    if (left && M <= 1) FAIL(3, "%c %d", sd, M);
+    if (M < 1) FAIL(31, "%c %d", sd, M);
+    if (!left && N <= 1) FAIL(4, "%c %d", sd, N);
+    if (N < 1) FAIL(41, "%c %d", sd, N);
+    if (*sorder == 1 ? *lda < M : *lda < N) FAIL(7, "%d %d", *lda, M);
+    STATE(5);
+    q = left ? M : N;
+    double *Q = malloc((size_t)q * q * sizeof(double)), *y = malloc((size_t)M * N * sizeof(double));
+    haar(q, state, Q);
+    for (int i = 0; i < M; i++)
+        for (int j = 0; j < N; j++) {
+            double v = 0;
+            for (int l = 0; l < q; l++) {
+                double al = in == 'I' ? (left ? l == j : i == l) : left ? AT(a, *sorder, *lda, l, j) : AT(a, *sorder, *lda, i, l);
+                v += left ? Q[i + (long)l * q] * al : al * Q[l + (long)j * q];
+            }
+            y[i + (long)j * M] = v;
+        }
+    for (int i = 0; i < M; i++) for (int j = 0; j < N; j++) AT(a, *sorder, *lda, i, j) = y[i + (long)j * M];
+    free(Q); free(y);
+    *ifail = 0;
+}
+
+/* Random correlation matrix with eigenvalues d (d >= 0, sum n): Q diag(d) Q' for a random orthogonal Q, then plane
+   rotations (i, j), c_ii < 1 < c_jj, each setting one diagonal element to one; eps bounds the diagonal's error. */
+void G05PYFT(int *sorder, int *n, double *d, double *eps, int *state, double *c, int *ldc, int *lstate, char *errbuf, int *ifail,
+             int64_t errbuf_len)
+{
+    int N = *n;
+    double s = 0;
+    if (N < 1) FAIL(1, "%d", N);
+    for (int i = 0; i < N; i++) { if (d[i] < 0) FAIL(2, NULL); s += d[i]; }
+    if (*eps < N * DBL_EPSILON) FAIL(3, "%.6g", *eps);
+    if (fabs(s - N) > *eps * N) FAIL(22, NULL);
+    if (*ldc < N) FAIL(6, "%d %d", *ldc, N);
+    STATE(4);
+    double *Q = malloc((size_t)N * N * sizeof(double)), *C = calloc((size_t)N * N, sizeof(double));
+#define CC(i, j) C[(i) + (long)(j) * N]
+    haar(N, state, Q);
+    for (int i = 0; i < N; i++) for (int j = 0; j < N; j++) for (int l = 0; l < N; l++) CC(i, j) += Q[i + (long)l * N] * d[l] * Q[j + (long)l * N];
+    for (;;) {
+        int i = -1, j = -1;
+        for (int l = 0; l < N; l++) {
+            if (CC(l, l) < 1 - *eps && (i < 0 || CC(l, l) < CC(i, i))) i = l;
+            if (CC(l, l) > 1 + *eps && (j < 0 || CC(l, l) > CC(j, j))) j = l;
+        }
+        if (i < 0 || j < 0) break;
+        double aii = CC(i, i) - 1, ajj = CC(j, j) - 1, aij = CC(i, j), t = aii / (-aij - copysign(sqrt(aij * aij - aii * ajj), aij));
+        double cs = 1 / sqrt(1 + t * t), sn = cs * t;   /* the smaller root t of aii + 2 t aij + t^2 ajj = 0: new c_ii = 1 */
+        for (int l = 0; l < N; l++) { double u = CC(l, i), v = CC(l, j); CC(l, i) = cs * u + sn * v; CC(l, j) = -sn * u + cs * v; }
+        for (int l = 0; l < N; l++) { double u = CC(i, l), v = CC(j, l); CC(i, l) = cs * u + sn * v; CC(j, l) = -sn * u + cs * v; }
+        CC(i, i) = 1;
+    }
+    int bad = 0;
+    for (int i = 0; i < N; i++) { bad |= fabs(CC(i, i) - 1) > *eps; for (int j = 0; j < N; j++) AT(c, *sorder, *ldc, i, j) = i == j && !bad ? 1 : CC(i, j); }
+#undef CC
+    free(Q); free(C);
+    if (bad) FAIL(5, NULL);
     *ifail = 0;
 }

@@ -97,7 +97,7 @@ static int compan_eig(int k, int p, const double *par, double *re, double *im, d
 }
 
 /* Largest modulus of the companion eigenvalues (0 when p == 0). */
-static double max_root(int k, int p, const double *par)
+double max_root(int k, int p, const double *par)
 {
     if (p <= 0) return 0.0;
     int n = k * p;

@@ -148,6 +148,111 @@ namespace TalteRia.Tests
             Assert.InRange(x1.Sum(v => (v - 1) * (v - 1)) / n, 0.95, 1.05);
         }
 
+        // leap-frog: stream 2 of 3 takes draws 2, 5, 8, ... of the base stream; skip-ahead by 5 starts at draw 6
+        [Fact]
+        public void StreamControl()
+        {
+            int f;
+            var u = new double[12]; var v = new double[4];
+            G05.g05sa(12, Seeded(), u, out f);
+            var s = Seeded();
+            G05.g05kh(3, 2, s, out f);
+            Assert.Equal(0, f);
+            G05.g05sa(4, s, v, out f);
+            Assert.Equal(new[] { u[1], u[4], u[7], u[10] }, v);
+            foreach (var skip in new Action<G05.G05State>[] { t => G05.g05kj(5, t, out f), t => G05.g05kk(5, t, out f) })
+            {
+                s = Seeded(); skip(s);
+                G05.g05sa(4, s, v, out f);
+                Assert.Equal(u.Skip(5).Take(4), v);
+            }
+            Fails(2, "On entry, k = 4 and n = 3.\n Constraint: 0 < k <= n.", () => { G05.g05kh(3, 4, s, out f); return f; });
+            Fails(1, "On entry, n = -1.\n Constraint: n >= 0.", () => { G05.g05kj(-1, s, out f); return f; });
+        }
+
+        // a permutation keeps the values; a sample has m distinct values of the population
+        [Fact]
+        public void PermutationsAndSamples()
+        {
+            int f;
+            var s = Seeded();
+            int[] idx = Enumerable.Range(0, 20).ToArray(), pop = Enumerable.Range(100, 20).ToArray(), smp = new int[5];
+            G05.g05nc(idx, 20, s, out f);
+            Assert.Equal(0, f);
+            Assert.Equal(Enumerable.Range(0, 20), idx.OrderBy(v => v));
+            Assert.NotEqual(Enumerable.Range(0, 20), idx);
+            G05.g05nd(pop, 20, smp, 5, s, out f);
+            Assert.Equal(0, f);
+            Assert.Equal(5, smp.Distinct().Count());
+            Assert.All(smp, v => Assert.InRange(v, 100, 119));
+            Fails(4, "On entry, m = 21 and n = 20.\n Constraint: 1 <= m <= n.", () => { G05.g05nd(pop, 20, new int[21], 21, s, out f); return f; });
+        }
+
+        static double Autocorr(double[] x, int lag)
+        {
+            double m = x.Average(), c0 = x.Sum(v => (v - m) * (v - m));
+            return Enumerable.Range(lag, x.Length - lag).Sum(t => (x[t] - m) * (x[t - lag] - m)) / c0;
+        }
+
+        // AR(1), phi 0.5: variance avar / (1 - phi^2), lag-1 correlation phi; the VAR(1) with diagonal Phi likewise per series;
+        // exponential smoothing without noise follows its recursion: x_t = L0 + (t + 1) b0
+        [Fact]
+        public void SimulatedSeries()
+        {
+            const int n = 20000;
+            int f;
+            var s = Seeded();
+            double var;
+            var x = new double[n];
+            G05.g05ph(2, n, 3, 1, new[] { 0.5 }, 0, new double[0], 1, new double[10], s, out var, x, out f);
+            Assert.Equal(0, f);
+            Assert.Equal(4 / 3.0, var, 10);
+            Moments("g05ph", x, 3, Math.Sqrt(4 / 3.0) * Math.Sqrt(3));   // AR(1): the sample mean's variance is var (1 + phi) / (1 - phi) / n
+            Assert.InRange(Autocorr(x, 1), 0.47, 0.53);
+            var y = new double[2, n];
+            G05.g05pj(2, n, 2, new[] { 1.0, -1 }, 1, new[] { 0.5, 0, 0, -0.5 }, 0, new double[0], new double[,] { { 1, 0.5 }, { 0.5, 1 } }, new double[40], s, y, out f);
+            Assert.Equal(0, f);
+            for (int i = 0; i < 2; i++)
+            {
+                double[] yi = Enumerable.Range(0, n).Select(t => y[i, t]).ToArray();
+                double m = yi.Average();
+                Assert.InRange(yi.Sum(v => (v - m) * (v - m)) / n, 4 / 3.0 - 0.06, 4 / 3.0 + 0.06);
+                Moments("g05pj", yi, i == 0 ? 1 : -1, Math.Sqrt(4 / 3.0) * Math.Sqrt(i == 0 ? 3 : 1 / 3.0));
+                Assert.InRange(Autocorr(yi, 1), i == 0 ? 0.47 : -0.53, i == 0 ? 0.53 : -0.47);
+            }
+            var h = new double[6];
+            G05.g05pm(2, 6, 1, 0, new[] { 0.3, 0.2 }, new[] { 10.0, 2 }, 0, new double[13], s, new double[1], 0, h, out f);
+            Assert.Equal(0, f);
+            Assert.Equal(new[] { 12.0, 14, 16, 18, 20, 22 }, h.Select(v => Math.Round(v, 10)));
+            Fails(5, "On entry, the AR parameters are outside the stationarity region.", () => { G05.g05ph(2, 5, 0, 1, new[] { 1.2 }, 0, new double[0], 1, new double[10], s, out var, x, out f); return f; });
+        }
+
+        // a random orthogonal matrix: A'A = I, and applied to a matrix it keeps its column norms; a random correlation matrix
+        // has unit diagonal and the given eigenvalues (trace of C^2 and C^3 = sums of d^2 and d^3)
+        [Fact]
+        public void RandomMatrices()
+        {
+            int f;
+            var s = Seeded();
+            var a = new double[4, 4];
+            G05.g05px("L", "I", 4, 4, s, a, out f);
+            Assert.Equal(0, f);
+            for (int i = 0; i < 4; i++) for (int j = 0; j < 4; j++) Assert.Equal(i == j ? 1 : 0, Enumerable.Range(0, 4).Sum(l => a[l, i] * a[l, j]), 10);
+            var b = new double[,] { { 1, 2 }, { 3, 4 }, { 5, 6 } };
+            G05.g05px("L", "N", 3, 2, s, b, out f);
+            Assert.Equal(35.0, b[0, 0] * b[0, 0] + b[1, 0] * b[1, 0] + b[2, 0] * b[2, 0], 10);
+            Assert.Equal(56.0, b[0, 1] * b[0, 1] + b[1, 1] * b[1, 1] + b[2, 1] * b[2, 1], 10);
+            double[] d = { 2, 1, 0.5, 0.5 };
+            var c = new double[4, 4];
+            G05.g05py(4, d, 1e-10, s, c, out f);
+            Assert.Equal(0, f);
+            Func<int, double[,]> pow = k => { var p = c; for (int e = 1; e < k; e++) { var q = new double[4, 4]; for (int i = 0; i < 4; i++) for (int j = 0; j < 4; j++) q[i, j] = Enumerable.Range(0, 4).Sum(l => p[i, l] * c[l, j]); p = q; } return p; };
+            for (int i = 0; i < 4; i++) { Assert.Equal(1.0, c[i, i], 10); for (int j = 0; j < 4; j++) Assert.Equal(c[i, j], c[j, i], 10); }
+            Assert.Equal(5.5, Enumerable.Range(0, 4).Sum(i => pow(2)[i, i]), 8);
+            Assert.Equal(9.25, Enumerable.Range(0, 4).Sum(i => pow(3)[i, i]), 8);
+            Fails(22, "On entry, the eigenvalues do not sum to n.", () => { G05.g05py(2, new[] { 1.0, 0.5 }, 1e-10, s, new double[2, 2], out f); return f; });
+        }
+
         // the first 2^4 (Faure in base 3: 3^2) points put one value in each interval of that width, in every dimension
         [Theory] [InlineData(1, 16)] [InlineData(2, 16)] [InlineData(3, 16)] [InlineData(4, 9)]
         public void QuasiRandomStratifies(int genid, int n)
