@@ -1271,27 +1271,68 @@ void G13BJFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, int *i
     *ifail = 0;
 }
 
-/* ---------- G13FA / G13FB / G05PD: asymmetric GARCH ---------- */
+/* ---------- G13FA / G13FB / G05PD: asymmetric GARCH (and, through garch_fit, garch_fcast and garch_sim, the variants
+   of stubs/g13f.c) ---------- */
 
-/* h_t = a0 + sum_{i<=q} a_i (e_{t-i} + gamma)^2 + sum_{j<=p} b_j h_{t-j}; theta = a0, a_1..a_q,
-   b_1..b_p (then, for G13FA, gamma when isym, df when dist = 'T', b0 when mn, the regression
-   coefficients). e_t = sqrt(h_t) z_t with z standard normal or a unit-variance Student t. */
+/* type 0: h_t = a0 + sum_{i<=q} a_i (e_{t-i} + gamma)^2 + sum_{j<=p} b_j h_{t-j};
+   type 1: the same with (|e| + gamma e)^2; type 2 (GJR): (a_i + gamma [e < 0]) e^2;
+   type 3 (exponential): ln h_t = a0 + sum_i (a_i z_{t-i} + g_i (|z_{t-i}| - E|z|)) + sum_j b_j ln h_{t-j}, z = e / sqrt(h).
+   theta = a0, a_1..a_q, (type 3: g_1..g_q,) b_1..b_p, then, for the fits, gamma when isym, df when dist = 'T', b0 when mn,
+   the regression coefficients. e_t = sqrt(h_t) z_t with z standard normal or a unit-variance Student t. */
 
 typedef struct {
     int num, p, q, nreg, mn, isym, tdist, npar, hpfix, neval;
     const double *y, *x;   /* x(t,j) at j*ldx+t */
     int ldx;
     double hp, *e, *h;
+    int type;
 } garch_t;
 
-/* Log-likelihood; e and h are left in m->e, m->h. Pre-sample h = hp and (e+gamma)^2 = hp + gamma^2,
-   hp the mean square of the residuals unless fixed. */
+/* E|z| of the standard normal, or of the unit-variance t with nu degrees of freedom */
+static double abs_mean(int tdist, double nu)
+{
+    return tdist ? sqrt(nu - 2) * exp(gsl_sf_lngamma((nu - 1) / 2) - gsl_sf_lngamma(nu / 2)) / sqrt(M_PI) : sqrt(2 / M_PI);
+}
+
+/* The ARCH term of lag i: a = its coefficient (type 3: a_i, g = g_i), e the error, h its variance (e = 0, h = hp before the
+   data: the expected value of the term). */
+static double arch_term(int type, double a, double g, double e, double h, int known, double am)
+{
+    if (type == 3) return known ? a * e / sqrt(h) + g * (fabs(e) / sqrt(h) - am) : 0.0;
+    if (type == 0) return a * (known ? pow(e + g, 2) : h + g * g);
+    if (type == 1) return a * (known ? pow(fabs(e) + g * e, 2) : (1 + g * g) * h);
+    return known ? (a + (e < 0 ? g : 0)) * e * e : (a + g / 2) * h;
+}
+
+/* Conditional variance recursion over n terms of e (h filled); pre-sample terms from hp. Returns 0, or 1 when an h is not > 0. */
+static int garch_h(int type, int n, int p, int q, const double *th, double g, double am, const double *e, double *h, double hp)
+{
+    int nq = type == 3 ? 2 * q : q;
+    for (int t = 0; t < n; t++) {
+        double v = th[0];
+        for (int i = 1; i <= q; i++) v += arch_term(type, th[i], type == 3 ? th[q + i] : g, t - i >= 0 ? e[t - i] : 0, t - i >= 0 ? h[t - i] : hp, t - i >= 0, am);
+        for (int j = 1; j <= p; j++) v += th[nq + j] * (type == 3 ? log(t - j >= 0 ? h[t - j] : hp) : t - j >= 0 ? h[t - j] : hp);
+        h[t] = type == 3 ? exp(v) : v;
+        if (!(h[t] > 0) || !isfinite(h[t])) return 1;
+    }
+    return 0;
+}
+
+/* Admissible region: type 3 sum |b_j| < 1; else a0 > 0, a_i, b_j >= 0 with sum < 1 (type 2 also a_i + gamma >= 0). */
+static int garch_ok(int type, int p, int q, const double *th, double g)
+{
+    double s = 0;
+    if (type == 3) { for (int j = 1; j <= p; j++) s += fabs(th[2 * q + j]); return s < 1; }
+    for (int i = 1; i <= q + p; i++) { if (th[i] < 0 || (type == 2 && i <= q && th[i] + g < 0)) return 0; s += th[i]; }
+    return th[0] > 0 && s < 1;
+}
+
+/* Log-likelihood; e and h are left in m->e, m->h. hp (the pre-sample variance) is the mean square of the residuals unless fixed. */
 static double garch_ll(garch_t *m, const double *th)
 {
-    int q = m->q, p = m->p, o = 1 + q + p;
-    double g = m->isym ? th[o++] : 0.0, nu = m->tdist ? th[o++] : 0.0, ss = 0, ll = 0, s = 0;
-    for (int i = 1; i <= q + p; i++) { if (th[i] < 0) return -1e300; s += th[i]; }
-    if (th[0] <= 0 || s >= 1.0 || (m->tdist && nu <= 2.0)) return -1e300;
+    int q = m->q, p = m->p, o = 1 + (m->type == 3 ? 2 * q : q) + p;
+    double g = m->isym ? th[o++] : 0.0, nu = m->tdist ? th[o++] : 0.0, ss = 0, ll = 0;
+    if (!garch_ok(m->type, p, q, th, g) || (m->tdist && nu <= 2.0)) return -1e300;
     for (int t = 0; t < m->num; t++) {
         double mu = m->mn ? th[o] : 0.0;
         for (int j = 0; j < m->nreg; j++) mu += th[o + m->mn + j] * m->x[j * m->ldx + t];
@@ -1299,13 +1340,10 @@ static double garch_ll(garch_t *m, const double *th)
     }
     double hp = m->hpfix ? m->hp : ss / m->num;
     if (!m->hpfix) m->hp = hp;
+    if (garch_h(m->type, m->num, p, q, th, g, abs_mean(m->tdist, nu), m->e, m->h, hp)) return -1e300;
     double cn = m->tdist ? gsl_sf_lngamma((nu + 1) / 2) - gsl_sf_lngamma(nu / 2) - 0.5 * log(M_PI * (nu - 2)) : 0.0;
     for (int t = 0; t < m->num; t++) {
-        double h = th[0];
-        for (int i = 1; i <= q; i++) h += th[i] * (t - i >= 0 ? pow(m->e[t - i] + g, 2) : hp + g * g);
-        for (int j = 1; j <= p; j++) h += th[q + j] * (t - j >= 0 ? m->h[t - j] : hp);
-        m->h[t] = h;
-        double e2 = m->e[t] * m->e[t];
+        double h = m->h[t], e2 = m->e[t] * m->e[t];
         if (m->tdist) ll += cn - 0.5 * log(h) - (nu + 1) / 2 * log(1 + e2 / (h * (nu - 2)));
         else ll += -0.5 * (log(2 * M_PI) + log(h) + e2 / h);
     }
@@ -1336,7 +1374,7 @@ static double garch_con(unsigned nx, const double *x, double *grad, void *data)
     garch_t *m = data;
     double s = -(1.0 - 1e-6);
     for (unsigned i = 0; i < nx; i++) {
-        int in = i >= 1 && (int)i <= m->q + m->p;
+        int in = i >= 1 && (int)i <= m->q + m->p + (m->type == 3 ? m->q : 0);
         if (grad) grad[i] = in;
         if (in) s += x[i];
     }
@@ -1345,73 +1383,56 @@ static double garch_con(unsigned nx, const double *x, double *grad, void *data)
 
 static int garch_npar(int p, int q, int isym, int tdist, int mn, int nreg) { return 1 + q + p + isym + tdist + mn + nreg; }
 
-/* Maximum likelihood fit (NLopt BOBYQA from the starting values, then SLSQP on central-difference
-   gradients within the admissible region, restarted from its answer until it settles); se, covr from the inverse of the numerical negative Hessian, sc the score
-   vector at the solution. copts[0]: hp estimated from the residuals (else hp as given);
-   copts[1]: the mean equation starts from least squares. x(t,j) at j*ldx+t. */
-void G13FAFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, int *iemode, const char *dist,
-             const double *yt, const double *x, int *ldx, int *num, int *ip, int *iq, int *nreg, int *mn, int *isym,
-             int *npar, double *theta, double *se, double *sc, double *covr, int *ldcovr, double *hp, double *et,
-             double *ht, double *lgf, const int *copts, int *maxit, double *tol, double *work, int *lwork,
-             char *errbuf, int *ifail, int64_t dist_len, int64_t errbuf_len)
+/* Maximum likelihood fit of a type of garch_t (NLopt BOBYQA from the starting values, then SLSQP on central-difference
+   gradients within the admissible region, restarted from its answer until it settles); se, covr from the inverse of the
+   numerical negative Hessian, sc the score vector at the solution. hpfix: hp as given (else the mean square residual);
+   lsq: the mean equation starts from least squares. x(t,j) at j*ldx+t. Returns 0, or the failure: 3 x not of full
+   rank, 7 no admissible start, 4 Hessian not positive definite, 5 iteration limit, 6 no further progress. */
+int garch_fit(int type, const double *yt, const double *x, int ldx, int N, int P, int Q, int NR, int mn, int isym, int td,
+              double *theta, double *se, double *sc, double *covr, int ldcovr, double *hp, int hpfix, double *et, double *ht,
+              double *lgf, int lsq, int maxit, double tol)
 {
-    if (*iemode == 1) { work[0] = 1; *ifail = 0; return; }
-    char dc = (char)toupper((unsigned char)dist[0]);
-    int P = *ip, Q = *iq, NR = *nreg, N = *num, td = dc == 'T';
+    int nq = type == 3 ? 2 * Q : Q, np = 1 + nq + P + isym + td + mn + NR, ob = np - mn - NR, nb = mn + NR;
     *lgf = 0;
-    if (NR < 0) ERR(1, 99999, "%d", NR);
-    if (*isym != 0 && *isym != 1) ERR(1, 99998, "%d", *isym);
-    if (*mn != 0 && *mn != 1) ERR(1, 99997, "%d", *mn);
-    if (P < 0) ERR(1, 99996, "%d", P);
-    if (Q < 1) ERR(1, 99995, "%d", Q);
-    if (dc != 'N' && dc != 'T') ERR(1, 99994, "%c", isalnum((unsigned char)dc) ? dc : '?');
-    if ((P > Q ? P : Q) > N) ERR(1, 99991, "%d", N);
-    if (N < NR + *mn) ERR(1, 88888, "%d", N);
-    if (*ldx < N) ERR(1, 99993, "%d", *ldx);
-    if (*maxit < 0) ERR(1, 99992, "%d", *maxit);
-    int np = garch_npar(P, Q, *isym, td, *mn, NR);
-    if (*npar != np) ERR(1, 99989, "%d", *npar);
-    if (np >= 20) ERR(1, 99988, "%d", np);
-    if (*ldcovr < np) ERR(1, 99987, "%d", *ldcovr);
-    int ob = 1 + Q + P + *isym + td, nb = *mn + NR;
-    if (copts[1] && nb > 0) {   /* least squares start for the mean equation */
+    if (lsq && nb > 0) {   /* least squares start for the mean equation */
         double *A = malloc((size_t)N * nb * sizeof(double)), *b = malloc(N * sizeof(double));
         for (int t = 0; t < N; t++) {
-            if (*mn) A[t] = 1.0;
-            for (int j = 0; j < NR; j++) A[(size_t)(j + *mn) * N + t] = x[j * *ldx + t];
+            if (mn) A[t] = 1.0;
+            for (int j = 0; j < NR; j++) A[(size_t)(j + mn) * N + t] = x[j * ldx + t];
             b[t] = yt[t];
         }
         double sv[20], rc = 1e-10;
         int rank;
         LAPACKE_dgelss(LAPACK_COL_MAJOR, N, nb, 1, A, N, b, N, sv, rc, &rank);
-        if (rank < nb) { free(A); free(b); ERR0(3, 99985); }
+        if (rank < nb) { free(A); free(b); return 3; }
         for (int j = 0; j < nb; j++) theta[ob + j] = b[j];
         free(A); free(b);
     }
-    garch_t m = {N, P, Q, NR, *mn, *isym, td, np, !copts[0], 0, yt, x, *ldx, *hp, et, ht};
-    if (!(garch_ll(&m, theta) > -1e300)) ERR0(7, 99982);
+    garch_t m = {N, P, Q, NR, mn, isym, td, np, hpfix, 0, yt, x, ldx, *hp, et, ht, type};
+    if (!(garch_ll(&m, theta) > -1e300)) return 7;
     double lb[20], ub[20];
     for (int i = 0; i < np; i++) { lb[i] = -1e4; ub[i] = 1e4; }
-    lb[0] = 1e-8;
-    for (int i = 1; i <= Q + P; i++) { lb[i] = 0.0; ub[i] = 1.0; }
-    if (td) { lb[1 + Q + P + *isym] = 2.05; ub[1 + Q + P + *isym] = 1000; }
-    int fail = 0, it = 0;
+    if (type != 3) {
+        lb[0] = 1e-8;
+        for (int i = 1; i <= Q + P; i++) { lb[i] = 0.0; ub[i] = 1.0; }
+    } else for (int j = 1; j <= P; j++) { lb[nq + j] = -0.999; ub[nq + j] = 0.999; }
+    if (td) { lb[1 + nq + P + isym] = 2.05; ub[1 + nq + P + isym] = 1000; }
+    int fail = 0;
     double fmin = 0, prev = 1e300;
     for (int pass = 0; pass < 10; pass++) {
         nlopt_opt o = nlopt_create(pass ? NLOPT_LD_SLSQP : NLOPT_LN_BOBYQA, np);
         nlopt_set_min_objective(o, garch_obj, &m);
         nlopt_set_lower_bounds(o, lb); nlopt_set_upper_bounds(o, ub);
-        if (pass) nlopt_add_inequality_constraint(o, garch_con, &m, 1e-10);
-        else {
+        if (pass && type != 3) nlopt_add_inequality_constraint(o, garch_con, &m, 1e-10);
+        else if (!pass) {
             double dx[20];
             for (int i = 0; i < np; i++) dx[i] = 0.1 * fmax(fabs(theta[i]), 0.02);
             nlopt_set_initial_step(o, dx);
         }
-        nlopt_set_xtol_rel(o, *tol > 0 ? *tol * 1e-3 : 1e-8);
+        nlopt_set_xtol_rel(o, tol > 0 ? tol * 1e-3 : 1e-8);
         nlopt_set_ftol_rel(o, 1e-13);
-        nlopt_set_maxeval(o, (pass ? 1 : 50) * (*maxit > 0 ? *maxit : 1));
+        nlopt_set_maxeval(o, (pass ? 1 : 50) * (maxit > 0 ? maxit : 1));
         int r = nlopt_optimize(o, theta, &fmin);
-        it += nlopt_get_numevals(o);
         nlopt_destroy(o);
         if (!pass) continue;
         if (r == NLOPT_MAXEVAL_REACHED) { fail = 5; break; }
@@ -1441,44 +1462,115 @@ void G13FAFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, int *i
         }
     }
     garch_ll(&m, theta);
-    for (int i = 0; i < np; i++) for (int j = 0; j < np; j++) covr[j * *ldcovr + i] = 0.0;
+    for (int i = 0; i < np; i++) for (int j = 0; j < np; j++) covr[j * ldcovr + i] = 0.0;
     if (spd_inverse(H, np)) { for (int i = 0; i < np; i++) se[i] = 0.0; if (!fail) fail = 4; }
     else for (int i = 0; i < np; i++) {
         se[i] = sqrt(H[i * np + i]);
-        for (int j = 0; j < np; j++) covr[j * *ldcovr + i] = H[j * np + i];
+        for (int j = 0; j < np; j++) covr[j * ldcovr + i] = H[j * np + i];
     }
+    return fail;
+}
+
+/* copts[0]: hp estimated from the residuals (else hp as given); copts[1]: the mean equation starts from least squares. */
+void G13FAFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, int *iemode, const char *dist,
+             const double *yt, const double *x, int *ldx, int *num, int *ip, int *iq, int *nreg, int *mn, int *isym,
+             int *npar, double *theta, double *se, double *sc, double *covr, int *ldcovr, double *hp, double *et,
+             double *ht, double *lgf, const int *copts, int *maxit, double *tol, double *work, int *lwork,
+             char *errbuf, int *ifail, int64_t dist_len, int64_t errbuf_len)
+{
+    if (*iemode == 1) { work[0] = 1; *ifail = 0; return; }
+    char dc = (char)toupper((unsigned char)dist[0]);
+    int P = *ip, Q = *iq, NR = *nreg, N = *num, td = dc == 'T';
+    *lgf = 0;
+    if (NR < 0) ERR(1, 99999, "%d", NR);
+    if (*isym != 0 && *isym != 1) ERR(1, 99998, "%d", *isym);
+    if (*mn != 0 && *mn != 1) ERR(1, 99997, "%d", *mn);
+    if (P < 0) ERR(1, 99996, "%d", P);
+    if (Q < 1) ERR(1, 99995, "%d", Q);
+    if (dc != 'N' && dc != 'T') ERR(1, 99994, "%c", isalnum((unsigned char)dc) ? dc : '?');
+    if ((P > Q ? P : Q) > N) ERR(1, 99991, "%d", N);
+    if (N < NR + *mn) ERR(1, 88888, "%d", N);
+    if (*ldx < N) ERR(1, 99993, "%d", *ldx);
+    if (*maxit < 0) ERR(1, 99992, "%d", *maxit);
+    int np = garch_npar(P, Q, *isym, td, *mn, NR);
+    if (*npar != np) ERR(1, 99989, "%d", *npar);
+    if (np >= 20) ERR(1, 99988, "%d", np);
+    if (*ldcovr < np) ERR(1, 99987, "%d", *ldcovr);
+    int fail = garch_fit(0, yt, x, *ldx, N, P, Q, NR, *mn, *isym, td, theta, se, sc, covr, *ldcovr, hp, !copts[0], et, ht, lgf, copts[1], *maxit, *tol);
+    if (fail == 3) ERR0(3, 99985);
+    if (fail == 7) ERR0(7, 99982);
     if (fail == 4) ERR0(4, 99990);
     if (fail == 5) ERR0(5, 99984);
     if (fail == 6) ERR0(6, 99983);
     *ifail = 0;
 }
 
-/* Forecasts of the conditional variance nt steps past the end of ht, et (num values): known terms
-   from the data, E(e + gamma)^2 = h + gamma^2 for future ones. */
-void G13FBFT(int *num, int *nt, int *ip, int *iq, const double *theta, double *gamma, double *fht, const double *ht,
-             const double *et, char *errbuf, int *ifail, int64_t errbuf_len)
+/* Forecasts of the conditional variance nt steps past the end of ht, et (num values): known terms from the data, their
+   expected values (arch_term) for future ones; type 3 forecasts ln h and returns its exponential. */
+void garch_fcast(int type, int *num, int *nt, int *ip, int *iq, const double *theta, double gamma, double *fht, const double *ht,
+                 const double *et, char *errbuf, int *ifail, int64_t errbuf_len)
 {
-    int P = *ip, Q = *iq, N = *num;
+    int P = *ip, Q = *iq, N = *num, nq = type == 3 ? 2 * Q : Q;
     if (P < 0) ERR(1, 99999, "%d", P);
     if (Q < 1) ERR(1, 99998, "%d", Q);
     if (*nt <= 0) ERR(1, 99997, "%d", *nt);
     if ((P > Q ? P : Q) > N) ERR(1, 99996, "%d", N);
     if ((P > Q ? P - 1 : Q - 1) > 20) ERR(1, 99995, "%d", P > Q ? P - 1 : Q - 1);
-    double g = *gamma;
     for (int h = 1; h <= *nt; h++) {
         double f = theta[0];
-        for (int i = 1; i <= Q; i++) { int s = h - i; f += theta[i] * (s <= 0 ? pow(et[N - 1 + s] + g, 2) : fht[s - 1] + g * g); }
-        for (int j = 1; j <= P; j++) { int s = h - j; f += theta[Q + j] * (s <= 0 ? ht[N - 1 + s] : fht[s - 1]); }
-        fht[h - 1] = f;
+        for (int i = 1; i <= Q; i++) {
+            int s = h - i;
+            f += arch_term(type, theta[i], type == 3 ? theta[Q + i] : gamma, s <= 0 ? et[N - 1 + s] : 0, s <= 0 ? ht[N - 1 + s] : fht[s - 1], s <= 0, sqrt(2 / M_PI));
+        }
+        for (int j = 1; j <= P; j++) { int s = h - j; double v = s <= 0 ? ht[N - 1 + s] : fht[s - 1]; f += theta[nq + j] * (type == 3 ? log(v) : v); }
+        fht[h - 1] = type == 3 ? exp(f) : f;
     }
     *ifail = 0;
 }
 
+void G13FBFT(int *num, int *nt, int *ip, int *iq, const double *theta, double *gamma, double *fht, const double *ht,
+             const double *et, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    garch_fcast(0, num, nt, ip, iq, theta, *gamma, fht, ht, et, errbuf, ifail, errbuf_len);
+}
+
 static double std_normal(int *state) { return gsl_cdf_ugaussian_Pinv(stub_g05_next(state)); }
 
-/* Simulates num terms: ht the conditional variances, et the errors. fcall: start from the
-   stationary variance after 100 discarded terms; else continue from r (ip, iq, then the last iq
-   errors and ip variances). Uniform draws come from the G05 generator state. */
+/* Simulates num terms of a type of GARCH process: ht the conditional variances, et the errors. fcall: start from the
+   stationary level after 100 discarded terms; else continue from r (ip, iq, then the last iq errors (type 3: their z) and
+   ip variances). Uniform draws come from the G05 generator state. The caller checks the arguments; r holds 2 + ip + iq. */
+void garch_sim(int type, char dc, int N, int P, int Q, const double *theta, double g, int df, double *ht, double *et, int fcall,
+               double *r, int *state)
+{
+    int nq = type == 3 ? 2 * Q : Q;
+    double c0 = 0, c1 = 0, sb = 0, am = sqrt(2 / M_PI), eh;   /* the expected ARCH terms are c0 + c1 h */
+    for (int i = 1; i <= Q && type != 3; i++) { double t0 = arch_term(type, theta[i], g, 0, 0, 0, am); c0 += t0; c1 += arch_term(type, theta[i], g, 0, 1, 0, am) - t0; }
+    for (int j = 1; j <= P; j++) sb += theta[nq + j];
+    eh = type == 3 ? exp(theta[0] / (1 - sb)) : (theta[0] + c0) / fmax(1 - c1 - sb, 1e-3);
+    double *eq = r + 2, *hq = r + 2 + Q;   /* eq[0] the latest error, hq[0] the latest variance */
+    int burn = 0;
+    if (fcall) { r[0] = P; r[1] = Q; for (int i = 0; i < Q; i++) eq[i] = 0.0; for (int j = 0; j < P; j++) hq[j] = eh; burn = 100; }
+    for (int t = -burn; t < N; t++) {
+        double h = theta[0];
+        for (int i = 1; i <= Q; i++) h += arch_term(type, theta[i], type == 3 ? theta[Q + i] : g, eq[i - 1], 1, 1, am);
+        for (int j = 1; j <= P; j++) h += theta[nq + j] * (type == 3 ? log(hq[j - 1]) : hq[j - 1]);
+        if (type == 3) h = exp(h);
+        double z = std_normal(state);
+        if (dc == 'T') {
+            double c = 0;
+            for (int i = 0; i < df; i++) { double u = std_normal(state); c += u * u; }
+            z = z / sqrt(c / df) * sqrt((df - 2.0) / df);
+        }
+        double e = sqrt(h) * z;
+        for (int i = Q - 1; i > 0; i--) eq[i] = eq[i - 1];
+        for (int j = P - 1; j > 0; j--) hq[j] = hq[j - 1];
+        eq[0] = type == 3 ? z : e;
+        if (P > 0) hq[0] = h;
+        if (t >= 0) { ht[t] = h; et[t] = e; }
+    }
+}
+
+/* Simulates the type 0 process (garch_sim). */
 void G05PDFT(const char *dist, int *num, int *ip, int *iq, const double *theta, double *gamma, int *df, double *ht,
              double *et, int *fcall, double *r, int *lr, int *state, int *lstate, char *errbuf, int *ifail,
              int64_t dist_len, int64_t errbuf_len)
@@ -1495,29 +1587,6 @@ void G05PDFT(const char *dist, int *num, int *ip, int *iq, const double *theta, 
     if (s >= 1.0) ERR(51, 51, "%g", s);
     if (*lr < need) ERR(12, 12, "%d %d", *lr, need);
     if (!*fcall && ((int)r[0] != P || (int)r[1] != Q)) ERR(11, 11, "%d %d %d %d", (int)r[0], P, (int)r[1], Q);
-    /* stationary variance: (a0 + gamma^2 sum a_i) / (1 - sum a_i - sum b_j) */
-    double g = *gamma, sa = 0;
-    for (int i = 1; i <= Q; i++) sa += theta[i];
-    double eh = (theta[0] + g * g * sa) / (1.0 - s);
-    double *eq = r + 2, *hq = r + 2 + Q;   /* eq[0] the latest error, hq[0] the latest variance */
-    int burn = 0;
-    if (*fcall) { r[0] = P; r[1] = Q; for (int i = 0; i < Q; i++) eq[i] = 0.0; for (int j = 0; j < P; j++) hq[j] = eh; burn = 100; }
-    for (int t = -burn; t < N; t++) {
-        double h = theta[0];
-        for (int i = 1; i <= Q; i++) h += theta[i] * pow(eq[i - 1] + g, 2);
-        for (int j = 1; j <= P; j++) h += theta[Q + j] * hq[j - 1];
-        double z = std_normal(state);
-        if (dc == 'T') {
-            double c = 0;
-            for (int i = 0; i < *df; i++) { double u = std_normal(state); c += u * u; }
-            z = z / sqrt(c / *df) * sqrt((*df - 2.0) / *df);
-        }
-        double e = sqrt(h) * z;
-        for (int i = Q - 1; i > 0; i--) eq[i] = eq[i - 1];
-        for (int j = P - 1; j > 0; j--) hq[j] = hq[j - 1];
-        eq[0] = e;
-        if (P > 0) hq[0] = h;
-        if (t >= 0) { ht[t] = h; et[t] = e; }
-    }
+    garch_sim(0, dc, N, P, Q, theta, *gamma, *df, ht, et, *fcall, r, state);
     *ifail = 0;
 }

@@ -366,6 +366,97 @@ namespace TalteRia.Tests
             Assert.Contains("Constraint: nt > 0.", output);
         }
 
+        /// <summary>h_t of the GARCH(1,1) variants from e_{t-1}, h_{t-1}: 1 (|e| + g e)^2, 2 GJR, 3 exponential (th = a0, a1, g1, b1).</summary>
+        static double NextH(int type, double[] th, double g, double e, double h)
+        {
+            if (type == 3) return Math.Exp(th[0] + th[1] * e / Math.Sqrt(h) + th[2] * (Math.Abs(e) / Math.Sqrt(h) - Math.Sqrt(2 / Math.PI)) + th[3] * Math.Log(h));
+            return th[0] + (type == 1 ? th[1] * Math.Pow(Math.Abs(e) + g * e, 2) : (th[1] + (e < 0 ? g : 0)) * e * e) + th[2] * h;
+        }
+
+        /// <summary>A simulated series of a variant (g05pe, g05pf, g05pg), checked against its recursion.</summary>
+        static (double[] h, double[] e) Garch(int type, double[] th, double g, int n)
+        {
+            int f;
+            double[] h = new double[n], e = new double[n], r = new double[10];
+            var st = new G05.G05State(1, 1, new[] { 4321 }, out f);
+            if (type == 1) G05.g05pe("N", n, 1, 1, th, g, 0, h, e, true, r, st, out f);
+            else if (type == 2) G05.g05pf("N", n, 1, 1, th, g, 0, h, e, true, r, st, out f);
+            else G05.g05pg("N", n, 1, 1, th, 0, h, e, true, r, st, out f);
+            Assert.Equal(0, f);
+            for (int t = 1; t < n; t++) Assert.Equal(NextH(type, th, g, e[t - 1], h[t - 1]), h[t], 10);
+            return (h, e);
+        }
+
+        [Fact]
+        public void GarchVariants_SimulationsFollowTheirRecursions()
+        {
+            // stationary mean of h: a0 / (1 - a1 (1 + g^2) - b1) for (|e| + g e)^2, a0 / (1 - a1 - g/2 - b1) for GJR
+            var (h1, e1) = Garch(1, new[] { 0.1, 0.1, 0.6 }, 0.5, 40000);
+            Assert.InRange(e1.Average(v => v * v), 0.1 / 0.275 * 0.93, 0.1 / 0.275 * 1.07);
+            var (h2, e2) = Garch(2, new[] { 0.1, 0.1, 0.6 }, 0.2, 40000);
+            Assert.InRange(e2.Average(v => v * v), 0.1 / 0.2 * 0.93, 0.1 / 0.2 * 1.07);
+            // exponential: E ln h = a0 / (1 - b1)
+            var (h3, e3) = Garch(3, new[] { -0.2, -0.1, 0.3, 0.5 }, 0, 40000);
+            Assert.InRange(h3.Average(v => Math.Log(v)), -0.45, -0.35);
+        }
+
+        [Fact]
+        public void GarchVariants_FitsMaximiseTheLikelihoodAndForecast()
+        {
+            foreach (int type in new[] { 1, 2, 3 })
+            {
+                double[] th = type == 3 ? new[] { -0.2, -0.1, 0.3, 0.5 } : new[] { 0.1, 0.1, 0.6 };
+                double g = type == 1 ? 0.5 : 0.2;
+                const int n = 1500;
+                var (hs, y) = Garch(type, th, g, n);
+                int npar = type == 3 ? 5 : 5, f;
+                double[] theta = type == 3 ? new[] { -0.1, 0.0, 0.1, 0.3, 0.0 } : new[] { 0.05, 0.05, 0.5, 0.0, 0.0 };
+                double[] se = new double[npar], sc = new double[npar], et = new double[n], ht = new double[n];
+                double hp = 0, lgf;
+                var covr = new double[npar, npar];
+                var x = new double[n, 0];
+                if (type == 1) G13.g13fc("N", y, x, n, 1, 1, 0, 1, npar, theta, se, sc, covr, ref hp, et, ht, out lgf, new[] { true, false }, 200, 1e-6, out f);
+                else if (type == 2) G13.g13fe("N", y, x, n, 1, 1, 0, 1, npar, theta, se, sc, covr, ref hp, et, ht, out lgf, new[] { true, false }, 200, 1e-6, out f);
+                else G13.g13fg("N", y, x, n, 1, 1, 0, 1, npar, theta, se, sc, covr, ref hp, et, ht, out lgf, false, 200, 1e-6, out f);
+                Assert.Equal(0, f);
+                // the estimates near the simulated ones; lgf the Normal log-likelihood of the returned e, h, which follow the recursion
+                double[] want = type == 3 ? th : th.Concat(new[] { g }).ToArray();
+                for (int i = 0; i < want.Length; i++) Assert.InRange(theta[i], want[i] - 0.25, want[i] + 0.25);
+                double gf = type == 3 ? 0 : theta[3];
+                double[] tf = type == 3 ? theta.Take(4).ToArray() : theta.Take(3).ToArray();
+                for (int t = 1; t < n; t++) Assert.Equal(NextH(type, tf, gf, et[t - 1], ht[t - 1]), ht[t], 8);
+                Assert.Equal(-0.5 * Enumerable.Range(0, n).Sum(t => Math.Log(2 * Math.PI) + Math.Log(ht[t]) + et[t] * et[t] / ht[t]), lgf, 6);
+                // forecasts: h_{n+1} from the last e and h, then h_{n+2} from E of the ARCH term given h_{n+1}
+                double[] fht = new double[2];
+                if (type == 1) G13.g13fd(n, 2, 1, 1, tf, gf, fht, ht, et, out f);
+                else if (type == 2) G13.g13ff(n, 2, 1, 1, tf, gf, fht, ht, et, out f);
+                else G13.g13fh(n, 2, 1, 1, tf, fht, ht, et, out f);
+                Assert.Equal(0, f);
+                double h1 = NextH(type, tf, gf, et[n - 1], ht[n - 1]);
+                double h2 = type == 1 ? tf[0] + (tf[1] * (1 + gf * gf) + tf[2]) * h1 : type == 2 ? tf[0] + (tf[1] + gf / 2 + tf[2]) * h1
+                    : Math.Exp(tf[0] + tf[3] * Math.Log(h1));
+                Assert.Equal(h1, fht[0], 10);
+                Assert.Equal(h2, fht[1], 10);
+            }
+        }
+
+        [Fact]
+        public void GarchVariants_BadInputsReturnTheWrappersMessages()
+        {
+            int f = 0;
+            double hp = 0, lgf;
+            string output = ExampleRun.Capture(() => G13.g13fc("X", new double[10], new double[10, 0], 10, 1, 1, 0, 1, 5, new double[5], new double[5], new double[5], new double[5, 5], ref hp, new double[10], new double[10], out lgf, new[] { true, false }, 10, 0, out f));
+            Assert.Equal(1, f);
+            Assert.Contains("On entry, dist not valid: dist = 'X'.", output);
+            output = ExampleRun.Capture(() => G13.g13ff(10, 0, 1, 1, new[] { 0.1, 0.1, 0.5 }, 0.1, new double[1], new double[10], new double[10], out f));
+            Assert.Equal(1, f);
+            Assert.Contains("On entry, nt = 0.\n Constraint: nt > 0.", output);
+            var st = new G05.G05State(1, 1, new[] { 1 }, out f);
+            output = ExampleRun.Capture(() => G05.g05pf("N", 10, 1, 1, new[] { 0.1, 0.1, 0.5 }, -0.2, 0, new double[10], new double[10], true, new double[10], st, out f));
+            Assert.Equal(5, f);
+            Assert.Contains("Constraint: alpha i + gamma >= 0.", output);
+        }
+
         [Fact]
         public void G07_BadInputsReturnTheWrappersMessages()
         {
