@@ -409,8 +409,8 @@ namespace TalteRia.Tests
                 double g = type == 1 ? 0.5 : 0.2;
                 const int n = 1500;
                 var (hs, y) = Garch(type, th, g, n);
-                int npar = type == 3 ? 5 : 5, f;
-                double[] theta = type == 3 ? new[] { -0.1, 0.0, 0.1, 0.3, 0.0 } : new[] { 0.05, 0.05, 0.5, 0.0, 0.0 };
+                int npar = 5, f;
+                double[] theta = type == 3 ? new double[5] : new[] { 0.05, 0.05, 0.3, 0.0, 0.0 };
                 double[] se = new double[npar], sc = new double[npar], et = new double[n], ht = new double[n];
                 double hp = 0, lgf;
                 var covr = new double[npar, npar];
@@ -421,7 +421,7 @@ namespace TalteRia.Tests
                 Assert.Equal(0, f);
                 // the estimates near the simulated ones; lgf the Normal log-likelihood of the returned e, h, which follow the recursion
                 double[] want = type == 3 ? th : th.Concat(new[] { g }).ToArray();
-                for (int i = 0; i < want.Length; i++) Assert.InRange(theta[i], want[i] - 0.25, want[i] + 0.25);
+                for (int i = 0; i < want.Length; i++) Assert.InRange(theta[i], want[i] - 0.2, want[i] + 0.2);
                 double gf = type == 3 ? 0 : theta[3];
                 double[] tf = type == 3 ? theta.Take(4).ToArray() : theta.Take(3).ToArray();
                 for (int t = 1; t < n; t++) Assert.Equal(NextH(type, tf, gf, et[t - 1], ht[t - 1]), ht[t], 8);
