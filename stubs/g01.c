@@ -522,3 +522,38 @@ double G01EAFT(const char *tail, double *x, char *errbuf, int *ifail, int64_t ta
     stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%c", t);
     return 0;
 }
+
+/* Weighted summary statistics (iwt = 0: unit weights). Cases with weight 0 are not valid cases; on
+   exit iwt holds the number of valid cases when weights are used. With wtsum = sum of weights, the
+   mean is sum w x / wtsum, s2 = sqrt(sum w d^2 / (wtsum - 1)), s3 = m3 / s2^3 and s4 = m4 / s2^4 - 3
+   with m_r = sum w d^r / wtsum (the conventions of G01ADFT). xmin and xmax are over the valid cases. */
+void G01AAFT(int *n, const double *x, int *iwt, double *wt, double *xmean, double *s2, double *s3, double *s4,
+             double *xmin, double *xmax, double *wtsum, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    int nn = *n, i, nv = 0, use = *iwt;
+    double sw = 0, sx = 0, m2 = 0, m3 = 0, m4 = 0;
+    if (nn < 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d", nn); return; }
+    for (i = 0; i < nn; i++) {
+        double w = use ? wt[i] : 1;
+        if (w < 0) { stub_err(errbuf, errbuf_len, ifail, 3, 99998, "%d %g %d", i + 1, w, i + 1); return; }
+        if (w == 0) continue;
+        if (!nv++) *xmin = *xmax = x[i];
+        *xmin = fmin(*xmin, x[i]); *xmax = fmax(*xmax, x[i]);
+        sw += w; sx += w * x[i];
+    }
+    if (use) *iwt = nv;
+    *wtsum = sw;
+    if (nv == 0) { stub_err(errbuf, errbuf_len, ifail, 3, 89998, NULL); return; }
+    *xmean = sx / sw;
+    *s2 = *s3 = *s4 = 0;
+    if (nv == 1) { stub_err(errbuf, errbuf_len, ifail, 2, 99997, NULL); return; }
+    for (i = 0; i < nn; i++) {
+        double w = use ? wt[i] : 1, d = x[i] - *xmean;
+        m2 += w * d * d; m3 += w * d * d * d; m4 += w * d * d * d * d;
+    }
+    double s = sqrt(m2 / (sw - 1));
+    *s2 = s;
+    *s3 = s > 0 ? m3 / sw / (s * s * s) : 0;
+    *s4 = s > 0 ? m4 / sw / (s * s * s * s) - 3 : 0;
+    *ifail = 0;
+}

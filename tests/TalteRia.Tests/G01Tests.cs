@@ -311,5 +311,90 @@ namespace TalteRia.Tests
             Assert.Contains("On entry, scores is an invalid character: scores = 'Q'.", output);
             Assert.DoesNotContain("-9000", output);
         }
+
+        [Fact]
+        public void G01AA_WeightedMomentsMatchHandComputation()
+        {
+            int iwt = 1, ifail;
+            double mean, sd, skew, kurt, lo, hi, sw;
+            // Weights 1 2 1 0 on 2 4 6 100: 100 is not a valid case; mean 16/4, deviations -2 0 2.
+            G01.g01aa(4, new double[] { 2, 4, 6, 100 }, ref iwt, new double[] { 1, 2, 1, 0 }, out mean, out sd, out skew, out kurt, out lo, out hi, out sw, out ifail);
+            Assert.Equal(0, ifail);
+            Assert.Equal(new double[] { 4, 2, 6, 4, 3, 0 }, new[] { mean, lo, hi, sw, iwt, skew });
+            Assert.Equal(Math.Sqrt(8.0 / 3), sd, 12);
+            Assert.Equal(32.0 / 4 / (64.0 / 9) - 3, kurt, 12);
+        }
+
+        [Fact]
+        public void CentralProbabilitiesAndDeviatesMatchScipy()
+        {
+            int f;
+            // scipy.stats: t.sf(2,5), chi2.cdf(3,4), f.sf(2.5,3,7), beta.cdf(0.3,2,3), gamma.sf(2,3,scale=0.5).
+            Assert.Equal(0.05096973941492917, G01.g01eb("U", 2.0, 5, out f), 10);
+            Assert.Equal(2 * 0.05096973941492917, G01.g01eb("C", -2.0, 5, out f), 10);
+            Assert.Equal(0.4421745996289252, G01.g01ec("L", 3.0, 4, out f), 10);
+            Assert.Equal(0.14350945627893932, G01.g01ed("U", 2.5, 3, 7, out f), 10);
+            double p, q, pdf;
+            G01.g01ee(0.3, 2, 3, 0, out p, out q, out pdf, out f);
+            // Beta(2,3): P = 6x^2 - 8x^3 + 3x^4 at 0.3, density 12 x (1-x)^2.
+            Assert.Equal(new[] { 0.3483, 0.6517, 1.764 }, new[] { Math.Round(p, 12), Math.Round(q, 12), Math.Round(pdf, 12) });
+            Assert.Equal(0.2381033055535443, G01.g01ef("U", 2.0, 3, 0.5, out f), 10);
+            Assert.Equal(Math.Log(24), G01.g01mb(5.0), 12);
+            // scipy.stats: norm.ppf(0.975), t.isf(0.025,10), chi2.ppf(0.95,3), f.ppf(0.9,4,6), beta.ppf(0.4,2,5), gamma.ppf(0.7,2.5,scale=2).
+            Assert.Equal(1.959963984540054, G01.g01fa("C", 0.05, out f), 9);
+            Assert.Equal(2.228138851986275, G01.g01fb("U", 0.025, 10, out f), 9);
+            Assert.Equal(7.8147279032511765, G01.g01fc(0.95, 3, out f), 9);
+            Assert.Equal(3.18076286505832, G01.g01fd(0.9, 4, 6, out f), 9);
+            Assert.Equal(0.22258353361542385, G01.g01fe(0.4, 2, 5, 0, out f), 9);
+            Assert.Equal(6.064429984154904, G01.g01ff(0.7, 2.5, 2, 0, out f), 9);
+        }
+
+        [Fact]
+        public void NonCentralAndStudentizedRangeMatchScipy()
+        {
+            int f;
+            // scipy.stats: nct.cdf(1.5,8,0.7), ncx2.cdf(5,3,2), ncf.cdf(2,3,10,1.5); the non-central beta
+            // at x = 0.375 with a = 1.5, b = 5 is that same ncf value (x = (3f/10)/(1 + 3f/10)).
+            Assert.Equal(0.7600535676622548, G01.g01gb(1.5, 8, 0.7, 1e-6, 100, out f), 7);
+            Assert.Equal(0.5934051800831553, G01.g01gc(5.0, 3, 2.0, 1e-6, 100, out f), 7);
+            Assert.Equal(0.6771701133066795, G01.g01gd(2.0, 3, 10, 1.5, 1e-6, 100, out f), 7);
+            Assert.Equal(0.6771701133066795, G01.g01ge(0.375, 1.5, 5, 1.5, 1e-6, 100, out f), 7);
+            // scipy.stats.studentized_range.cdf(3.5,4,10) and .ppf(0.95,3,12).
+            Assert.Equal(0.8751134386462524, G01.g01em(3.5, 10, 4, out f), 6);
+            Assert.Equal(3.772928965726967, G01.g01fm(0.95, 12, 3, out f), 5);
+        }
+
+        [Fact]
+        public void DistributionFunctionsRejectBadArguments()
+        {
+            var fails = new int[10];
+            string output = ExampleRun.Capture(() =>
+            {
+                int iwt = 1;
+                double a, b, c, d, e, g, h;
+                G01.g01aa(3, new double[3], ref iwt, new double[] { 1, -1, 1 }, out a, out b, out c, out d, out e, out g, out h, out fails[0]);
+                G01.g01eb("X", 1, 5, out fails[1]);
+                G01.g01ee(1.5, 2, 3, 0, out a, out b, out c, out fails[2]);
+                G01.g01ef("L", 1, 0, 2, out fails[3]);
+                G01.g01fa("L", 1.5, out fails[4]);
+                G01.g01fe(0.5, 2e6, 1, 0, out fails[5]);
+                G01.g01gc(1, 0, 0, 1e-6, 10, out fails[6]);
+                G01.g01ge(0.5, 1, 1, 1, 1e-6, 0, out fails[7]);
+                G01.g01em(2, 10, 1, out fails[8]);
+                G01.g01fm(1.0, 10, 3, out fails[9]);
+            });
+            Assert.Equal(new[] { 3, 1, 12, 3, 2, 22, 1, 1, 1, 1 }, fails);
+            Assert.Contains("On entry, weights[(2)] = -1.\n Constraint: weights[(2)] >= 0.0.", output);
+            Assert.Contains("On entry, tail is not valid: tail = 'X'.", output);
+            Assert.Contains("On entry, x = 1.5.\n Constraint: x <= 1.0.", output);
+            Assert.Contains("On entry, a = 0 and b = 2.\n Constraint: a > 0.0 and b > 0.0.", output);
+            Assert.Contains("On entry, p = 1.5.\n Constraint: p < 1.0.", output);
+            Assert.Contains("On entry, a = 2e+06 and b = 1.", output);
+            Assert.Contains("Constraint: rlamda > 0.0 if df = 0.0.", output);
+            Assert.Contains("On entry, maxit = 0.\n Constraint: maxit >= 1.", output);
+            Assert.Contains("On entry, ir = 1.\n Constraint: ir >= 2.", output);
+            Assert.Contains("On entry, p = 1.\n Constraint: 0.0 < p < 1.0.", output);
+            Assert.DoesNotContain("-9000", output);
+        }
     }
 }
