@@ -396,5 +396,44 @@ namespace TalteRia.Tests
             Assert.Contains("On entry, p = 1.\n Constraint: 0.0 < p < 1.0.", output);
             Assert.DoesNotContain("-9000", output);
         }
+
+        [Fact]
+        public void G03AA_PrincipalComponentsOfAKnownCovariance()
+        {
+            // Columns 1 and 3 (column 2 not selected): variances 2, covariance 0.4, so eigenvalues 2.4 and 1.6
+            // with eigenvectors (1,1)/sqrt2 and (1,-1)/sqrt2; the correlation matrix has 1.2 and 0.8.
+            var x = new double[,] { { 2, 9, 0 }, { 0, 1, 2 }, { -2, 5, 0 }, { 0, 7, -2 }, { 1, 3, 1 }, { -1, 2, -1 } };
+            double[,] e = new double[2, 6], p = new double[2, 2], v = new double[6, 2];
+            int ifail;
+            G03.g03aa("V", "N", "U", 6, 3, x, new[] { 1, 0, 1 }, new double[3], null, 2, e, p, v, out ifail);
+            Assert.Equal(0, ifail);
+            Assert.Equal(new[] { 2.4, 1.6, 0.6, 1.0 }, new[] { e[0, 0], e[1, 0], e[0, 1], e[1, 2] }.Select(t => Math.Round(t, 12)));
+            double r = Math.Sqrt(0.5);
+            foreach (var (got, want) in new[] { (p[0, 0], r), (p[1, 0], r), (p[0, 1], r), (p[1, 1], -r) }) Assert.Equal(want, got, 10);
+            // Bartlett: (n - 1 - (2*2+5)/6) (2 ln(mean) - ln 2.4 - ln 1.6) on (2-1)(2+2)/2 degrees of freedom.
+            Assert.Equal(3.5 * Math.Log(4 / 3.84), e[0, 3], 10);
+            Assert.Equal(2, e[0, 4]);
+            // Scores: row i is x_i projected on the eigenvectors; their variance is the eigenvalue.
+            for (int i = 0; i < 6; i++) Assert.Equal((x[i, 0] + x[i, 2]) * r, v[i, 0], 10);
+            G03.g03aa("C", "S", "U", 6, 3, x, new[] { 1, 0, 1 }, new double[3], null, 2, e, p, v, out ifail);
+            Assert.Equal(new[] { 1.2, 0.8 }, new[] { e[0, 0], e[1, 0] }.Select(t => Math.Round(t, 12)));
+            Assert.Equal(1.0, Enumerable.Range(0, 6).Sum(i => v[i, 1] * v[i, 1]) / 5, 10);
+        }
+
+        [Fact]
+        public void G03AA_RejectsBadArguments()
+        {
+            int f1 = 0, f2 = 0;
+            string output = ExampleRun.Capture(() =>
+            {
+                var x = new double[4, 2];
+                G03.g03aa("X", "N", "U", 4, 2, x, new[] { 1, 1 }, new double[2], null, 2, new double[2, 6], new double[2, 2], new double[4, 2], out f1);
+                G03.g03aa("V", "N", "U", 4, 2, x, new[] { 1, 0 }, new double[2], null, 2, new double[2, 6], new double[2, 2], new double[4, 2], out f2);
+            });
+            Assert.Equal(new[] { 1, 3 }, new[] { f1, f2 });
+            Assert.Contains("On entry, matrix is not valid: matrix = 'X'.", output);
+            Assert.Contains("On entry, 1 values in isx > 0\nthere should be nvar = 2.", output);
+            Assert.DoesNotContain("-9000", output);
+        }
     }
 }
