@@ -249,3 +249,141 @@ double G01FMFT(double *p, double *v, int *ir, char *errbuf, int *ifail, int64_t 
     *ifail = 0;
     return qtukey(*p, 1, *ir, *v, 1, 0);
 }
+
+/* ---- Distributions of test statistics ---- */
+
+/* Durbin-Watson bound probabilities for d from n residuals of a fit with ip parameters (the arguments and
+   codes of G02FCFT): pdl = P(dL <= d), pdu = P(dU <= d), the bounding statistics weighting z_j^2 by the
+   eigenvalues 2(1 - cos(pi j/n)), j = 1..n-ip and ip..n-1 (Imhof's integral of g02.c). */
+void G01EPFT(int *n, int *ip, double *d, double *pdl, double *pdu, double *work, char *errbuf, int *ifail,
+             int64_t errbuf_len)
+{
+    int N = *n, P = *ip, k = N - P, i;
+    *pdl = *pdu = 0;
+    if (P < 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99998, "%d", P); return; }
+    if (N <= P) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d %d", N, P); return; }
+    if (*d < 0) { stub_err(errbuf, errbuf_len, ifail, 2, 99997, "%g", *d); return; }
+    for (i = 0; i < k; i++) work[i] = 2 * (1 - cos(M_PI * (i + 1) / N)) - *d;
+    *pdl = imhof_cdf(k, work);
+    for (i = 0; i < k; i++) work[i] = 2 * (1 - cos(M_PI * (i + P) / N)) - *d;
+    *pdu = imhof_cdf(k, work);
+    *ifail = 0;
+}
+
+/* Von Mises distribution function with concentration vk >= 0 on (-pi, pi] (t reduced into it):
+   (t + pi)/(2 pi) + sum_j I_j(vk)/I_0(vk) sin(j t)/(j pi). */
+double G01ERFT(double *t, double *vk, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    double k = *vk, x = *t - 2 * M_PI * floor((*t + M_PI) / (2 * M_PI)), r = (x + M_PI) / (2 * M_PI);
+    if (k < 0) ERR(1, 99999, "%g", k);
+    *ifail = 0;
+    if (k == 0) return r;
+    int J = 60 + (int)(10 * sqrt(k)), j;
+    double *I = malloc((J + 1) * sizeof *I);
+    gsl_sf_bessel_In_scaled_array(0, J, k, I);
+    for (j = J; j >= 1; j--) r += I[j] / I[0] * sin(j * x) / (j * M_PI);
+    free(I);
+    return r < 0 ? 0 : r > 1 ? 1 : r;
+}
+
+/* Kolmogorov's limit: P(sqrt(n) D >= lam) = 2 sum (-1)^(j-1) exp(-2 j^2 lam^2); -1 if 200 terms do not settle. */
+static double kolmogorov_q(double lam)
+{
+    double s = 0, t;
+    for (int j = 1; j <= 200; j++) {
+        t = 2 * exp(-2.0 * j * j * lam * lam) * (j % 2 ? 1 : -1);
+        s += t;
+        if (fabs(t) <= 1e-16 * fabs(s)) return s < 0 ? 0 : s > 1 ? 1 : s;
+    }
+    return -1;
+}
+
+static void matmul(int m, const double *a, const double *b, double *c)
+{
+    for (int i = 0; i < m; i++)
+        for (int j = 0; j < m; j++) {
+            double s = 0;
+            for (int k = 0; k < m; k++) s += a[i * m + k] * b[k * m + j];
+            c[i * m + j] = s;
+        }
+}
+
+/* Divides a by a power of 2 that brings its largest element near 1, adding the power to *ex. */
+static void rescale(int m, double *a, int *ex)
+{
+    double mx = 0;
+    int sc, i;
+    for (i = 0; i < m * m; i++) mx = fmax(mx, fabs(a[i]));
+    if (mx == 0) return;
+    frexp(mx, &sc);
+    for (i = 0; i < m * m; i++) a[i] = ldexp(a[i], -sc);
+    *ex += sc;
+}
+
+/* One-sample Kolmogorov-Smirnov statistic D_n (the wrapper's arguments n >= 1, 0 <= d <= 1): the upper
+   tail P(D_n >= d), exactly by Marsaglia, Tsang and Wang's matrix power (2k-1 <= 401, k = floor(n d) + 1),
+   else by Kolmogorov's limit with Stephens' correction sqrt(n) + 0.12 + 0.11/sqrt(n). */
+double G01EYFT(int *n, double *d, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    int N = *n, i, j, g;
+    double D = *d;
+    if (N < 1) ERR(1, 99999, "%d", N);
+    if (D < 0 || D > 1) ERR(2, 99998, "%g", D);
+    *ifail = 0;
+    if (D <= 0.5 / N) return 1;
+    if (D >= 1) return 0;
+    int k = (int)(N * D) + 1, m = 2 * k - 1, ex = 0;
+    if (m > 401) { double q = kolmogorov_q(D * (sqrt(N) + 0.12 + 0.11 / sqrt(N))); return q < 0 ? 1 : q; }
+    double h = k - N * D, *H = malloc(4 * (size_t)m * m * sizeof *H), *Q = H + m * m, *T = Q + m * m, *R = T + m * m;
+    for (i = 0; i < m; i++)
+        for (j = 0; j < m; j++) H[i * m + j] = i - j + 1 < 0 ? 0 : 1;
+    for (i = 0; i < m; i++) { H[i * m] -= pow(h, i + 1); H[(m - 1) * m + i] -= pow(h, m - i); }
+    H[(m - 1) * m] += 2 * h - 1 > 0 ? pow(2 * h - 1, m) : 0;
+    for (i = 0; i < m; i++)
+        for (j = 0; j < m; j++)
+            for (g = 1; g <= i - j + 1; g++) H[i * m + j] /= g;
+    int eh = 0; /* Q = H^N by squaring; Q and H are kept scaled by 2^ex and 2^eh */
+    for (i = 0; i < m * m; i++) Q[i] = i % (m + 1) == 0;
+    for (int e = N; e; e >>= 1) {
+        if (e & 1) { matmul(m, Q, H, T); memcpy(Q, T, m * m * sizeof *T); ex += eh; rescale(m, Q, &ex); }
+        if (e > 1) { matmul(m, H, H, R); memcpy(H, R, m * m * sizeof *R); eh *= 2; rescale(m, H, &eh); }
+    }
+    double s = Q[(k - 1) * m + k - 1];
+    for (i = 1; i <= N; i++) {
+        s = s * i / N;
+        int sc;
+        frexp(s, &sc);
+        if (abs(sc) > 500) { s = ldexp(s, -sc); ex += sc; }
+    }
+    free(H);
+    s = 1 - ldexp(s, ex);
+    return s < 0 ? 0 : s > 1 ? 1 : s;
+}
+
+/* Two-sample Kolmogorov-Smirnov statistic for sample sizes n1, n2: the upper tail P(D >= d), exactly by
+   counting the lattice paths from (0,0) to (n1,n2) that stay within |i/n1 - j/n2| < d (n1 n2 <= 1e7),
+   else Smirnov's limit at d sqrt(n1 n2/(n1 + n2)) (200 terms; otherwise 1 with ifail 3). */
+double G01EZFT(int *n1, int *n2, double *d, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    int A = *n1, B = *n2, i, j;
+    double D = *d;
+    if (A < 1 || B < 1) ERR(1, 99999, "%d %d", A, B);
+    if (D < 0 || D > 1) ERR(2, 99998, "%g", D);
+    *ifail = 0;
+    if ((double)A * B > 1e7) {
+        double q = kolmogorov_q(D * sqrt((double)A * B / (A + B)));
+        if (q < 0) { stub_err(errbuf, errbuf_len, ifail, 3, 99997, NULL); return 1; }
+        return q;
+    }
+    /* w[j] after row i: the share of the C(i+j, i) paths to (i, j) that stayed inside. */
+    double *w = malloc((B + 1) * sizeof *w), eps = 1e-9;
+    for (i = 0; i <= A; i++)
+        for (j = 0; j <= B; j++) {
+            int in = fabs((double)i / A - (double)j / B) < D - eps;
+            if (i == 0 && j == 0) w[0] = in;
+            else w[j] = in ? (i ? (double)i / (i + j) * w[j] : 0) + (j ? (double)j / (i + j) * w[j - 1] : 0) : 0;
+        }
+    double p = 1 - w[B];
+    free(w);
+    return p < 0 ? 0 : p;
+}

@@ -1054,7 +1054,7 @@ static double imhof_f(double u, void *par)
     if (u == 0) { double s = 0; for (int i = 0; i < q->k; i++) s += q->a[i]; return s / 2; }
     return sin(th / 2) / (u * exp(lr / 4));
 }
-static double imhof_cdf(int k, const double *a)
+double imhof_cdf(int k, const double *a)
 {
     struct imhof q = { k, a };
     gsl_function F = { imhof_f, &q };

@@ -435,5 +435,47 @@ namespace TalteRia.Tests
             Assert.Contains("On entry, 1 values in isx > 0\nthere should be nvar = 2.", output);
             Assert.DoesNotContain("-9000", output);
         }
+
+        [Fact]
+        public void TestStatisticDistributionsMatchClosedFormsAndScipy()
+        {
+            int f;
+            double pdl, pdu;
+            // n = 4, ip = 2: dL weights 2 - sqrt2 and 2, dU weights 2 and 2 + sqrt2. At d = 1 the weights less d
+            // are -(sqrt2 - 1), 1: P(a z1^2 + b z2^2 <= 0) = (2/pi) atan(sqrt(-a/b)) (a Cauchy ratio); dU > 1 always.
+            G01.g01ep(4, 2, 1.0, out pdl, out pdu, out f);
+            Assert.Equal(2 / Math.PI * Math.Atan(Math.Sqrt(Math.Sqrt(2) - 1)), pdl, 7);
+            Assert.Equal(0, pdu, 7);
+            // scipy.stats: vonmises.cdf(1,2), vonmises.cdf(-2.5,0.5); kstwo.sf(0.3,10), kstwo.sf(0.6,5); n = 200 by the exact
+            // matrix power in mpmath at 40 digits (scipy's kstwo approximates there);
+            // two-sample exact p-values from scipy.stats._stats_py._attempt_exact_2kssamp (5,7,0.6) and (4,6,0.5).
+            Assert.Equal(0.8895777369550326, G01.g01er(1.0, 2.0, out f), 12);
+            Assert.Equal(0.06025451678064432, G01.g01er(-2.5 + 2 * Math.PI, 0.5, out f), 12);
+            Assert.Equal(0.27053557479999946, G01.g01ey(10, 0.3, out f), 10);
+            Assert.Equal(0.03008, G01.g01ey(5, 0.6, out f), 10);
+            Assert.Equal(0.68026272543955761, G01.g01ey(200, 0.05, out f), 10);
+            Assert.Equal(1.0 / 6, G01.g01ez(5, 7, 0.6, out f), 12);
+            Assert.Equal(0.5523809523809524, G01.g01ez(4, 6, 0.5, out f), 12);
+        }
+
+        [Fact]
+        public void TestStatisticDistributionsRejectBadArguments()
+        {
+            var fails = new int[4];
+            string output = ExampleRun.Capture(() =>
+            {
+                double a, b;
+                G01.g01ep(5, 0, 1.0, out a, out b, out fails[0]);
+                G01.g01er(0.5, -1, out fails[1]);
+                G01.g01ey(5, 1.5, out fails[2]);
+                G01.g01ez(0, 3, 0.5, out fails[3]);
+            });
+            Assert.Equal(new[] { 1, 1, 2, 1 }, fails);
+            Assert.Contains("On entry, ip = 0.\n Constraint: ip >= 1.", output);
+            Assert.Contains("On entry, vk = -1.\n Constraint: vk >= 0.0.", output);
+            Assert.Contains("On entry, d < 0.0 or d > 1.0: d = 1.5.", output);
+            Assert.Contains("On entry, n1 = 0 and n2 = 3.", output);
+            Assert.DoesNotContain("-9000", output);
+        }
     }
 }
