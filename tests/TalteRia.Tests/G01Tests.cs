@@ -477,5 +477,42 @@ namespace TalteRia.Tests
             Assert.Contains("On entry, n1 = 0 and n2 = 3.", output);
             Assert.DoesNotContain("-9000", output);
         }
+
+        [Fact]
+        public void MultivariateNormalProbabilitiesMatchOrthantFormulas()
+        {
+            int f;
+            // P(X <= 0, Y <= 0) = 1/4 + asin(rho)/(2 pi); scipy.stats.multivariate_normal.cdf([1,-0.5], cov [[1,-0.3],[-0.3,1]]).
+            Assert.Equal(1.0 / 3, G01.g01ha(0, 0, 0.5, out f), 12);
+            Assert.Equal(0.23203606826854734, G01.g01ha(1, -0.5, -0.3, out f), 10);
+            // Trivariate orthant: 1/8 + (asin r12 + asin r13 + asin r23)/(4 pi), with correlations 0.5 0.3 0.2,
+            // standard deviations 2 1 3 and mean (1,2,3); the upper tail above the mean is the same.
+            var mu = new double[] { 1, 2, 3 };
+            var sig = new double[,] { { 4, 1, 1.8 }, { 1, 1, 0.6 }, { 1.8, 0.6, 9 } };
+            double orthant = 0.125 + (Math.Asin(0.5) + Math.Asin(0.3) + Math.Asin(0.2)) / (4 * Math.PI);
+            Assert.Equal(orthant, G01.g01hb("L", 3, new double[3], mu, mu, sig, 1e-4, out f), 3);
+            Assert.Equal(0, f);
+            Assert.Equal(orthant, G01.g01hb("U", 3, mu, new double[3], mu, sig, 1e-4, out f), 3);
+            // Independent components in the box [-1,1]^3: (Phi(1) - Phi(-1))^3.
+            var id = new double[,] { { 1, 0, 0 }, { 0, 1, 0 }, { 0, 0, 1 } };
+            Assert.Equal(Math.Pow(0.6826894921370859, 3), G01.g01hb("C", 3, new double[] { -1, -1, -1 }, new double[] { 1, 1, 1 }, new double[3], id, 1e-4, out f), 4);
+        }
+
+        [Fact]
+        public void MultivariateNormalRejectsBadArguments()
+        {
+            var fails = new int[3];
+            string output = ExampleRun.Capture(() =>
+            {
+                G01.g01ha(0, 0, 1.5, out fails[0]);
+                G01.g01hb("C", 2, new double[] { 0, 1 }, new double[] { 1, 1 }, new double[2], new double[,] { { 1, 0 }, { 0, 1 } }, 1e-3, out fails[1]);
+                G01.g01hb("L", 2, new double[2], new double[2], new double[2], new double[,] { { 1, 2 }, { 2, 1 } }, 1e-3, out fails[2]);
+            });
+            Assert.Equal(new[] { 1, 2, 3 }, fails);
+            Assert.Contains("On entry, rho = 1.5.\n Constraint: rho <= 1.0.", output);
+            Assert.Contains("On entry, the 2nd value in b is\nless than or equal to the corresponding value in a.", output);
+            Assert.Contains("On entry, sig is not positive definite.", output);
+            Assert.DoesNotContain("-9000", output);
+        }
     }
 }
