@@ -4,9 +4,11 @@
 #include <math.h>
 #include <stdlib.h>
 #include <string.h>
+#include <ctype.h>
 #include <lapacke.h>
 #include <gsl/gsl_cdf.h>
 #include <gsl/gsl_errno.h>
+#include <gsl/gsl_randist.h>
 #include <gsl/gsl_integration.h>
 #include <gsl/gsl_rng.h>
 
@@ -118,4 +120,155 @@ double G01HBFT(int *sorder, int *iemode, char *tail, int *n, double *a, double *
     gsl_rng_free(rng);
     if (3 * err > *tol) stub_err(errbuf, errbuf_len, ifail, 4, 99995, "%g", est > 0 ? 3 * err / est : 3 * err);
     return est;
+}
+
+/* ---- Quadratic forms in Normal variables ---- */
+
+/* Upper tail P(Q > c) and density at c of Q = sum a_j chi2(mult_j, rlamda_j), a_j > 0, as the mixture
+   sum_k e_k beta chi2(M + 2k), beta = min a_j, M = sum mult_j: with g_j = 1 - beta/a_j, the generating
+   function sum e_k z^k = prod (beta/a_j)^(m_j/2) e^(-lam_j/2) (1 - g_j z)^(-m_j/2)
+   exp(lam_j (1 - g_j) z / (2 (1 - g_j z))) gives e_k = (1/k) sum_(r=1..k) h_r e_(k-r) with
+   h_r = sum_j (m_j g_j^r + r lam_j (1 - g_j) g_j^(r-1)) / 2. Terms are added (at most maxit, kept in
+   wrk) until the weight left, 1 - sum e_k, is below tol. */
+void G01JCFT(double *a, int *mult, double *rlamda, int *n, double *c, double *p, double *pdf, double *tol, int *maxit,
+             double *wrk, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    int N = *n, j, k, r, M = 0;
+    double beta = INFINITY, e0 = 0;
+    *p = *pdf = 0;
+    if (N < 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d", N); return; }
+    if (*c < 0) { stub_err(errbuf, errbuf_len, ifail, 1, 99998, "%g", *c); return; }
+    if (*maxit < 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99992, "%d", *maxit); return; }
+    for (j = 0; j < N; j++) {
+        if (a[j] <= 0) { stub_err(errbuf, errbuf_len, ifail, 2, 99997, "%d %g", j + 1, a[j]); return; }
+        if (mult[j] < 1) { stub_err(errbuf, errbuf_len, ifail, 2, 99996, "%d %d", j + 1, mult[j]); return; }
+        if (rlamda[j] < 0) { stub_err(errbuf, errbuf_len, ifail, 2, 99995, "%d %g", j + 1, rlamda[j]); return; }
+        beta = fmin(beta, a[j]); M += mult[j];
+    }
+    for (j = 0; j < N; j++) e0 += mult[j] * log(beta / a[j]) / 2 - rlamda[j] / 2;
+    double *e = wrk, *h = wrk + *maxit, sum = 0, x = *c / beta;
+    *ifail = 0;
+    for (k = 0; k < *maxit; k++) {
+        if (k == 0) e[0] = exp(e0);
+        else {
+            h[k] = 0;
+            for (j = 0; j < N; j++) {
+                double g = 1 - beta / a[j];
+                h[k] += (mult[j] * pow(g, k) + k * rlamda[j] * (1 - g) * pow(g, k - 1)) / 2;
+            }
+            for (e[k] = 0, r = 1; r <= k; r++) e[k] += h[r] * e[k - r];
+            e[k] /= k;
+        }
+        sum += e[k];
+        *p += e[k] * gsl_cdf_chisq_Q(x, M + 2 * k);
+        *pdf += e[k] * gsl_ran_chisq_pdf(x, M + 2 * k) / beta;
+        if (1 - sum < *tol) break;
+    }
+    if (k == *maxit) stub_err(errbuf, errbuf_len, ifail, 4, 99994, "%d", *maxit);
+    if (*p > 1) { *p = 1; stub_err(errbuf, errbuf_len, ifail, 5, 99993, NULL); }
+}
+
+static double kprime(int n, const double *b, double s)
+{
+    double r = 0;
+    for (int j = 0; j < n; j++) r += b[j] / (1 - 2 * b[j] * s);
+    return r;
+}
+
+/* Upper tail P(Q > c) of Q = sum_j (rlam_j - d) u_j^2, u_j independent standard Normal: method S by the
+   Lugannani-Rice saddlepoint approximation, E by the Edgeworth expansion with the third and fourth
+   cumulants (kappa_r = 2^(r-1) (r-1)! sum b_j^r, b_j = rlam_j - d). */
+void G01JDFT(char *method, int *n, double *rlam, double *d, double *c, double *prob, double *work, char *errbuf,
+             int *ifail, int64_t method_len, int64_t errbuf_len)
+{
+    int N = *n, j, same = 1;
+    char m = method_len > 0 && *method ? *method : ' ';
+    double *b = work, k[5] = { 0 }, bmin = INFINITY, bmax = -INFINITY;
+    *prob = 0;
+    if (N < 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d", N); return; }
+    if (m != 'S' && m != 'E') { stub_err(errbuf, errbuf_len, ifail, 1, 99997, "%c", m); return; }
+    if (*d < 0 || (m != 'S' && *d == 0)) { stub_err(errbuf, errbuf_len, ifail, 1, 99998, "%g", *d); return; }
+    for (j = 0; j < N; j++) {
+        b[j] = rlam[j] - *d;
+        same &= b[j] == 0;
+        bmin = fmin(bmin, b[j]); bmax = fmax(bmax, b[j]);
+        for (int r = 1, f = 1; r <= 4; f *= r, r++) k[r] += ldexp(f, r - 1) * pow(b[j], r);
+    }
+    if (same) { stub_err(errbuf, errbuf_len, ifail, 2, 99996, NULL); return; }
+    *ifail = 0;
+    double x = *c, P;
+    if (m == 'E') {
+        double z = (x - k[1]) / sqrt(k[2]), g1 = k[3] / pow(k[2], 1.5), g2 = k[4] / (k[2] * k[2]), z2 = z * z;
+        double corr = g1 / 6 * (z2 - 1) + g2 / 24 * z * (z2 - 3) + g1 * g1 / 72 * z * (z2 * z2 - 10 * z2 + 15);
+        P = gsl_cdf_ugaussian_Q(z) + gsl_ran_ugaussian_pdf(z) * corr;
+    } else {
+        /* K(s) = -1/2 sum ln(1 - 2 b s); K'(s) = x has its root between the poles 1/(2 bmin) < s < 1/(2 bmax). */
+        double lo = bmin < 0 ? 1 / (2 * bmin) : -1, hi = bmax > 0 ? 1 / (2 * bmax) : 1, s = 0;
+        if (bmin >= 0 && x <= 0) { *prob = 1; return; }
+        if (bmax <= 0 && x >= 0) { *prob = 0; return; }
+        if (fabs(x - k[1]) <= 1e-12 * sqrt(k[2])) P = 0.5 - k[3] / (6 * sqrt(2 * M_PI) * pow(k[2], 1.5));
+        else {
+            while (bmin >= 0 && kprime(N, b, lo) > x) lo *= 2;
+            while (bmax <= 0 && kprime(N, b, hi) < x) hi *= 2;
+            for (int it = 0; it < 200 && hi - lo > 1e-15 * fabs(s); it++) {
+                s = (lo + hi) / 2;
+                if (kprime(N, b, s) > x) hi = s; else lo = s;
+            }
+            double K = 0, K2 = 0;
+            for (j = 0; j < N; j++) { double q = 1 - 2 * b[j] * s; K -= log(q) / 2; K2 += 2 * b[j] * b[j] / (q * q); }
+            double w = (s > 0 ? 1 : -1) * sqrt(2 * (s * x - K)), v = s * sqrt(K2);
+            P = gsl_cdf_ugaussian_Q(w) + gsl_ran_ugaussian_pdf(w) * (1 / v - 1 / w);
+        }
+    }
+    *prob = P < 0 ? 0 : P > 1 ? 1 : P;
+}
+
+/* Cumulants (rkum) and, for mom = M, moments about zero (rmom) of orders 1..l of Q = x'Ax for
+   x ~ N(mu, sigma) (the wrapper's checks; its text describes k-statistics of a sample): mean Z takes
+   mu = 0, M takes mu = emu. With S = A sigma (A symmetrised), kappa_r = 2^(r-1) (r-1)! (tr S^r +
+   r mu' S^(r-1) A mu); moments follow by m_r = sum_i C(r-1, i) kappa_(i+1) m_(r-1-i). */
+void G01NAFT(int *sorder, char *mom, char *mean, int *n, double *a, int *lda, double *emu, double *sigma, int *ldsig,
+             int *l, double *rkum, double *rmom, double *wk, char *errbuf, int *ifail, int64_t mom_len, int64_t mean_len,
+             int64_t errbuf_len)
+{
+    int N = *n, L = *l, so = *sorder, i, j, k, r;
+    char mo = mom_len > 0 ? toupper(*mom) : ' ', me = mean_len > 0 ? toupper(*mean) : ' ';
+#define EL(x, ld, i, j) x[so == 2 ? (i) * (ld) + (j) : (j) * (ld) + (i)]
+    if (N <= 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d", N); return; }
+    if (L < 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99998, "%d", L); return; }
+    if (L > 12) { stub_err(errbuf, errbuf_len, ifail, 1, 99995, "%d", L); return; }
+    if (mo != 'C' && mo != 'M') { stub_err(errbuf, errbuf_len, ifail, 1, 99997, "%c", mo); return; }
+    if (me != 'Z' && me != 'M') { stub_err(errbuf, errbuf_len, ifail, 1, 99996, "%c", me); return; }
+    if (*lda < N) { stub_err(errbuf, errbuf_len, ifail, 1, 99994, "%d %d", *lda, N); return; }
+    if (*ldsig < N) { stub_err(errbuf, errbuf_len, ifail, 1, 99993, "%d %d", *ldsig, N); return; }
+    double *A = malloc(5 * (size_t)N * N * sizeof *A), *S = A + N * N, *P = S + N * N, *T = P + N * N, *C = T + N * N;
+    for (i = 0; i < N; i++)
+        for (j = 0; j < N; j++) { A[i * N + j] = (EL(a, *lda, i, j) + EL(a, *lda, j, i)) / 2; C[i * N + j] = EL(sigma, *ldsig, i, j); }
+    memcpy(T, C, (size_t)N * N * sizeof *T);
+    if (LAPACKE_dpotrf(LAPACK_ROW_MAJOR, 'L', N, T, N) != 0) { free(A); stub_err(errbuf, errbuf_len, ifail, 2, 99992, NULL); return; }
+    for (i = 0; i < N; i++) /* S = A sigma */
+        for (j = 0; j < N; j++) { double s = 0; for (k = 0; k < N; k++) s += A[i * N + k] * C[k * N + j]; S[i * N + j] = P[i * N + j] = s; }
+    double *y = malloc(2 * N * sizeof *y), *z = y + N; /* y = S^(r-1) A mu */
+    for (i = 0; i < N; i++) { double s = 0; for (k = 0; k < N; k++) s += A[i * N + k] * (me == 'M' ? emu[k] : 0); y[i] = s; }
+    double fact = 1;
+    for (r = 1; r <= L; r++) {
+        double tr = 0, q = 0;
+        for (i = 0; i < N; i++) { tr += P[i * N + i]; q += (me == 'M' ? emu[i] : 0) * y[i]; }
+        rkum[r - 1] = ldexp(fact, r - 1) * (tr + r * q);
+        fact *= r;
+        for (i = 0; i < N; i++) { double s = 0; for (k = 0; k < N; k++) s += S[i * N + k] * y[k]; z[i] = s; }
+        memcpy(y, z, N * sizeof *y);
+        for (i = 0; i < N; i++)
+            for (j = 0; j < N; j++) { double s = 0; for (k = 0; k < N; k++) s += P[i * N + k] * S[k * N + j]; T[i * N + j] = s; }
+        memcpy(P, T, (size_t)N * N * sizeof *P);
+    }
+    if (mo == 'M')
+        for (r = 1; r <= L; r++) {
+            double s = 0, bin = 1;
+            for (i = 0; i < r; i++) { s += bin * rkum[i] * (r - 1 - i ? rmom[r - 2 - i] : 1); bin = bin * (r - 1 - i) / (i + 1); }
+            rmom[r - 1] = s;
+        }
+    free(A); free(y);
+    *ifail = 0;
+#undef EL
 }

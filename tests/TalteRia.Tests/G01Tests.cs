@@ -514,5 +514,49 @@ namespace TalteRia.Tests
             Assert.Contains("On entry, sig is not positive definite.", output);
             Assert.DoesNotContain("-9000", output);
         }
+
+        [Fact]
+        public void QuadraticFormDistributionsMatchClosedFormsAndScipy()
+        {
+            int f;
+            double p, pdf;
+            // 1*chi2(2) + 2*chi2(2) is Exp(mean 2) + Exp(mean 4): P(Q > c) = 2 e^(-c/4) - e^(-c/2), pdf (e^(-c/4) - e^(-c/2))/2.
+            G01.g01jc(new double[] { 1, 2 }, new[] { 2, 2 }, new double[2], 2, 3.0, out p, out pdf, 1e-10, 500, out f);
+            Assert.Equal(2 * Math.Exp(-0.75) - Math.Exp(-1.5), p, 8);
+            Assert.Equal((Math.Exp(-0.75) - Math.Exp(-1.5)) / 2, pdf, 8);
+            // scipy.stats.ncx2.sf(5,3,2) and ncx2.pdf(5,3,2).
+            G01.g01jc(new double[] { 1 }, new[] { 3 }, new double[] { 2 }, 1, 5.0, out p, out pdf, 1e-10, 500, out f);
+            Assert.Equal(0.4065948199168445, p, 8);
+            Assert.Equal(0.10044198178668676, pdf, 8);
+            // P(u1^2 + 2 u2^2 + 3 u3^2 > 8) = 0.25597 (Imhof's integral with scipy quad; Monte Carlo 0.25599):
+            // both approximations within 3%.
+            double sp, ed;
+            G01.g01jd("S", 3, new double[] { 2, 3, 4 }, 1, 8, out sp, out f);
+            G01.g01jd("E", 3, new double[] { 2, 3, 4 }, 1, 8, out ed, out f);
+            Assert.InRange(sp, 0.248, 0.264);
+            Assert.InRange(ed, 0.248, 0.264);
+            // x ~ N((1,2), I), Q = x'x is non-central chi-square(2, 5): cumulants 7, 24, 136; moments 7, 73, 983.
+            double[] rk = new double[3], rm = new double[3];
+            G01.g01na("M", "M", 2, new double[,] { { 1, 0 }, { 0, 1 } }, new double[] { 1, 2 }, new double[,] { { 1, 0 }, { 0, 1 } }, 3, rk, rm, out f);
+            Assert.Equal(new double[] { 7, 24, 136, 7, 73, 983 }, rk.Concat(rm).Select(t => Math.Round(t, 9)));
+        }
+
+        [Fact]
+        public void QuadraticFormsRejectBadArguments()
+        {
+            var fails = new int[3];
+            string output = ExampleRun.Capture(() =>
+            {
+                double p, pdf;
+                G01.g01jc(new double[] { 1, -2 }, new[] { 1, 1 }, new double[2], 2, 1.0, out p, out pdf, 1e-6, 50, out fails[0]);
+                G01.g01jd("S", 2, new double[] { 1, 1 }, 1, 1, out p, out fails[1]);
+                G01.g01na("C", "Z", 2, new double[2, 2], new double[2], new double[,] { { 1, 2 }, { 2, 1 } }, 2, new double[2], new double[2], out fails[2]);
+            });
+            Assert.Equal(new[] { 2, 2, 2 }, fails);
+            Assert.Contains("On entry, a has an <= 0.0:\n a[(2)-1] = -2.", output);
+            Assert.Contains("On entry, all values of rlam = d.", output);
+            Assert.Contains("On entry, sigma is not positive definite.", output);
+            Assert.DoesNotContain("-9000", output);
+        }
     }
 }
