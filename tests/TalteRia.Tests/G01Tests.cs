@@ -558,5 +558,67 @@ namespace TalteRia.Tests
             Assert.Contains("On entry, sigma is not positive definite.", output);
             Assert.DoesNotContain("-9000", output);
         }
+
+        [Fact]
+        public void LandauFunctionsMatchScipy()
+        {
+            // scipy.stats.landau is the standard Landau variable rescaled: lambda = (pi/2) X + ln(pi/2). At lambda = -2, 0, 3:
+            // its cdf and pdf, central differences of the pdf, and int v^k pdf(v) dv / cdf (scipy quad).
+            double[] x = { -2, 0, 3 }, cdf = { 0.01409435793414876, 0.2868328801254178, 0.664205997524218 },
+                pdf = { 0.043985478379363854, 0.17885416067524945, 0.07424765459960138 }, der = { 0.09809258408599585, -0.01547135232704555, -0.025387778676555502 },
+                m1 = { -2.2582854538221184, -0.8933383905889455, 0.33950426282152224 }, m2 = { 5.146863898255312, 1.157939913381175, 1.8265617414807789 };
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.Equal(cdf[i], G01.g01et(x[i]), 8);
+                Assert.Equal(pdf[i], G01.g01mt(x[i]), 8);
+                Assert.Equal(der[i], G01.g01rt(x[i]), 8);
+                Assert.Equal(m1[i], G01.g01pt(x[i]), 7);
+                Assert.Equal(m2[i], G01.g01qt(x[i]), 7);
+            }
+            int f;
+            Assert.Equal(1.3557804209908013, G01.g01ft(0.5, out f), 7); // (pi/2) landau.ppf(0.5) + ln(pi/2)
+        }
+
+        [Fact]
+        public void VavilovDensityHasTheMomentsOfItsTransform()
+        {
+            // kappa = 1, beta^2 = 0.5: the transform exp(g(p)) gives mean -(ln kappa + 1 - euler + beta^2) and variance
+            // (1 - beta^2/2)/kappa; the density integrates to 1 over [xl, xu] and its integral to the midpoint is the cdf there.
+            var rc = new double[20];
+            double xl, xu;
+            int f;
+            G01.g01zu(1.0, 0.5, 0, out xl, out xu, rc, out f);
+            Assert.Equal(0, f);
+            int m = 1000;
+            double h = (xu - xl) / m, s0 = 0, s1 = 0, s2 = 0, half = 0;
+            for (int k = 0; k <= m; k++)
+            {
+                double t = xl + k * h, w = (k == 0 || k == m ? 0.5 : 1) * h, d = G01.g01mu(t, rc, out f);
+                s0 += w * d; s1 += w * d * t; s2 += w * d * t * t;
+                if (k <= m / 2) half += (k == 0 || k == m / 2 ? 0.5 : 1) * h * d;
+            }
+            Assert.Equal(1, s0, 6);
+            Assert.Equal(-(1 - 0.5772156649015329 + 0.5), s1, 5);
+            Assert.Equal(0.75, s2 - s1 * s1, 5);
+            Assert.Equal(half, G01.g01eu((xl + xu) / 2, rc, out f), 6);
+        }
+
+        [Fact]
+        public void LandauFamilyRejectsBadArguments()
+        {
+            var fails = new int[3];
+            string output = ExampleRun.Capture(() =>
+            {
+                double xl, xu;
+                G01.g01ft(1.0, out fails[0]);
+                G01.g01zu(20, 0.5, 0, out xl, out xu, new double[20], out fails[1]);
+                G01.g01eu(0.5, new double[20], out fails[2]);
+            });
+            Assert.Equal(new[] { 1, 1, 1 }, fails);
+            Assert.Contains("On entry, x = 1.\n Constraint: x < 1.0.", output);
+            Assert.Contains("On entry, rkappa = 20.\n Constraint: rkappa <= 10.0.", output);
+            Assert.Contains("Either the initialization method has not been called prior", output);
+            Assert.DoesNotContain("-9000", output);
+        }
     }
 }
