@@ -11,6 +11,7 @@
 #include <gsl/gsl_randist.h>
 #include <gsl/gsl_integration.h>
 #include <gsl/gsl_rng.h>
+#include <gsl/gsl_sf_gamma.h>
 
 #define ERR(iv, code, ...) do { stub_err(errbuf, errbuf_len, ifail, iv, code, __VA_ARGS__); return 0; } while (0)
 
@@ -223,15 +224,54 @@ void G01JDFT(char *method, int *n, double *rlam, double *d, double *c, double *p
     *prob = P < 0 ? 0 : P > 1 ? 1 : P;
 }
 
+/* Cumulants 1..L of q(y) = y'Ay + a'y + c0 for y ~ N(m, V) (A symmetric, row-major; a may be NULL):
+   kappa_1 = tr(AV) + m'Am + a'm + c0, kappa_r = 2^(r-1) (r-1)! tr((AV)^r) + 2^(r-3) r! d'(VA)^(r-2) V d
+   with d = 2Am + a (from ln E e^(sq) = -ln|I - 2sAV|/2 + s^2 d'(I - 2sVA)^(-1) V d/2 + s kappa_1-terms). */
+static void qf_cum(int n, const double *A, const double *V, const double *m, const double *a, double c0, int L, double *kum)
+{
+    int i, j, k, r;
+    double *S = malloc((3 * (size_t)n * n + 3 * n) * sizeof *S), *P = S + n * n, *T = P + n * n, *d = T + n * n,
+           *w = d + n, *z = w + n, f = 1, x;
+    for (i = 0; i < n; i++)
+        for (j = 0; j < n; j++) { for (x = 0, k = 0; k < n; k++) x += A[i * n + k] * V[k * n + j]; S[i * n + j] = P[i * n + j] = x; }
+    for (kum[0] = c0, i = 0; i < n; i++) {
+        for (x = 0, k = 0; k < n; k++) x += A[i * n + k] * m[k];
+        d[i] = 2 * x + (a ? a[i] : 0);
+        kum[0] += S[i * n + i] + m[i] * x + (a ? a[i] * m[i] : 0);
+    }
+    for (i = 0; i < n; i++) { for (x = 0, k = 0; k < n; k++) x += V[i * n + k] * d[k]; w[i] = x; } /* w = (VA)^(r-2) V d */
+    for (r = 2; r <= L; r++) {
+        double tr = 0, q = 0;
+        for (i = 0; i < n; i++)
+            for (j = 0; j < n; j++) { for (x = 0, k = 0; k < n; k++) x += P[i * n + k] * S[k * n + j]; T[i * n + j] = x; }
+        memcpy(P, T, (size_t)n * n * sizeof *P);
+        for (i = 0; i < n; i++) { tr += P[i * n + i]; q += d[i] * w[i]; }
+        f *= r - 1;
+        kum[r - 1] = ldexp(f, r - 1) * tr + ldexp(f * r, r - 3) * q;
+        for (i = 0; i < n; i++) { for (x = 0, k = 0; k < n; k++) x += A[i * n + k] * w[k]; z[i] = x; }
+        for (i = 0; i < n; i++) { for (x = 0, k = 0; k < n; k++) x += V[i * n + k] * z[k]; w[i] = x; }
+    }
+    free(S);
+}
+
+/* Moments about zero 1..L from cumulants: m_r = sum_i C(r-1, i) kappa_(i+1) m_(r-1-i). */
+static void cum2mom(int L, const double *kum, double *mom)
+{
+    for (int r = 1; r <= L; r++) {
+        double s = 0, bin = 1;
+        for (int i = 0; i < r; i++) { s += bin * kum[i] * (r - 1 - i ? mom[r - 2 - i] : 1); bin = bin * (r - 1 - i) / (i + 1); }
+        mom[r - 1] = s;
+    }
+}
+
 /* Cumulants (rkum) and, for mom = M, moments about zero (rmom) of orders 1..l of Q = x'Ax for
    x ~ N(mu, sigma) (the wrapper's checks; its text describes k-statistics of a sample): mean Z takes
-   mu = 0, M takes mu = emu. With S = A sigma (A symmetrised), kappa_r = 2^(r-1) (r-1)! (tr S^r +
-   r mu' S^(r-1) A mu); moments follow by m_r = sum_i C(r-1, i) kappa_(i+1) m_(r-1-i). */
+   mu = 0, M takes mu = emu (A symmetrised). */
 void G01NAFT(int *sorder, char *mom, char *mean, int *n, double *a, int *lda, double *emu, double *sigma, int *ldsig,
              int *l, double *rkum, double *rmom, double *wk, char *errbuf, int *ifail, int64_t mom_len, int64_t mean_len,
              int64_t errbuf_len)
 {
-    int N = *n, L = *l, so = *sorder, i, j, k, r;
+    int N = *n, L = *l, so = *sorder, i, j;
     char mo = mom_len > 0 ? toupper(*mom) : ' ', me = mean_len > 0 ? toupper(*mean) : ' ';
 #define EL(x, ld, i, j) x[so == 2 ? (i) * (ld) + (j) : (j) * (ld) + (i)]
     if (N <= 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d", N); return; }
@@ -241,34 +281,123 @@ void G01NAFT(int *sorder, char *mom, char *mean, int *n, double *a, int *lda, do
     if (me != 'Z' && me != 'M') { stub_err(errbuf, errbuf_len, ifail, 1, 99996, "%c", me); return; }
     if (*lda < N) { stub_err(errbuf, errbuf_len, ifail, 1, 99994, "%d %d", *lda, N); return; }
     if (*ldsig < N) { stub_err(errbuf, errbuf_len, ifail, 1, 99993, "%d %d", *ldsig, N); return; }
-    double *A = malloc(5 * (size_t)N * N * sizeof *A), *S = A + N * N, *P = S + N * N, *T = P + N * N, *C = T + N * N;
-    for (i = 0; i < N; i++)
-        for (j = 0; j < N; j++) { A[i * N + j] = (EL(a, *lda, i, j) + EL(a, *lda, j, i)) / 2; C[i * N + j] = EL(sigma, *ldsig, i, j); }
-    memcpy(T, C, (size_t)N * N * sizeof *T);
-    if (LAPACKE_dpotrf(LAPACK_ROW_MAJOR, 'L', N, T, N) != 0) { free(A); stub_err(errbuf, errbuf_len, ifail, 2, 99992, NULL); return; }
-    for (i = 0; i < N; i++) /* S = A sigma */
-        for (j = 0; j < N; j++) { double s = 0; for (k = 0; k < N; k++) s += A[i * N + k] * C[k * N + j]; S[i * N + j] = P[i * N + j] = s; }
-    double *y = malloc(2 * N * sizeof *y), *z = y + N; /* y = S^(r-1) A mu */
-    for (i = 0; i < N; i++) { double s = 0; for (k = 0; k < N; k++) s += A[i * N + k] * (me == 'M' ? emu[k] : 0); y[i] = s; }
-    double fact = 1;
-    for (r = 1; r <= L; r++) {
-        double tr = 0, q = 0;
-        for (i = 0; i < N; i++) { tr += P[i * N + i]; q += (me == 'M' ? emu[i] : 0) * y[i]; }
-        rkum[r - 1] = ldexp(fact, r - 1) * (tr + r * q);
-        fact *= r;
-        for (i = 0; i < N; i++) { double s = 0; for (k = 0; k < N; k++) s += S[i * N + k] * y[k]; z[i] = s; }
-        memcpy(y, z, N * sizeof *y);
-        for (i = 0; i < N; i++)
-            for (j = 0; j < N; j++) { double s = 0; for (k = 0; k < N; k++) s += P[i * N + k] * S[k * N + j]; T[i * N + j] = s; }
-        memcpy(P, T, (size_t)N * N * sizeof *P);
+    double *A = malloc((3 * (size_t)N * N + N) * sizeof *A), *C = A + N * N, *T = C + N * N, *mu = T + N * N;
+    for (i = 0; i < N; i++) {
+        mu[i] = me == 'M' ? emu[i] : 0;
+        for (j = 0; j < N; j++) { A[i * N + j] = (EL(a, *lda, i, j) + EL(a, *lda, j, i)) / 2; T[i * N + j] = C[i * N + j] = EL(sigma, *ldsig, i, j); }
     }
-    if (mo == 'M')
-        for (r = 1; r <= L; r++) {
-            double s = 0, bin = 1;
-            for (i = 0; i < r; i++) { s += bin * rkum[i] * (r - 1 - i ? rmom[r - 2 - i] : 1); bin = bin * (r - 1 - i) / (i + 1); }
-            rmom[r - 1] = s;
-        }
-    free(A); free(y);
+    if (LAPACKE_dpotrf(LAPACK_ROW_MAJOR, 'L', N, T, N) != 0) { free(A); stub_err(errbuf, errbuf_len, ifail, 2, 99992, NULL); return; }
+    qf_cum(N, A, C, mu, NULL, 0, L, rkum);
+    if (mo == 'M') cum2mom(L, rkum, rmom);
+    free(A);
     *ifail = 0;
+#undef EL
+}
+
+/* Moments E[R^k], k = l1..l2, of the ratio R = N(x) / x'Bx for x ~ N(mu, sigma) (mean Z: mu = 0, M: emu):
+   dncase Q: N = x'Ax; D: A and B taken as diagonal; L: N = x'Ax + ela'x + c (c the single value the
+   wrapper passes). With sigma = LL', w = L^-1 x ~ N(L^-1 mu, I) and L'BL = Q diag(lam) Q',
+   E[R^k] = (1/(k-1)!) int_0^inf t^(k-1) E[N^k e^(-t x'Bx)] dt, and E[N^k e^(-t x'Bx)] =
+   prod (1 + 2 t lam)^(-1/2) exp(-sum m_j^2 t lam_j/(1 + 2 t lam_j)) E[N^k] under the tilted Normal
+   (variances 1/(1 + 2 t lam), means m/(1 + 2 t lam) in the eigenvector coordinates), whose moments come
+   from qf_cum. With rank(B) = r < n the moments exist for k < r/2 (lmax). Relative accuracy eps (0: 1e-8). */
+/* out = L' M L (n by n, row-major). */
+static void congr(int n, const double *L, const double *M, double *out)
+{
+    for (int i = 0; i < n; i++)
+        for (int j = 0; j < n; j++) {
+            double x = 0;
+            for (int p = 0; p < n; p++) for (int q = 0; q < n; q++) x += L[p * n + i] * M[p * n + q] * L[q * n + j];
+            out[i * n + j] = x;
+        }
+}
+
+typedef struct { int n, k; const double *A, *a, *lam, *m; double c0; double *V, *mt, *kum, *mom; } nbpar;
+static double nb_f(double t, void *v)
+{
+    nbpar *p = v;
+    int n = p->n, j;
+    double lg = 0;
+    memset(p->V, 0, (size_t)n * n * sizeof *p->V);
+    for (j = 0; j < n; j++) {
+        double q = 1 + 2 * t * p->lam[j];
+        p->V[j * n + j] = 1 / q; p->mt[j] = p->m[j] / q;
+        lg += -0.5 * log(q) - p->m[j] * p->m[j] * t * p->lam[j] / q;
+    }
+    qf_cum(n, p->A, p->V, p->mt, p->a, p->c0, p->k, p->kum);
+    cum2mom(p->k, p->kum, p->mom);
+    return exp(lg + (p->k - 1) * log(t) - gsl_sf_lnfact(p->k - 1)) * p->mom[p->k - 1];
+}
+
+void G01NBFT(int *sorder, char *dncase, char *mean, int *n, double *a, int *lda, double *b, int *ldb, double *c, int *ldc,
+             double *ela, double *emu, double *sigma, int *ldsig, int *l1, int *l2, int *lmax, double *rmom,
+             double *abserr, double *eps, double *wk, char *errbuf, int *ifail, int64_t dncase_len, int64_t mean_len,
+             int64_t errbuf_len)
+{
+    int N = *n, so = *sorder, i, j, k, L1 = *l1, L2 = *l2;
+    char dc = dncase_len > 0 ? toupper(*dncase) : ' ', me = mean_len > 0 ? toupper(*mean) : ' ';
+#define EL(x, ld, i, j) x[so == 2 ? (i) * (ld) + (j) : (j) * (ld) + (i)]
+    *lmax = 0; *abserr = 0;
+    if (N <= 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d", N); return; }
+    if (dc != 'Q' && dc != 'D' && dc != 'L') { stub_err(errbuf, errbuf_len, ifail, 1, 99990, "%c", dc); return; }
+    if (me != 'Z' && me != 'M') { stub_err(errbuf, errbuf_len, ifail, 1, 99989, "%c", me); return; }
+    if (L1 < 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99993, "%d", L1); return; }
+    if (L2 < L1) { stub_err(errbuf, errbuf_len, ifail, 1, 99992, "%d %d", L1, L2); return; }
+    if (L2 > 12) { stub_err(errbuf, errbuf_len, ifail, 1, 99991, "%d", L2); return; }
+    if (*eps != 0 && *eps < DBL_EPSILON) { stub_err(errbuf, errbuf_len, ifail, 1, 99998, "%g", *eps); return; }
+    if (*lda < N) { stub_err(errbuf, errbuf_len, ifail, 1, 99997, "%d %d", *lda, N); return; }
+    if (*ldb < N) { stub_err(errbuf, errbuf_len, ifail, 1, 99996, "%d %d", *ldb, N); return; }
+    if (dc == 'Q' && *ldc < N) { stub_err(errbuf, errbuf_len, ifail, 1, 99995, "%d %d", *ldc, N); return; }
+    if (*ldsig < N) { stub_err(errbuf, errbuf_len, ifail, 1, 99994, "%d %d", *ldsig, N); return; }
+    size_t nn = (size_t)N * N;
+    double *A = calloc(6 * nn + 8 * N + 13 * 2, sizeof *A), *B = A + nn, *Lc = B + nn, *T = Lc + nn, *A2 = T + nn,
+           *V = A2 + nn, *lam = V + nn, *mu = lam + N, *m2 = mu + N, *a2 = m2 + N, *mt = a2 + N, *al = mt + N,
+           *kum = al + N, *mom = kum + 13, *v1 = mom + 13, *v2 = v1 + N;
+    for (i = 0; i < N; i++) {
+        mu[i] = me == 'M' ? emu[i] : 0;
+        al[i] = dc == 'L' ? ela[i] : 0;
+        for (j = 0; j < N; j++) {
+            int off = dc == 'D' && i != j;
+            A[i * N + j] = off ? 0 : (EL(a, *lda, i, j) + EL(a, *lda, j, i)) / 2;
+            B[i * N + j] = off ? 0 : (EL(b, *ldb, i, j) + EL(b, *ldb, j, i)) / 2;
+            Lc[i * N + j] = j <= i ? EL(sigma, *ldsig, i, j) : 0;
+        }
+    }
+    memcpy(T, B, nn * sizeof *T);
+    if (LAPACKE_dsyev(LAPACK_ROW_MAJOR, 'N', 'U', N, T, N, lam) != 0) { stub_err(errbuf, errbuf_len, ifail, 5, 99988, NULL); goto out; }
+    if (lam[0] < -1e-12 * fabs(lam[N - 1]) || lam[N - 1] <= 0) { stub_err(errbuf, errbuf_len, ifail, 2, 99987, NULL); goto out; }
+    if (LAPACKE_dpotrf(LAPACK_ROW_MAJOR, 'L', N, Lc, N) != 0) { stub_err(errbuf, errbuf_len, ifail, 2, 99986, NULL); goto out; }
+    for (i = 0; i < N; i++) for (j = i + 1; j < N; j++) Lc[i * N + j] = 0;
+    /* T = L'BL, A2 = L'AL, a2 = L'al, m2 = L^-1 mu; then the eigenvectors Q of T rotate all three. */
+    congr(N, Lc, B, T); congr(N, Lc, A, A2);
+    for (i = 0; i < N; i++) { double x = 0; for (j = 0; j < N; j++) x += Lc[j * N + i] * al[j]; a2[i] = x; }
+    for (i = 0; i < N; i++) { double x = mu[i]; for (j = 0; j < i; j++) x -= Lc[i * N + j] * m2[j]; m2[i] = x / Lc[i * N + i]; }
+    if (LAPACKE_dsyev(LAPACK_ROW_MAJOR, 'V', 'U', N, T, N, lam) != 0) { stub_err(errbuf, errbuf_len, ifail, 5, 99988, NULL); goto out; }
+    if (lam[0] < -1e-12 * fabs(lam[N - 1]) || lam[N - 1] <= 0) { stub_err(errbuf, errbuf_len, ifail, 4, 99985, NULL); goto out; }
+    int rank = 0;
+    for (i = 0; i < N; i++) { if (lam[i] <= 1e-12 * lam[N - 1]) lam[i] = 0; else rank++; }
+    congr(N, T, A2, B);
+    for (i = 0; i < N; i++) { v1[i] = v2[i] = 0; for (j = 0; j < N; j++) { v1[i] += T[j * N + i] * a2[j]; v2[i] += T[j * N + i] * m2[j]; } }
+    int top = rank == N && dc != 'L' ? L2 : (rank + 1) / 2 - 1; /* a bounded ratio, else E (x'Bx)^-k < inf for k < rank/2 */
+    *lmax = top < L2 ? top : L2;
+    if (*lmax < L1) { stub_err(errbuf, errbuf_len, ifail, 3, 99983, "%d %d", *lmax, L1); goto out; }
+    nbpar par = { N, 0, B, v1, lam, v2, dc == 'L' ? c[0] : 0, V, mt, kum, mom };
+    gsl_function F = { nb_f, &par };
+    gsl_integration_workspace *w = gsl_integration_workspace_alloc(1000);
+    int bad = 0;
+    gsl_set_error_handler_off();
+    for (k = L1; k <= *lmax; k++) {
+        double r, e;
+        par.k = k;
+        bad |= gsl_integration_qagiu(&F, 0, 0, *eps > 0 ? *eps : 1e-8, 1000, w, &r, &e) != 0;
+        rmom[k - L1] = r;
+        *abserr = fmax(*abserr, e);
+    }
+    gsl_integration_workspace_free(w);
+    *ifail = 0;
+    if (*lmax < L2) stub_err(errbuf, errbuf_len, ifail, 6, 99982, "%d %d", *lmax, L2);
+    else if (bad) stub_err(errbuf, errbuf_len, ifail, 7, 99984, NULL);
+out:
+    free(A);
 #undef EL
 }

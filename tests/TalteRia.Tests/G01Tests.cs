@@ -620,5 +620,50 @@ namespace TalteRia.Tests
             Assert.Contains("Either the initialization method has not been called prior", output);
             Assert.DoesNotContain("-9000", output);
         }
+
+        [Fact]
+        public void RatioOfQuadraticFormsMomentsMatchBetaAndInverseChiSquare()
+        {
+            int f, lmax;
+            double err;
+            double[,] I2 = { { 1, 0 }, { 0, 1 } }, one = new double[1, 1];
+            var m = new double[3];
+            // z1^2/(z1^2 + z2^2) is Beta(1/2, 1/2): moments 1/2, 3/8, 5/16.
+            G01.g01nb("Q", "Z", 2, new double[,] { { 1, 0 }, { 0, 0 } }, I2, I2, new double[2], new double[2], I2, 1, 3, out lmax, m, out err, 1e-9, out f);
+            Assert.Equal(new[] { 0.5, 0.375, 0.3125 }, m.Select(t => Math.Round(t, 7)));
+            // x ~ N(0, diag(4, 1)): x1^2 / (x1^2/4 + x2^2) = 4 z1^2/(z1^2 + z2^2), mean 2 (diagonal case).
+            G01.g01nb("D", "Z", 2, new double[,] { { 1, 0 }, { 0, 0 } }, new double[,] { { 0.25, 0 }, { 0, 1 } }, one, new double[2], new double[2], new double[,] { { 4, 0 }, { 0, 1 } }, 1, 1, out lmax, m, out err, 1e-9, out f);
+            Assert.Equal(2, m[0], 7);
+            // A = B: the ratio is 1 whatever the mean.
+            G01.g01nb("Q", "M", 2, I2, I2, I2, new double[2], new double[] { 1, -2 }, I2, 1, 3, out lmax, m, out err, 1e-9, out f);
+            Assert.Equal(new[] { 1.0, 1, 1 }, m.Select(t => Math.Round(t, 7)));
+            // Constant numerator 1 over chi-square(5): E 1/X = 1/3, E 1/X^2 = 1/(3*1); only moments k < 5/2 exist.
+            var I5 = new double[5, 5];
+            for (int i = 0; i < 5; i++) I5[i, i] = 1;
+            G01.g01nb("L", "Z", 5, new double[5, 5], I5, new double[,] { { 1 } }, new double[5], new double[5], I5, 1, 2, out lmax, m, out err, 1e-9, out f);
+            Assert.Equal(1 / 3.0, m[0], 7);
+            Assert.Equal(1 / 3.0, m[1], 7);
+            Assert.Equal(2, lmax);
+        }
+
+        [Fact]
+        public void RatioOfQuadraticFormsRejectsBadArguments()
+        {
+            var fails = new int[3];
+            string output = ExampleRun.Capture(() =>
+            {
+                int lmax;
+                double err;
+                double[,] I2 = { { 1, 0 }, { 0, 1 } };
+                G01.g01nb("Q", "Z", 2, I2, I2, I2, new double[2], new double[2], I2, 1, 13, out lmax, new double[13], out err, 0, out fails[0]);
+                G01.g01nb("Q", "Z", 2, I2, new double[,] { { 1, 0 }, { 0, -1 } }, I2, new double[2], new double[2], I2, 1, 2, out lmax, new double[2], out err, 0, out fails[1]);
+                G01.g01nb("L", "Z", 2, I2, I2, new double[1, 1], new double[2], new double[2], I2, 1, 2, out lmax, new double[2], out err, 0, out fails[2]);
+            });
+            Assert.Equal(new[] { 1, 2, 3 }, fails);
+            Assert.Contains("On entry, l2 = 13.\n Constraint: l2 <= 12.", output);
+            Assert.Contains("On entry, b is not positive semidefinite or is null.", output);
+            Assert.Contains("Only 0 moments exist, less than\n l1 = 1.", output);
+            Assert.DoesNotContain("-9000", output);
+        }
     }
 }
