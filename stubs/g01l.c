@@ -99,7 +99,8 @@ static double invert(double kap, double b2, double lam, int k)
         for (int it = 0; it < 100; it++) { double m = (lo + hi) / 2; if (GP(m) < -lam) lo = m; else hi = m; }
 #undef GP
         v.c = (lo + hi) / 2;
-        if (k == -1 && fabs(v.c) < 1e-6) v.c = v.c < 0 ? -1e-6 : 1e-6;
+        double d = 0.3 * sqrt(kap / (1 - b2 / 2)); /* keep the line of L(p)/p a third of a standard deviation's reciprocal from its pole */
+        if (k == -1 && fabs(v.c) < d) v.c = d;
     }
     double r = quad(vline_f, &v, 0, 0, 1);
     return k == -1 && v.c < 0 ? 1 + r : r; /* the line left of 0 passes the residue 1 of L(p)/p */
