@@ -8,8 +8,9 @@
 
 /* ---------- G13AU: grouped ranges, sums and means ---------- */
 
-/* z in ngrps groups of m: y[j] is the group's range (rs 'M') or its sum (otherwise); mean[j] its
-   arithmetic (rs 'A') or geometric (rs 'G') mean. The hidden lengths are plain ints here. */
+/* z in ngrps groups of m: y[j] is the group's last value less its first (rs 'M', as the wrapper's
+   doc says) or its sum (otherwise); mean[j] its arithmetic (rs 'A') or geometric (rs 'G') mean.
+   The hidden lengths are plain ints here. */
 void G13AUFT(int *n, const double *z, int *m, int *ngrps, const char *rs, double *y, double *mean,
              char *errbuf, int *ifail, int rs_len, int errbuf_len)
 {
@@ -20,14 +21,9 @@ void G13AUFT(int *n, const double *z, int *m, int *ngrps, const char *rs, double
     if (r != 'M' && r != 'S' && r != 'A' && r != 'G') ERR(2, 99996, "%c", r);
     for (int j = 0; j < *ngrps; j++) {
         const double *g = z + (size_t)j * *m;
-        double lo = g[0], hi = g[0], s = 0, sl = 0;
-        for (int i = 0; i < *m; i++) {
-            if (g[i] < lo) lo = g[i];
-            if (g[i] > hi) hi = g[i];
-            s += g[i];
-            sl += log(g[i]);
-        }
-        y[j] = r == 'M' ? hi - lo : s;
+        double s = 0, sl = 0;
+        for (int i = 0; i < *m; i++) { s += g[i]; sl += log(g[i]); }
+        y[j] = r == 'M' ? g[*m - 1] - g[0] : s;
         if (r == 'A') mean[j] = s / *m;
         if (r == 'G') mean[j] = exp(sl / *m);
     }
