@@ -33,5 +33,37 @@ namespace TalteRia.Tests
             Assert.Equal(2, ifail);
             Assert.Contains("rs is not valid: rs = 'X'", output);
         }
+    
+        [Fact]
+        public void G13AM_SimpleSmoothingByHandAndRestartEqualsOneRun()
+        {
+            // alpha 0.5 from level 10 on 12, 11, 13: forecasts 10, 11, 11, errors 2, 0, 2, final level 12.
+            double[] yhat = new double[3], res = new double[3], fv = new double[2], fse = new double[2], r = new double[20];
+            double dv, ad;
+            int ifail;
+            G13.g13am(0, 1, 1, new[] { 0.5 }, 3, new double[] { 12, 11, 13 }, 0, new double[] { 10 }, 2, fv, fse, yhat, res, out dv, out ad, r, out ifail);
+            Assert.Equal(0, ifail);
+            Near(new double[] { 10, 11, 11 }, yhat, 1e-12);
+            Near(new double[] { 8, 4 }, new[] { dv, ad }, 1e-12);
+            Near(new double[] { 12, 12 }, fv, 1e-12);
+            Near(new[] { Math.Sqrt(8.0 / 3), Math.Sqrt(8.0 / 3 * 1.25) }, fse, 1e-12);
+            // Additive Holt-Winters (p 4, initial values from the first 8): 12 values at once, or 9 then 3 from r.
+            double[] y = { 5, 9, 7, 3, 6, 10, 8, 4, 7, 11, 10, 5 }, pr = { 0.3, 0.2, 0.4, 0.9 }, init = new double[6];
+            double[] f1 = new double[4], s1 = new double[4], f2 = new double[4], s2 = new double[4], r2 = new double[20];
+            G13.g13am(2, 4, 4, pr, 12, y, 8, init, 4, f1, s1, new double[12], new double[12], out double dv1, out ad, r, out ifail);
+            G13.g13am(2, 4, 4, pr, 9, y, 8, init, 0, f2, s2, new double[9], new double[9], out dv, out ad, r2, out ifail);
+            G13.g13am(1, 4, 4, pr, 3, y.Skip(9).ToArray(), 8, init, 4, f2, s2, new double[3], new double[3], out dv, out ad, r2, out ifail);
+            Assert.Equal(0, ifail);
+            Near(f1, f2, 1e-10);
+            Near(s1, s2, 1e-10);
+            Assert.Equal(dv1, dv, 10);
+            Assert.True(f1[1] > f1[0] && f1[1] > f1[3]);   // the season's peak stays second
+            string output = ExampleRun.Capture(() => G13.g13am(0, 5, 4, pr, 3, new double[] { 1, -1, 2 }, 0, init, 0, fv, fse, yhat, res, out dv, out ad, r, out ifail));
+            Assert.Equal(6, ifail);
+            Assert.Contains("multiplicative Holt", output);
+            output = ExampleRun.Capture(() => G13.g13am(0, 3, 1, new[] { 0.5, 1.5, 0.9 }, 3, y, 0, init, 0, fv, fse, yhat, res, out dv, out ad, r, out ifail));
+            Assert.Equal(4, ifail);
+            Assert.Contains("param[(2)-1] = 1.5.\n Constraint: 0.0 <= param[(2)-1] <= 1.0.", output);
+        }
     }
 }
