@@ -97,7 +97,7 @@ static int compan_eig(int k, int p, const double *par, double *re, double *im, d
 }
 
 /* Largest modulus of the companion eigenvalues (0 when p == 0). */
-static double max_root(int k, int p, const double *par)
+double max_root(int k, int p, const double *par)
 {
     if (p <= 0) return 0.0;
     int n = k * p;
@@ -1002,14 +1002,14 @@ void G13DKFT(int *sorder, int *k, int *lmax, int *m, int *mlast, const double *z
 /* ---------- G13BJ: transfer function model forecasts ---------- */
 
 /* c = a * b for operator polynomials in B (coefficient arrays, degree da and db). */
-static void poly_mul(const double *a, int da, const double *b, int db, double *c)
+void poly_mul(const double *a, int da, const double *b, int db, double *c)
 {
     for (int i = 0; i <= da + db; i++) c[i] = 0;
     for (int i = 0; i <= da; i++) for (int j = 0; j <= db; j++) c[i + j] += a[i] * b[j];
 }
 
 /* (1 - sum c_i B^i)(1 - sum C_i B^{i s}) as coefficients of B^0..B^(o + O s). */
-static int seasonal_poly(int o, const double *c, int O, const double *C, int s, double *out)
+int seasonal_poly(int o, const double *c, int O, const double *C, int s, double *out)
 {
     double a[64] = {1}, b[256] = {1};
     for (int i = 1; i <= o; i++) a[i] = -c[i - 1];
@@ -1026,7 +1026,7 @@ typedef struct {
 /* ARIMA (p,d,q,P,D,Q,s) = mr on x (n values), par = phi, theta, Phi, Theta, constant c as the mean
    of the differenced series. Conditional residuals (a_t = 0 for t < p + P s), their mean square,
    nf forecasts fc and nf psi weights of the integrated model. */
-static void arima_run(const double *x, int n, const int *mr, const double *par, double c, int nf, double *fc,
+void arima_run(const double *x, int n, const int *mr, const double *par, double c, int nf, double *fc,
                       double *psi, arima_t *r)
 {
     int p = mr[0], d = mr[1], q = mr[2], P = mr[3], D = mr[4], Q = mr[5], s = mr[6];

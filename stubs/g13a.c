@@ -3,6 +3,18 @@
 #include <math.h>
 #include <stdlib.h>
 #include <string.h>
+#include <stdio.h>
+#include <lapacke.h>
+#include <gsl/gsl_blas.h>
+#include <gsl/gsl_multifit_nlinear.h>
+
+/* stubs/g13.c */
+void poly_mul(const double *a, int da, const double *b, int db, double *c);
+int seasonal_poly(int o, const double *c, int O, const double *C, int s, double *out);
+double max_root(int k, int p, const double *par);
+typedef struct { int nw, pa, qa, dd; double rms, *res; } arima_t;
+void arima_run(const double *x, int n, const int *mr, const double *par, double c, int nf, double *fc, double *psi,
+               arima_t *r);
 
 #define ERR(iv, code, ...) do { stub_err(errbuf, errbuf_len, ifail, iv, code, __VA_ARGS__); return; } while (0)
 #define ERR0(iv, code) do { stub_err(errbuf, errbuf_len, ifail, iv, code, NULL); return; } while (0)
@@ -131,5 +143,388 @@ void G13AMFT(int *mode, int *itype, int *p, const double *param, int *n, const d
     }
     r[0] = it; r[1] = P; r[2] = cnt; r[3] = sse; r[4] = sae;
     *dv = sse; *ad = sae;
+    *ifail = 0;
+}
+
+/* ---------- ARIMA orders, state sets and the one-step filter (G13AD..G13AJ) ---------- */
+
+/* mr = p, d, q, P, D, Q, s; par = phi (p), theta (q), Phi (P), Theta (Q). */
+static int mr_bad(const int *mr)
+{
+    for (int i = 0; i < 7; i++) if (mr[i] < 0) return 1;
+    if (mr[3] + mr[4] + mr[5] > 0 && mr[6] < 2) return 1;
+    if (mr[3] > 60 || mr[5] > 60) return 1;
+    return mr[0] > 60 || mr[2] > 60 || mr[3] * mr[6] > 250 || mr[5] * mr[6] > 250 || mr[1] + mr[4] * mr[6] > 250;
+}
+static int mr_npar(const int *mr) { return mr[0] + mr[2] + mr[3] + mr[5]; }
+static int imax(int a, int b) { return a > b ? a : b; }
+
+/* State set length d + D s + P s + q + max(Q s, p). */
+static int st_len(const int *mr) { return mr[1] + (mr[3] + mr[4]) * mr[6] + mr[2] + imax(mr[5] * mr[6], mr[0]); }
+
+/* (1 - B)^d (1 - B^s)^D as coefficients of B^0..B^dd; returns dd. */
+static int diff_poly(const int *mr, double *cd)
+{
+    double f[320], t[320];
+    int dd = 0;
+    cd[0] = 1;
+    for (int i = 0; i < mr[1] + mr[4]; i++) {
+        int lag = i < mr[1] ? 1 : mr[6];
+        memset(f, 0, (lag + 1) * sizeof(double));
+        f[0] = 1; f[lag] = -1;
+        poly_mul(cd, dd, f, lag, t);
+        dd += lag;
+        memcpy(cd, t, (dd + 1) * sizeof(double));
+    }
+    return dd;
+}
+
+/* isf[0..3] for phi, theta, Phi, Theta: 1 admissible (roots outside the unit circle), 0 none, -1 not;
+   returns the first index (1-based) of a -1, or 0. */
+static int arima_isf(const int *mr, const double *par, int *isf)
+{
+    int ord[4] = {mr[0], mr[2], mr[3], mr[5]}, bad = 0;
+    for (int k = 0, o = 0; k < 4; o += ord[k], k++) {
+        isf[k] = ord[k] == 0 ? 0 : max_root(1, ord[k], par + o) < 1.0 ? 1 : -1;
+        if (isf[k] < 0 && !bad) bad = k + 1;
+    }
+    return bad;
+}
+
+static void shift_in(double *h, int n, double v)
+{
+    if (n <= 0) return;
+    memmove(h, h + 1, (n - 1) * sizeof(double));
+    h[n - 1] = v;
+}
+
+/* The state set st, oldest values first in each part: the last d + D s values of the series, the last
+   P s differenced values less c (u), the last q residuals a, and S_1..S_r (r = max(Q s, p)), the part
+   of the next values of e = Phi(B^s) u that the past fixes under phi(B) e = theta(B) Theta(B^s) a.
+   One step: returns the forecast of the next value; the state then takes the value xn (obs) or the
+   forecast itself (a = 0). */
+static double st_step(const int *mr, const double *par, double c, const double *cd, double *st, double xn, int obs)
+{
+    int p = mr[0], q = mr[2], P = mr[3], Q = mr[5], s = mr[6], dd = mr[1] + mr[4] * s, ps = P * s;
+    int r = imax(Q * s, p);
+    const double *phi = par, *th = par + p, *Ph = par + p + q, *Th = Ph + P;
+    double *xh = st, *uh = st + dd, *ah = uh + ps, *S = ah + q, b = 0;
+    for (int j = 1; j <= q; j++) b -= th[j - 1] * ah[q - j];
+    double e = (r ? S[0] : 0) + b, u = e;
+    for (int i = 1; i <= P; i++) u += Ph[i - 1] * uh[ps - i * s];
+    double x = u + c;
+    for (int i = 1; i <= dd; i++) x -= cd[i] * xh[dd - i];
+    double a = obs ? xn - x : 0;
+    b += a; e += a; u += a;
+    for (int k = 1; k <= r; k++)
+        S[k - 1] = (k < r ? S[k] : 0) + (k <= p ? phi[k - 1] * e : 0) - (Q && k % s == 0 && k / s <= Q ? Th[k / s - 1] * b : 0);
+    shift_in(xh, dd, x + a); shift_in(uh, ps, u); shift_in(ah, q, a);
+    return x;
+}
+
+/* The state set at the end of x (n values) from the residuals a (nw = n - dd, on the differenced scale). */
+static void st_from(const int *mr, const double *par, double c, const double *cd, const double *x, int n,
+                    const double *a, double *st)
+{
+    int p = mr[0], q = mr[2], P = mr[3], Q = mr[5], s = mr[6], dd = mr[1] + mr[4] * s, ps = P * s, nw = n - dd;
+    int r = imax(Q * s, p);
+    const double *phi = par, *th = par + p, *Ph = par + p + q, *Th = Ph + P;
+    double *u = calloc(nw + 1, sizeof(double)), *e = calloc(nw + 1, sizeof(double)), *b = calloc(nw + 1, sizeof(double));
+    for (int t = 0; t < nw; t++) {
+        double w = -c;
+        for (int i = 0; i <= dd; i++) w += cd[i] * x[t + dd - i];
+        u[t] = e[t] = w;
+        for (int i = 1; i <= P; i++) if (t - i * s >= 0) e[t] -= Ph[i - 1] * u[t - i * s];
+        b[t] = a[t];
+        for (int j = 1; j <= q; j++) if (t - j >= 0) b[t] -= th[j - 1] * a[t - j];
+    }
+    double *o = st;
+    for (int j = dd; j > 0; j--) *o++ = n - j >= 0 ? x[n - j] : 0;
+    for (int j = ps; j > 0; j--) *o++ = nw - j >= 0 ? u[nw - j] : 0;
+    for (int j = q; j > 0; j--) *o++ = nw - j >= 0 ? a[nw - j] : 0;
+    for (int k = 1, T = nw - 1; k <= r; k++) {
+        double v = 0;
+        for (int i = k; i <= p; i++) if (T + k - i >= 0) v += phi[i - 1] * e[T + k - i];
+        for (int j = k; j <= Q * s; j++) if (j % s == 0 && T + k - j >= 0) v -= Th[j / s - 1] * b[T + k - j];
+        *o++ = v;
+    }
+    free(u); free(e); free(b);
+}
+
+/* nf forecasts from a copy of the state set, and their standard errors sqrt(rms sum psi_j^2), the psi
+   weights from a unit shock through the same filter. */
+static void st_forecast(const int *mr, const double *par, double c, const double *st, double rms, int nf,
+                        double *fva, double *fsd)
+{
+    int ns = st_len(mr);
+    double cd[320], *w = calloc(2 * ns + 1, sizeof(double)), *z = w + ns, acc = 0;
+    diff_poly(mr, cd);
+    memcpy(w, st, ns * sizeof(double));
+    for (int h = 0; h < nf; h++) fva[h] = st_step(mr, par, c, cd, w, 0, 0);
+    for (int h = 0; h < nf; h++) {
+        double psi = h == 0 ? 1.0 : st_step(mr, par, 0, cd, z, 0, 0);
+        if (h == 0) st_step(mr, par, 0, cd, z, 1.0, 1);
+        acc += psi * psi;
+        fsd[h] = sqrt(rms * acc);
+    }
+    free(w);
+}
+
+/* ---------- G13AD: preliminary estimates from autocorrelations ---------- */
+
+/* ARMA(na, nm) at lag spacing L from the autocorrelations rho(k L) (rho(0) = 1): AR by the extended
+   Yule-Walker equations at lags nm+1..nm+na, MA from the autocovariances of the AR-filtered series by
+   the fixed-point iteration sigma^2 = c0 / (1 + sum theta^2), theta_j = -c_j / sigma^2 + sum theta_i
+   theta_{i+j}. Returns sigma^2 (relative to rho(0)); fail[0], fail[1] mark a failed part. */
+static double arma_prelim(const double *r, int L, int na, int nm, double *ar, double *ma, double *wa, int *fail)
+{
+#define RHO(k) ((k) == 0 ? 1.0 : r[abs(k) * L - 1])
+    fail[0] = fail[1] = 0;
+    if (na > 0) {
+        int piv[64];
+        for (int j = 0; j < na; j++) {
+            ar[j] = RHO(nm + j + 1);
+            for (int i = 0; i < na; i++) wa[i * na + j] = RHO(nm + j - i);
+        }
+        if (LAPACKE_dgesv(LAPACK_COL_MAJOR, na, 1, wa, na, piv, ar, na) != 0 || max_root(1, na, ar) >= 1.0) fail[0] = 1;
+    }
+    double cc[64], a[64] = {1}, s2 = 0;
+    for (int i = 1; i <= na; i++) a[i] = -ar[i - 1];
+    for (int j = 0; j <= nm; j++) {
+        cc[j] = 0;
+        for (int i = 0; i <= na; i++) for (int l = 0; l <= na; l++) cc[j] += a[i] * a[l] * RHO(j + i - l);
+    }
+#undef RHO
+    for (int j = 0; j < nm; j++) ma[j] = 0;
+    int it;
+    for (it = 0; it < 500; it++) {
+        double dmax = 0, sq = 1;
+        for (int j = 0; j < nm; j++) sq += ma[j] * ma[j];
+        s2 = cc[0] / sq;
+        for (int j = nm; j >= 1; j--) {
+            double v = -cc[j] / s2;
+            for (int i = 1; i <= nm - j; i++) v += ma[i - 1] * ma[i + j - 1];
+            if (fabs(v - ma[j - 1]) > dmax) dmax = fabs(v - ma[j - 1]);
+            ma[j - 1] = v;
+        }
+        if (!isfinite(dmax)) break;
+        if (dmax < 1e-10) break;
+    }
+    if (nm > 0 && (it == 500 || !isfinite(s2) || max_root(1, nm, ma) >= 1.0)) fail[1] = 1;
+    if (nm == 0) s2 = cc[0];
+    return s2;
+}
+
+/* mr = p, d, q, P, D, Q, s (d and D only name the differencing that r comes after); r(1..nk) the
+   autocorrelations, xv the variance. The non-seasonal part comes from r at lags 1, 2, ..., the
+   seasonal part from r at lags s, 2s, ...; rv = xv times both parts' innovation variance ratios. */
+void G13ADFT(int *iemode, const int *mr, const double *r, int *nk, double *xv, int *npar, double *wa, int *nwa,
+             double *par, double *rv, int *isf, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    int p = mr[0], q = mr[2], P = mr[3], Q = mr[5], s = mr[6], m = imax(imax(p, P), 1), need = m * m;
+    if (*iemode == 1) { wa[0] = need; *ifail = 0; return; }
+    *rv = 0;
+    if (mr_bad(mr)) ERR0(1, 99999);
+    if (*nk < imax(p + q, s * (P + Q))) ERR(2, 99998, "%d", *nk);
+    for (int i = 0; i < *nk; i++) if (!(fabs(r[i]) < 1.0)) ERR(3, 99997, "%d %g", i + 1, r[i]);
+    if (*xv <= 0) ERR(4, 99996, "%g", *xv);
+    if (*npar != mr_npar(mr)) ERR(5, 99995, "%d", *npar);
+    if (*nwa < need) ERR(6, 99994, "%d", need);
+    int f[4];
+    double g1 = arma_prelim(r, 1, p, q, par, par + p, wa, f);
+    double g2 = P + Q ? arma_prelim(r, s, P, Q, par + p + q, par + p + q + P, wa, f + 2) : (f[2] = f[3] = 0, 1.0);
+    *rv = *xv * g1 * g2;
+    int ord[4] = {p, q, P, Q}, bad = 0;
+    for (int k = 0; k < 4; k++) {
+        isf[k] = ord[k] == 0 ? 0 : f[k] ? -1 : 1;
+        if (isf[k] < 0 && !bad) bad = k + 1;
+    }
+    if (bad) ERR(7, 99993, "%d", bad);
+    *ifail = 0;
+}
+
+/* ---------- G13AF: conditional least squares fit ---------- */
+
+typedef struct { int (*res)(const double *x, double *f, void *d); void *d; } nls_t;
+
+static int nls_f(const gsl_vector *x, void *p, gsl_vector *f)
+{
+    nls_t *m = p;
+    int n = f->size;
+    m->res(x->data, f->data, m->d);
+    for (int i = 0; i < n; i++) if (!isfinite(f->data[i])) f->data[i] = 1e100;
+    return GSL_SUCCESS;
+}
+
+/* Least squares over x (np) of the nr residuals res() gives (GSL trust region, finite-difference
+   Jacobian), at most nit iterations (none: x is only evaluated); every kpiv-th iteration (kpiv > 0)
+   prints its residual sum of squares. cov = (J'J)^-1 at the end; returns the iterations used, or -1
+   when J'J is singular. */
+static int nls_fit(int np, int nr, double *x, int (*res)(const double *, double *, void *), void *d, int nit,
+                   int kpiv, print_rec_t pr, print_rech_t prh, double *cov, double *ss)
+{
+    nls_t m = {res, d};
+    gsl_error_handler_t *old = gsl_set_error_handler_off();
+    gsl_multifit_nlinear_fdf fdf = {.f = nls_f, .df = NULL, .fvv = NULL, .n = nr, .p = np, .params = &m};
+    gsl_multifit_nlinear_parameters par = gsl_multifit_nlinear_default_parameters();
+    gsl_multifit_nlinear_workspace *ws = gsl_multifit_nlinear_alloc(gsl_multifit_nlinear_trust, &par, nr, np);
+    gsl_vector_view xv = gsl_vector_view_array(x, np);
+    gsl_multifit_nlinear_init(&xv.vector, &fdf, ws);
+    int it = 0, info;
+    for (; it < nit; it++) {
+        int st = gsl_multifit_nlinear_iterate(ws);
+        if (kpiv > 0 && (it + 1) % kpiv == 0) {
+            double f2;
+            char line[120];
+            gsl_blas_ddot(gsl_multifit_nlinear_residual(ws), gsl_multifit_nlinear_residual(ws), &f2);
+            snprintf(line, sizeof line, " Iteration %4d   residual sum of squares %14.6e", it + 1, f2);
+            stub_print(pr, prh, line);
+        }
+        if (st != GSL_SUCCESS || gsl_multifit_nlinear_test(1e-10, 1e-12, 0.0, &info, ws) == GSL_SUCCESS) { it++; break; }
+    }
+    memcpy(x, gsl_multifit_nlinear_position(ws)->data, np * sizeof(double));
+    gsl_blas_ddot(gsl_multifit_nlinear_residual(ws), gsl_multifit_nlinear_residual(ws), ss);
+    gsl_matrix_view cv = gsl_matrix_view_array(cov, np, np);
+    int bad = gsl_multifit_nlinear_covar(gsl_multifit_nlinear_jac(ws), 1e-12, &cv.matrix) != GSL_SUCCESS;
+    for (int i = 0; i < np && !bad; i++) if (!(cov[i * np + i] > 0) || !isfinite(cov[i * np + i])) bad = 1;
+    gsl_multifit_nlinear_free(ws);
+    gsl_set_error_handler(old);
+    return bad ? -1 : it;
+}
+
+typedef struct { const int *mr; const double *x; int n, npar, kfc; } af_t;
+
+/* Conditional residuals a_t, t = pa..nw-1, of the model at x = par (then c when kfc = 1). */
+static int af_res(const double *p, double *f, void *d)
+{
+    af_t *m = d;
+    arima_t ra;
+    arima_run(m->x, m->n, m->mr, p, m->kfc ? p[m->npar] : 0.0, 0, NULL, NULL, &ra);
+    for (int t = ra.pa; t < ra.nw; t++) f[t - ra.pa] = ra.res[t];
+    free(ra.res);
+    return 0;
+}
+
+/* Residual count nw - (p + P s) of the model on n values. */
+static int arima_nres(const int *mr, int n) { return n - mr[1] - mr[4] * mr[6] - mr[0] - mr[3] * mr[6]; }
+
+/* Fits par (and c, the mean of the differenced series, when kfc = 1; else c = 0) by conditional least
+   squares from the values given, at most nit iterations, printing progress every kpiv iterations.
+   s = sum a^2 / ndf, ndf = residuals less parameters; sd, cm (nppc = npar + kfc, leading dimension ldcm)
+   from s (J'J)^-1; st the state set (nst); isf the admissibility of each parameter type; res the
+   residuals at the times of x (zero where none), nres = nx the length res needs. */
+void G13AFFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, const int *mr, double *par, int *npar,
+             double *c, int *kfc, const double *x, int *nx, double *s, int *ndf, double *sd, int *nppc, double *cm,
+             int *ldcm, double *st, int *nst, int *kpiv, int *nit, int *itc, int *isf, double *res, int *ires,
+             int *nres, int *nadv, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    int np = *npar + *kfc, N = *nx;
+    *s = 0; *ndf = 0; *nst = 0; *itc = 0; *nres = N;
+    if (*kfc != 0 && *kfc != 1) ERR(1, 99997, "%d", *kfc);
+    if (mr_bad(mr)) ERR0(1, 99998);
+    if (*npar != mr_npar(mr)) ERR(1, 99999, "%d", *npar);
+    if (*nit < 0) ERR(3, 99993, "%d", *nit);
+    if (*ldcm < np) ERR(6, 99996, "%d %d", *ldcm, np);
+    if (*ires < N) ERR(5, 99995, "%d", N);
+    int nr = arima_nres(mr, N);
+    if (nr - np <= 0) ERR0(2, 99994);
+    double *p = malloc((np + 1) * sizeof(double)), *cv = malloc((size_t)np * np * sizeof(double)), ss;
+    memcpy(p, par, *npar * sizeof(double));
+    if (*kfc) p[*npar] = *c;
+    af_t m = {mr, x, N, *npar, *kfc};
+    *itc = nls_fit(np, nr, p, af_res, &m, *nit, *kpiv, print_rec, print_rech, cv, &ss);
+    memcpy(par, p, *npar * sizeof(double));
+    *c = *kfc ? p[*npar] : 0.0;
+    *ndf = nr - np;
+    *s = ss / *ndf;
+    for (int i = 0; i < np; i++) {
+        sd[i] = *itc < 0 ? 0.0 : sqrt(*s * cv[i * np + i]);
+        for (int j = 0; j < np; j++) cm[*sorder == 2 ? i * *ldcm + j : j * *ldcm + i] = *itc < 0 ? 0.0 : *s * cv[i * np + j];
+    }
+    arima_t ra;
+    double cd[320];
+    arima_run(x, N, mr, par, *c, 0, NULL, NULL, &ra);
+    diff_poly(mr, cd);
+    st_from(mr, par, *c, cd, x, N, ra.res, st);
+    *nst = st_len(mr);
+    for (int t = 0; t < N; t++) res[t] = t >= ra.dd ? ra.res[t - ra.dd] : 0.0;
+    free(ra.res); free(p); free(cv);
+    if (*itc < 0) { *itc = 0; ERR0(8, 99989); }
+    if (arima_isf(mr, par, isf)) ERR0(10, 99987);
+    *ifail = 0;
+}
+
+/* ---------- G13AG / G13AH: state set update and forecasts ---------- */
+
+/* Checks shared by G13AG and G13AH; returns nonzero after setting the error. */
+static int st_check(const int *mr, int npar, int nst, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    if (mr_bad(mr)) { stub_err(errbuf, errbuf_len, ifail, 1, 99998, NULL); return 1; }
+    if (npar != mr_npar(mr)) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d", npar); return 1; }
+    if (nst != st_len(mr)) { stub_err(errbuf, errbuf_len, ifail, 2, 99997, "%d", nst); return 1; }
+    return 0;
+}
+
+/* anexr: the one-step forecast of each new value anx before it enters the state set st. */
+void G13AGFT(int *iemode, double *st, int *nst, const int *mr, const double *par, int *npar, double *c,
+             const double *anx, int *nuv, double *anexr, double *wa, int *nwa, char *errbuf, int *ifail,
+             int64_t errbuf_len)
+{
+    int need = st_len(mr) + 1;
+    if (*iemode == 1) { wa[0] = need; *ifail = 0; return; }
+    if (st_check(mr, *npar, *nst, errbuf, ifail, errbuf_len)) return;
+    if (*nuv <= 0) ERR(3, 99996, "%d", *nuv);
+    if (*nwa < need) ERR(4, 99995, "%d", need);
+    double cd[320];
+    diff_poly(mr, cd);
+    for (int i = 0; i < *nuv; i++) anexr[i] = st_step(mr, par, *c, cd, st, anx[i], 1);
+    *ifail = 0;
+}
+
+/* nfv forecasts from the state set st, with standard errors from the residual mean square rms. */
+void G13AHFT(int *iemode, const double *st, int *nst, const int *mr, const double *par, int *npar, double *c,
+             double *rms, int *nfv, double *fva, double *fsd, double *wa, int *nwa, char *errbuf, int *ifail,
+             int64_t errbuf_len)
+{
+    int need = 2 * st_len(mr) + 1;
+    if (*iemode == 1) { wa[0] = need; *ifail = 0; return; }
+    if (st_check(mr, *npar, *nst, errbuf, ifail, errbuf_len)) return;
+    if (*nfv <= 0) ERR(3, 99996, "%d", *nfv);
+    if (*nwa < need) ERR(4, 99995, "%d", need);
+    if (*rms < 0) ERR(5, 99994, "%g", *rms);
+    st_forecast(mr, par, *c, st, *rms, *nfv, fva, fsd);
+    *ifail = 0;
+}
+
+/* ---------- G13AJ: state set and forecasts of a given model ---------- */
+
+/* The model (c the mean of the differenced series when kfc = 1, else none) on x: rms the root mean
+   square of the conditional residuals, the state set (nstx values), nfv forecasts and their standard
+   errors, isf the admissibility of each parameter type. The hidden length is a plain int. */
+void G13AJFT(int *mode, const int *mr, const double *par, int *npar, double *c, int *kfc, const double *x, int *n,
+             double *rms, double *st, int *nst, int *nstx, int *nfv, double *fva, double *fsd, int *nforc, int *isf,
+             double *w, int *nw, char *errbuf, int *ifail, int errbuf_len)
+{
+    int need = 2 * *n + 1;
+    *rms = 0; *nstx = 0;
+    if (*mode == 1) { w[0] = need; *ifail = 0; return; }
+    if (*kfc != 0 && *kfc != 1) ERR(1, 99997, "%d", *kfc);
+    if (mr_bad(mr)) ERR0(1, 99998);
+    if (*npar != mr_npar(mr)) ERR(1, 99999, "%d", *npar);
+    int nr = arima_nres(mr, *n);
+    if (nr - *npar - *kfc <= 0) ERR0(2, 99996);
+    if (*nw < need) ERR(3, 99995, "%d", need);
+    *nstx = st_len(mr);
+    if (*nst < *nstx) ERR(4, 99994, "%d", *nstx);
+    if (*nforc < imax(1, *nfv)) ERR(7, 99991, "%d %d", *nforc, *nfv);
+    double cc = *kfc ? *c : 0.0, cd[320];
+    arima_t ra;
+    arima_run(x, *n, mr, par, cc, 0, NULL, NULL, &ra);
+    diff_poly(mr, cd);
+    st_from(mr, par, cc, cd, x, *n, ra.res, st);
+    *rms = sqrt(ra.rms);
+    st_forecast(mr, par, cc, st, ra.rms, *nfv, fva, fsd);
+    free(ra.res);
+    if (arima_isf(mr, par, isf)) ERR0(6, 99992);
     *ifail = 0;
 }

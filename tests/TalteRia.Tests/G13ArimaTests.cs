@@ -65,5 +65,94 @@ namespace TalteRia.Tests
             Assert.Equal(4, ifail);
             Assert.Contains("param[(2)-1] = 1.5.\n Constraint: 0.0 <= param[(2)-1] <= 1.0.", output);
         }
+    
+        /// <summary>x_t = c + phi (x_{t-1} - c) + e_t, e from a seeded generator.</summary>
+        static double[] Ar1(int n, double phi, double c, int seed)
+        {
+            var rnd = new Random(seed);
+            double[] x = new double[n];
+            double v = 0;
+            for (int t = 0; t < n; t++) { v = phi * v + rnd.NextDouble() - 0.5; x[t] = c + v; }
+            return x;
+        }
+
+        [Fact]
+        public void G13AD_PreliminaryEstimatesOfAr1AndMa1()
+        {
+            // AR(1): phi = r1, rv = xv (1 - phi^2). MA(1): r1 = -theta / (1 + theta^2) = -0.4 at theta = 0.5, rv = xv / (1 + theta^2).
+            double[] par = new double[1];
+            int[] isf = new int[4];
+            int ifail;
+            G13.g13ad(new[] { 1, 0, 0, 0, 0, 0, 0 }, new[] { 0.5, 0.25 }, 2, 2.0, par, out double rv, isf, out ifail);
+            Assert.Equal(0, ifail);
+            Near(new[] { 0.5, 1.5 }, new[] { par[0], rv }, 1e-10);
+            Assert.Equal(new[] { 1, 0, 0, 0 }, isf);
+            G13.g13ad(new[] { 0, 0, 1, 0, 0, 0, 0 }, new[] { -0.4, 0.0 }, 2, 2.0, par, out rv, isf, out ifail);
+            Assert.Equal(0, ifail);
+            Near(new[] { 0.5, 2 / 1.25 }, new[] { par[0], rv }, 1e-8);
+            string output = ExampleRun.Capture(() => G13.g13ad(new[] { 0, 0, 0, 1, 0, 0, 4 }, new[] { 0.3, 0.2 }, 2, 2.0, par, out rv, isf, out ifail));
+            Assert.Equal(2, ifail);
+            Assert.Contains("On entry, nk = 2.\n Constraint: nk >= Math.Max((p + q),(s*(P + Q))).", output);
+        }
+
+        [Fact]
+        public void G13AF_Ar1FitIsTheLeastSquaresRatio()
+        {
+            double[] x = Ar1(200, 0.6, 0, 7), par = { 0.1 }, sd = new double[1], st = new double[1], res = new double[200];
+            double c = 0, sxy = 0, sxx = 0, ss = 0;
+            for (int t = 1; t < 200; t++) { sxy += x[t] * x[t - 1]; sxx += x[t - 1] * x[t - 1]; }
+            double phi = sxy / sxx;   // conditional least squares of an AR(1) without constant, in closed form
+            for (int t = 1; t < 200; t++) ss += Math.Pow(x[t] - phi * x[t - 1], 2);
+            int[] isf = new int[4];
+            G13.g13af(new[] { 1, 0, 0, 0, 0, 0, 0 }, par, ref c, 0, x, 200, out double s, out int ndf, sd, 1, new double[1, 1],
+                st, out int nst, 0, 50, out int itc, isf, res, out int nres, out int ifail);
+            Assert.Equal(0, ifail);
+            Near(new[] { phi, ss / 198, Math.Sqrt(ss / 198 / sxx), phi * x[199] }, new[] { par[0], s, sd[0], st[0] }, 1e-6);
+            Assert.Equal(198, ndf);
+            Assert.Equal(1, nst);
+            Assert.Equal(x[5] - phi * x[4], res[5], 6);
+            string output = ExampleRun.Capture(() => G13.g13af(new[] { 1, 0, 0, 0, 0, 0, 0 }, par, ref c, 0, x, 200, out s, out ndf, sd, 1,
+                new double[1, 1], st, out nst, 0, -1, out itc, isf, res, out nres, out ifail));
+            Assert.Equal(3, ifail);
+            Assert.Contains("nit < 0: nit = -1.", output);
+        }
+
+        [Fact]
+        public void G13AJ_AH_AG_ForecastsFromTheStateSet()
+        {
+            // AR(1) about c: forecasts c + phi^h (x_n - c), variances rms^2 (1 + phi^2 + ...).
+            double[] x = Ar1(60, 0.6, 5, 3), st = new double[20], fva = new double[3], fsd = new double[3];
+            int[] ar1 = { 1, 0, 0, 0, 0, 0, 0 }, isf = new int[4];
+            double ss = 0;
+            for (int t = 1; t < 60; t++) ss += Math.Pow(x[t] - 5 - 0.6 * (x[t - 1] - 5), 2);
+            G13.g13aj(ar1, new[] { 0.6 }, 5, 1, x, 60, out double rms, st, out int nst, 3, fva, fsd, isf, out int ifail);
+            Assert.Equal(0, ifail);
+            Assert.Equal(Math.Sqrt(ss / 59), rms, 10);
+            Near(Enumerable.Range(1, 3).Select(h => 5 + Math.Pow(0.6, h) * (x[59] - 5)).ToArray(), fva, 1e-10);
+            Near(new[] { 1, Math.Sqrt(1.36), Math.Sqrt(1.36 + 0.1296) }.Select(v => v * rms).ToArray(), fsd, 1e-10);
+            // Seasonal ARIMA(1,1,1)(0,1,1)_4: the state set of the first 50 values, updated with the last 10
+            // (each forecast one step ahead), forecasts as the whole series does.
+            int[] mr = { 1, 1, 1, 0, 1, 1, 4 };
+            double[] par = { 0.4, 0.3, 0.5 }, y = Enumerable.Range(0, 60).Select(t => x[t] + 2 * Math.Sin(t * Math.PI / 2) + 0.1 * t).ToArray();
+            double[] f1 = new double[5], s1 = new double[5], f2 = new double[5], s2 = new double[5], one = new double[10];
+            G13.g13aj(mr, par, 0, 0, y, 60, out double rms1, st, out nst, 5, f1, s1, isf, out ifail);
+            Assert.Equal(0 + 4 + 1 + 1 + 4, nst);   // P s + D s + d + q + max(Q s, p)
+            double[] st2 = new double[nst];
+            G13.g13aj(mr, par, 0, 0, y.Take(50).ToArray(), 50, out double rms2, st2, out nst, 1, new double[1], new double[1], isf, out ifail);
+            G13.g13ag(st2, nst, mr, par, 0, y.Skip(50).ToArray(), 10, one, out ifail);
+            Assert.Equal(0, ifail);
+            G13.g13ah(st2, nst, mr, par, 0, rms1 * rms1, 5, f2, s2, out ifail);
+            Assert.Equal(0, ifail);
+            Near(f1, f2, 1e-9);
+            Near(s1, s2, 1e-9);
+            string output = ExampleRun.Capture(() => G13.g13aj(mr, par, 0, 0, y, 60, out rms, new double[5], out nst, 5, f1, s1, isf, out ifail));
+            Assert.Equal(4, ifail);
+            Assert.Contains("The state set array st is too small.\nMinimum required size: 10.", output);
+            output = ExampleRun.Capture(() => G13.g13ag(st2, nst, mr, par, 0, one, 0, one, out ifail));
+            Assert.Contains("On entry, nuv = 0.\n Constraint: nuv > 0.", output);
+            output = ExampleRun.Capture(() => G13.g13ah(st2, nst, mr, par, 0, -1, 5, f2, s2, out ifail));
+            Assert.Equal(5, ifail);
+            Assert.Contains("On entry, rms = -1.\n Constraint: rms >= 0.0.", output);
+        }
     }
 }
