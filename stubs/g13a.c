@@ -6,6 +6,7 @@
 #include <stdio.h>
 #include <lapacke.h>
 #include <gsl/gsl_blas.h>
+#include <gsl/gsl_cdf.h>
 #include <gsl/gsl_multifit_nlinear.h>
 
 /* stubs/g13.c */
@@ -526,5 +527,96 @@ void G13AJFT(int *mode, const int *mr, const double *par, int *npar, double *c, 
     st_forecast(mr, par, cc, st, ra.rms, *nfv, fva, fsd);
     free(ra.res);
     if (arima_isf(mr, par, isf)) ERR0(6, 99992);
+    *ifail = 0;
+}
+
+/* ---------- G13AS: residual diagnostics ---------- */
+
+/* Coefficients c[1..m] of sign B^lag / f(B^L), f = 1 - sum g_i B^(i L) of degree o in B^L. */
+static void inv_series(const double *g, int o, int L, int lag, double sign, int m, double *c)
+{
+    for (int k = 0; k <= m; k++) {
+        double v = k == lag ? sign : 0.0;
+        for (int i = 1; i <= o && i * L <= k; i++) v += g[i - 1] * c[k - i * L];
+        c[k] = v;
+    }
+}
+
+/* v: n residuals of the model mr, par. r: their autocorrelations at lags 1..m; rcm: the correlation
+   matrix of r from the asymptotic covariance (I - X (X'X)^-1 X') / n, X(k, j) the weight of a_{t-k} in
+   the derivative of a_t with respect to parameter j; chi: the portmanteau statistic
+   n (n + 2) sum r_k^2 / (n - k) on idf = m - npar degrees of freedom, siglev its upper tail. ishow != 0
+   prints r and chi. */
+void G13ASFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, int *iemode, int *n, const double *v,
+             const int *mr, int *m, const double *par, int *npar, int *ishow, int *nadv, double *r, double *rcm,
+             int *ldrcm, double *chi, int *idf, double *siglev, int *iw, int *liw, double *work, int *lwork,
+             char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    int p = mr[0], q = mr[2], P = mr[3], Q = mr[5], s = mr[6], M = *m, N = *n, np = *npar;
+    int niw = np > 0 ? np : 1, nwk = (M + 1) * (np + 1) + np * np;
+    if (*iemode == 1) { iw[0] = niw; work[0] = nwk; *ifail = 0; return; }
+    *chi = 0; *idf = 0; *siglev = 0;
+    if (p < 0) ERR(1, 99999, "%d", p);
+    if (q < 0) ERR(1, 99998, "%d", q);
+    if (P < 0) ERR(1, 99997, "%d", P);
+    if (Q < 0) ERR(1, 99996, "%d", Q);
+    if (s < 0) ERR(1, 99995, "%d", s);
+    if (s == 0 && P + Q > 0) ERR(1, 99994, "%d %d", P, Q);
+    if (np == 0 || np != p + q + P + Q) ERR(1, 99993, "%d", np);
+    if (M <= np) ERR(1, 99992, "%d %d", M, np);
+    if (M >= N) ERR(1, 99991, "%d %d", M, N);
+    if (*ldrcm < M) ERR(1, 99990, "%d %d", *ldrcm, M);
+    if (*liw < niw) ERR(1, 99989, "%d", niw);
+    if (*lwork < nwk) ERR(1, 99988, "%d", nwk);
+    int ord[4] = {p, q, P, Q}, code[4] = {99986, 99985, 99984, 99983};
+    for (int k = 0, o = 0; k < 4; o += ord[k], k++) if (max_root(1, ord[k], par + o) >= 1.0) ERR0(2, code[k]);
+    double mean = 0, c0 = 0;
+    for (int t = 0; t < N; t++) mean += v[t] / N;
+    for (int t = 0; t < N; t++) c0 += (v[t] - mean) * (v[t] - mean);
+    if (!(c0 > 1e-13 * N * (1 + mean * mean))) ERR0(3, 99976);
+    double *X = work, *A = work + (size_t)(M + 1) * np, sum = 0;
+    for (int k = 1; k <= M; k++) {
+        double ck = 0;
+        for (int t = k; t < N; t++) ck += (v[t] - mean) * (v[t - k] - mean);
+        r[k - 1] = ck / c0;
+        sum += r[k - 1] * r[k - 1] / (N - k);
+    }
+    *chi = N * (N + 2.0) * sum;
+    *idf = M - np;
+    *siglev = gsl_cdf_chisq_Q(*chi, *idf);
+    /* X column j over k = 0..M: AR terms -B^i / phi(B), MA terms B^j / theta(B), seasonal alike in B^s */
+    for (int k = 0, j = 0; k < 4; k++)
+        for (int i = 1; i <= ord[k]; i++, j++) {
+            int L = k < 2 ? 1 : s, o = (k == 0 ? 0 : k == 1 ? p : k == 2 ? p + q : p + q + P);
+            inv_series(par + o, ord[k], L, i * L, k % 2 ? 1.0 : -1.0, M, X + (size_t)j * (M + 1));
+        }
+    for (int a = 0; a < np; a++)
+        for (int b = 0; b < np; b++) {
+            double t = 0;
+            for (int k = 1; k <= M; k++) t += X[a * (M + 1) + k] * X[b * (M + 1) + k];
+            A[b * np + a] = t;
+        }
+    if (LAPACKE_dpotrf(LAPACK_COL_MAJOR, 'U', np, A, np) != 0 || LAPACKE_dpotri(LAPACK_COL_MAJOR, 'U', np, A, np) != 0)
+        ERR0(5, 99975);
+    for (int a = 0; a < np; a++) for (int b = 0; b < a; b++) A[a * np + b] = A[b * np + a];
+    /* covariance (times n) in rcm first, then scaled to correlations */
+    for (int k = 1; k <= M; k++)
+        for (int l = 1; l <= M; l++) {
+            double t = k == l;
+            for (int a = 0; a < np; a++) for (int b = 0; b < np; b++) t -= X[a * (M + 1) + k] * A[b * np + a] * X[b * (M + 1) + l];
+            rcm[(l - 1) * *ldrcm + k - 1] = t;
+        }
+    for (int k = 0; k < M; k++) if (!(rcm[k * *ldrcm + k] > 1e-12)) ERR0(6, 99974);
+    for (int k = 0; k < M; k++) work[k] = sqrt(rcm[k * *ldrcm + k]);
+    for (int k = 0; k < M; k++) for (int l = 0; l < M; l++) rcm[l * *ldrcm + k] /= work[k] * work[l];
+    if (*ishow) {
+        char line[120];
+        for (int k = 0; k < M; k++) {
+            snprintf(line, sizeof line, " Lag %4d   residual autocorrelation %10.5f", k + 1, r[k]);
+            stub_print(print_rec, print_rech, line);
+        }
+        snprintf(line, sizeof line, " Portmanteau statistic %12.4f on %d degrees of freedom, significance %8.4f", *chi, *idf, *siglev);
+        stub_print(print_rec, print_rech, line);
+    }
     *ifail = 0;
 }

@@ -154,5 +154,38 @@ namespace TalteRia.Tests
             Assert.Equal(5, ifail);
             Assert.Contains("On entry, rms = -1.\n Constraint: rms >= 0.0.", output);
         }
+    
+        [Fact]
+        public void G13AS_PortmanteauAndCorrelationsOfResidualAutocorrelations()
+        {
+            var rnd = new Random(11);
+            double[] v = Enumerable.Range(0, 80).Select(i => rnd.NextDouble() - 0.5).ToArray(), r = new double[5];
+            double[,] rcm = new double[5, 5];
+            int[] mr = { 1, 0, 0, 0, 0, 0, 0 };
+            G13.g13as(80, v, mr, 5, new[] { 0.5 }, 0, r, rcm, out double chi, out int idf, out double siglev, out int ifail);
+            Assert.Equal(0, ifail);
+            double mu = v.Average(), c0 = v.Sum(a => (a - mu) * (a - mu)), q = 0;
+            for (int k = 1; k <= 5; k++)
+            {
+                double rk = Enumerable.Range(k, 80 - k).Sum(t => (v[t] - mu) * (v[t - k] - mu)) / c0;
+                Assert.Equal(rk, r[k - 1], 12);
+                q += rk * rk / (80 - k);
+            }
+            // Ljung-Box statistic on 5 - 1 degrees of freedom; the chi-square(4) tail is exp(-x/2) (1 + x/2).
+            Assert.Equal(4, idf);
+            Assert.Equal(80 * 82 * q, chi, 10);
+            Assert.Equal(Math.Exp(-chi / 2) * (1 + chi / 2), siglev, 10);
+            // AR(1): X_k = -phi^(k-1); covariance I - X X' / X'X, as correlations.
+            double[] x = Enumerable.Range(0, 5).Select(k => -Math.Pow(0.5, k)).ToArray();
+            double xx = x.Sum(a => a * a);
+            Assert.Equal(-x[0] * x[1] / xx / Math.Sqrt((1 - x[0] * x[0] / xx) * (1 - x[1] * x[1] / xx)), rcm[0, 1], 10);
+            Assert.Equal(1.0, rcm[3, 3], 12);
+            string output = ExampleRun.Capture(() => G13.g13as(80, v, mr, 5, new[] { 1.2 }, 0, r, rcm, out chi, out idf, out siglev, out ifail));
+            Assert.Equal(2, ifail);
+            Assert.Contains("the non-seasonal autoregressive operator is nonstationary.", output);
+            output = ExampleRun.Capture(() => G13.g13as(80, v, mr, 1, new[] { 0.5 }, 0, r, new double[1, 1], out chi, out idf, out siglev, out ifail));
+            Assert.Equal(1, ifail);
+            Assert.Contains("On entry, m = 1 and npar = 1.\n Constraint: m > npar.", output);
+        }
     }
 }
