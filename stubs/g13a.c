@@ -150,21 +150,21 @@ void G13AMFT(int *mode, int *itype, int *p, const double *param, int *n, const d
 /* ---------- ARIMA orders, state sets and the one-step filter (G13AD..G13AJ) ---------- */
 
 /* mr = p, d, q, P, D, Q, s; par = phi (p), theta (q), Phi (P), Theta (Q). */
-static int mr_bad(const int *mr)
+int arima_mr_bad(const int *mr)
 {
     for (int i = 0; i < 7; i++) if (mr[i] < 0) return 1;
     if (mr[3] + mr[4] + mr[5] > 0 && mr[6] < 2) return 1;
     if (mr[3] > 60 || mr[5] > 60) return 1;
     return mr[0] > 60 || mr[2] > 60 || mr[3] * mr[6] > 250 || mr[5] * mr[6] > 250 || mr[1] + mr[4] * mr[6] > 250;
 }
-static int mr_npar(const int *mr) { return mr[0] + mr[2] + mr[3] + mr[5]; }
+int arima_npar(const int *mr) { return mr[0] + mr[2] + mr[3] + mr[5]; }
 static int imax(int a, int b) { return a > b ? a : b; }
 
 /* State set length d + D s + P s + q + max(Q s, p). */
 static int st_len(const int *mr) { return mr[1] + (mr[3] + mr[4]) * mr[6] + mr[2] + imax(mr[5] * mr[6], mr[0]); }
 
 /* (1 - B)^d (1 - B^s)^D as coefficients of B^0..B^dd; returns dd. */
-static int diff_poly(const int *mr, double *cd)
+int arima_diff_poly(const int *mr, double *cd)
 {
     double f[320], t[320];
     int dd = 0;
@@ -259,7 +259,7 @@ static void st_forecast(const int *mr, const double *par, double c, const double
 {
     int ns = st_len(mr);
     double cd[320], *w = calloc(2 * ns + 1, sizeof(double)), *z = w + ns, acc = 0;
-    diff_poly(mr, cd);
+    arima_diff_poly(mr, cd);
     memcpy(w, st, ns * sizeof(double));
     for (int h = 0; h < nf; h++) fva[h] = st_step(mr, par, c, cd, w, 0, 0);
     for (int h = 0; h < nf; h++) {
@@ -325,11 +325,11 @@ void G13ADFT(int *iemode, const int *mr, const double *r, int *nk, double *xv, i
     int p = mr[0], q = mr[2], P = mr[3], Q = mr[5], s = mr[6], m = imax(imax(p, P), 1), need = m * m;
     if (*iemode == 1) { wa[0] = need; *ifail = 0; return; }
     *rv = 0;
-    if (mr_bad(mr)) ERR0(1, 99999);
+    if (arima_mr_bad(mr)) ERR0(1, 99999);
     if (*nk < imax(p + q, s * (P + Q))) ERR(2, 99998, "%d", *nk);
     for (int i = 0; i < *nk; i++) if (!(fabs(r[i]) < 1.0)) ERR(3, 99997, "%d %g", i + 1, r[i]);
     if (*xv <= 0) ERR(4, 99996, "%g", *xv);
-    if (*npar != mr_npar(mr)) ERR(5, 99995, "%d", *npar);
+    if (*npar != arima_npar(mr)) ERR(5, 99995, "%d", *npar);
     if (*nwa < need) ERR(6, 99994, "%d", need);
     int f[4];
     double g1 = arma_prelim(r, 1, p, q, par, par + p, wa, f);
@@ -351,27 +351,36 @@ typedef struct { int (*res)(const double *x, double *f, void *d); void *d; } nls
 static int nls_f(const gsl_vector *x, void *p, gsl_vector *f)
 {
     nls_t *m = p;
-    int n = f->size;
-    m->res(x->data, f->data, m->d);
-    for (int i = 0; i < n; i++) if (!isfinite(f->data[i])) f->data[i] = 1e100;
+    int n = f->size, k = x->size;
+    double *xv = malloc((n + k) * sizeof(double)), *fv = xv + k;
+    for (int j = 0; j < k; j++) xv[j] = gsl_vector_get(x, j);
+    m->res(xv, fv, m->d);
+    for (int i = 0; i < n; i++) gsl_vector_set(f, i, isfinite(fv[i]) ? fv[i] : 1e100);   /* f may be a strided column */
+    free(xv);
     return GSL_SUCCESS;
 }
 
 /* Least squares over x (np) of the nr residuals res() gives (GSL trust region, finite-difference
    Jacobian), at most nit iterations (none: x is only evaluated); every kpiv-th iteration (kpiv > 0)
-   prints its residual sum of squares. cov = (J'J)^-1 at the end; returns the iterations used, or -1
-   when J'J is singular. */
-static int nls_fit(int np, int nr, double *x, int (*res)(const double *, double *, void *), void *d, int nit,
-                   int kpiv, print_rec_t pr, print_rech_t prh, double *cov, double *ss)
+   prints its residual sum of squares. zsp (or NULL): the finite-difference step, the trust region's
+   growth and shrink factors and the relative step tolerance (0: 1e-10). cov = (J'J)^-1 at the end;
+   conv: whether the tests were met; returns the iterations used, or -1 when J'J is singular. */
+int arima_nls_fit(int np, int nr, double *x, int (*res)(const double *, double *, void *), void *d, int nit,
+                  int kpiv, print_rec_t pr, print_rech_t prh, double *cov, double *ss, const double *zsp, int *conv)
 {
     nls_t m = {res, d};
     gsl_error_handler_t *old = gsl_set_error_handler_off();
     gsl_multifit_nlinear_fdf fdf = {.f = nls_f, .df = NULL, .fvv = NULL, .n = nr, .p = np, .params = &m};
     gsl_multifit_nlinear_parameters par = gsl_multifit_nlinear_default_parameters();
+    double xtol = 1e-10;
+    if (zsp) {
+        par.h_df = zsp[0]; par.factor_up = zsp[1]; par.factor_down = fmax(zsp[2], 1.0 + 1e-6);
+        if (zsp[3] > 0) xtol = zsp[3];
+    }
     gsl_multifit_nlinear_workspace *ws = gsl_multifit_nlinear_alloc(gsl_multifit_nlinear_trust, &par, nr, np);
     gsl_vector_view xv = gsl_vector_view_array(x, np);
     gsl_multifit_nlinear_init(&xv.vector, &fdf, ws);
-    int it = 0, info;
+    int it = 0, info, ok = 0;
     for (; it < nit; it++) {
         int st = gsl_multifit_nlinear_iterate(ws);
         if (kpiv > 0 && (it + 1) % kpiv == 0) {
@@ -381,7 +390,7 @@ static int nls_fit(int np, int nr, double *x, int (*res)(const double *, double 
             snprintf(line, sizeof line, " Iteration %4d   residual sum of squares %14.6e", it + 1, f2);
             stub_print(pr, prh, line);
         }
-        if (st != GSL_SUCCESS || gsl_multifit_nlinear_test(1e-10, 1e-12, 0.0, &info, ws) == GSL_SUCCESS) { it++; break; }
+        if (st != GSL_SUCCESS || gsl_multifit_nlinear_test(xtol, 1e-12, 0.0, &info, ws) == GSL_SUCCESS) { ok = 1; it++; break; }
     }
     memcpy(x, gsl_multifit_nlinear_position(ws)->data, np * sizeof(double));
     gsl_blas_ddot(gsl_multifit_nlinear_residual(ws), gsl_multifit_nlinear_residual(ws), ss);
@@ -390,6 +399,7 @@ static int nls_fit(int np, int nr, double *x, int (*res)(const double *, double 
     for (int i = 0; i < np && !bad; i++) if (!(cov[i * np + i] > 0) || !isfinite(cov[i * np + i])) bad = 1;
     gsl_multifit_nlinear_free(ws);
     gsl_set_error_handler(old);
+    if (conv) *conv = ok;
     return bad ? -1 : it;
 }
 
@@ -422,8 +432,8 @@ void G13AFFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, const 
     int np = *npar + *kfc, N = *nx;
     *s = 0; *ndf = 0; *nst = 0; *itc = 0; *nres = N;
     if (*kfc != 0 && *kfc != 1) ERR(1, 99997, "%d", *kfc);
-    if (mr_bad(mr)) ERR0(1, 99998);
-    if (*npar != mr_npar(mr)) ERR(1, 99999, "%d", *npar);
+    if (arima_mr_bad(mr)) ERR0(1, 99998);
+    if (*npar != arima_npar(mr)) ERR(1, 99999, "%d", *npar);
     if (*nit < 0) ERR(3, 99993, "%d", *nit);
     if (*ldcm < np) ERR(6, 99996, "%d %d", *ldcm, np);
     if (*ires < N) ERR(5, 99995, "%d", N);
@@ -433,7 +443,7 @@ void G13AFFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, const 
     memcpy(p, par, *npar * sizeof(double));
     if (*kfc) p[*npar] = *c;
     af_t m = {mr, x, N, *npar, *kfc};
-    *itc = nls_fit(np, nr, p, af_res, &m, *nit, *kpiv, print_rec, print_rech, cv, &ss);
+    *itc = arima_nls_fit(np, nr, p, af_res, &m, *nit, *kpiv, print_rec, print_rech, cv, &ss, NULL, NULL);
     memcpy(par, p, *npar * sizeof(double));
     *c = *kfc ? p[*npar] : 0.0;
     *ndf = nr - np;
@@ -445,7 +455,7 @@ void G13AFFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, const 
     arima_t ra;
     double cd[320];
     arima_run(x, N, mr, par, *c, 0, NULL, NULL, &ra);
-    diff_poly(mr, cd);
+    arima_diff_poly(mr, cd);
     st_from(mr, par, *c, cd, x, N, ra.res, st);
     *nst = st_len(mr);
     for (int t = 0; t < N; t++) res[t] = t >= ra.dd ? ra.res[t - ra.dd] : 0.0;
@@ -460,8 +470,8 @@ void G13AFFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, const 
 /* Checks shared by G13AG and G13AH; returns nonzero after setting the error. */
 static int st_check(const int *mr, int npar, int nst, char *errbuf, int *ifail, int64_t errbuf_len)
 {
-    if (mr_bad(mr)) { stub_err(errbuf, errbuf_len, ifail, 1, 99998, NULL); return 1; }
-    if (npar != mr_npar(mr)) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d", npar); return 1; }
+    if (arima_mr_bad(mr)) { stub_err(errbuf, errbuf_len, ifail, 1, 99998, NULL); return 1; }
+    if (npar != arima_npar(mr)) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d", npar); return 1; }
     if (nst != st_len(mr)) { stub_err(errbuf, errbuf_len, ifail, 2, 99997, "%d", nst); return 1; }
     return 0;
 }
@@ -477,7 +487,7 @@ void G13AGFT(int *iemode, double *st, int *nst, const int *mr, const double *par
     if (*nuv <= 0) ERR(3, 99996, "%d", *nuv);
     if (*nwa < need) ERR(4, 99995, "%d", need);
     double cd[320];
-    diff_poly(mr, cd);
+    arima_diff_poly(mr, cd);
     for (int i = 0; i < *nuv; i++) anexr[i] = st_step(mr, par, *c, cd, st, anx[i], 1);
     *ifail = 0;
 }
@@ -510,8 +520,8 @@ void G13AJFT(int *mode, const int *mr, const double *par, int *npar, double *c, 
     *rms = 0; *nstx = 0;
     if (*mode == 1) { w[0] = need; *ifail = 0; return; }
     if (*kfc != 0 && *kfc != 1) ERR(1, 99997, "%d", *kfc);
-    if (mr_bad(mr)) ERR0(1, 99998);
-    if (*npar != mr_npar(mr)) ERR(1, 99999, "%d", *npar);
+    if (arima_mr_bad(mr)) ERR0(1, 99998);
+    if (*npar != arima_npar(mr)) ERR(1, 99999, "%d", *npar);
     int nr = arima_nres(mr, *n);
     if (nr - *npar - *kfc <= 0) ERR0(2, 99996);
     if (*nw < need) ERR(3, 99995, "%d", need);
@@ -521,7 +531,7 @@ void G13AJFT(int *mode, const int *mr, const double *par, int *npar, double *c, 
     double cc = *kfc ? *c : 0.0, cd[320];
     arima_t ra;
     arima_run(x, *n, mr, par, cc, 0, NULL, NULL, &ra);
-    diff_poly(mr, cd);
+    arima_diff_poly(mr, cd);
     st_from(mr, par, cc, cd, x, *n, ra.res, st);
     *rms = sqrt(ra.rms);
     st_forecast(mr, par, cc, st, ra.rms, *nfv, fva, fsd);

@@ -187,5 +187,99 @@ namespace TalteRia.Tests
             Assert.Equal(1, ifail);
             Assert.Contains("On entry, m = 1 and npar = 1.\n Constraint: m > npar.", output);
         }
+    
+        [Fact]
+        public void G13BA_BB_FilterByArimaAndTransferFunction()
+        {
+            double[] y = Ar1(30, 0.5, 2, 5), b = new double[30], b2 = new double[30];
+            int[] ar1 = { 1, 0, 0, 0, 0, 0, 0 };
+            G13.g13ba(y, 30, ar1, 7, new[] { 0.5 }, 2, b, out int ifail);
+            Assert.Equal(0, ifail);
+            // (1 - 0.5 B)(y_t - 2) from t = 1
+            Near(Enumerable.Range(1, 29).Select(t => y[t] - 2 - 0.5 * (y[t - 1] - 2)).ToArray(), b, 1e-12);
+            // With the series' own AR(1) model for backforecasts, the first value is filled in and the rest stay.
+            G13.g13ba(y, 30, ar1.Concat(ar1).ToArray(), 14, new[] { 0.5, 0.5 }, 2, b2, out ifail);
+            Assert.Equal(0, ifail);
+            Near(b.Take(29).ToArray(), b2.Skip(1).ToArray(), 1e-12);
+            // z_t = 0.6 z_{t-1} + 2 x_{t-1} (delay 1, no numerator lags, one denominator lag), zero before the start
+            G13.g13bb(y, 30, new[] { 1, 0, 1 }, 3, new[] { 2.0, 0.6 }, 0, b, out ifail);
+            Assert.Equal(0, ifail);
+            double z = 0;
+            for (int t = 0; t < 30; t++) { z = t == 0 ? 0 : 0.6 * z + 2 * y[t - 1]; Assert.Equal(z, b[t], 10); }
+            string output = ExampleRun.Capture(() => G13.g13ba(y, 30, ar1, 8, new[] { 0.5 }, 2, b, out ifail));
+            Assert.Equal(1, ifail);
+            Assert.Contains("On entry, nmr = 8.\n Constraint: nmr = 7 , 14.", output);
+            output = ExampleRun.Capture(() => G13.g13bb(y, 30, new[] { 1, 0, 1 }, 3, new[] { 2.0 }, 0, b, out ifail));
+            Assert.Equal(1, ifail);
+            Assert.Contains("npar is inconsistent with mr: npar = 1.", output);
+        }
+
+        [Fact]
+        public void G13BC_BD_CrossCorrelationsAndPreliminaryTransferFunction()
+        {
+            double[] x = Ar1(40, 0.3, 1, 9), y = x.Select(v => 3 * v + 1).ToArray(), r = new double[3];
+            G13.g13bc(x, y, 40, 3, out double s, out double r0, r, out double stat, out int ifail);
+            Assert.Equal(0, ifail);
+            Near(new[] { 1.0, 3.0 }, new[] { r0, s }, 1e-12);   // y a linear function of x
+            double m = x.Average(), c0 = x.Sum(v => (v - m) * (v - m));
+            Assert.Equal(Enumerable.Range(0, 39).Sum(t => (x[t] - m) * (x[t + 1] - m)) / c0, r[0], 12);
+            Assert.Equal(40 * (1 + r.Sum(v => v * v)), stat, 10);
+            // Impulse response v = s r = 0, 0.6, 0.3, 0.15: delay 1, w0 = 0.6, delta = 0.5.
+            double[] wds = new double[2];
+            G13.g13bd(0, new[] { 0.3, 0.15, 0.075 }, 3, new[] { 1, 0, 1 }, 2, 2, wds, new int[2], out ifail);
+            Assert.Equal(0, ifail);
+            Near(new[] { 0.6, 0.5 }, wds, 1e-12);
+            string output = ExampleRun.Capture(() => G13.g13bc(x, y, 40, 40, out s, out r0, r, out stat, out ifail));
+            Assert.Equal(32, ifail);
+            Assert.Contains("On entry, nl >= nxy:\n nl = 40 and nxy = 40.", output);
+            output = ExampleRun.Capture(() => G13.g13bd(0, new[] { 0.3, 0.15, 0.075 }, 3, new[] { 1, 0, 1 }, -1, 2, wds, new int[2], out ifail));
+            Assert.Equal(1, ifail);
+            Assert.Contains("On entry, s = -1.\n Constraint: s > 0.0.", output);
+        }
+
+        [Fact]
+        public void G13BE_BG_TransferFunctionFitAndStateUpdate()
+        {
+            var rnd = new Random(4);
+            int n = 50;
+            double[] x = Enumerable.Range(0, n).Select(i => rnd.NextDouble() * 4).ToArray(), y = new double[n];
+            double e = 0;
+            for (int t = 0; t < n; t++) { e = 0.4 * e + rnd.NextDouble() - 0.5; y[t] = 1.5 + (t > 0 ? 0.8 * x[t - 1] : 0) + e; }
+            double[,] xxy = new double[n, 2];
+            for (int t = 0; t < n; t++) { xxy[t, 0] = x[t]; xxy[t, 1] = y[t]; }
+            int[,] mt = { { 1, 0 }, { 0, 0 }, { 0, 0 }, { 1, 0 } };   // input: delay 1, simple
+            // White noise with constant: least squares of y_t on 1 and x_{t-1} (x_{-1} = 0), by the normal equations.
+            double[] para = { 0, 0 }, sd = new double[2], res = new double[n], sttf = new double[5];
+            G13.g13be(new int[7], 2, mt, para, 2, 1, n, (double[,])xxy.Clone(), 1, 50, 0, new double[4], out int itc, sd, new double[2, 2],
+                out double s, out double d, out int ndf, 0, res, sttf, out int nsttf, 0, out int ifail);
+            Assert.Equal(0, ifail);
+            double[] xl = Enumerable.Range(0, n).Select(t => t > 0 ? x[t - 1] : 0).ToArray();
+            double sx = xl.Sum(), sxx = xl.Sum(v => v * v), sy = y.Sum(), sxy = xl.Zip(y, (a, b) => a * b).Sum(), det = n * sxx - sx * sx;
+            double w0 = (n * sxy - sx * sy) / det, c = (sy - w0 * sx) / n, ss = Enumerable.Range(0, n).Sum(t => Math.Pow(y[t] - c - w0 * xl[t], 2));
+            Near(new[] { c, w0, ss, Math.Sqrt(ss / (n - 2) * n / det) }, new[] { para[0], para[1], s, sd[1] }, 1e-6);
+            Assert.Equal(n - 2, ndf);
+            // AR(1) noise: fit the first 40, then the state set takes the last 10; residuals (1 - phi B)(y - w0 x_{t-1} - c).
+            int[] mr = { 1, 0, 0, 0, 0, 0, 0 };
+            double[] p3 = { 0.1, 1, 0.5 };
+            double[,] head = new double[40, 2], tail = new double[10, 2];
+            for (int t = 0; t < n; t++) { if (t < 40) { head[t, 0] = x[t]; head[t, 1] = y[t]; } else { tail[t - 40, 0] = x[t]; tail[t - 40, 1] = y[t]; } }
+            G13.g13be(mr, 2, mt, p3, 3, 1, 40, head, 1, 50, 0, new double[4], out itc, new double[3], new double[3, 3],
+                out s, out d, out ndf, 0, res, sttf, out nsttf, 0, out ifail);
+            Assert.Equal(0, ifail);
+            Assert.Equal(2, nsttf);
+            Assert.InRange(p3[0], 0.0, 0.9);
+            double[] r10 = new double[10];
+            G13.g13bg(sttf, nsttf, mr, 2, mt, p3, 3, 10, tail, 0, r10, out ifail);
+            Assert.Equal(0, ifail);
+            Func<int, double> u = t => y[t] - p3[2] * x[t - 1] - p3[1];
+            Near(Enumerable.Range(40, 10).Select(t => u(t) - p3[0] * u(t - 1)).ToArray(), r10, 1e-10);
+            string output = ExampleRun.Capture(() => G13.g13be(mr, 2, mt, p3, 3, 1, 40, head, 4, 50, 0, new double[4], out itc, new double[3],
+                new double[3, 3], out s, out d, out ndf, 0, res, sttf, out nsttf, 0, out ifail));
+            Assert.Equal(1, ifail);
+            Assert.Contains("On entry, kef < 1 or kef > 3: kef = 4.", output);
+            output = ExampleRun.Capture(() => G13.g13bg(sttf, 3, mr, 2, mt, p3, 3, 10, tail, 0, r10, out ifail));
+            Assert.Equal(1, ifail);
+            Assert.Contains("nsttf is inconsistent with mr and mt:\n nsttf = 3.", output);
+        }
     }
 }
