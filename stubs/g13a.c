@@ -20,7 +20,7 @@ void arima_run(const double *x, int n, const int *mr, const double *par, double 
 #define ERR(iv, code, ...) do { stub_err(errbuf, errbuf_len, ifail, iv, code, __VA_ARGS__); return; } while (0)
 #define ERR0(iv, code) do { stub_err(errbuf, errbuf_len, ifail, iv, code, NULL); return; } while (0)
 
-/* ---------- G13AU: grouped ranges, sums and means ---------- */
+/* ---------- G13AU: grouped differences, sums and means ---------- */
 
 /* z in ngrps groups of m: y[j] is the group's last value less its first (rs 'M', as the wrapper's
    doc says) or its sum (otherwise); mean[j] its arithmetic (rs 'A') or geometric (rs 'G') mean.

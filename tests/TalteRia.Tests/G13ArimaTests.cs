@@ -104,9 +104,12 @@ namespace TalteRia.Tests
             double phi = sxy / sxx;   // conditional least squares of an AR(1) without constant, in closed form
             for (int t = 1; t < 200; t++) ss += Math.Pow(x[t] - phi * x[t - 1], 2);
             int[] isf = new int[4];
-            G13.g13af(new[] { 1, 0, 0, 0, 0, 0, 0 }, par, ref c, 0, x, 200, out double s, out int ndf, sd, 1, new double[1, 1],
-                st, out int nst, 0, 50, out int itc, isf, res, out int nres, out int ifail);
+            double s = 0;
+            int ndf = 0, nst = 0, itc = 0, nres, ifail = -1;
+            string log = ExampleRun.Capture(() => G13.g13af(new[] { 1, 0, 0, 0, 0, 0, 0 }, par, ref c, 0, x, 200, out s, out ndf, sd, 1,
+                new double[1, 1], st, out nst, 1, 50, out itc, isf, res, out nres, out ifail));
             Assert.Equal(0, ifail);
+            Assert.Contains(" Iteration    1 ", log);   // kpiv = 1: each iteration printed
             Near(new[] { phi, ss / 198, Math.Sqrt(ss / 198 / sxx), phi * x[199] }, new[] { par[0], s, sd[0], st[0] }, 1e-6);
             Assert.Equal(198, ndf);
             Assert.Equal(1, nst);
