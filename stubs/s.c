@@ -1,10 +1,15 @@
-/* Stand-in for the native library's S special functions (S01BAFT ... S14ACFT), backed by libm and GSL. */
+/* Stand-in for the native library's S special functions (S01BAFT ... S15AGFT), backed by libm, GSL and libcerf. */
 #include "stub.h"
 #include <float.h>
 #include <math.h>
 #include <gsl/gsl_math.h>
 #include <gsl/gsl_sf_expint.h>
 #include <gsl/gsl_sf_psi.h>
+#include <gsl/gsl_sf_zeta.h>
+#include <gsl/gsl_sf_gamma.h>
+#include <gsl/gsl_errno.h>
+#include <gsl/gsl_cdf.h>
+#include <cerf.h>
 
 /* Argument limits: sinh/cosh overflow beyond E1, Gamma beyond S14_XBIG and below S14_XNEG, ln Gamma
    beyond S14_LBIG; E1(x) overflows for x < -S13_XHI (GSL's own bound, so GSL is never asked past it). */
@@ -152,4 +157,94 @@ double S14ACFT(double *x, char *errbuf, int *ifail, int64_t errbuf_len)
     t = 1.0 / (v * v);
     for (int k = 6; k >= 0; k--) s = (s + c[k]) * t;
     return -0.5 / v - s;
+}
+
+/* Scaled derivatives of psi: ans[i] = (-1)^(k+1) psi^(k)(x) / k!, k = n + i (the Hurwitz zeta(k+1, x) for k >= 1, -psi(x) for k = 0). */
+void S14ADFT(double *x, int *n, int *m, double *ans, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    gsl_sf_result r;
+    *ifail = 0;
+    if (*x <= 0.0) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%.15g", *x); return; }
+    if (*n < 0) { stub_err(errbuf, errbuf_len, ifail, 2, 99998, "%d", *n); return; }
+    if (*m < 1) { stub_err(errbuf, errbuf_len, ifail, 3, 99997, "%d", *m); return; }
+    gsl_error_handler_t *old = gsl_set_error_handler_off();
+    for (int i = 0; i < *m; i++) {
+        int k = *n + i, st = k == 0 ? gsl_sf_psi_e(*x, &r) : gsl_sf_hzeta_e(k + 1.0, *x, &r);
+        ans[i] = k == 0 ? -r.val : r.val;
+        if (st == GSL_EOVRFLW || !isfinite(ans[i])) { stub_err(errbuf, errbuf_len, ifail, 5, 99995, NULL); break; }
+        if (st == GSL_EUNDRFLW || (k > 0 && ans[i] < DBL_MIN)) { stub_err(errbuf, errbuf_len, ifail, 4, 99996, NULL); break; }
+    }
+    gsl_set_error_handler(old);
+}
+
+/* k-th derivative of ln Gamma(x), 0 <= k <= 6: ln|Gamma(x)| for k = 0, psi^(k-1)(x) above; for x < 0 the
+   recurrence psi^(j)(x) = psi^(j)(x+1) - (-1)^j j! / x^(j+1) carries x up to a positive argument. */
+double S14AEFT(double *x, int *k, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    double v = *x, s = 0.0, f, fj;
+    int j = *k - 1;
+    *ifail = 0;
+    if (*k < 0) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d", *k); return 0.0; }
+    if (*k > 6) { stub_err(errbuf, errbuf_len, ifail, 1, 99998, "%d", *k); return 0.0; }
+    if (v <= 0.5 && fabs(v - nearbyint(v)) <= 2 * DBL_EPSILON * fmax(1.0, fabs(v))) {
+        stub_err(errbuf, errbuf_len, ifail, 1, 99997, "%.15g %.15g", v, nearbyint(v)); return 0.0;
+    }
+    if (*k == 0) return lgamma(v);
+    fj = gsl_sf_fact(j) * (j % 2 ? -1.0 : 1.0);
+    for (; v <= 0.0; v += 1.0) s -= fj / pow(v, j + 1);
+    gsl_error_handler_t *old = gsl_set_error_handler_off();
+    f = s + (j == 0 ? gsl_sf_psi(v) : gsl_sf_psi_n(j, v));
+    gsl_set_error_handler(old);
+    if (!isfinite(f)) { stub_err(errbuf, errbuf_len, ifail, 3, 99995, NULL); return copysign(DBL_MAX, f); }
+    if (f != 0.0 && fabs(f) < DBL_MIN) { stub_err(errbuf, errbuf_len, ifail, 2, 99996, NULL); return 0.0; }
+    return f;
+}
+
+/* Incomplete gamma P(a,x) and Q(a,x) to relative accuracy tol: the series for P when x < a + 1, Lentz's continued
+   fraction for Q otherwise; the smaller one is summed, the other is its complement. */
+void S14BAFT(double *a, double *x, double *tol, double *p, double *q, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    const int maxit = 100000;
+    double A = *a, X = *x, t = fmax(*tol, DBL_EPSILON), pre, s, d, c, h, del;
+    int i;
+    *ifail = 0;
+    *p = *q = 0.0;
+    if (A <= 0.0) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%.15g", A); return; }
+    if (X < 0.0) { stub_err(errbuf, errbuf_len, ifail, 2, 99998, "%.15g", X); return; }
+    if (X == 0.0) { *q = 1.0; return; }
+    pre = exp(A * log(X) - X - lgamma(A));
+    if (X < A + 1.0) {
+        for (i = 1, s = del = 1.0 / A; i <= maxit && fabs(del) > t * s; i++) s += del *= X / (A + i);
+        *p = pre * s; *q = 1.0 - *p;
+    } else {
+        d = 1.0 / (X + 1.0 - A); c = 1.0 / DBL_MIN; h = d;
+        for (i = 1, del = 0.0; i <= maxit && fabs(del - 1.0) > t; i++) {
+            double an = -i * (i - A), bn = X + 2 * i + 1.0 - A;
+            d = an * d + bn; d = fabs(d) < DBL_MIN ? DBL_MIN : d; d = 1.0 / d;
+            c = bn + an / c; c = fabs(c) < DBL_MIN ? DBL_MIN : c;
+            h *= del = d * c;
+        }
+        *q = pre * h; *p = 1.0 - *q;
+    }
+    if (i > maxit) stub_err(errbuf, errbuf_len, ifail, 3, 99997, "%d", maxit);
+}
+
+/* Normal distribution: Phi(x), Q(x) = 1 - Phi(x), Phi(-x), exp(x^2/2) Q(x) and exp(x^2/2) Phi(x) (the last two
+   through erfcx, which keeps them from under- and overflowing). */
+double S15ABFT(double *x) { return gsl_cdf_ugaussian_P(*x); }
+double S15ACFT(double *x) { return gsl_cdf_ugaussian_Q(*x); }
+double S15ADFT(double *x) { return gsl_cdf_ugaussian_P(-*x); }
+double S15AEFT(double *x) { return 0.5 * erfcx(*x / M_SQRT2); }
+double S15AFFT(double *x) { return 0.5 * erfcx(-*x / M_SQRT2); }
+
+/* erfcx(x) = exp(x^2) erfc(x): x < xhi (beyond it the value underflows), x >= xneg (below it overflows); in
+   [xlim, xhi) the leading term 1/(sqrt(pi) x) is the value to working precision (ifail 2, a warning). */
+double S15AGFT(double *x, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    double v = *x, xhi = 1.0 / (M_SQRTPI * DBL_MIN), xneg = -sqrt(log(DBL_MAX / 2.0)), xlim = 1.0 / sqrt(DBL_EPSILON);
+    *ifail = 0;
+    if (v >= xhi) { stub_err(errbuf, errbuf_len, ifail, 1, 1011, "%.15g %.15g", v, xhi); return 0.0; }
+    if (v < xneg) { stub_err(errbuf, errbuf_len, ifail, 3, 1031, "%.15g %.15g", v, xneg); return DBL_MAX; }
+    if (fabs(v) >= xlim) { stub_err(errbuf, errbuf_len, ifail, 2, 1021, "%.15g %.15g %.15g", xlim, xhi, v); return 1.0 / (M_SQRTPI * v); }
+    return erfcx(v);
 }

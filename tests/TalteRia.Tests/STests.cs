@@ -155,5 +155,39 @@ namespace TalteRia.Tests
             Fails(S.s14aa, -3.0, 4, "On entry, x = -3.\n Constraint: x must not be a negative integer.");
             Fails(S.s14ab, 1e306, 2, "Constraint: x <= xbig.");
         }
+
+        static void Near(double want, double got, double tol = 1e-12) => Assert.InRange(got, want - tol * Math.Max(1, Math.Abs(want)), want + tol * Math.Max(1, Math.Abs(want)));
+
+        [Fact]
+        public void S14_PsiDerivativesAndIncompleteGamma()
+        {
+            // psi(5/2) = -g - 2 ln 2 + 8/3, psi'(1/2) = pi^2/2, psi'(x+1) = psi'(x) - 1/x^2; P(2,x) = 1 - e^-x (1 + x).
+            double psi = -Euler - 2 * Ln2 + 8.0 / 3, tri = Math.PI * Math.PI / 2;
+            var ans = new double[2];
+            S.s14ad(2.5, 0, 2, ans, out int ifail);
+            Assert.Equal(0, ifail);
+            Near(-psi, ans[0]); Near(tri - 4 - 4.0 / 9, ans[1]);
+            Near(Math.Log(0.75 * SqrtPi), S.s14ae(2.5, 0, out ifail));
+            Near(psi, S.s14ae(2.5, 1, out ifail));
+            Near(tri + 4 + 4.0 / 9, S.s14ae(-1.5, 2, out ifail));
+            S.s14ba(2, 1.5, 1e-14, out double p, out double q, out ifail);
+            Assert.Equal(0, ifail);
+            Near(1 - Math.Exp(-1.5) * 2.5, p); Near(Math.Exp(-1.5) * 2.5, q);
+            Fails((double x, out int f) => { S.s14ad(x, 0, 1, ans, out f); return 0; }, 0, 1, "Constraint: x > 0.0.");
+            Fails((double k, out int f) => S.s14ae(1, (int)k, out f), 7, 1, "Constraint: k <= 6.");
+            Fails((double x, out int f) => S.s14ae(x, 1, out f), -3, 1, "x = -3 and nint( x) = -3.");
+            Fails((double a, out int f) => { S.s14ba(a, 1, 1e-10, out _, out _, out f); return 0; }, 0, 1, "Constraint: a > 0.0.");
+        }
+
+        [Fact]
+        public void S15_NormalTailsAndErfcx()
+        {
+            const double Phi1 = 0.8413447460685429, ErfcxOne = 0.42758357615580705; // scipy: norm.cdf(1), erfcx(1)
+            Near(Phi1, S.s15ab(1)); Near(1 - Phi1, S.s15ac(1)); Near(1 - Phi1, S.s15ad(1));
+            Near(Math.Exp(0.5) * (1 - Phi1), S.s15ae(1)); Near(Math.Exp(0.5) * Phi1, S.s15af(1));
+            Near(1, S.s15ag(0, out int ifail)); Near(ErfcxOne, S.s15ag(1, out ifail));
+            Assert.True(Fails(S.s15ag, 1e8, 2, "approximately 1 / (Math.Sqrt( pi ) Math.Abs( x) ): x = 100000000.") > 0);
+            Fails(S.s15ag, -30, 3, "Constraint: x >= xneg.");
+        }
     }
 }
