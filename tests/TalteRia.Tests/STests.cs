@@ -189,5 +189,29 @@ namespace TalteRia.Tests
             Assert.True(Fails(S.s15ag, 1e8, 2, "approximately 1 / (Math.Sqrt( pi ) Math.Abs( x) ): x = 100000000.") > 0);
             Fails(S.s15ag, -30, 3, "Constraint: x >= xneg.");
         }
+
+        [Fact]
+        public void S17S18_BesselAndAiryWronskians()
+        {
+            // J1 Y0 - J0 Y1 = 2/(pi x), Ai Bi' - Ai' Bi = 1/pi, I0 K1 + I1 K0 = 1/x; Ai(0), Bi(0) and J0(1) from scipy.
+            int f;
+            foreach (double x in new[] { 0.3, 1.7, 9.5 })
+            {
+                Near(2 / (Math.PI * x), S.s17af(x, out f) * S.s17ac(x, out f) - S.s17ae(x, out f) * S.s17ad(x, out f));
+                Near(1 / x, S.s18ae(x, out f) * S.s18ad(x, out f) + S.s18af(x, out f) * S.s18ac(x, out f));
+                Near(Math.Exp(x) * S.s18ad(x, out f), S.s18cd(x, out f));
+                Near(S.s18ac(x, out f), S.s18cc(x, out f)); Near(S.s18ae(x, out f), S.s18ce(x)); Near(S.s18af(-x, out f), S.s18cf(-x));
+                foreach (double z in new[] { x, -3 * x })
+                    Near(1 / Math.PI, S.s17ag(z, out f) * S.s17ak(z, out f) - S.s17aj(z, out f) * S.s17ah(z, out f), 1e-11);
+            }
+            Near(0.3550280538878172, S.s17ag(0, out f)); Near(0.6149266274460007, S.s17ah(0, out f));
+            Near(0.7651976865579666, S.s17ae(1, out f));
+            Fails(S.s17ac, 0, 2, "Constraint: x > 0.0.");
+            Assert.True(Fails(S.s17ad, 1e-310, 3, "The function returns the value of Y1(x) at the smallest valid argument.") < -1e306);
+            Assert.Equal(Math.Sqrt(2 / (Math.PI * 1e17)), Fails(S.s17ae, -1e17, 1, "amplitude of the"), 12);
+            Assert.Equal(0, Fails(S.s17ag, 200, 1, "x is too large and positive. The function returns zero."));
+            Fails(S.s18ad, -1, 1, "Constraint: x > 0.0.");
+            Assert.True(Fails(S.s18ae, 800, 1, "I0(x) at the nearest valid argument.") > 1e305);
+        }
     }
 }
