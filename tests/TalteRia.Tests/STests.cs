@@ -213,5 +213,31 @@ namespace TalteRia.Tests
             Fails(S.s18ad, -1, 1, "Constraint: x > 0.0.");
             Assert.True(Fails(S.s18ae, 800, 1, "I0(x) at the nearest valid argument.") > 1e305);
         }
+
+        [Fact]
+        public void S21_EllipticIntegrals()
+        {
+            // RC(1,2) = pi/4, RC(2,1) = ln(1 + sqrt 2), RC(1,-1) = RC(2,1)/sqrt 2, RF(x,x,x) = x^-1/2; Legendre's relation
+            // E K' + E' K - K K' = pi/2; the rest from scipy (elliprd, elliprj, ellipkinc, ellipeinc, ellipk, ellipe)
+            // and mpmath (ellippi).
+            int f;
+            double ln = Math.Log(1 + Math.Sqrt(2));
+            Near(Math.PI / 4, S.s21ba(1, 2, out f)); Near(ln, S.s21ba(2, 1, out f)); Near(ln / Math.Sqrt(2), S.s21ba(1, -1, out f));
+            Near(0.5, S.s21bb(4, 4, 4, out f)); Near(1.3110287771460598, S.s21bb(1, 2, 0, out f));
+            Near(1.7972103521033884, S.s21bc(0, 2, 1, out f));
+            Near(0.466980099471427, S.s21bd(0.5, 1, 2, 3, out f)); Near(-0.16068487318451444, S.s21bd(0.5, 1, 2, -0.5, out f));
+            Near(1.1291673716953365, S.s21be(1, 0.7, out f)); Near(0.8950684855092523, S.s21bf(1, 0.7, out f));
+            Near(1.24643756557765, S.s21bg(0.3, 1, 0.7, out f));
+            Near(2.075363135292469, S.s21bh(0.7, out f)); Near(1.2416705679458229, S.s21bj(0.7, out f));
+            Near(Math.PI / 2, S.s21bj(0.3, out f) * S.s21bh(0.7, out f) + S.s21bj(0.7, out f) * S.s21bh(0.3, out f) - S.s21bh(0.3, out f) * S.s21bh(0.7, out f));
+            Fails((double y, out int g) => S.s21ba(1, y, out g), 0, 2, "Constraint: y != 0.0.");
+            Fails((double z, out int g) => S.s21bb(0, 0, z, out g), 1, 2, "Constraint: at most one of x, y and z is 0.0.");
+            Fails((double z, out int g) => S.s21bc(1, 1, z, out g), 0, 2, "Constraint: z > 0.0.");
+            Fails((double r, out int g) => S.s21bd(1, 1, 1, r, out g), 0, 2, "Constraint: r != 0.0.");
+            Fails((double m, out int g) => S.s21be(1.5, m, out g), 2, 2, "dm = 2;");
+            Fails((double p, out int g) => S.s21bg(1, p, 0.5, out g), Math.PI / 2, 4, "the integral is infinite.");
+            Assert.True(Fails(S.s21bh, 1, 2, "dm = 1.0; the integral is infinite.") > 1e307);
+            Fails(S.s21bj, 1.5, 1, "Constraint: dm <= 1.0.");
+        }
     }
 }
