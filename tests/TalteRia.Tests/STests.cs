@@ -239,5 +239,20 @@ namespace TalteRia.Tests
             Assert.True(Fails(S.s21bh, 1, 2, "dm = 1.0; the integral is infinite.") > 1e307);
             Fails(S.s21bj, 1.5, 1, "Constraint: dm <= 1.0.");
         }
+
+        [Fact]
+        public void S22_AssociatedLegendre()
+        {
+            // P_2^2 = 3(1-x^2), P_3^2 = 15x(1-x^2), P_2^-2 = P_2^2/24, P_n^0 = P_n; normalised P_1^1 = -sqrt(3/4) sqrt(1-x^2).
+            double x = 0.3, w = 1 - x * x;
+            var p = new double[3];
+            S.s22aa(1, x, 2, 1, p, out int ifail);
+            Assert.Equal(0, ifail); Near(3 * w, p[0]); Near(15 * x * w, p[1]);
+            S.s22aa(1, x, -2, 0, p, out ifail); Near(3 * w / 24, p[0]);
+            S.s22aa(1, x, 0, 2, p, out ifail); Near(1, p[0]); Near(x, p[1]); Near((3 * x * x - 1) / 2, p[2]);
+            S.s22aa(2, x, 1, 0, p, out ifail); Near(-Math.Sqrt(0.75 * w), p[0]);
+            Fails((double m, out int f) => { S.s22aa((int)m, x, 0, 1, p, out f); return 0; }, 3, 1, "Constraint: mode <= 2.");
+            Fails((double m, out int f) => { S.s22aa(1, x, (int)m, 1, p, out f); return 0; }, 30, 1, "Constraint: Math.Abs( m) <= 27.");
+        }
     }
 }
