@@ -254,5 +254,31 @@ namespace TalteRia.Tests
             Fails((double m, out int f) => { S.s22aa((int)m, x, 0, 1, p, out f); return 0; }, 3, 1, "Constraint: mode <= 2.");
             Fails((double m, out int f) => { S.s22aa(1, x, (int)m, 1, p, out f); return 0; }, 30, 1, "Constraint: Math.Abs( m) <= 27.");
         }
+
+        [Fact]
+        public void S19_KelvinFunctions()
+        {
+            // ber x = sum (-1)^k (x/2)^4k/((2k)!)^2, bei x = sum (-1)^k (x/2)^(4k+2)/((2k+1)!)^2; ker, kei from mpmath; kei 0 = -pi/4.
+            double x = 2.5, ber = 0, bei = 0, t = 1;
+            for (int k = 0; k < 30; k++) { if (k % 2 == 0) ber += (k / 2 % 2 == 0 ? t : -t); else bei += ((k - 1) / 2 % 2 == 0 ? t : -t); t *= x * x / 4 / ((k + 1) * (k + 1)); }
+            int f;
+            Near(ber, S.s19aa(-x, out f)); Near(bei, S.s19ab(x, out f));
+            Near(0.286706208728316, S.s19ac(1, out f)); Near(-0.49499463651872, S.s19ad(1, out f)); Near(-Math.PI / 4, S.s19ad(0, out f));
+            Near(-9.89841799673077e-33, S.s19ac(100, out f), 1e-12 * 1e-32);
+            Assert.Equal(0, Fails(S.s19aa, 2000, 1, "is too large for an accurate result to be returned"));
+            Fails(S.s19ac, 0, 2, "Constraint: x > 0.0.");
+            Fails(S.s19ad, -1, 2, "Constraint: x >= 0.0.");
+            Fails(S.s19ac, 1100, 1, "x is too large, the result underflows and the function returns zero.");
+        }
+
+        [Fact]
+        public void S20_FresnelIntegrals()
+        {
+            // scipy fresnel(0.5), fresnel(2); C and S are odd and tend to 1/2.
+            Near(0.4923442258714464, S.s20ac(0.5)); Near(0.06473243285999929, S.s20ad(0.5));
+            Near(-0.48825340607534073, S.s20ac(-2)); Near(-0.34341567836369824, S.s20ad(-2));
+            Near(1e-5, S.s20ac(1e-5)); Near(Math.PI / 6 * 1e-15, S.s20ad(1e-5));
+            Near(0.5, S.s20ac(1e6), 1e-6); Near(0.5, S.s20ad(1e6), 1e-6);
+        }
     }
 }
