@@ -1,4 +1,4 @@
-/* Stand-in for the native library's real Bessel and Airy functions (S17ACFT ... S18CFFT), backed by GSL. */
+/* Stand-in for the native library's real Bessel and Airy functions and Bessel zeros (S17ACFT ... S18CFFT), backed by GSL. */
 #include "stub.h"
 #include <float.h>
 #include <math.h>
@@ -102,3 +102,44 @@ double S18AEFT(double *x, char *errbuf, int *ifail, int64_t errbuf_len) { return
 double S18AFFT(double *x, char *errbuf, int *ifail, int64_t errbuf_len) { return besi(gsl_sf_bessel_I1_e, *x, errbuf, ifail, errbuf_len); }
 double S18CEFT(double *x) { return sf1(gsl_sf_bessel_I0_e, *x); }
 double S18CFFT(double *x) { return sf1(gsl_sf_bessel_I1_e, *x); }
+
+/* J_a, Y_a, J'_a = (a/x) J_a - J_(a+1) or Y'_a (mode 1 to 4) at x > 0. */
+static double besfn(int mode, double a, double x)
+{
+    gsl_sf_result r, r1;
+    gsl_error_handler_t *old = gsl_set_error_handler_off();
+    int y = mode % 2 == 0;
+    (y ? gsl_sf_bessel_Ynu_e : gsl_sf_bessel_Jnu_e)(a, x, &r);
+    if (mode > 2) (y ? gsl_sf_bessel_Ynu_e : gsl_sf_bessel_Jnu_e)(a + 1.0, x, &r1);
+    gsl_set_error_handler(old);
+    return mode > 2 ? a / x * r.val - r1.val : r.val;
+}
+
+/* The first n positive zeros of J_a, Y_a, J'_a or Y'_a (mode 1 to 4), 0 <= a <= 1e5, each to relative accuracy rel:
+   all lie beyond a (a >= 1) or a/4, and are at least 1.7 apart, so steps of 1 bracket them one at a time; bisection
+   then narrows each bracket. */
+void S17ALFT(double *a, int *n, int *mode, double *rel, double *x, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    double A = *a, tol = fmax(*rel, 4.0 * DBL_EPSILON), lo, hi, flo, fhi;
+    *ifail = 0;
+    if (*n < 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d", *n); return; }
+    if (A < 0.0) { stub_err(errbuf, errbuf_len, ifail, 1, 99998, "%.15g", A); return; }
+    if (A > 1e5) { stub_err(errbuf, errbuf_len, ifail, 1, 99997, "%.15g", A); return; }
+    if (*mode < 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99996, "%d", *mode); return; }
+    if (*mode > 4) { stub_err(errbuf, errbuf_len, ifail, 1, 99995, "%d", *mode); return; }
+    if (*rel <= 0.0) { stub_err(errbuf, errbuf_len, ifail, 1, 99994, "%.15g", *rel); return; }
+    hi = A >= 1.0 ? A : A > 0.0 ? A / 4.0 : 1e-3;
+    fhi = besfn(*mode, A, hi);
+    for (int k = 0; k < *n; ) {
+        lo = hi; flo = fhi; hi = lo + 1.0; fhi = besfn(*mode, A, hi);
+        if (fhi == 0.0) { x[k++] = hi; hi += 1e-3 * tol * hi; fhi = besfn(*mode, A, hi); continue; }
+        if ((flo < 0.0) == (fhi < 0.0)) continue;
+        double l = lo, h = hi, fl = flo;
+        while (h - l > tol * h) {
+            double mid = 0.5 * (l + h), fm = besfn(*mode, A, mid);
+            if (fm == 0.0) { l = h = mid; break; }
+            if ((fm < 0.0) == (fl < 0.0)) l = mid, fl = fm; else h = mid;
+        }
+        x[k++] = 0.5 * (l + h);
+    }
+}

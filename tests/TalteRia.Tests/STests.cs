@@ -280,5 +280,24 @@ namespace TalteRia.Tests
             Near(1e-5, S.s20ac(1e-5)); Near(Math.PI / 6 * 1e-15, S.s20ad(1e-5));
             Near(0.5, S.s20ac(1e6), 1e-6); Near(0.5, S.s20ad(1e6), 1e-6);
         }
+
+        [Fact]
+        public void S17AL_BesselZeros()
+        {
+            // J_1/2 = sqrt(2/(pi x)) sin x and Y_1/2 = -sqrt(2/(pi x)) cos x vanish at k pi and (k - 1/2) pi; the rest from
+            // scipy (jn_zeros(0,1), jnp_zeros(1,1), ynp_zeros(0,1)).
+            var x = new double[3];
+            S.s17al(0.5, 3, 1, 1e-13, x, out int ifail);
+            Assert.Equal(0, ifail);
+            for (int k = 0; k < 3; k++) Near((k + 1) * Math.PI, x[k], 1e-12);
+            S.s17al(0.5, 3, 2, 1e-13, x, out ifail);
+            for (int k = 0; k < 3; k++) Near((k + 0.5) * Math.PI, x[k], 1e-12);
+            foreach (var (a, mode, z) in new[] { (0.0, 1, 2.404825557695773), (1.0, 3, 1.8411837813406595), (0.0, 4, 2.197141326031017) })
+            {
+                S.s17al(a, 1, mode, 1e-14, x, out ifail); Near(z, x[0], 1e-13);
+            }
+            Fails((double m, out int f) => { S.s17al(1, 2, (int)m, 1e-8, x, out f); return 0; }, 5, 1, "Constraint: mode <= 4.");
+            Fails((double a, out int f) => { S.s17al(a, 2, 1, 1e-8, x, out f); return 0; }, 2e5, 1, "Constraint: a <= 100000.0.");
+        }
     }
 }
