@@ -299,5 +299,28 @@ namespace TalteRia.Tests
             Fails((double m, out int f) => { S.s17al(1, 2, (int)m, 1e-8, x, out f); return 0; }, 5, 1, "Constraint: mode <= 4.");
             Fails((double a, out int f) => { S.s17al(a, 2, 1, 1e-8, x, out f); return 0; }, 2e5, 1, "Constraint: a <= 100000.0.");
         }
+
+        [Fact]
+        public void S17DG_DH_ComplexAiry()
+        {
+            // Wronskian Ai Bi' - Ai' Bi = 1/pi; Ai(0.3+0.4i) from scipy; scal S multiplies Ai by exp(Re w), w = (2/3) z^(3/2).
+            var z = new Complex(0.3, 0.4);
+            S.s17dg("A", z, "U", out Complex ai, out int nz, out int ifail);
+            S.s17dg("D", z, "U", out Complex aid, out nz, out ifail);
+            S.s17dh("B", z, "U", out Complex bi, out ifail);
+            S.s17dh("E", z, "U", out Complex bid, out ifail);
+            Assert.Equal(0, ifail);
+            Near(0.2716150702766836, ai.re); Near(-0.10022061747054183, ai.im);
+            Near(1 / Math.PI, ai.re * bid.re - ai.im * bid.im - aid.re * bi.re + aid.im * bi.im);
+            Near(0, ai.re * bid.im + ai.im * bid.re - aid.re * bi.im - aid.im * bi.re);
+            S.s17dg("A", new Complex(2, 0), "S", out Complex sc, out nz, out ifail);
+            S.s17dg("A", new Complex(2, 0), "U", out ai, out nz, out ifail);
+            Near(Math.Exp(2.0 / 3 * Math.Pow(2, 1.5)) * ai.re, sc.re);
+            S.s17dg("A", new Complex(200, 0), "U", out ai, out nz, out ifail);
+            Assert.Equal(1, nz); Assert.Equal(0, ai.re);
+            Fails((double x, out int f) => { S.s17dg("X", new Complex(x, 0), "U", out _, out _, out f); return 0; }, 1, 1, "deriv has an illegal value: deriv = 'X'.");
+            Fails((double x, out int f) => { S.s17dh("B", new Complex(x, 0), "U", out _, out f); return 0; }, 300, 2, "is too large when");
+            Fails((double x, out int f) => { S.s17dg("A", new Complex(x, 0), "S", out _, out _, out f); return 0; }, 1e11, 4, "No computation because");
+        }
     }
 }
