@@ -1,10 +1,11 @@
-/* Stand-in for the native library's elliptic integrals (S21BAFT ... S21BJFT), backed by GSL's Carlson forms. */
+/* Stand-in for the native library's elliptic integrals, Jacobian elliptic and theta functions (S21BAFT ... S21CCFT), backed by GSL. */
 #include "stub.h"
 #include <float.h>
 #include <math.h>
 #include <gsl/gsl_errno.h>
 #include <gsl/gsl_math.h>
 #include <gsl/gsl_sf_ellint.h>
+#include <gsl/gsl_sf_elljac.h>
 
 /* Ranges of RD and RJ: below L they overflow, above U they underflow (GSL's own bounds). */
 #define RD_L (2.0 / pow(DBL_MAX, 2.0 / 3.0))
@@ -164,4 +165,78 @@ double S21BJFT(double *dm, char *errbuf, int *ifail, int64_t errbuf_len)
     if (*dm > 1.0) { stub_err(errbuf, errbuf_len, ifail, 1, 1001, "%.15g", *dm); return 0.0; }
     if (*dm == 1.0) return 1.0;
     return rf(0.0, 1.0 - *dm, 1.0) - *dm * rd(0.0, 1.0 - *dm, 1.0) / 3.0;
+}
+
+/* |u| and the scaled arguments below stay under S21_UMAX, where the phase of sn, cn, dn is still known. */
+#define S21_UMAX (1.0 / DBL_EPSILON)
+
+static void elljac(double u, double m, double *sn, double *cn, double *dn)
+{
+    gsl_error_handler_t *old = gsl_set_error_handler_off();
+    gsl_sf_elljac_e(u, m, sn, cn, dn);
+    gsl_set_error_handler(old);
+}
+
+/* sn, cn, dn(u | m) for any real m: for m > 1 through sn(k u | 1/m) / k, k = sqrt m (cn and dn swap), for m < 0
+   through mu = -m/(1 - m), v = u sqrt(1 - m): sn = sd(v | mu)/sqrt(1 - m), cn = cd(v | mu), dn = nd(v | mu). */
+void S21CAFT(double *u, double *m, double *sn, double *cn, double *dn, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    double U = *u, M = *m, s, c, d, r;
+    *ifail = 0;
+    *sn = 0.0; *cn = *dn = 1.0;
+    if (fabs(U) >= S21_UMAX) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%.15g %.15g", fabs(U), S21_UMAX); return; }
+    if (U != 0.0 && fabs(M) >= (S21_UMAX / U) * (S21_UMAX / U) - 1.0) {
+        stub_err(errbuf, errbuf_len, ifail, 2, 99998, "%.15g %.15g", fabs(M), (S21_UMAX / U) * (S21_UMAX / U) - 1.0); return;
+    }
+    if (M > 1.0) { r = sqrt(M); elljac(r * U, 1.0 / M, &s, &c, &d); *sn = s / r; *cn = d; *dn = c; }
+    else if (M < 0.0) { r = sqrt(1.0 - M); elljac(r * U, -M / (1.0 - M), &s, &c, &d); *sn = s / (d * r); *cn = c / d; *dn = 1.0 / d; }
+    else elljac(U, M, sn, cn, dn);
+}
+
+/* sn, cn, dn(x + iy | m), 0 <= m <= 1, by the addition formula over s, c, d = sn, cn, dn(x | m) and
+   s1, c1, d1 = sn, cn, dn(y | 1 - m): with e = c1^2 + m s^2 s1^2,
+   sn = (s d1 + i c d s1 c1)/e, cn = (c c1 - i s d s1 d1)/e, dn = (d c1 d1 - i m s c s1)/e. */
+void S21CBFT(double *z, double *ak2, double *sn, double *cn, double *dn, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    double m = *ak2, s, c, d, s1, c1, d1, e;
+    *ifail = 0;
+    if (m < 0.0) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%.15g", m); return; }
+    if (m > 1.0) { stub_err(errbuf, errbuf_len, ifail, 1, 99998, "%.15g", m); return; }
+    if (fabs(z[0]) >= S21_UMAX) { stub_err(errbuf, errbuf_len, ifail, 1, 99997, "%.15g %.15g", fabs(z[0]), S21_UMAX); return; }
+    if (fabs(z[1]) >= S21_UMAX) { stub_err(errbuf, errbuf_len, ifail, 1, 99996, "%.15g %.15g", fabs(z[1]), S21_UMAX); return; }
+    elljac(z[0], m, &s, &c, &d);
+    elljac(z[1], 1.0 - m, &s1, &c1, &d1);
+    e = c1 * c1 + m * s * s * s1 * s1;
+    sn[0] = s * d1 / e; sn[1] = c * d * s1 * c1 / e;
+    cn[0] = c * c1 / e; cn[1] = -s * d * s1 * d1 / e;
+    dn[0] = d * c1 * d1 / e; dn[1] = -m * s * c * s1 / e;
+}
+
+/* Jacobi theta functions theta_k(x, q), k = 0..4 (theta_0 = theta_4), 0 <= q < 1, as sums in x:
+   theta_1(x) = -theta_2(x + pi/2), theta_4(x) = theta_3(x + pi/2); theta_2 and theta_3 by their q-series when
+   L = -ln q >= pi, otherwise by the Poisson-summed form sqrt(pi/L) sum_j (-1 for theta_2)^j exp(-(x - j pi)^2/L). */
+double S21CCFT(int *k, double *x, double *q, char *errbuf, int *ifail, int64_t errbuf_len)
+{
+    double X = *x, Q = *q, L, sg = 1.0, f = 0.0;
+    int two, j;
+    *ifail = 0;
+    if (*k < 0) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d", *k); return 0.0; }
+    if (*k > 4) { stub_err(errbuf, errbuf_len, ifail, 1, 99998, "%d", *k); return 0.0; }
+    if (Q < 0.0) { stub_err(errbuf, errbuf_len, ifail, 1, 99997, "%.15g", Q); return 0.0; }
+    if (Q >= 1.0) { stub_err(errbuf, errbuf_len, ifail, 1, 99996, "%.15g", Q); return 0.0; }
+    two = *k == 1 || *k == 2;
+    if (*k == 1) sg = -1.0;
+    if (*k == 1 || *k == 0 || *k == 4) X += M_PI_2;
+    j = (int)floor(X / M_PI);
+    X -= j * M_PI;
+    if (two && j % 2) sg = -sg;
+    if (Q == 0.0) return two ? 0.0 : 1.0;
+    L = -log(Q);
+    if (L >= M_PI) {
+        for (int n = two ? 0 : 1; n <= 10; n++) f += 2.0 * exp(-L * (two ? (n + 0.5) * (n + 0.5) : (double)n * n)) * cos((2 * n + two) * X);
+        return sg * (two ? f : 1.0 + f);
+    }
+    int K = (int)ceil(sqrt(40.0 * L) / M_PI) + 1;
+    for (int i = -K; i <= K + 1; i++) f += (two && (i & 1) ? -1.0 : 1.0) * exp(-(X - i * M_PI) * (X - i * M_PI) / L);
+    return sg * sqrt(M_PI / L) * f;
 }

@@ -322,5 +322,34 @@ namespace TalteRia.Tests
             Fails((double x, out int f) => { S.s17dh("B", new Complex(x, 0), "U", out _, out f); return 0; }, 300, 2, "is too large when");
             Fails((double x, out int f) => { S.s17dg("A", new Complex(x, 0), "S", out _, out _, out f); return 0; }, 1e11, 4, "No computation because");
         }
+
+        [Fact]
+        public void S21C_JacobianEllipticAndTheta()
+        {
+            // m = 0: sin, cos, 1; m = 1: tanh, sech, sech; sn^2 + cn^2 = 1, dn^2 + m sn^2 = 1; sn(z|0) = sin z;
+            // Jacobi's theta_3(0)^4 = theta_2(0)^4 + theta_4(0)^4; the other values from mpmath (ellipfun, jtheta).
+            int f;
+            S.s21ca(0.7, 0, out double sn, out double cn, out double dn, out f);
+            Near(Math.Sin(0.7), sn); Near(Math.Cos(0.7), cn); Near(1, dn);
+            S.s21ca(0.7, 1, out sn, out cn, out dn, out f);
+            Near(Math.Tanh(0.7), sn); Near(1 / Math.Cosh(0.7), cn); Near(1 / Math.Cosh(0.7), dn);
+            foreach (var (m, want) in new[] { (2.5, 0.5442736536478113), (-4.0, 0.8159276501781187) })
+            {
+                double u = m > 0 ? 0.7 : 1.3;
+                S.s21ca(u, m, out sn, out cn, out dn, out f);
+                Assert.Equal(0, f); Near(want, sn); Near(1, sn * sn + cn * cn); Near(1, dn * dn + m * sn * sn);
+            }
+            S.s21cb(new Complex(0.5, 0.5), 0, out Complex csn, out Complex ccn, out Complex cdn, out f);
+            Near(Math.Sin(0.5) * Math.Cosh(0.5), csn.re); Near(Math.Cos(0.5) * Math.Sinh(0.5), csn.im);
+            Near(Math.Cos(0.5) * Math.Cosh(0.5), ccn.re); Near(-Math.Sin(0.5) * Math.Sinh(0.5), ccn.im); Near(1, cdn.re);
+            Near(0.453223045104842, S.s21cc(1, 0.4, 0.3, out f)); Near(1.1959647162333584, S.s21cc(2, 0.4, 0.9, out f));
+            Near(0.006572396958503965, S.s21cc(3, -2.3, 0.9, out f)); Near(1.0215954122358057, S.s21cc(4, 7.1, 0.3, out f));
+            foreach (double q in new[] { 0.02, 0.5 })
+                Near(Math.Pow(S.s21cc(3, 0, q, out f), 4), Math.Pow(S.s21cc(2, 0, q, out f), 4) + Math.Pow(S.s21cc(0, 0, q, out f), 4));
+            Fails((double u, out int g) => { S.s21ca(u, 0.5, out _, out _, out _, out g); return 0; }, 1e17, 1, "Math.Abs( u) is too large");
+            Fails((double m, out int g) => { S.s21cb(new Complex(1, 1), m, out _, out _, out _, out g); return 0; }, 1.5, 1, "Constraint: ak2 <= 1.0.");
+            Fails((double k, out int g) => S.s21cc((int)k, 1, 0.5, out g), 5, 1, "Constraint: k <= 4.");
+            Fails((double q, out int g) => S.s21cc(3, 1, q, out g), 1, 1, "Constraint: q < 1.0.");
+        }
     }
 }
