@@ -177,11 +177,12 @@ void S14ADFT(double *x, int *n, int *m, double *ans, char *errbuf, int *ifail, i
     gsl_set_error_handler(old);
 }
 
-/* k-th derivative of ln Gamma(x), 0 <= k <= 6: ln|Gamma(x)| for k = 0, psi^(k-1)(x) above; for x < 0 the
-   recurrence psi^(j)(x) = psi^(j)(x+1) - (-1)^j j! / x^(j+1) carries x up to a positive argument. */
+/* k-th derivative of ln Gamma(x), 0 <= k <= 6: ln|Gamma(x)| for k = 0, psi^(j)(x), j = k - 1, above; for x < 0 the
+   reflection psi^(j)(x) = (-1)^j psi^(j)(1 - x) - pi D^j cot(pi x), where D^j cot = P_j(cot), P_0(c) = c and
+   P_(i+1)(c) = -pi (1 + c^2) P_i'(c). */
 double S14AEFT(double *x, int *k, char *errbuf, int *ifail, int64_t errbuf_len)
 {
-    double v = *x, s = 0.0, f, fj;
+    double v = *x, f, p[8] = { 0.0, 1.0 }, c, pc = 0.0;
     int j = *k - 1;
     *ifail = 0;
     if (*k < 0) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d", *k); return 0.0; }
@@ -190,10 +191,18 @@ double S14AEFT(double *x, int *k, char *errbuf, int *ifail, int64_t errbuf_len)
         stub_err(errbuf, errbuf_len, ifail, 1, 99997, "%.15g %.15g", v, nearbyint(v)); return 0.0;
     }
     if (*k == 0) return lgamma(v);
-    fj = gsl_sf_fact(j) * (j % 2 ? -1.0 : 1.0);
-    for (; v <= 0.0; v += 1.0) s -= fj / pow(v, j + 1);
     gsl_error_handler_t *old = gsl_set_error_handler_off();
-    f = s + (j == 0 ? gsl_sf_psi(v) : gsl_sf_psi_n(j, v));
+    if (v > 0.0) f = j == 0 ? gsl_sf_psi(v) : gsl_sf_psi_n(j, v);
+    else {
+        for (int i = 0; i < j; i++) {
+            double d[8] = { 0.0 };
+            for (int e = 1; e <= i + 1; e++) d[e - 1] = e * p[e];
+            for (int e = 0; e <= i + 2; e++) p[e] = -M_PI * (d[e] + (e >= 2 ? d[e - 2] : 0.0));
+        }
+        c = 1.0 / tan(M_PI * (v - nearbyint(v)));
+        for (int e = j + 1; e >= 0; e--) pc = pc * c + p[e];
+        f = (j % 2 ? -1.0 : 1.0) * (j == 0 ? gsl_sf_psi(1.0 - v) : gsl_sf_psi_n(j, 1.0 - v)) - M_PI * pc;
+    }
     gsl_set_error_handler(old);
     if (!isfinite(f)) { stub_err(errbuf, errbuf_len, ifail, 3, 99995, NULL); return copysign(DBL_MAX, f); }
     if (f != 0.0 && fabs(f) < DBL_MIN) { stub_err(errbuf, errbuf_len, ifail, 2, 99996, NULL); return 0.0; }
