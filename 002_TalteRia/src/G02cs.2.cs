@@ -427,8 +427,8 @@ namespace TalteRia
             int errbuf_len = 200;
             byte[] errbuf = new byte[errbuf_len];
             // tdb is read from bl and is also used as the size passed for bu and ch, so those
-            // arrays are expected to share bl's first dimension.
-            int        tdb     = bl.GetLength(0);
+            // arrays are expected to share bl's second dimension.
+            int        tdb     = bl.GetLength(1);
             int        tdch    = ch.GetLength(0);
             int        sdres   = res.GetLength(0);
             // The generator state array is handed to native code, which may update it.
@@ -875,7 +875,7 @@ namespace TalteRia
             /// </summary> 
             /// <param name="optstr"> Option Name</param> 
             /// <param name="rvalue"> Option value</param> 
-            public void Get (string optstr, double rvalue) { 
+            public void Get (string optstr, out double rvalue) { 
         int ivalue = 0;
         rvalue = default (double);
 
