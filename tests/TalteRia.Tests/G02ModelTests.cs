@@ -128,5 +128,79 @@ namespace TalteRia.Tests
             Fails(() => { G02.g02lc(3, 2, 3, 3, m3, c, m3, 1e-12, new double[3, 2], 1, v3, v2, 1, v3, v2, new double[4, 2], 3, ycv, new double[3, 3], out int f); return f; }, 1, "vipopt = 0 , 1 , my");
             Fails(() => { G02.g02ld(3, 2, 1, v3, v2, 1, v3, v2, new double[4, 2], 2, 3, new[] { 1, 1, 0 }, new double[2, 3], new double[2, 2], out int f); return f; }, 3, "isz equal to 1 is not ip");
         }
+        static double[,] Rx() { var x = new double[8, 2]; for (int i = 0; i < 8; i++) { x[i, 0] = 1; x[i, 1] = i + 1; } return x; }
+        static readonly double[] Ry = { 1.9, 4.2, 5.8, 8.1, 10.2, 11.9, 14.1, 30.0 };
+        static double Huber(double t) => Math.Max(-1.5, Math.Min(1.5, t));
+
+        [Fact]
+        public void RobustRegression_EstimatesWeightsAndCovariance()
+        {
+            double[] th = new double[2], rs = new double[8], wgt = new double[8], st = new double[4];
+            double[,] c = new double[2, 2];
+            double sigma = 1;
+            // psi(t) = t, sigma fixed 1: least squares; numpy: b (-3.50714286, 3.17380952), s^2 (X'X)^-1 and its correlation
+            G02.g02ha(0, 0, 0, 1, 8, 2, Rx(), Ry, 0, 0, 0, 0, 0, 0, th, ref sigma, c, rs, wgt, 1e-8, 50, 0, st, out int f);
+            Assert.Equal(0, f);
+            Near(-3.50714286, th[0]); Near(3.17380952, th[1]); Near(11.4432454649, c[0, 0]); Near(0.448754724, c[1, 1]); Near(-0.89113278868, c[1, 0]);
+            // Huber psi, MAD scale: the estimating equations sum psi(r/sigma) x = 0 hold and sigma = median|r|/0.6745
+            G02.g02ha(0, 1, 1, 1, 8, 2, Rx(), Ry, 1.5, 0, 0, 0, 0, 0, th, ref sigma, c, rs, wgt, 1e-10, 200, 0, st, out f);
+            Assert.Equal(0, f);
+            double e0 = 0, e1 = 0;
+            for (int i = 0; i < 8; i++) { e0 += Huber(rs[i] / sigma); e1 += Huber(rs[i] / sigma) * (i + 1); }
+            Near(0, e0, 1e-7); Near(0, e1, 1e-7);
+            double[] ar = new double[8];
+            for (int i = 0; i < 8; i++) ar[i] = Math.Abs(rs[i]);
+            Array.Sort(ar); Near((ar[3] + ar[4]) / 2 / 0.6745, sigma);
+            Assert.InRange(th[1], 1.9, 2.3);
+            // the same fit with the user's psi (sigma fixed) and its covariance from the user's psi and psi'
+            double[] th2 = { 0, 0 }, rs2 = new double[8], ones = { 1, 1, 1, 1, 1, 1, 1, 1 };
+            double s2 = sigma;
+            G02.g02hd(t => t * t / 2, Huber, 1, 0.5, 0, 0, 8, 2, Rx(), Ry, ones, th2, out int k, ref s2, rs2, 1e-10, 1e-10, 200, 0, out int nit, out f);
+            Assert.Equal(0, f); Assert.Equal(2, k); Near(th[0], th2[0], 1e-6); Near(th[1], th2[1], 1e-6);
+            double[,] c2 = new double[2, 2];
+            G02.g02hf(Huber, t => Math.Abs(t) <= 1.5 ? 1 : 0, 0, 1, sigma, 8, 2, Rx(), rs2, ones, c2, new double[8], new double[8], out f);
+            Assert.Equal(0, f); Near(c[0, 0], c2[0, 0], 1e-6); Near(c[1, 1], c2[1, 1], 1e-6);
+            // weights with u = 1: (1/n) sum (Ax)(Ax)' = I, so z_i^2 = n h_ii (numpy leverages: 3.3333, 2.1905, ...)
+            double[] a = { 1, 0, 1 }, z = new double[8];
+            G02.g02hb(t => 1.0, 8, 2, Rx(), a, z, 0.9, 0.9, 1e-10, 200, 0, out nit, out f);
+            Assert.Equal(0, f); Near(3.33333333, z[0] * z[0]); Near(2.19047619, z[6] * z[6]); Near(1.04761905, z[3] * z[3]);
+        }
+
+        [Fact]
+        public void RobustCovariance_UnitWeightsGiveSampleCovariance()
+        {
+            // numpy: mean (3.5, 4.9166667), cov with divisor n [[2.9166667, 3.3083333], [., 4.0180556]]
+            double[,] x = { { 1, 2 }, { 2, 3.5 }, { 3, 3.9 }, { 4, 6.2 }, { 5, 5.8 }, { 6, 8.1 } };
+            for (int kind = 0; kind < 3; kind++)
+            {
+                double[] cov = new double[3], th = new double[2], a = new double[3], wt = new double[6];
+                int nit, f;
+                if (kind == 0) G02.g02hk(6, 2, x, 0, cov, th, 100, 0, 1e-10, out nit, out f);
+                else if (kind == 1) G02.g02hl((double t, out double u, out double ud, out double w, out double wd) => { u = w = 1; ud = wd = 0; }, 0, 6, 2, x, cov, a, wt, th, 0.9, 0.9, 200, 0, 1e-10, out nit, out f);
+                else G02.g02hm((double t, out double u, out double w) => { u = w = 1; }, 0, 6, 2, x, cov, a, wt, th, 0.9, 0.9, 200, 0, 1e-10, out nit, out f);
+                Assert.Equal(0, f);
+                Near(3.5, th[0]); Near(4.91666667, th[1]); Near(2.91666667, cov[0]); Near(3.30833333, cov[1]); Near(4.01805556, cov[2]);
+            }
+            // with contamination eps the gross outlier is down-weighted: the mean of column 2 moves towards the rest
+            double[,] x2 = new double[12, 2];
+            for (int i = 0; i < 12; i++) { x2[i, 0] = i + 1; x2[i, 1] = i + 1 + (i % 3 - 1) * 0.5; }
+            x2[11, 1] = 80;
+            double[] cv = new double[3], t2 = new double[2];
+            G02.g02hk(12, 2, x2, 0.2, cv, t2, 200, 0, 1e-8, out int n2, out int f2);
+            Assert.Equal(0, f2); Assert.InRange(t2[1], 5, 9); // the plain mean is 12.125
+        }
+
+        [Fact]
+        public void Robust_Errors()
+        {
+            double[] v2 = new double[2], v8 = new double[8], v3 = new double[3], v6 = new double[6];
+            double s = 1;
+            double[,] c = new double[2, 2], x6 = { { 1, 2 }, { 2, 3.5 }, { 3, 3.9 }, { 4, 6.2 }, { 5, 5.8 }, { 6, 8.1 } };
+            Fails(() => { G02.g02ha(0, 7, 0, 1, 8, 2, Rx(), Ry, 1, 0, 0, 0, 0, 0, v2, ref s, c, v8, v8, 1e-8, 50, 0, new double[4], out int f); return f; }, 2, "ipsi does not have a valid value: ipsi = 7");
+            Fails(() => { G02.g02hb(t => 1.0, 8, 2, Rx(), new double[] { 1, 0, 1 }, v8, 0, 1, 1e-8, 50, 0, out _, out int f); return f; }, 2, "bl > 0.0");
+            Fails(() => { G02.g02hd(t => -1.0, Huber, 1, 0.5, 0, 1, 8, 2, Rx(), Ry, v8, new double[2], out _, ref s, v8, 1e-8, 1e-8, 50, 0, out _, out int f); return f; }, 4, "Value given by chi function < 0");
+            Fails(() => { G02.g02hk(6, 2, x6, 1, v3, v2, 50, 0, 1e-8, out _, out int f); return f; }, 1, "eps >= 1.0");
+            Fails(() => { G02.g02hm((double t, out double u, out double w) => { u = -1; w = 1; }, 0, 6, 2, x6, v3, v3, v6, v2, 0.9, 0.9, 50, 0, 1e-8, out _, out int f); return f; }, 4, "u value returned by ucv < 0.0");
+        }
     }
 }
