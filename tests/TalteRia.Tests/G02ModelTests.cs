@@ -202,5 +202,34 @@ namespace TalteRia.Tests
             Fails(() => { G02.g02hk(6, 2, x6, 1, v3, v2, 50, 0, 1e-8, out _, out int f); return f; }, 1, "eps >= 1.0");
             Fails(() => { G02.g02hm((double t, out double u, out double w) => { u = -1; w = 1; }, 0, 6, 2, x6, v3, v3, v6, v2, 0.9, 0.9, 50, 0, 1e-8, out _, out int f); return f; }, 4, "u value returned by ucv < 0.0");
         }
+        static double[,] Oneway()
+        {
+            double[,] y = { { 9.8, 10.4, 11.1, 10.2 }, { 12.5, 13.1, 12.2, 13.6 }, { 8.9, 9.6, 8.1, 9.2 } }, d = new double[12, 2];
+            for (int i = 0; i < 12; i++) { d[i, 0] = y[i / 4, i % 4]; d[i, 1] = i / 4 + 1; }
+            return d;
+        }
+
+        [Fact]
+        public void MixedModel_BalancedOneWayMatchesAnova()
+        {
+            // random group intercepts, 3 groups of 4: REML sigma_a^2 = (MSB - MSW)/4, ML ((1 - 1/3) MSB - MSW)/4, both
+            // sigma^2 = MSW (ANOVA by hand/numpy); -2 log likelihoods and BLUPs (numpy, dense V)
+            double[] g = { -1, 0 }, b = new double[4], se = new double[4];
+            G02.g02ja(12, 2, Oneway(), new[] { 1, 3 }, 1, 0, 0, new int[0], 1, 0, new int[0], 0, new int[0], 1, 2, g, out int nff, out int nrf, out int df, out double reml, b, se, 500, 1e-12, out int warn, out int f);
+            Assert.Equal(0, f); Assert.Equal(1, nff); Assert.Equal(3, nrf); Assert.Equal(11, df);
+            Near(3.80361111, g[0], 1e-5); Near(0.36305556, g[1], 1e-5); Near(30.0744148138, reml, 1e-7); Near(10.725, b[0], 1e-7);
+            Near(-0.34184276, b[1], 1e-5); Near(2.07547389, b[2], 1e-5); Near(Math.Sqrt((4 * 3.80361111 + 0.36305556) / 12), se[0], 1e-5); // var of the mean (4 sa + se)/12
+            g = new double[] { -1, 0 };
+            G02.g02jb(12, 2, Oneway(), new[] { 1, 3 }, 1, 0, 0, new int[0], 1, 0, new int[0], 0, new int[0], 1, 2, g, out nff, out nrf, out df, out double ml, b, se, 500, 1e-12, out warn, out f);
+            Assert.Equal(0, f); Near(2.50548611, g[0], 1e-5); Near(0.36305556, g[1], 1e-5); Near(31.9568174715, ml, 1e-7);
+        }
+
+        [Fact]
+        public void MixedModel_Errors()
+        {
+            double[] g = { -1, 0 };
+            Fails(() => { G02.g02ja(12, 2, Oneway(), new[] { 1, 3 }, 1, 0, 0, new int[0], 1, 0, new int[0], 0, new int[0], 1, 2, g, out _, out _, out _, out _, new double[4], new double[4], 2, 1e-12, out _, out int f); return f; }, 4, "failed to converge in maxit iterations:\n maxit = 2");
+            Fails(() => { G02.g02jb(12, 2, Oneway(), new[] { 1, 3 }, 5, 0, 0, new int[0], 1, 0, new int[0], 0, new int[0], 1, 2, g, out _, out _, out _, out _, new double[4], new double[4], 50, 1e-8, out _, out int f); return f; }, 1, "returned with ifail = 1");
+        }
     }
 }
