@@ -230,7 +230,8 @@ done:
     return ret;
 }
 
-/* ---------- g02ha: built-in psi, chi and weights ---------- */
+/* ---------- g02ha: built-in psi (ipsi 0 t, 1 Huber, 2 Hampel, 3 Andrews, 4 Tukey), sigma (isigma 0 fixed, 1 MAD, 2 with
+   chi = min(t^2, dchi^2)), leverage weights (indw < 0 Mallows, > 0 Schweppe); theta starts at least squares ---------- */
 
 void G02HAFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, int *indw, int *ipsi, int *isigma, int *indc,
              int *n, int *m, double *x, int *ldx, double *y, double *cpsi, double *h1, double *h2, double *h3, double *cucv,
