@@ -25,7 +25,7 @@ static int opt_slot(const char *rname, int64_t len)
     return slot;
 }
 
-static void opt_defaults(int slot, int *iw, double *rw)
+void opt_defaults(int slot, int *iw, double *rw)
 {
     iw[IW_INIT] = OPT_MAGIC; iw[IW_PRINT] = 0; iw[IW_ITLIM] = 0; iw[IW_LIST] = 0; iw[IW_HROWS] = 0; iw[IW_PFILE] = 0;
     rw[RW_INF] = 1e20; rw[RW_FTOL] = sqrt(DBL_EPSILON);
@@ -36,7 +36,7 @@ static void opt_defaults(int slot, int *iw, double *rw)
 /* Applies one option ("Print Level = 10", "List", "Infinite Bound Size 1e25", ...); keywords match on
    their first four letters; the value is the last word unless ivalue/rvalue bring it. 0: done,
    1: unknown keyword or bad value; *key gets the first word. */
-static int opt_apply(const char *str, int slot, int *iw, double *rw, const int *ivalue, const double *rvalue, char *key)
+int opt_apply(const char *str, int slot, int *iw, double *rw, const int *ivalue, const double *rvalue, char *key)
 {
     static const struct { const char *k1, *k2; } keys[] = {
         { "defaults", 0 }, { "list", 0 }, { "nolist", 0 }, { "print", "level" }, { "print", "file" },

@@ -1,0 +1,83 @@
+using System;
+using Xunit;
+
+namespace TalteRia.Tests
+{
+    public class E04NlpTests
+    {
+        static void Near(double[] want, double[] got, double tol)
+        {
+            for (int i = 0; i < want.Length; i++) Assert.InRange(got[i], want[i] - tol, want[i] + tol);
+        }
+
+        // min (x0-2)^2 + (x1-1)^2 subject to x0 + x1 <= 2 and x1 - x0^2 >= 0: by hand the solution is (1, 1), f = 1,
+        // grad f = (-2, 0) = l1 (1, 1) + l2 (-2, 1) gives l1 = -2/3 (upper bound), l2 = 2/3 (lower bound); the
+        // Lagrangian's Hessian 2I - l2 diag(-2, 0) = diag(10/3, 2).
+        static void Obj(ref int mode, int n, double[] x, ref double objf, double[] g, int nstate)
+        {
+            objf = Math.Pow(x[0] - 2, 2) + Math.Pow(x[1] - 1, 2);
+            g[0] = 2 * (x[0] - 2); g[1] = 2 * (x[1] - 1);
+        }
+
+        static void Con(ref int mode, int ncnln, int n, int[] needc, double[] x, double[] c, double[,] cjac, int nstate)
+        {
+            c[0] = x[1] - x[0] * x[0];
+            cjac[0, 0] = -2 * x[0]; cjac[0, 1] = 1;
+        }
+
+        static readonly double[,] A = { { 1, 1 } };
+        static readonly double[] Bl = { -10, -10, -1e25, 0 }, Bu = { 10, 10, 2, 1e25 };
+
+        [Fact]
+        public void E04UC_SolvesTheSmallConstrainedProblem()
+        {
+            var o = new E04.e04ucOptions();
+            int[] istate = new int[4];
+            double[] c = new double[1], clamda = new double[4], g = new double[2], x = { 0.5, 1.5 };
+            double[,] cjac = new double[1, 2], r = new double[2, 2];
+            E04.e04uc(2, 1, 1, A, Bl, Bu, Con, Obj, out int iter, istate, c, cjac, clamda, out double f, g, r, x, o, out int ifail);
+            Assert.Equal(0, ifail);
+            Near(new[] { 1.0, 1.0 }, x, 1e-6);
+            Assert.Equal(1.0, f, 6);
+            Assert.Equal(new[] { 0, 0, 2, 1 }, istate);
+            Near(new[] { 0, 0, -2.0 / 3, 2.0 / 3 }, clamda, 1e-5);
+            Near(new[] { -2.0, 1.0 }, new[] { cjac[0, 0], cjac[0, 1] }, 1e-6);
+            Near(new[] { Math.Sqrt(10.0 / 3), 0, 0, Math.Sqrt(2) }, new[] { r[0, 0], r[0, 1], r[1, 0], r[1, 1] }, 1e-3);
+        }
+
+        static void Fails(int code, string text, Func<int> call)
+        {
+            int ifail = 0;
+            string output = ExampleRun.Capture(() => ifail = call());
+            Assert.Equal(code, ifail);
+            Assert.Contains(text, output);
+        }
+
+        [Fact]
+        public void E04WD_SolvesItAndKeepsToTheMajorIterationLimitSet()
+        {
+            var o = new E04.e04wdOptions();
+            int[] istate = new int[4];
+            double[] c = new double[1], clamda = new double[4], g = new double[2], x = { 0.5, 1.5 };
+            double[,] cjac = new double[1, 2], h = new double[2, 2];
+            E04.e04wd(2, 1, 1, A, Bl, Bu, Con, Obj, out int iter, istate, c, cjac, clamda, out double f, g, h, x, o, out int ifail);
+            Assert.Equal(0, ifail);
+            Near(new[] { 1.0, 1.0 }, x, 1e-6);
+            Near(new[] { 0, 0, -2.0 / 3, 2.0 / 3 }, clamda, 1e-5);
+            Near(new[] { 10.0 / 3, 0, 0, 2 }, new[] { h[0, 0], h[0, 1], h[1, 0], h[1, 1] }, 1e-3);
+            o.Set("Major Iterations Limit", 2);
+            x = new[] { 0.5, 1.5 };
+            Fails(6, "Major iteration limit reached.", () => { E04.e04wd(2, 1, 1, A, Bl, Bu, Con, Obj, out iter, istate, c, cjac, clamda, out f, g, h, x, o, out int fl); return fl; });
+            Assert.Equal(2, iter);
+            Assert.Contains("option is invalid", ExampleRun.Capture(() => o.Set("Major Nonsense", 3)));
+        }
+
+        [Fact]
+        public void E04UC_ReportsInconsistentBounds()
+        {
+            int[] istate = new int[4];
+            double[] x = { 0, 0 };
+            Fails(9, "the bounds on nonlinear constraint 1 are\ninconsistent", () => { E04.e04uc(2, 1, 1, A, Bl, new double[] { 10, 10, 2, -1 }, Con, Obj, out int it, istate, new double[1], new double[1, 2], new double[4], out double f, new double[2], new double[2, 2], x, new E04.e04ucOptions(), out int fl); return fl; });
+        }
+    }
+}
