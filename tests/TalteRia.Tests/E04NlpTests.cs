@@ -72,6 +72,30 @@ namespace TalteRia.Tests
             Assert.Contains("option is invalid", ExampleRun.Capture(() => o.Set("Major Nonsense", 3)));
         }
 
+        // Fit x0 + x1 t to y = (1, 2, 4) at t = (0, 1, 2) with x0 + x1 <= 1.5: by hand x = (0, 1.5), residuals
+        // (1, 0.5, 1), objective 1/2 sum r^2 = 1.125, and -J'r = (-2.5, -2.5) = lambda (1, 1), lambda = -2.5.
+        [Fact]
+        public void E04US_FitsUnderALinearConstraint()
+        {
+            var o = new E04.e04usOptions();
+            int[] istate = new int[3];
+            double[] c = new double[1], f = new double[3], clamda = new double[3], x = { 0, 0 };
+            double[,] fjac = new double[3, 2], r = new double[2, 2];
+            E04.e04us(3, 2, 1, 0, A, new double[] { -10, -10, -1e25 }, new double[] { 10, 10, 1.5 }, new double[] { 1, 2, 4 },
+                (ref int mode, int nc, int n, int[] needc, double[] xx, double[] cc, double[,] cj, int ns) => { },
+                (ref int mode, int m, int n, int needfi, double[] xx, double[] fv, double[,] fj, int ns) =>
+                { for (int i = 0; i < 3; i++) { fv[i] = xx[0] + xx[1] * i; fj[i, 0] = 1; fj[i, 1] = i; } },
+                out int iter, istate, c, new double[1, 2], f, fjac, clamda, out double objf, r, x, o, out int ifail);
+            Assert.Equal(0, ifail);
+            Near(new[] { 0.0, 1.5 }, x, 1e-6);
+            Assert.Equal(1.125, objf, 6);
+            Near(new[] { 0.0, 1.5, 3.0 }, f, 1e-6);
+            Assert.Equal(1.5, c[0], 6);
+            Assert.Equal(new[] { 0, 0, 2 }, istate);
+            Assert.Equal(-2.5, clamda[2], 5);
+            Assert.Equal(2.0, fjac[2, 1]);
+        }
+
         [Fact]
         public void E04UC_ReportsInconsistentBounds()
         {
