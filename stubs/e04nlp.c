@@ -15,6 +15,7 @@ enum { RW_INF, RW_FTOL, RW_OPT, RW_NFTOL };
 #define OPT_MAGIC 4047001
 int opt_apply(const char *str, int slot, int *iw, double *rw, const int *ivalue, const double *rvalue, char *key);
 void opt_defaults(int slot, int *iw, double *rw);
+void opt_err(char *errbuf, int64_t len, int *ifail, int ival, int code, const char *fmt, ...);
 void E04NPFT(print_rec_t pr, print_rech_t prh, char *cw, int *lencw, int *iw, int *leniw, double *rw, int *lenrw,
              char *errbuf, int *ifail, int64_t cw_len, int64_t errbuf_len);
 void E04NSFT(print_rec_t pr, print_rech_t prh, char *dn, char *cw, int *iw, double *rw, char *errbuf, int *ifail,
@@ -77,8 +78,8 @@ void E04URFT(print_rec_t pr, print_rech_t prh, char *str, int *dlist, int *lwsav
 void E04WCFT(print_rec_t pr, print_rech_t prh, int *iw, int *leniw, double *rw, int *lenrw, char *errbuf, int *ifail,
              int64_t errbuf_len)
 {
-    if (*leniw < 600) { stub_err(errbuf, errbuf_len, ifail, 1, 1001, "%d", *leniw); return; }
-    if (*lenrw < 600) { stub_err(errbuf, errbuf_len, ifail, 1, 1002, "%d", *lenrw); return; }
+    if (*leniw < 600) { opt_err(errbuf, errbuf_len, ifail, 1, 1001, "%d", *leniw); return; }
+    if (*lenrw < 600) { opt_err(errbuf, errbuf_len, ifail, 1, 1002, "%d", *lenrw); return; }
     memset(iw, 0, sizeof(int) * *leniw);
     memset(rw, 0, sizeof(double) * *lenrw);
     opt_defaults(-1, iw, rw);
@@ -112,7 +113,11 @@ void E04WHFT(print_rec_t pr, print_rech_t prh, char *dn, double *rvalue, int *iw
 /* e04vh's option class (no solver to call): the same storage and codes as e04nq's. */
 void E04VGFT(print_rec_t pr, print_rech_t prh, char *cw, int *lencw, int *iw, int *leniw, double *rw, int *lenrw,
              char *errbuf, int *ifail, int64_t cw_len, int64_t errbuf_len)
-{ E04NPFT(pr, prh, cw, lencw, iw, leniw, rw, lenrw, errbuf, ifail, cw_len, errbuf_len); }
+{
+    int bad = *lencw < 600 ? 1 : *leniw < 600 ? 2 : *lenrw < 600 ? 3 : 0;
+    if (bad) { opt_err(errbuf, errbuf_len, ifail, 1, 1000 + bad, "%d", bad == 1 ? *lencw : bad == 2 ? *leniw : *lenrw); return; }
+    E04NPFT(pr, prh, cw, lencw, iw, leniw, rw, lenrw, errbuf, ifail, cw_len, errbuf_len);
+}
 
 void E04VLFT(print_rec_t pr, print_rech_t prh, char *dn, char *cw, int *iw, double *rw, char *errbuf, int *ifail,
              int64_t dn_len, int64_t cw_len, int64_t errbuf_len)

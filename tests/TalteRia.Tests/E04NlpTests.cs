@@ -96,6 +96,39 @@ namespace TalteRia.Tests
             Assert.Equal(2.0, fjac[2, 1]);
         }
 
+        // The six-hump camel function on [-3, 3] x [-2, 2]: global minimum -1.0316284535 at (0.0898, -0.7126) and
+        // (-0.0898, 0.7126) (scipy.optimize.minimize from those points gives the same to 10 digits).
+        static void Camel(int n, double[] x, out double f, int nstate, out int inform)
+        {
+            double a = x[0] * x[0], b = x[1] * x[1];
+            f = (4 - 2.1 * a + a * a / 3) * a + x[0] * x[1] + (-4 + 4 * b) * b;
+            inform = 0;
+        }
+
+        static int E05jb(E05.e05jbOptions o, int ibound, double[] x, out double obj)
+        {
+            E05.e05jb(2, Camel, ibound, 0, new double[] { -3, -2 }, new double[] { 3, 2 }, new double[2, 3], new int[2], new int[2],
+                (int n, int nc, double[] xb, int[] ic, double[,] l, int[] np, int[] ip, int nb, double[,] xb2, double[] bl, double[] bu, int ns, out int inf) => inf = 0,
+                x, out obj, o, out int ifail);
+            return ifail;
+        }
+
+        [Fact]
+        public void E05JB_FindsTheGlobalMinimumAndKeepsToTheLimitsSet()
+        {
+            var o = new E05.e05jbOptions();
+            double[] x = new double[2];
+            Assert.Equal(0, E05jb(o, 0, x, out double obj));
+            Assert.Equal(-1.0316284535, obj, 7);
+            Assert.InRange(Math.Abs(x[0]), 0.0898 - 1e-3, 0.0898 + 1e-3);
+            Assert.InRange(x[1] * Math.Sign(-x[0]), 0.7126 - 1e-3, 0.7126 + 1e-3);
+            o.Set("Function Evaluations Limit", 15);
+            o.Set("Local Searches", "Off");
+            Fails(5, "The function evaluations limit was exceeded.", () => E05jb(o, 0, x, out obj));
+            Fails(2, "On entry, ibound = 7.", () => E05jb(o, 7, x, out obj));
+            Assert.Contains("non-positive value of (nf): nf = -3", ExampleRun.Capture(() => o.Set("Function Evaluations Limit = -3")));
+        }
+
         [Fact]
         public void E04UC_ReportsInconsistentBounds()
         {
