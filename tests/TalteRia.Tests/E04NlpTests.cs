@@ -129,6 +129,28 @@ namespace TalteRia.Tests
             Assert.Contains("non-positive value of (nf): nf = -3", ExampleRun.Capture(() => o.Set("Function Evaluations Limit = -3")));
         }
 
+        // max 5 x0 + 8 x1 subject to x0 + x1 <= 6, 5 x0 + 9 x1 <= 45, x >= 0 integer: the LP optimum is (2.25, 3.75)
+        // with 41.25, the integer one (0, 5) with 40 (by enumerating x1 = 0..5 by hand).
+        static int H02bb(int m, double[] x, out double obj, int maxdpt = 10)
+        {
+            int itmax = 0; double toliv = 0, tolfes = 0, big = 1e20;
+            H.h02bb(ref itmax, 0, 2, m, new double[,] { { 1, 1 }, { 5, 9 } }, new double[] { 0, 0, -1e25, -1e25 }, new double[] { 1e25, 1e25, 6, 45 },
+                new[] { 1, 1 }, new double[] { -5, -8 }, 0, 0, maxdpt, ref toliv, ref tolfes, ref big, x, out obj, new int[10], new double[10],
+                new H.h02bbOptions(), out int ifail);
+            return ifail;
+        }
+
+        [Fact]
+        public void H02BB_FindsTheIntegerOptimumAndReportsBadArguments()
+        {
+            double[] x = new double[2];
+            Assert.Equal(0, H02bb(2, x, out double obj));
+            Assert.Equal(-40.0, obj, 9);
+            Near(new[] { 0.0, 5.0 }, x, 1e-9);
+            Fails(6, "On entry, m = -1.", () => H02bb(-1, x, out obj));
+            Fails(6, "Constraint: maxdpt >= 2.", () => H02bb(2, x, out obj, 1));
+        }
+
         [Fact]
         public void E04UC_ReportsInconsistentBounds()
         {
