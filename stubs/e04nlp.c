@@ -544,3 +544,31 @@ void E04WDFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, int *nclin, 
     else if (st) stub_err(errbuf, errbuf_len, ifail, fail[st], code[st], NULL);
     else *ifail = 0;
 }
+
+/* One SQP run for the multi-start solvers of e05.c: the objective through objh (m == 0) or the least-squares
+   helper (m > 0, data y, subfunctions and Jacobian back in fv, fj); A nclin by n row-major; options in iw/rw.
+   Outputs at the final point: f, g, c (ncnln), cjac (ncnln by n) and R (n by n, upper) column-major, clamda,
+   istate, iter. Returns nlp_solve's status, with the user's mode in *mode when it stopped the run. */
+int nlp_run1(int n, int nclin, int ncnln, const double *A, const double *bl, const double *bu, void *con, void *conh,
+             void *obj, void *objh, int m, const double *y, int *iuser, double *ruser, const int *iw, const double *rw,
+             double *x, double *f, double *g, double *c, double *cjac, double *R, double *clamda, int *istate, int *iter,
+             double *fv, double *fj, int *mode)
+{
+    int nt = n + nclin + ncnln;
+    nlp_t p = { .n = n, .nclin = nclin, .ncnln = ncnln, .nt = nt, .A = A, .fobj = m ? obj_lsq : obj_user, .fcon = con_user,
+                .obj = obj, .objh = m ? NULL : (objfh_t)objh, .lsqh = m ? (lsqfh_t)objh : NULL, .con = con, .conh = (confh_t)conh,
+                .iuser = iuser, .ruser = ruser, .m = m, .y = y, .fv = fv, .fj = fj, .itlim = nlp_itlim(iw, n, nclin, ncnln) };
+    double *rr = malloc(sizeof(double) * nt), *H = malloc(sizeof(double) * n * n);
+    nlp_bounds(&p, bl, bu, rw[RW_INF]);
+    int st = nlp_solve(&p, x, f, g, rr, istate, clamda, H, opt_or(rw[RW_FTOL], sqrt(DBL_EPSILON)),
+                       opt_or(rw[RW_NFTOL], pow(DBL_EPSILON, 0.33)), opt_or(rw[RW_OPT], pow(DBL_EPSILON, 0.8)));
+    *iter = p.iter;
+    *mode = p.mode;
+    if (st != 1) {
+        memcpy(c, rr + n + nclin, sizeof(double) * ncnln);
+        memcpy(cjac, p.Jc, sizeof(double) * ncnln * n);
+        nlp_chol(n, H, R);
+    }
+    free(rr); free(H); nlp_free(&p);
+    return st;
+}

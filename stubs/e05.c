@@ -9,6 +9,7 @@
 #include <string.h>
 #include <strings.h>
 #include <nlopt.h>
+#include <gsl/gsl_qrng.h>
 
 /* The option routines' error record: "ERR <ifail> <code> <number of values> <values...>" (the option classes
    read the code from token 3). */
@@ -312,4 +313,216 @@ void E05JBFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, void *objfun
     else if (c.stop > 0) stub_err(errbuf, errbuf_len, ifail, 6, c.stop, NULL);
     else *ifail = 0;
 #undef L
+}
+
+/* ---- e05uc/e05us: the SQP core of e04nlp.c from npts starting points (the user's start routine), keeping the
+   nb best distinct local minima; options in iopts/opts (the E04 option words, through nlp_apply). ---- */
+enum { IW_INIT, IW_PRINT, IW_ITLIM };
+enum { RW_INF, RW_FTOL, RW_OPT, RW_NFTOL };
+#define OPT_MAGIC 4047001
+void opt_defaults(int slot, int *iw, double *rw);
+int nlp_apply(const char *str, int *iw, double *rw, const int *ivalue, const double *rvalue, char *key);
+int nlp_run1(int n, int nclin, int ncnln, const double *A, const double *bl, const double *bu, void *con, void *conh,
+             void *obj, void *objh, int m, const double *y, int *iuser, double *ruser, const int *iw, const double *rw,
+             double *x, double *f, double *g, double *c, double *cjac, double *R, double *clamda, int *istate, int *iter,
+             double *fv, double *fj, int *mode);
+typedef void (*starth_t)(void *start, int *npts, double *quas, int *n, int *repeat, double *bl, double *bu, int *iuser,
+                         double *ruser, int *mode);
+
+/* Where the outputs go: column k of each (leading dimensions as passed); objgrd/r for e05uc, f/fjac for e05us. */
+typedef struct {
+    double *x, *objf, *objgrd, *c, *cjac, *r, *clamda, *f, *fjac; int *iter, *istate, *info;
+    int ldx, ldobjd, ldc, ldcjac, sdcjac, ldr, sdr, ldclda, listat, ldfjac, sdfjac;
+} ms_out;
+
+static void ms_run(print_rec_t pr, print_rech_t prh, int m, int n, int nclin, int ncnln, double *a, int lda, double *bl,
+                   double *bu, double *y, void *confun, void *confunh, void *objfun, void *objfunh, int npts, void *start,
+                   starth_t starth, int *repeat, int nb, ms_out *o, int *iopts, double *opts, int *iuser, double *ruser,
+                   char *errbuf, int64_t errbuf_len, int *ifail)
+{
+    int nt = n + nclin + ncnln, N = n;
+    if (iopts[IW_INIT] != OPT_MAGIC) { stub_err(errbuf, errbuf_len, ifail, 10, 1, NULL); return; }
+    if (n <= 0) { stub_err(errbuf, errbuf_len, ifail, 1, 99990, "%d", n); return; }
+    if (nclin < 0) { stub_err(errbuf, errbuf_len, ifail, 1, 99989, "%d", nclin); return; }
+    if (ncnln < 0) { stub_err(errbuf, errbuf_len, ifail, 1, 99988, "%d", ncnln); return; }
+    if (lda < nclin) { stub_err(errbuf, errbuf_len, ifail, 1, 99987, "%d %d", lda, nclin); return; }
+    if (o->ldcjac < ncnln) { stub_err(errbuf, errbuf_len, ifail, 1, 99986, "%d %d", o->ldcjac, ncnln); return; }
+    if (ncnln > 0 && o->sdcjac < n) { stub_err(errbuf, errbuf_len, ifail, 1, 99996, "%d %d", o->sdcjac, n); return; }
+    for (int i = 0; i < nt; i++) if (bl[i] > bu[i]) { stub_err(errbuf, errbuf_len, ifail, 1, 99985, "%d", i + 1); return; }
+    if (nb < 1 || nb > npts) { stub_err(errbuf, errbuf_len, ifail, 1, 99982, "%d %d", nb, npts); return; }
+    if (o->ldx < n) { stub_err(errbuf, errbuf_len, ifail, 1, 99997, "%d %d", o->ldx, n); return; }
+    if (o->ldc < ncnln) { stub_err(errbuf, errbuf_len, ifail, 1, 99998, "%d %d", o->ldc, ncnln); return; }
+    if (o->ldclda < nt) { stub_err(errbuf, errbuf_len, ifail, 1, 99993, "%d %d %d %d", o->ldclda, n, nclin, ncnln); return; }
+    if (o->listat < nt) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d %d %d %d", o->listat, n, nclin, ncnln); return; }
+    if (!m && o->ldobjd < n) { stub_err(errbuf, errbuf_len, ifail, 1, 99994, "%d %d", o->ldobjd, n); return; }
+    if (!m && o->ldr < n) { stub_err(errbuf, errbuf_len, ifail, 1, 99992, "%d %d", o->ldr, n); return; }
+    if (!m && o->sdr < n) { stub_err(errbuf, errbuf_len, ifail, 1, 99991, "%d %d", o->sdr, n); return; }
+    if (m && o->ldfjac < m) { stub_err(errbuf, errbuf_len, ifail, 1, 99984, "%d %d", o->ldfjac, m); return; }
+    if (m && o->sdfjac < n) { stub_err(errbuf, errbuf_len, ifail, 1, 99981, "%d %d", o->sdfjac, n); return; }
+    double *quas = calloc((size_t)n * npts, sizeof(double));
+    int mode = 0;
+    starth(start, &npts, quas, &N, repeat, bl, bu, iuser, ruser, &mode);
+    if (mode < 0) { free(quas); stub_err(errbuf, errbuf_len, ifail, 9, 1, "%d", mode); return; }
+    double *A = malloc(sizeof(double) * (nclin * n + 1));
+    for (int i = 0; i < nclin; i++) for (int j = 0; j < n; j++) A[(size_t)i * n + j] = a[(size_t)j * lda + i];
+    /* one record per run: x, f, g, c, cjac, R, clamda, F, Fjac; istate; iter, status */
+    int rs = n + 1 + n + ncnln + ncnln * n + n * n + nt + m + m * n, found = 0, fails[8] = { 0 }, umode = 0;
+    double *rec = malloc(sizeof(double) * rs * (nb + 1));
+    int *ist = malloc(sizeof(int) * nt * (nb + 1)), *its = malloc(sizeof(int) * (nb + 1));
+    for (int k = 0; k < npts; k++) {
+        double *t = rec + (size_t)nb * rs, *x = t, *f = x + n, *g = f + 1, *c = g + n, *cj = c + ncnln, *R = cj + ncnln * n,
+               *cl = R + n * n, *fv = cl + nt, *fj = fv + m;
+        int *is = ist + (size_t)nb * nt, md = 0;
+        memcpy(x, quas + (size_t)k * n, sizeof(double) * n);
+        int st = nlp_run1(n, nclin, ncnln, A, bl, bu, confun, confunh, objfun, objfunh, m, y, iuser, ruser, iopts, opts,
+                          x, f, g, c, cj, R, cl, is, &its[nb], fv, fj, &md);
+        if (st) { fails[st]++; if (st == 1) { umode = md; break; } continue; }
+        /* the same minimum as one kept already: keep the lower */
+        int same = -1, pos;
+        for (int q = 0; q < found && same < 0; q++) {
+            double d = 0.0, s = 1.0;
+            for (int j = 0; j < n; j++) { d = fmax(d, fabs(rec[(size_t)q * rs + j] - x[j])); s = fmax(s, fabs(x[j])); }
+            if (d <= 1e-4 * s) same = q;
+        }
+        if (same >= 0 && rec[(size_t)same * rs + n] <= *f) continue;
+        if (same >= 0) { memmove(rec + (size_t)same * rs, rec + (size_t)(same + 1) * rs, sizeof(double) * rs * (found - same - 1));
+                         memmove(ist + (size_t)same * nt, ist + (size_t)(same + 1) * nt, sizeof(int) * nt * (found - same - 1));
+                         memmove(its + same, its + same + 1, sizeof(int) * (found - same - 1)); found--; }
+        for (pos = found; pos > 0 && rec[(size_t)(pos - 1) * rs + n] > *f; pos--) ;
+        if (pos >= nb) continue;
+        int last = found < nb ? found : nb - 1;
+        memmove(rec + (size_t)(pos + 1) * rs, rec + (size_t)pos * rs, sizeof(double) * rs * (last - pos));
+        memmove(ist + (size_t)(pos + 1) * nt, ist + (size_t)pos * nt, sizeof(int) * nt * (last - pos));
+        memmove(its + pos + 1, its + pos, sizeof(int) * (last - pos));
+        memcpy(rec + (size_t)pos * rs, rec + (size_t)nb * rs, sizeof(double) * rs);
+        memcpy(ist + (size_t)pos * nt, ist + (size_t)nb * nt, sizeof(int) * nt);
+        its[pos] = its[nb];
+        if (found < nb) found++;
+    }
+    for (int k = 0; k < found; k++) {
+        double *x = rec + (size_t)k * rs, *f = x + n, *g = f + 1, *c = g + n, *cj = c + ncnln, *R = cj + ncnln * n,
+               *cl = R + n * n, *fv = cl + nt, *fj = fv + m;
+        memcpy(o->x + (size_t)k * o->ldx, x, sizeof(double) * n);
+        o->objf[k] = *f;
+        o->iter[k] = its[k];
+        o->info[k] = 0;
+        memcpy(o->c + (size_t)k * o->ldc, c, sizeof(double) * ncnln);
+        for (int i = 0; i < ncnln; i++) for (int j = 0; j < n; j++) o->cjac[i + (size_t)j * o->ldcjac + (size_t)k * o->ldcjac * o->sdcjac] = cj[i + (size_t)j * ncnln];
+        memcpy(o->clamda + (size_t)k * o->ldclda, cl, sizeof(double) * nt);
+        memcpy(o->istate + (size_t)k * o->listat, ist + (size_t)k * nt, sizeof(int) * nt);
+        if (!m) {
+            memcpy(o->objgrd + (size_t)k * o->ldobjd, g, sizeof(double) * n);
+            for (int i = 0; i < n; i++) for (int j = 0; j < n; j++) o->r[i + (size_t)j * o->ldr + (size_t)k * o->ldr * o->sdr] = R[i + (size_t)j * n];
+        } else {
+            memcpy(o->f + (size_t)k * m, fv, sizeof(double) * m);
+            for (int i = 0; i < m; i++) for (int j = 0; j < n; j++) o->fjac[i + (size_t)j * o->ldfjac + (size_t)k * o->ldfjac * o->sdfjac] = fj[i + (size_t)j * m];
+        }
+    }
+    if (iopts[IW_PRINT] > 0) {
+        char line[120];
+        snprintf(line, sizeof line, " %d starting points, %d distinct minima kept; best objective %.10g", npts, found, found ? o->objf[0] : 0.0);
+        stub_print(pr, prh, line);
+    }
+    free(quas); free(A); free(rec); free(ist); free(its);
+    if (umode < 0 && !found) *ifail = umode;
+    else if (!found) stub_err(errbuf, errbuf_len, ifail, fails[4] >= fails[2] && fails[4] >= fails[3] ? 4 : fails[2] >= fails[3] ? 2 : 3, 1, NULL);
+    else if (found < nb) stub_err(errbuf, errbuf_len, ifail, 8, 1, "%d", found);
+    else *ifail = 0;
+}
+
+void E05UCFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, int *nclin, int *ncnln, double *a, int *lda, double *bl,
+             double *bu, void *confun, void *confunh, void *objfun, void *objfunh, int *npts, double *x, int *ldx,
+             void *start, starth_t starth, int *repeat, int *nb, double *objf, double *objgrd, int *ldobjd, int *iter,
+             double *c, int *ldc, double *cjac, int *ldcjac, int *sdcjac, double *r, int *ldr, int *sdr, double *clamda,
+             int *ldclda, int *istate, int *listat, int *iopts, double *opts, int *iuser, double *ruser, int *info,
+             char *rname, char *errbuf, int *ifail, int64_t rname_len, int64_t errbuf_len)
+{
+    ms_out o = { x, objf, objgrd, c, cjac, r, clamda, NULL, NULL, iter, istate, info, *ldx, *ldobjd, *ldc, *ldcjac, *sdcjac,
+                 *ldr, *sdr, *ldclda, *listat, 0, 0 };
+    ms_run(pr, prh, 0, *n, *nclin, *ncnln, a, *lda, bl, bu, NULL, confun, confunh, objfun, objfunh, *npts, start, starth,
+           repeat, *nb, &o, iopts, opts, iuser, ruser, errbuf, errbuf_len, ifail);
+}
+
+void E05USFT(int *sorder, print_rec_t pr, print_rech_t prh, int *m, int *n, int *nclin, int *ncnln, double *a, int *lda,
+             double *bl, double *bu, double *y, void *confun, void *confunh, void *objfun, void *objfunh, int *npts,
+             double *x, int *ldx, void *start, starth_t starth, int *repeat, int *nb, double *objf, double *f,
+             double *fjac, int *ldfjac, int *sdfjac, int *iter, double *c, int *ldc, double *cjac, int *ldcjac,
+             int *sdcjac, double *clamda, int *ldclda, int *istate, int *listat, int *iopts, double *opts, int *iuser,
+             double *ruser, int *info, char *rname, char *errbuf, int *ifail, int64_t rname_len, int64_t errbuf_len)
+{
+    if (*m <= 0) { stub_err(errbuf, errbuf_len, ifail, 1, 99994, "%d", *m); return; }
+    ms_out o = { x, objf, NULL, c, cjac, NULL, clamda, f, fjac, iter, istate, info, *ldx, 0, *ldc, *ldcjac, *sdcjac,
+                 0, 0, *ldclda, *listat, *ldfjac, *sdfjac };
+    ms_run(pr, prh, *m, *n, *nclin, *ncnln, a, *lda, bl, bu, y, confun, confunh, objfun, objfunh, *npts, start, starth,
+           repeat, *nb, &o, iopts, opts, iuser, ruser, errbuf, errbuf_len, ifail);
+}
+
+/* The options of e05uc/e05us: "Initialize = e05uc" (or e05us) fills iopts/opts with the defaults, any other line
+   is an E04 option word (Major Iteration Limit, Optimality Tolerance, Feasibility Tolerances, Infinite Bound Size,
+   Print Level, Defaults). Errors: ifail 31/51 arrays too small, 21 not initialised, 11 not recognised. */
+void E05ZKFT(print_rec_t pr, print_rech_t prh, char *optstr, int *iopts, int *liopts, double *opts, int *lopts, char *rname,
+             char *errbuf, int *ifail, int64_t optstr_len, int64_t rname_len, int64_t errbuf_len)
+{
+    char *s = stub_str(optstr, optstr_len), key[32], w[32] = "";
+    sscanf(s, "%31s", w);
+    if (!strncasecmp(w, "init", 4)) {
+        if (*liopts < 740) opt_err(errbuf, errbuf_len, ifail, 31, 31, "%d %d", *liopts, 740);
+        else if (*lopts < 485) opt_err(errbuf, errbuf_len, ifail, 51, 51, "%d %d", *lopts, 485);
+        else {
+            memset(iopts, 0, sizeof(int) * *liopts);
+            memset(opts, 0, sizeof(double) * *lopts);
+            opt_defaults(-1, iopts, opts);
+            *ifail = 0;
+        }
+    } else if (iopts[IW_INIT] != OPT_MAGIC) opt_err(errbuf, errbuf_len, ifail, 21, 21, NULL);
+    else if (nlp_apply(s, iopts, opts, NULL, NULL, key)) opt_err(errbuf, errbuf_len, ifail, 11, 11, "%s", w[0] ? w : "blank");
+    else *ifail = 0;
+    free(s);
+}
+
+/* Reads one option: optype 1 integer (ivalue), 2 real (rvalue); cvalue gets the value as text. */
+void E05ZLFT(char *optstr, int *ivalue, double *rvalue, char *cvalue, int *optype, int *iopts, int *liopts, double *opts,
+             int *lopts, char *errbuf, int *ifail, int64_t optstr_len, int64_t cvalue_len, int64_t errbuf_len)
+{
+    static const struct { const char *k1, *k2; int real, slot; } keys[] = {
+        { "majo", "iter", 0, IW_ITLIM }, { "iter", 0, 0, IW_ITLIM }, { "prin", "leve", 0, IW_PRINT }, { "opti", 0, 1, RW_OPT },
+        { "nonl", "feas", 1, RW_NFTOL }, { "line", "feas", 1, RW_FTOL }, { "feas", 0, 1, RW_FTOL }, { "infi", "boun", 1, RW_INF } };
+    char *s = stub_str(optstr, optstr_len), w1[32] = "", w2[32] = "", txt[64];
+    sscanf(s, "%31s %31s", w1, w2);
+    free(s);
+    if (iopts[IW_INIT] != OPT_MAGIC) { opt_err(errbuf, errbuf_len, ifail, 21, 21, NULL); return; }
+    for (int k = 0; k < (int)(sizeof keys / sizeof keys[0]); k++)
+        if (!strncasecmp(w1, keys[k].k1, 4) && (!keys[k].k2 || !strncasecmp(w2, keys[k].k2, 4))) {
+            *optype = keys[k].real ? 2 : 1;
+            if (keys[k].real) { *rvalue = opts[keys[k].slot]; snprintf(txt, sizeof txt, "%g", *rvalue); }
+            else { *ivalue = iopts[keys[k].slot]; snprintf(txt, sizeof txt, "%d", *ivalue); }
+            stub_fill(cvalue, cvalue_len, txt);
+            *ifail = 0;
+            return;
+        }
+    opt_err(errbuf, errbuf_len, ifail, 11, 11, "%s", w1[0] ? w1 : "blank");
+}
+
+/* The default start routine: npts points of a Sobol' sequence (Halton beyond 40 variables) in the box; with repeat
+   the same points on every call, otherwise the sequence goes on from where the last call left it. A side at
+   1e20 or beyond is taken 1e3 from the other (or from 0). */
+void E05UCZT(int *npts, double *quas, int *n, int *repeat, double *bl, double *bu, int *iuser, double *ruser, int *mode)
+{
+    static unsigned long used = 0;
+    int N = *n;
+    gsl_qrng *q = gsl_qrng_alloc(N <= 40 ? gsl_qrng_sobol : gsl_qrng_halton, N);
+    double *v = malloc(sizeof(double) * N);
+    if (*repeat) used = 0;
+    for (unsigned long k = 0; k < used; k++) gsl_qrng_get(q, v);
+    for (int k = 0; k < *npts; k++) {
+        gsl_qrng_get(q, v);
+        for (int i = 0; i < N; i++) {
+            double lo = bl[i], up = bu[i];
+            if (lo <= -1e20) lo = (up < 1e20 ? up : 0.0) - 1e3;
+            if (up >= 1e20) up = lo + (bl[i] <= -1e20 ? 2e3 : 1e3);
+            quas[(size_t)k * N + i] = lo + v[i] * (up - lo);
+        }
+    }
+    used = *repeat ? 0 : used + *npts;
+    gsl_qrng_free(q); free(v);
 }

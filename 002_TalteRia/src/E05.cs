@@ -2972,7 +2972,7 @@ namespace TalteRia
             /// </summary>
             /// <param name="optstr">A character string.</param>
             /// <param name="rvalue">The current real value.</param>
-            public void Get(string optstr, double rvalue)
+            public void Get(string optstr, out double rvalue)
             {
                 int ivalue = 0;
                 rvalue = (double)0.0;
@@ -4682,7 +4682,7 @@ namespace TalteRia
             /// </summary>
             /// <param name="optstr">A character string.</param>
             /// <param name="rvalue">The current real value.</param>
-            public void Get(string optstr, double rvalue)
+            public void Get(string optstr, out double rvalue)
             {
                 int ivalue = 0;
                 rvalue = (double)0.0;

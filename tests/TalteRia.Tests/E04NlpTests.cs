@@ -151,6 +151,37 @@ namespace TalteRia.Tests
             Fails(6, "Constraint: maxdpt >= 2.", () => H02bb(2, x, out obj, 1));
         }
 
+        // (x0^2 - 1)^2 + (x1 - x0)^2 on [-2, 2]^2 has its two minima, both 0, at (1, 1) and (-1, -1); its Hessian
+        // there is [[10, -2], [-2, 2]], so R'R = H gives R = [[sqrt 10, -2/sqrt 10], [0, sqrt(2 - 0.4)]].
+        [Fact]
+        public void E05UC_FindsBothMinimaFromSobolStartsAndKeepsOptionsSet()
+        {
+            var o = new E05.e05ucOptions();
+            o.Set("Optimality Tolerance = 1e-12");
+            o.Get("Optimality Tolerance", out double tol);
+            Assert.Equal(1e-12, tol);
+            double[,] x = new double[2, 2], g = new double[2, 2], cl = new double[2, 2];
+            double[,,] r = new double[2, 2, 2];
+            double[] f = new double[2];
+            int[] iter = new int[2], info = new int[2];
+            int ifail = 0;
+            Func<double, int> run = b => { E05.e05uc(2, 0, 0, new double[0, 0], new double[] { -2, -2 }, new double[] { b, 2 },
+                (ref int mode, int nc, int n, int[] needc, double[] xx, double[] c, double[,] cj, int ns) => { },
+                (ref int mode, int n, double[] xx, ref double objf, double[] gr, int ns) =>
+                {
+                    double u = xx[0] * xx[0] - 1, v = xx[1] - xx[0];
+                    objf = u * u + v * v; gr[0] = 4 * xx[0] * u - 2 * v; gr[1] = 2 * v;
+                }, 8, x, E05.e05ucz, true, 2, f, g, iter, new double[0, 2], new double[0, 2, 2], 2, r, 2, cl, new int[2, 2], o, info, out ifail);
+                return ifail; };
+            Assert.Equal(0, run(2));
+            Near(new[] { 0.0, 0.0 }, f, 1e-10);
+            Near(new[] { 1.0, 1.0 }, new[] { Math.Abs(x[0, 0]), Math.Abs(x[0, 1]) }, 1e-5);
+            Assert.Equal(0.0, x[0, 0] + x[0, 1], 5);
+            Assert.Equal(x[0, 0], x[1, 0], 5);
+            Near(new[] { Math.Sqrt(10), -2 / Math.Sqrt(10), 0, Math.Sqrt(1.6) }, new[] { r[0, 0, 0], r[0, 1, 0], r[1, 0, 0], r[1, 1, 0] }, 1e-3);
+            Fails(1, "On entry, bl[(i)-1] > bu[(i)-1]: i = 1.", () => run(-3));
+        }
+
         [Fact]
         public void E04UC_ReportsInconsistentBounds()
         {
