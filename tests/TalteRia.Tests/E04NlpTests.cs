@@ -182,6 +182,27 @@ namespace TalteRia.Tests
             Fails(1, "On entry, bl[(i)-1] > bu[(i)-1]: i = 1.", () => run(-3));
         }
 
+        // Least squares on F = (x0^2 - 1, x1) with y = 0: two minima, (1, 0) and (-1, 0), with F = 0 and
+        // Jacobian rows (2 x0, 0), (0, 1).
+        [Fact]
+        public void E05US_FindsBothLeastSquaresMinima()
+        {
+            double[,] x = new double[2, 2], fv = new double[2, 2];
+            double[,,] fj = new double[2, 2, 2];
+            double[] f = new double[2];
+            E05.e05us(2, 2, 0, 0, new double[0, 0], new double[] { -2, -2 }, new double[] { 2, 2 }, new double[2],
+                (ref int mode, int nc, int n, int[] needc, double[] xx, double[] c, double[,] cj, int ns) => { },
+                (ref int mode, int m, int n, int needfi, double[] xx, double[] F, double[,] J, int ns) =>
+                { F[0] = xx[0] * xx[0] - 1; F[1] = xx[1]; J[0, 0] = 2 * xx[0]; J[0, 1] = 0; J[1, 0] = 0; J[1, 1] = 1; },
+                8, x, E05.e05ucz, true, 2, f, fv, fj, 2, new int[2], new double[0, 2], new double[0, 2, 2], 2, new double[2, 2],
+                new int[2, 2], new E05.e05usOptions(), new int[2], out int ifail);
+            Assert.Equal(0, ifail);
+            Near(new[] { 0.0, 0.0 }, f, 1e-10);
+            Assert.Equal(0.0, x[0, 0] + x[0, 1], 5);
+            Near(new[] { 1.0, 0.0, 0.0 }, new[] { Math.Abs(x[0, 0]), x[1, 0], fv[0, 0] }, 1e-5);
+            Assert.Equal(2 * x[0, 1], fj[0, 0, 1], 5);
+        }
+
         [Fact]
         public void E04UC_ReportsInconsistentBounds()
         {
