@@ -177,7 +177,7 @@ void E04NUFT(print_rec_t pr, print_rech_t prh, char *dn, double *rvalue, char *c
 /* ---- Dense convex QP ---- */
 
 /* out = A x with A = [I; C] (C mc by n, row-major); aty: out = A'y. */
-static void qp_ax(int n, int mc, const double *C, const double *x, double *out)
+void qp_ax(int n, int mc, const double *C, const double *x, double *out)
 {
     if (out != x) memcpy(out, x, sizeof(double) * n);
     for (int i = 0; i < mc; i++) {
@@ -220,7 +220,7 @@ static void qp_factor(int n, int mc, const double *H, const double *C, const dou
    feasible with multipliers of the right sign. On exit Hx + g + A'y = 0 with y <= 0 at a lower bound
    and y >= 0 at an upper one; act[i] = 1 lower, 2 upper, 3 equal bounds, 0 inactive.
    Returns 0 solved, 1 iteration limit, 2 no feasible point found. */
-static int qp_solve(int n, int mc, const double *H, const double *g, const double *C, const double *l,
+int qp_solve(int n, int mc, const double *H, const double *g, const double *C, const double *l,
                     const double *u, double *x, double *y, int *act, int maxit, int *iters)
 {
     int mt = n + mc, k, conv = 0;
@@ -309,7 +309,7 @@ static int qp_solve(int n, int mc, const double *H, const double *g, const doubl
     return rp > 1e-6 ? 2 : 1;
 }
 
-static double qp_obj(int n, const double *H, const double *g, const double *x)
+double qp_obj(int n, const double *H, const double *g, const double *x)
 {
     double s = 0.0;
     for (int i = 0; i < n; i++) {
@@ -321,7 +321,7 @@ static double qp_obj(int n, const double *H, const double *g, const double *x)
 }
 
 /* Bounds as the solver takes them: beyond the infinite bound size they are infinite. */
-static void qp_bounds(int mt, const double *bl, const double *bu, double big, double *l, double *u)
+void qp_bounds(int mt, const double *bl, const double *bu, double big, double *l, double *u)
 {
     for (int i = 0; i < mt; i++) {
         l[i] = bl[i] <= -big ? -HUGE_VAL : bl[i];
@@ -341,7 +341,7 @@ static int qp_check_bounds(int n, int mt, const double *bl, const double *bu, do
 }
 
 /* istate and clamda (e04 convention: >= 0 at a lower bound, <= 0 at an upper) from the solver. */
-static void qp_states(int mt, const double *ax, const double *l, const double *u, const double *y, const int *act,
+void qp_states(int mt, const double *ax, const double *l, const double *u, const double *y, const int *act,
                       double ftol, int *istate, double *clamda)
 {
     for (int i = 0; i < mt; i++) {
@@ -499,7 +499,7 @@ void E04NFUT(int *n, int *jthcol, double *h, int *ldh, double *x, double *hx, in
 
 /* The sparse problems (e04nk, e04nq): dense C from the column-compressed (a, row index, 1-based column
    starts), the Hessian's leading ncolh block column by column through hcol(j, hx). */
-static void sp_dense(int n, int m, const double *a, const int *ha, const int *ka, double *C)
+void sp_dense(int n, int m, const double *a, const int *ha, const int *ka, double *C)
 {
     memset(C, 0, sizeof(double) * m * n);
     for (int j = 0; j < n; j++)
@@ -507,7 +507,7 @@ static void sp_dense(int n, int m, const double *a, const int *ha, const int *ka
 }
 
 /* Sum and count of the bound violations at x. */
-static void sp_infeas(int mt, const double *ax, const double *l, const double *u, double ftol, int *ninf, double *sinf)
+void sp_infeas(int mt, const double *ax, const double *l, const double *u, double ftol, int *ninf, double *sinf)
 {
     *ninf = 0; *sinf = 0.0;
     for (int i = 0; i < mt; i++) {
@@ -517,7 +517,7 @@ static void sp_infeas(int mt, const double *ax, const double *l, const double *u
 }
 
 /* Superbasics: the variables and rows strictly between their bounds, beyond the m a basis holds. */
-static int sp_superbasics(int mt, int m, const int *act)
+int sp_superbasics(int mt, int m, const int *act)
 {
     int fr = 0;
     for (int i = 0; i < mt; i++) if (!act[i]) fr++;

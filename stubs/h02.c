@@ -113,3 +113,145 @@ void H02BBFT(int *sorder, print_rec_t pr, print_rech_t prh, int *itmax, int *msg
     static const int codes[] = { 0, 99990, 99989, 99988, 99987, 0, 0, 0, 99985, 99984, 99983 };
     if (code) stub_err(errbuf, errbuf_len, ifail, code, codes[code], NULL); else *ifail = 0;
 }
+
+/* ---- h02cb/h02ce: depth-first branch and bound over the dense convex QP solver of e04qp.c. ---- */
+enum { IW_INIT, IW_PRINT, IW_ITLIM };
+enum { RW_INF, RW_FTOL };
+void qp_ax(int n, int mc, const double *C, const double *x, double *out);
+int qp_solve(int n, int mc, const double *H, const double *g, const double *C, const double *l, const double *u, double *x,
+             double *y, int *act, int maxit, int *iters);
+double qp_obj(int n, const double *H, const double *g, const double *x);
+void qp_bounds(int mt, const double *bl, const double *bu, double big, double *l, double *u);
+void qp_states(int mt, const double *ax, const double *l, const double *u, const double *y, const int *act, double ftol,
+               int *istate, double *clamda);
+void sp_dense(int n, int m, const double *a, const int *ha, const int *ka, double *C);
+void sp_infeas(int mt, const double *ax, const double *l, const double *u, double ftol, int *ninf, double *sinf);
+int sp_superbasics(int mt, int m, const int *act);
+
+typedef void (*bbmonh_t)(void *monit, int *intfnd, int *nodes, int *depth, double *obj, double *x, double *bstval,
+                         double *bstsol, double *bl, double *bu, int *n, int *halt, int *count, int *iuser, double *ruser);
+
+typedef struct {
+    int n, mc, maxit, mdepth, strtgy, *isint, nodes, found, deep, halt, count, rootst, *act;
+    const double *H, *g, *C; double *l, *u, *x, *y, *best, fbest;
+    void *mon; bbmonh_t mh; int *iuser; double *ruser;
+} bbq_t;
+
+/* One node: the QP on the node's bounds l[0..n-1], u[0..n-1]; branch on the most fractional integer variable,
+   the down side first (strtgy 0, 2) or the up side first (1, 3); strtgy 2 and 3 take the side nearer x first. */
+static void bbq_node(bbq_t *b, int depth)
+{
+    int n = b->n, it;
+    if (b->halt) return;
+    for (int j = 0; j < n; j++) b->x[j] = fmin(fmax(b->x[j], b->l[j]), b->u[j]);
+    int st = qp_solve(n, b->mc, b->H, b->g, b->C, b->l, b->u, b->x, b->y, b->act, b->maxit, &it);
+    b->nodes++;
+    if (!depth) b->rootst = st;
+    double f = st ? HUGE_VAL : qp_obj(n, b->H, b->g, b->x);
+    if (b->mh) {
+        int intfnd = b->found, nodes = b->nodes, d = depth, halt = 0;
+        b->mh(b->mon, &intfnd, &nodes, &d, &f, b->x, &b->fbest, b->best, b->l, b->u, &b->n, &halt, &b->count, b->iuser, b->ruser);
+        if (halt) { b->halt = 1; return; }
+    }
+    if (st || (b->found && f >= b->fbest - 1e-9 * (1.0 + fabs(b->fbest)))) return;
+    int jb = -1;
+    double frac = 1e-5;
+    for (int j = 0; j < n; j++)
+        if (b->isint[j] && fabs(b->x[j] - round(b->x[j])) > frac) { frac = fabs(b->x[j] - round(b->x[j])); jb = j; }
+    if (jb < 0) {
+        for (int j = 0; j < n; j++) b->best[j] = b->isint[j] ? round(b->x[j]) : b->x[j];
+        b->fbest = f; b->found++;
+        return;
+    }
+    if (depth + 1 > b->mdepth) { b->deep = 1; return; }
+    double v = b->x[jb], lo = b->l[jb], up = b->u[jb];
+    int upfirst = b->strtgy == 1 || b->strtgy == 3, near = v - floor(v) > 0.5;
+    if (b->strtgy >= 2) upfirst = b->strtgy == 2 ? near : !near;
+    for (int side = 0; side < 2; side++) {
+        int up_ = side ? !upfirst : upfirst;
+        if (up_) b->l[jb] = ceil(v); else b->u[jb] = floor(v);
+        if (b->l[jb] <= b->u[jb]) bbq_node(b, depth + 1);
+        b->l[jb] = lo; b->u[jb] = up;
+        if (b->halt) return;
+    }
+}
+
+/* Runs the search and leaves at the best integer point x, y, act of the QP with the integer variables fixed there.
+   Returns 0 found, 1 none, 2 the relaxed problem infeasible, 3 too deep, 4 halted, 5 iteration limit at the root. */
+static int bbq_run(bbq_t *b, double *x)
+{
+    int n = b->n, mt = n + b->mc, it;
+    double *l0 = malloc(sizeof(double) * mt), *u0 = malloc(sizeof(double) * mt);
+    memcpy(l0, b->l, sizeof(double) * mt); memcpy(u0, b->u, sizeof(double) * mt);
+    b->x = x; b->best = malloc(sizeof(double) * n);
+    b->y = malloc(sizeof(double) * mt); b->act = malloc(sizeof(int) * mt);
+    bbq_node(b, 0);
+    int st = b->halt ? 4 : b->found ? 0 : b->rootst == 2 ? 2 : b->rootst == 1 ? 5 : b->deep ? 3 : 1;
+    if (b->found) {
+        memcpy(x, b->best, sizeof(double) * n);
+        for (int j = 0; j < n; j++) if (b->isint[j]) b->l[j] = b->u[j] = x[j];
+        qp_solve(n, b->mc, b->H, b->g, b->C, b->l, b->u, x, b->y, b->act, b->maxit, &it);
+        for (int j = 0; j < n; j++) if (b->isint[j]) x[j] = b->best[j];
+    }
+    memcpy(b->l, l0, sizeof(double) * mt); memcpy(b->u, u0, sizeof(double) * mt);
+    free(l0); free(u0); free(b->best);
+    return st;
+}
+
+/* The integer variables: intvar lists their indices (1-based; entries outside 1..n are ignored). */
+static int *bbq_ints(int n, const int *intvar, int lintvr)
+{
+    int *isint = calloc(n, sizeof(int));
+    for (int k = 0; k < lintvr; k++) if (intvar[k] >= 1 && intvar[k] <= n) isint[intvar[k] - 1] = 1;
+    return isint;
+}
+
+typedef void (*qphesh_t)(void *qphess, int *n, int *jthcol, double *h, int *ldh, double *x, double *hx, int *iuser,
+                         double *ruser, int *iwsav);
+
+/* h02cb: the problem type (iwsav[364], as e04nf's: 1 FP, 2 LP, 3-6 QP1-QP4, default QP2) decides H (column by
+   column from qphess) and g = cvec; a (nclin by n) in the wrapper's column-major copy. */
+void H02CBFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, int *nclin, double *a, int *lda, double *bl, double *bu,
+             double *cvec, double *h, int *ldh, void *qphess, qphesh_t qphesh, int *intvar, int *lintvr, int *mdepth,
+             int *istate, double *xs, double *obj, double *ax, double *clamda, int *strtgy, int *iwrk, int *liwrk,
+             double *wrk, int *lwrk, void *monit, bbmonh_t monith, int *iuser, double *ruser, int *lwsav, int *iwsav,
+             double *rwsav, char *rname, char *errbuf, int *ifail, int64_t rname_len, int64_t errbuf_len)
+{
+    int N = *n, mc = *nclin, mt = N + mc, pt = iwsav[364] >= 1 && iwsav[364] <= 6 ? iwsav[364] : 4;
+    *obj = 0.0;
+    if (N <= 0) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d", N); return; }
+    if (mc < 0) { stub_err(errbuf, errbuf_len, ifail, 1, 99998, "%d", mc); return; }
+    if (*lda < (mc > 1 ? mc : 1)) { stub_err(errbuf, errbuf_len, ifail, 1, 99997, "%d %d", *lda, mc); return; }
+    if (*lintvr < 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99996, "%d", *lintvr); return; }
+    if (*mdepth < 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99995, "%d", *mdepth); return; }
+    if (*strtgy < 0 || *strtgy > 3) { stub_err(errbuf, errbuf_len, ifail, 1, 99994, "%d", *strtgy); return; }
+    for (int j = 0; j < mt; j++) if (bl[j] > bu[j]) { stub_err(errbuf, errbuf_len, ifail, 1, 99986, NULL); return; }
+    double *H = calloc((size_t)N * N, sizeof(double)), *g = calloc(N, sizeof(double)), *C = malloc(sizeof(double) * (mc * N + 1)),
+           *l = malloc(sizeof(double) * mt), *u = malloc(sizeof(double) * mt), *e = malloc(sizeof(double) * N), *hx = malloc(sizeof(double) * N);
+    for (int i = 0; i < mc; i++) for (int j = 0; j < N; j++) C[(size_t)i * N + j] = *sorder == 2 ? a[(size_t)i * *lda + j] : a[(size_t)j * *lda + i];
+    for (int j = 0; pt >= 3 && j < N; j++) {
+        int jth = j + 1;
+        memset(e, 0, sizeof(double) * N); e[j] = 1.0;
+        memset(hx, 0, sizeof(double) * N);
+        qphesh(qphess, n, &jth, h, ldh, e, hx, iuser, ruser, iwsav);
+        for (int i = 0; i < N; i++) { H[(size_t)i * N + j] += 0.5 * hx[i]; H[(size_t)j * N + i] += 0.5 * hx[i]; }
+    }
+    if (pt == 2 || pt == 4 || pt == 6) memcpy(g, cvec, sizeof(double) * N);
+    qp_bounds(mt, bl, bu, rwsav[RW_INF], l, u);
+    bbq_t b = { N, mc, iwsav[IW_ITLIM] > 0 ? iwsav[IW_ITLIM] : 200000, *mdepth, *strtgy, bbq_ints(N, intvar, *lintvr), 0, 0, 0, 0, 0, 0,
+                NULL, H, g, C, l, u, NULL, NULL, NULL, 0.0, monit, monith, iuser, ruser };
+    int st = bbq_run(&b, xs);
+    if (!st) {
+        double *rows = malloc(sizeof(double) * mt);
+        qp_ax(N, mc, C, xs, rows);
+        memcpy(ax, rows + N, sizeof(double) * mc);
+        qp_states(mt, rows, l, u, b.y, b.act, rwsav[RW_FTOL], istate, clamda);
+        *obj = qp_obj(N, H, g, xs);
+        free(rows);
+    }
+    free(H); free(g); free(C); free(l); free(u); free(e); free(hx); free(b.isint); free(b.y); free(b.act);
+    static const int fl[] = { 0, 1, 5, 3, -1, 6 }, code[] = { 0, 99983, 99989, 99981, 99982, 99988 };
+    if (st == 3) stub_err(errbuf, errbuf_len, ifail, 3, 99981, "%d", *mdepth);
+    else if (st) stub_err(errbuf, errbuf_len, ifail, fl[st], code[st], NULL);
+    else *ifail = 0;
+}
