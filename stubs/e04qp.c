@@ -507,7 +507,7 @@ void sp_dense(int n, int m, const double *a, const int *ha, const int *ka, doubl
 }
 
 /* Sum and count of the bound violations at x. */
-void sp_infeas(int mt, const double *ax, const double *l, const double *u, double ftol, int *ninf, double *sinf)
+static void sp_infeas(int mt, const double *ax, const double *l, const double *u, double ftol, int *ninf, double *sinf)
 {
     *ninf = 0; *sinf = 0.0;
     for (int i = 0; i < mt; i++) {

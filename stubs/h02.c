@@ -125,7 +125,6 @@ void qp_bounds(int mt, const double *bl, const double *bu, double big, double *l
 void qp_states(int mt, const double *ax, const double *l, const double *u, const double *y, const int *act, double ftol,
                int *istate, double *clamda);
 void sp_dense(int n, int m, const double *a, const int *ha, const int *ka, double *C);
-void sp_infeas(int mt, const double *ax, const double *l, const double *u, double ftol, int *ninf, double *sinf);
 int sp_superbasics(int mt, int m, const int *act);
 
 typedef void (*bbmonh_t)(void *monit, int *intfnd, int *nodes, int *depth, double *obj, double *x, double *bstval,
@@ -252,6 +251,72 @@ void H02CBFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, int *nclin, 
     free(H); free(g); free(C); free(l); free(u); free(e); free(hx); free(b.isint); free(b.y); free(b.act);
     static const int fl[] = { 0, 1, 5, 3, -1, 6 }, code[] = { 0, 99983, 99989, 99981, 99982, 99988 };
     if (st == 3) stub_err(errbuf, errbuf_len, ifail, 3, 99981, "%d", *mdepth);
+    else if (st) stub_err(errbuf, errbuf_len, ifail, fl[st], code[st], NULL);
+    else *ifail = 0;
+}
+
+typedef void (*qphxh_t)(void *qphx, int *nstate, int *ncolh, double *x, double *hx, int *iuser, double *ruser);
+
+/* h02ce: the e04nk problem (minimise row iobj of A + x'Hx/2, H's leading ncolh block from qphx, A column-compressed)
+   with the variables listed in intvar integer; dense copies of A and H in z (minz = m n + n n), marks in iz
+   (miniz = n + m); xs = (x, A x). */
+void H02CEFT(print_rec_t pr, print_rech_t prh, int *n, int *m, int *nnz, int *iobj, int *ncolh, void *qphx, qphxh_t qphxh,
+             double *a, int *ha, int *ka, double *bl, double *bu, char *start, char *names, int *nname, char *crname, int *ns,
+             double *xs, int *intvar, int *lintvr, int *mdepth, int *istate, int *miniz, int *minz, double *obj,
+             double *clamda, int *strtgy, int *iz, int *leniz, double *z, int *lenz, void *monit, bbmonh_t monith,
+             int *iuser, double *ruser, int *lwsav, int *iwsav, double *rwsav, char *rname, char *errbuf, int *ifail,
+             int64_t start_len, int64_t names_len, int64_t crname_len, int64_t rname_len, int64_t errbuf_len)
+{
+    int N = *n, M = *m, mt = N + M, nh = *ncolh;
+    *miniz = N + M; *minz = M * N + N * N; *obj = 0.0;
+    if (*start != 'C' && *start != 'W') { stub_err(errbuf, errbuf_len, ifail, 1, 99989, "%c", *start); return; }
+    if (N < 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d", N); return; }
+    if (M < 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99998, "%d", M); return; }
+    if (*nnz < 1 || *nnz > N * M) { stub_err(errbuf, errbuf_len, ifail, 1, 99997, "%d %d %d", *nnz, N, M); return; }
+    if (nh < 0 || nh > N) { stub_err(errbuf, errbuf_len, ifail, 1, 99995, "%d %d", nh, N); return; }
+    if (*iobj < 0 || *iobj > M) { stub_err(errbuf, errbuf_len, ifail, 1, 99996, "%d %d", *iobj, M); return; }
+    if (*nname != 1 && *nname != mt) { stub_err(errbuf, errbuf_len, ifail, 1, 99988, "%d %d %d", *nname, N, M); return; }
+    if (ka[0] != 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99993, "%d", ka[0]); return; }
+    if (ka[N] != *nnz + 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99992, "%d %d %d", N, ka[N], *nnz); return; }
+    for (int j = 0; j < N; j++)
+        if (ka[j + 1] < ka[j] || ka[j + 1] - ka[j] > M) { stub_err(errbuf, errbuf_len, ifail, 1, 99990, "%d %d %d %d", ka[j + 1], ka[j], j + 1, M); return; }
+    for (int k = 0; k < *nnz; k++)
+        if (ha[k] < 1 || ha[k] > M) { stub_err(errbuf, errbuf_len, ifail, 1, 99994, "%d %d %d", k + 1, ha[k], M); return; }
+    if (*mdepth < 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99982, "%d", *mdepth); return; }
+    if (*lintvr < 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99983, "%d", *lintvr); return; }
+    if (*strtgy < 0 || *strtgy > 3) { stub_err(errbuf, errbuf_len, ifail, 1, 99981, "%d", *strtgy); return; }
+    if (*leniz < 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99985, "%d", *leniz); return; }
+    if (*lenz < 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99984, "%d", *lenz); return; }
+    if (*leniz < *miniz) { stub_err(errbuf, errbuf_len, ifail, 14, 99970, "%d %d", *leniz, *miniz); return; }
+    if (*lenz < *minz) { stub_err(errbuf, errbuf_len, ifail, 15, 99969, "%d %d", *lenz, *minz); return; }
+    for (int j = 0; j < mt; j++) if (bl[j] > bu[j]) { stub_err(errbuf, errbuf_len, ifail, 5, 99977, NULL); return; }
+    double *C = z, *H = z + M * N, *g = calloc(N, sizeof(double)), *l = malloc(sizeof(double) * mt), *u = malloc(sizeof(double) * mt),
+           *e = calloc(nh + 1, sizeof(double)), *hx = malloc(sizeof(double) * (nh + 1));
+    sp_dense(N, M, a, ha, ka, C);
+    memset(H, 0, sizeof(double) * N * N);
+    for (int j = 0; j < nh; j++) {
+        int nstate = j == 0;
+        memset(e, 0, sizeof(double) * nh); e[j] = 1.0;
+        memset(hx, 0, sizeof(double) * nh);
+        qphxh(qphx, &nstate, ncolh, e, hx, iuser, ruser);
+        for (int i = 0; i < nh; i++) { H[(size_t)i * N + j] += 0.5 * hx[i]; H[(size_t)j * N + i] += 0.5 * hx[i]; }
+    }
+    if (*iobj > 0) memcpy(g, C + (size_t)(*iobj - 1) * N, sizeof(double) * N);
+    qp_bounds(mt, bl, bu, rwsav[RW_INF], l, u);
+    if (*iobj > 0) { l[N + *iobj - 1] = -HUGE_VAL; u[N + *iobj - 1] = HUGE_VAL; }
+    bbq_t b = { N, M, iwsav[IW_ITLIM] > 0 ? iwsav[IW_ITLIM] : 200000, *mdepth, *strtgy, bbq_ints(N, intvar, *lintvr), 0, 0, 0, 0, 0, 0,
+                NULL, H, g, C, l, u, NULL, NULL, NULL, 0.0, monit, monith, iuser, ruser };
+    int st = bbq_run(&b, xs);
+    if (!st) {
+        qp_ax(N, M, C, xs, xs);
+        qp_states(mt, xs, l, u, b.y, b.act, rwsav[RW_FTOL], istate, clamda);
+        memcpy(iz, b.act, sizeof(int) * mt);
+        *obj = qp_obj(N, H, g, xs);
+        *ns = sp_superbasics(mt, M, b.act);
+    }
+    free(g); free(l); free(u); free(e); free(hx); free(b.isint); free(b.y); free(b.act);
+    static const int fl[] = { 0, 2, 5, 3, -1, 6 }, code[] = { 0, 99967, 99977, 99965, 99966, 99976 };
+    if (st == 3) stub_err(errbuf, errbuf_len, ifail, 3, 99965, "%d", *mdepth);
     else if (st) stub_err(errbuf, errbuf_len, ifail, fl[st], code[st], NULL);
     else *ifail = 0;
 }

@@ -226,6 +226,24 @@ namespace TalteRia.Tests
             Fails(1, "On entry, mdepth = 0.", () => H02cb(0, xs, out obj));
         }
 
+        // The same problem in sparse form: row 1 is x0 + x1 <= 2, row 2 (free) the linear objective; xs = (x, A x).
+        [Fact]
+        public void H02CE_FindsTheSameOptimumFromSparseData()
+        {
+            double[] xs = new double[4];
+            int ns = 0, ifail;
+            Func<int, int> run = ncolh => { H.h02ce(2, 2, 4, 2, ncolh, (int nstate, int nc, double[] x, double[] hx) => { for (int i = 0; i < nc; i++) hx[i] = 2 * x[i]; },
+                new[] { 1, -0.8, 1, -5.2 }, new[] { 1, 2, 1, 2 }, new[] { 1, 3, 5 }, new double[] { -5, -5, -1e25, -1e25 }, new double[] { 5, 5, 2, 1e25 },
+                "C", new[] { "", "", "", "", "" }, 1, new[] { "" }, ref ns, xs, new[] { 1, 2 }, 2, 20, new int[4], out int miniz, out int minz, out double obj,
+                new double[4], 0, new int[4], new double[8],
+                (int f, int nodes, int d, double o, double[] x, ref double bv, double[] bs, double[] bl, double[] bu, int n, ref bool halt, ref int count) => { },
+                new H.h02ceOptions(), out ifail);
+                Assert.Equal(ifail == 0 ? -6.4 : 0.0, obj, 6); return ifail; };
+            Assert.Equal(0, run(2));
+            Near(new[] { 0.0, 2.0, 2.0, -10.4 }, xs, 1e-9);
+            Fails(1, "On entry, ncolh = 3 and n = 2.", () => run(3));
+        }
+
         [Fact]
         public void E04UC_ReportsInconsistentBounds()
         {
