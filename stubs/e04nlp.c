@@ -8,6 +8,7 @@
 #include <string.h>
 #include <lapacke.h>
 #include <nlopt.h>
+#include <pthread.h>
 
 /* Reused from e04qp.c: option storage in the save arrays. */
 enum { IW_INIT, IW_PRINT, IW_ITLIM, IW_LIST, IW_HROWS, IW_PFILE };
@@ -417,6 +418,23 @@ static void nlp_report(print_rec_t pr, print_rech_t prh, int level, const char *
     snprintf(line, sizeof line, " Final objective value = %.10g", f); stub_print(pr, prh, line);
 }
 
+/* e04uc/e04uf/e04us argument checks (ifail 9); m > 0 for e04us. */
+static int uc_check(int N, int nc, int nn, int lda, int ldcj, int ldr, int m, int liwork, int lwork, char *errbuf, int64_t len, int *ifail)
+{
+    int ni = 3 * N + nc + 2 * nn, nw = !nn && !nc ? 20 * N : !nn ? 2 * N * N + 20 * N + 11 * nc
+           : 2 * N * N + N * nc + 2 * N * nn + 20 * N + 11 * nc + 21 * nn;
+    if (m) nw += m * (N + 3);
+    if (N <= 0) stub_err(errbuf, len, ifail, 9, 2, "%d", N);
+    else if (nc < 0) stub_err(errbuf, len, ifail, 9, 3, "%d", nc);
+    else if (nn < 0) stub_err(errbuf, len, ifail, 9, 4, "%d", nn);
+    else if (lda < (nc > 1 ? nc : 1)) stub_err(errbuf, len, ifail, 9, 5, "%d %d", lda, nc);
+    else if (ldcj < (nn > 1 ? nn : 1)) stub_err(errbuf, len, ifail, 9, 6, "%d %d", ldcj, nn);
+    else if (ldr < N) stub_err(errbuf, len, ifail, 9, 8, "%d %d", ldr, N);
+    else if (liwork < ni || lwork < nw) stub_err(errbuf, len, ifail, 9, 9, "%d %d %d %d", liwork, lwork, ni, nw);
+    else return 0;
+    return 1;
+}
+
 /* e04uc and e04us share all but the objective: the checks, the run and the outputs. fvm is the objective's m (0: e04uc). */
 static void uc_run(nlp_t *p, const char *name, print_rec_t pr, print_rech_t prh, int *sorder, int *lda, int *ldcj, int *ldr,
                    double *a, double *bl, double *bu, int *iter, int *istate, double *c, double *cjac, double *clamda,
@@ -426,17 +444,7 @@ static void uc_run(nlp_t *p, const char *name, print_rec_t pr, print_rech_t prh,
     int N = p->n, nc = p->nclin, nn = p->ncnln, so = *sorder;
     double big = rwsav[RW_INF];
     *iter = 0; *objf = 0.0;
-    if (N <= 0) { stub_err(errbuf, errbuf_len, ifail, 9, 2, "%d", N); return; }
-    if (nc < 0) { stub_err(errbuf, errbuf_len, ifail, 9, 3, "%d", nc); return; }
-    if (nn < 0) { stub_err(errbuf, errbuf_len, ifail, 9, 4, "%d", nn); return; }
-    if (*lda < (nc > 1 ? nc : 1)) { stub_err(errbuf, errbuf_len, ifail, 9, 5, "%d %d", *lda, nc); return; }
-    if (*ldcj < (nn > 1 ? nn : 1)) { stub_err(errbuf, errbuf_len, ifail, 9, 6, "%d %d", *ldcj, nn); return; }
-    if (p->m && *ldr < N) { stub_err(errbuf, errbuf_len, ifail, 9, 8, "%d %d", *ldr, N); return; }
-    if (!p->m && *ldr < N) { stub_err(errbuf, errbuf_len, ifail, 9, 8, "%d %d", *ldr, N); return; }
-    int ni = 3 * N + nc + 2 * nn, nw = !nn && !nc ? 20 * N : !nn ? 2 * N * N + 20 * N + 11 * nc
-           : 2 * N * N + N * nc + 2 * N * nn + 20 * N + 11 * nc + 21 * nn;
-    if (p->m) nw += p->m * (N + 3);
-    if (*liwork < ni || *lwork < nw) { stub_err(errbuf, errbuf_len, ifail, 9, 9, "%d %d %d %d", *liwork, *lwork, ni, nw); return; }
+    if (uc_check(N, nc, nn, *lda, *ldcj, *ldr, p->m, *liwork, *lwork, errbuf, errbuf_len, ifail)) return;
     p->nt = N + nc + nn;
     if (uc_check_bounds(N, nc, p->nt, bl, bu, big, errbuf, errbuf_len, ifail)) return;
     double *A = malloc(sizeof(double) * (nc * N + 1)), *rr = malloc(sizeof(double) * p->nt), *H = malloc(sizeof(double) * N * N);
@@ -571,4 +579,144 @@ int nlp_run1(int n, int nclin, int ncnln, const double *A, const double *bl, con
     }
     free(rr); free(H); nlp_free(&p);
     return st;
+}
+
+/* ---- e04uf: e04uc by reverse communication. The SQP runs on a worker thread whose objective and constraint
+   evaluations become requests to the caller: on return irevcm = 3 asks for objf and objgrd at x, irevcm = 6 for
+   c and cjac (the rows with needc[i] > 0); the caller computes them and calls again with irevcm unchanged.
+   irevcm = 0 on entry starts, on exit means finished (outputs and ifail set). The run's handle lives in iwork. ---- */
+typedef struct {
+    pthread_t th; pthread_mutex_t mu; pthread_cond_t cv;
+    int n, nclin, ncnln, req, done, ifail, iter, *istate, *iw; /* req: 0 none, 3 objective, 6 constraints (from the worker) */
+    int ans;                                                       /* the caller's answer is in */
+    double *a, *bl, *bu, *x, *xq, fq, *gq, *cq, *Jq, objf, *g, *c, *cjac, *clamda, *r, *rw;
+    char err[200];
+} rc_t;
+
+#define RC_MAX 64
+#define RC_MAGIC 4047099
+static rc_t *rc_tab[RC_MAX];
+static pthread_mutex_t rc_mu = PTHREAD_MUTEX_INITIALIZER;
+
+/* Worker side: post a request for the point x and wait for the answer. */
+static void rc_ask(rc_t *s, int what, const double *x)
+{
+    pthread_mutex_lock(&s->mu);
+    memcpy(s->xq, x, sizeof(double) * s->n);
+    s->req = what; s->ans = 0;
+    pthread_cond_broadcast(&s->cv);
+    while (!s->ans) pthread_cond_wait(&s->cv, &s->mu);
+    pthread_mutex_unlock(&s->mu);
+}
+
+static int rc_obj(nlp_t *p, const double *x, double *f, double *g)
+{
+    rc_t *s = p->ext;
+    rc_ask(s, 3, x);
+    *f = s->fq;
+    memcpy(g, s->gq, sizeof(double) * p->n);
+    return 0;
+}
+
+static int rc_con(nlp_t *p, const double *x, double *c, double *J)
+{
+    rc_t *s = p->ext;
+    rc_ask(s, 6, x);
+    memcpy(c, s->cq, sizeof(double) * p->ncnln);
+    memcpy(J, s->Jq, sizeof(double) * p->ncnln * p->n);
+    return 0;
+}
+
+static void *rc_main(void *arg)
+{
+    rc_t *s = arg;
+    int so = 1, lda = s->nclin > 1 ? s->nclin : 1, ldcj = s->ncnln > 1 ? s->ncnln : 1, ldr = s->n, liw = 3 * s->n + s->nclin + 2 * s->ncnln,
+        lw = 1 << 30;
+    nlp_t p = { .n = s->n, .nclin = s->nclin, .ncnln = s->ncnln, .fobj = rc_obj, .fcon = rc_con, .ext = s };
+    uc_run(&p, "E04UFF", NULL, NULL, &so, &lda, &ldcj, &ldr, s->a, s->bl, s->bu, &s->iter, s->istate, s->c, s->cjac,
+           s->clamda, &s->objf, s->g, s->r, s->x, &liw, &lw, s->iw, s->rw, s->err, &s->ifail, sizeof s->err);
+    pthread_mutex_lock(&s->mu);
+    s->done = 1;
+    pthread_cond_broadcast(&s->cv);
+    pthread_mutex_unlock(&s->mu);
+    return NULL;
+}
+
+void E04UFFT(int *sorder, print_rec_t pr, print_rech_t prh, int *irevcm, int *n, int *nclin, int *ncnln, int *lda, int *ldcj,
+             int *ldr, double *a, double *bl, double *bu, int *iter, int *istate, double *c, double *cjac, double *clamda,
+             double *objf, double *objgrd, double *r, double *x, int *needc, int *iwork, int *liwork, double *work, int *lwork,
+             char *cwsav, int *lwsav, int *iwsav, double *rwsav, char *rname, char *errbuf, int *ifail, int64_t cwsav_len,
+             int64_t rname_len, int64_t errbuf_len)
+{
+    int N = *n, nc = *nclin, nn = *ncnln, so = *sorder;
+    rc_t *s = NULL;
+    if (*irevcm < 0 || *irevcm > 6) { stub_err(errbuf, errbuf_len, ifail, 9, 15, "%d", *irevcm); *irevcm = 0; return; }
+    if (*irevcm == 0) {
+        if (uc_check(N, nc, nn, *lda, *ldcj, *ldr, 0, *liwork, *lwork, errbuf, errbuf_len, ifail)) { *irevcm = 0; return; }
+        int id = -1;
+        pthread_mutex_lock(&rc_mu);
+        for (int k = 0; k < RC_MAX && id < 0; k++) if (!rc_tab[k]) id = k;
+        if (id >= 0) rc_tab[id] = s = calloc(1, sizeof(rc_t));
+        pthread_mutex_unlock(&rc_mu);
+        if (!s) { *irevcm = 0; stub_err(errbuf, errbuf_len, ifail, 9, 9, "%d %d %d %d", *liwork, *lwork, *liwork + 1, *lwork); return; }
+        iwork[0] = id; iwork[1] = RC_MAGIC;
+        int nt = N + nc + nn;
+        s->n = N; s->nclin = nc; s->ncnln = nn;
+        s->a = malloc(sizeof(double) * (nc * N + 1));
+        for (int i = 0; i < nc; i++) for (int j = 0; j < N; j++) s->a[(size_t)j * (nc > 1 ? nc : 1) + i] = so == 2 ? a[(size_t)i * *lda + j] : a[(size_t)j * *lda + i];
+        s->bl = malloc(sizeof(double) * nt); memcpy(s->bl, bl, sizeof(double) * nt);
+        s->bu = malloc(sizeof(double) * nt); memcpy(s->bu, bu, sizeof(double) * nt);
+        s->x = malloc(sizeof(double) * N); memcpy(s->x, x, sizeof(double) * N);
+        s->xq = malloc(sizeof(double) * N); s->gq = malloc(sizeof(double) * N); s->g = malloc(sizeof(double) * N);
+        s->cq = malloc(sizeof(double) * (nn + 1)); s->Jq = malloc(sizeof(double) * (nn * N + 1));
+        s->c = malloc(sizeof(double) * (nn + 1)); s->cjac = malloc(sizeof(double) * (nn * N + 1));
+        s->clamda = malloc(sizeof(double) * nt); s->istate = malloc(sizeof(int) * nt); s->r = malloc(sizeof(double) * N * N);
+        s->iw = malloc(sizeof(int) * 8); memcpy(s->iw, iwsav, sizeof(int) * 8);
+        s->rw = malloc(sizeof(double) * 4); memcpy(s->rw, rwsav, sizeof(double) * 4);
+        pthread_mutex_init(&s->mu, NULL); pthread_cond_init(&s->cv, NULL);
+        pthread_mutex_lock(&s->mu);
+        pthread_create(&s->th, NULL, rc_main, s);
+    } else {
+        if (iwork[1] != RC_MAGIC || iwork[0] < 0 || iwork[0] >= RC_MAX || !(s = rc_tab[iwork[0]])) {
+            stub_err(errbuf, errbuf_len, ifail, 9, 15, "%d", *irevcm); *irevcm = 0; return;
+        }
+        pthread_mutex_lock(&s->mu);
+        if (s->req == 3) { s->fq = *objf; memcpy(s->gq, objgrd, sizeof(double) * N); }
+        else for (int i = 0; i < nn; i++) {
+            s->cq[i] = c[i];
+            for (int j = 0; j < N; j++) s->Jq[i + (size_t)j * nn] = cjac[so == 2 ? (size_t)i * *ldcj + j : (size_t)j * *ldcj + i];
+        }
+        s->req = 0; s->ans = 1;
+        pthread_cond_broadcast(&s->cv);
+    }
+    while (!s->req && !s->done) pthread_cond_wait(&s->cv, &s->mu);
+    if (!s->done) {   /* a request: the point and what is wanted */
+        memcpy(x, s->xq, sizeof(double) * N);
+        *irevcm = s->req;
+        if (s->req == 6) for (int i = 0; i < nn; i++) needc[i] = 1;
+        pthread_mutex_unlock(&s->mu);
+        *ifail = 0;
+        return;
+    }
+    pthread_mutex_unlock(&s->mu);
+    pthread_join(s->th, NULL);
+    int nt = N + nc + nn;
+    *irevcm = 0;
+    *iter = s->iter; *objf = s->objf;
+    if (s->ifail != 9) {
+        memcpy(x, s->x, sizeof(double) * N); memcpy(objgrd, s->g, sizeof(double) * N);
+        memcpy(istate, s->istate, sizeof(int) * nt); memcpy(clamda, s->clamda, sizeof(double) * nt);
+        memcpy(c, s->c, sizeof(double) * nn);
+        for (int i = 0; i < nn; i++) for (int j = 0; j < N; j++) cjac[so == 2 ? (size_t)i * *ldcj + j : (size_t)j * *ldcj + i] = s->cjac[i + (size_t)j * nn];
+        for (int i = 0; i < N; i++) for (int j = 0; j < N; j++) r[so == 2 ? (size_t)i * *ldr + j : (size_t)j * *ldr + i] = s->r[i + (size_t)j * N];
+    }
+    *ifail = s->ifail;
+    if (s->ifail) { memset(errbuf, 0, errbuf_len); memcpy(errbuf, s->err, errbuf_len < 200 ? errbuf_len : 200); }
+    nlp_report(pr, prh, s->iw[IW_PRINT], "E04UFF", s->ifail, s->iter, s->objf);
+    pthread_mutex_lock(&rc_mu);
+    rc_tab[iwork[0]] = NULL;
+    pthread_mutex_unlock(&rc_mu);
+    pthread_mutex_destroy(&s->mu); pthread_cond_destroy(&s->cv);
+    free(s->a); free(s->bl); free(s->bu); free(s->x); free(s->xq); free(s->gq); free(s->g); free(s->cq); free(s->Jq);
+    free(s->c); free(s->cjac); free(s->clamda); free(s->istate); free(s->r); free(s->iw); free(s->rw); free(s);
 }

@@ -26,6 +26,32 @@ namespace TalteRia.Tests
         }
 
         static readonly double[,] A = { { 1, 1 } };
+
+        // The same problem by reverse communication: the caller evaluates what irevcm asks for.
+        [Fact]
+        public void E04UF_SolvesItByReverseCommunication()
+        {
+            var o = new E04.e04ufOptions();
+            int irevcm = 0, iter = 0, ifail, calls = 0;
+            int[] istate = new int[4], needc = new int[1], iwork = new int[9];
+            double objf = 0;
+            double[] c = new double[1], clamda = new double[4], g = new double[2], x = { 0.5, 1.5 };
+            double[,] cjac = new double[1, 2], r = new double[2, 2];
+            do
+            {
+                E04.e04uf(ref irevcm, 2, 1, 1, A, Bl, Bu, ref iter, istate, c, cjac, clamda, ref objf, g, r, x, needc, iwork, new double[86], o, out ifail);
+                int mode = 2;
+                if (irevcm == 3) Obj(ref mode, 2, x, ref objf, g, 0);
+                if (irevcm == 6) Con(ref mode, 1, 2, needc, x, c, cjac, 0);
+            } while (irevcm != 0 && ++calls < 10000);
+            Assert.Equal(0, ifail);
+            Near(new[] { 1.0, 1.0 }, x, 1e-6);
+            Assert.Equal(1.0, objf, 6);
+            Near(new[] { 0, 0, -2.0 / 3, 2.0 / 3 }, clamda, 1e-5);
+            Assert.Equal(new[] { 0, 0, 2, 1 }, istate);
+            irevcm = 7;
+            Fails(9, "On entry, irevcm = 7.", () => { E04.e04uf(ref irevcm, 2, 1, 1, A, Bl, Bu, ref iter, istate, c, cjac, clamda, ref objf, g, r, x, needc, new int[9], new double[86], o, out ifail); return ifail; });
+        }
         static readonly double[] Bl = { -10, -10, -1e25, 0 }, Bu = { 10, 10, 2, 1e25 };
 
         [Fact]
