@@ -720,3 +720,127 @@ void E04UFFT(int *sorder, print_rec_t pr, print_rech_t prh, int *irevcm, int *n,
     free(s->a); free(s->bl); free(s->bu); free(s->x); free(s->xq); free(s->gq); free(s->g); free(s->cq); free(s->Jq);
     free(s->c); free(s->cjac); free(s->clamda); free(s->istate); free(s->r); free(s->iw); free(s->rw); free(s);
 }
+
+/* ---- e04ug: the sparse problem densified onto the same core. Rows 1..ncnln of A are the nonlinear constraints
+   F(x_1..x_njnln) + (the linear part in the other columns); their entries in columns 1..njnln mark the Jacobian's
+   nonzeros, in the order confun returns them in fjac. The objective is F(x_1..x_nonln) + row iobj of A (iobj > 0,
+   a free row). xs = (x, row values); the core sees the linear rows first, so states and multipliers are permuted. ---- */
+typedef void (*ugconh_t)(void *f, int *mode, int *ncnln, int *njnln, int *nnzjac, double *x, double *fv, double *fjac,
+                         int *nstate, int *iuser, double *ruser);
+typedef void (*ugobjh_t)(void *f, int *mode, int *nonln, double *x, double *objf, double *g, int *nstate, int *iuser, double *ruser);
+typedef struct { const double *D; int m, njnln, nonln, iobj, nnzjac, *jr, *jc; ugconh_t conh; ugobjh_t objh; double *fj; } ug_t;
+
+static int obj_ug(nlp_t *p, const double *x, double *f, double *g)
+{
+    ug_t *u = p->ext;
+    int mode = 2, n = p->n;
+    *f = 0.0;
+    memset(g, 0, sizeof(double) * n);
+    if (u->nonln > 0) { u->objh(p->obj, &mode, &u->nonln, (double *)x, f, g, &p->nso, p->iuser, p->ruser); p->nso = 0; }
+    if (u->iobj > 0) for (int j = 0; j < n; j++) { *f += u->D[(size_t)(u->iobj - 1) * n + j] * x[j]; g[j] += u->D[(size_t)(u->iobj - 1) * n + j]; }
+    return mode;
+}
+
+static int con_ug(nlp_t *p, const double *x, double *c, double *J)
+{
+    ug_t *u = p->ext;
+    int mode = 2, n = p->n, nn = p->ncnln;
+    u->conh(p->con, &mode, &p->ncnln, &u->njnln, &u->nnzjac, (double *)x, c, u->fj, &p->nsc, p->iuser, p->ruser);
+    p->nsc = 0;
+    for (int i = 0; i < nn; i++)
+        for (int j = 0; j < n; j++) {
+            J[i + (size_t)j * nn] = j < u->njnln ? 0.0 : u->D[(size_t)i * n + j];
+            if (j >= u->njnln) c[i] += u->D[(size_t)i * n + j] * x[j];
+        }
+    for (int k = 0; k < u->nnzjac; k++) J[u->jr[k] + (size_t)u->jc[k] * nn] = u->fj[k];
+    return mode;
+}
+
+void E04UGFT(print_rec_t pr, print_rech_t prh, void *confun, ugconh_t confnh, void *objfun, ugobjh_t objfnh, int *n, int *m,
+             int *ncnln, int *nonln, int *njnln, int *iobj, int *nnz, double *a, int *ha, int *ka, double *bl, double *bu,
+             char *start, int *nname, char *names, int *ns, double *xs, int *istate, double *clamda, int *miniz, int *minz,
+             int *ninf, double *sinf, double *obj, int *iz, int *leniz, double *z, int *lenz, int *iuser, double *ruser,
+             int *lwsav, int *iwsav, double *rwsav, char *rname, char *errbuf, int *ifail, int64_t start_len,
+             int64_t names_len, int64_t rname_len, int64_t errbuf_len)
+{
+    int N = *n, M = *m, nn = *ncnln, nt = N + M, io = *iobj;
+    double big = rwsav[RW_INF];
+    *miniz = nt > 500 ? nt : 500; *minz = 500; *ninf = 0; *sinf = 0.0; *obj = 0.0;
+#define UGERR(...) do { stub_err(errbuf, errbuf_len, ifail, 7, __VA_ARGS__); return; } while (0)
+    if (*start != 'C' && *start != 'W') UGERR(1, "%c", *start);
+    if (N < 1) UGERR(2, "%d", N);
+    if (M < 1) UGERR(3, "%d", M);
+    if (*nnz < 1 || *nnz > N * M) UGERR(4, "%d %d %d", *nnz, N, M);
+    if (nn < 0 || nn > M) UGERR(5, "%d %d", nn, M);
+    if (*nonln < 0 || *nonln > N) UGERR(6, "%d %d", *nonln, N);
+    if (!nn && *njnln) UGERR(7, "%d", *njnln);
+    if (nn && (*njnln < 1 || *njnln > N)) UGERR(8, "%d %d %d", *njnln, N, nn);
+    if (io < -1) UGERR(9, "%d", io);
+    if (io > 0 && (io <= nn || io > M)) UGERR(10, "%d %d %d", io, nn, M);
+    if (*nname != 1 && *nname != nt) UGERR(11, "%d %d %d", *nname, N, M);
+    if (*leniz < *miniz) UGERR(12, "%d %d %d", *leniz, N, M);
+    if (*lenz < 500) UGERR(13, "%d", *lenz);
+    for (int k = 0; k < *nnz; k++) if (ha[k] < 1 || ha[k] > M) UGERR(14, "%d %d %d", M, k + 1, ha[k]);
+    if (ka[0] != 1) UGERR(15, "%d", ka[0]);
+    if (ka[N] != *nnz + 1) UGERR(16, "%d %d %d", N + 1, ka[N], *nnz + 1);
+    for (int j = 0; j < N; j++) {
+        if (ka[j] < 1) UGERR(17, "%d %d", j + 1, ka[j]);
+        if (ka[j + 1] < ka[j] || ka[j + 1] - ka[j] > M) UGERR(18, "%d %d %d %d", M, ka[j + 1], ka[j], j + 1);
+        for (int k = ka[j] - 1; k < ka[j + 1] - 1; k++)
+            for (int q = ka[j] - 1; q < k; q++) if (ha[q] == ha[k]) UGERR(19, "%d %d", ha[k], j + 1);
+    }
+    for (int i = 0; *start == 'C' && i < nt; i++) {
+        if (istate[i] < 0) UGERR(20, "%d %d", i + 1, istate[i]);
+        if (istate[i] > 5) UGERR(21, "%d %d", i + 1, istate[i]);
+    }
+    for (int i = 0; *start == 'W' && i < nt; i++) {
+        if (istate[i] < 0) UGERR(22, "%d %d", i + 1, istate[i]);
+        if (istate[i] > 3) UGERR(23, "%d %d", i + 1, istate[i]);
+    }
+    if (io > 0 && bl[N + io - 1] > -big) UGERR(24, "%d %d %g %g", N, io, bl[N + io - 1], big);
+    if (io > 0 && bu[N + io - 1] < big) UGERR(25, "%d %d %g %g", N, io, bu[N + io - 1], big);
+    for (int j = 0; j < nt; j++) {
+        char lab[16];
+        snprintf(lab, sizeof lab, "%s%d", j < N ? "V" : "R", j < N ? j + 1 : j - N + 1);
+        if (bl[j] == bu[j] && fabs(bl[j]) >= big) UGERR(26, "%s %d %d %g %g", lab, j + 1, j + 1, bl[j], big);
+        if (bl[j] > bu[j]) UGERR(27, "%s %d %g %d %g", lab, j + 1, bl[j], j + 1, bu[j]);
+    }
+#undef UGERR
+    /* dense A (m by n, row-major); the Jacobian's entries in order; bounds in the core's row order */
+    int nl = M - nn, nnzjac = 0, *jr = malloc(sizeof(int) * (*nnz)), *jc = malloc(sizeof(int) * (*nnz)), *perm = malloc(sizeof(int) * nt);
+    double *D = calloc((size_t)M * N, sizeof(double)), *l = malloc(sizeof(double) * nt), *u = malloc(sizeof(double) * nt),
+           *r = malloc(sizeof(double) * nt), *H = malloc(sizeof(double) * N * N), *g = malloc(sizeof(double) * N),
+           *cl = malloc(sizeof(double) * nt), *fj = malloc(sizeof(double) * (*nnz));
+    int *is = malloc(sizeof(int) * nt);
+    for (int j = 0; j < N; j++)
+        for (int k = ka[j] - 1; k < ka[j + 1] - 1; k++) {
+            D[(size_t)(ha[k] - 1) * N + j] = a[k];
+            if (ha[k] <= nn && j < *njnln) { jr[nnzjac] = ha[k] - 1; jc[nnzjac++] = j; }
+        }
+    for (int i = 0; i < nt; i++) perm[i] = i < N ? i : i < N + nl ? i + nn : i - nl;   /* core index -> e04ug index */
+    for (int i = 0; i < nt; i++) { l[i] = bl[perm[i]]; u[i] = bu[perm[i]]; }
+    for (int i = N; i < N + nl; i++) if (perm[i] == N + io - 1) { l[i] = -big; u[i] = big; }
+    ug_t ug = { D, M, *njnln, *nonln, io, nnzjac, jr, jc, confnh, objfnh, fj };
+    nlp_t p = { .n = N, .nclin = nl, .ncnln = nn, .nt = nt, .A = D + (size_t)nn * N, .fobj = obj_ug, .fcon = con_ug,
+                .obj = objfun, .con = confun, .iuser = iuser, .ruser = ruser, .ext = &ug, .itlim = nlp_itlim(iwsav, N, nl, nn) };
+    nlp_bounds(&p, l, u, big);
+    double f;
+    int st = nlp_solve(&p, xs, &f, g, r, is, cl, H, opt_or(rwsav[RW_FTOL], sqrt(DBL_EPSILON)),
+                       opt_or(rwsav[RW_NFTOL], sqrt(DBL_EPSILON)), opt_or(rwsav[RW_OPT], pow(DBL_EPSILON, 0.8)));
+    if (st != 1) {
+        for (int i = 0; i < nt; i++) { xs[perm[i]] = r[i]; istate[perm[i]] = is[i]; clamda[perm[i]] = cl[i]; }
+        int fr = 0;
+        for (int i = 0; i < nt; i++) {
+            if (!is[i]) fr++;
+            double v = fmax(p.l[i] - r[i], r[i] - p.u[i]);
+            if (v > sqrt(DBL_EPSILON) * (1.0 + fabs(r[i]))) { (*ninf)++; *sinf += v; }
+        }
+        *ns = fr > M ? fr - M : 0;
+        *obj = f;
+        for (int i = 0; i < nt && i < *leniz; i++) iz[i] = is[i];
+    }
+    nlp_report(pr, prh, iwsav[IW_PRINT], "E04UGF", st, p.iter, *obj);
+    free(jr); free(jc); free(perm); free(D); free(l); free(u); free(r); free(H); free(g); free(cl); free(fj); free(is); nlp_free(&p);
+    static const int fail[] = { 0, -1, 1, 1, 4, 0, 10 }, code[] = { 0, 1, 3, 2, 1, 0, 1 };
+    if (st) stub_err(errbuf, errbuf_len, ifail, fail[st], code[st], NULL); else *ifail = 0;
+}

@@ -270,6 +270,30 @@ namespace TalteRia.Tests
             Fails(1, "On entry, ncolh = 3 and n = 2.", () => run(3));
         }
 
+        // The e04uc problem in sparse form: row 1 the nonlinear x1 - x0^2 >= 0 (both entries nonlinear), row 2 the
+        // linear x0 + x1 <= 2; xs = (x, rows) and the multipliers as e04uc's, rows in e04ug's order.
+        static int E04ug(int nonln, double[] xs, double[] clamda)
+        {
+            int ns = 0;
+            E04.e04ug((ref int mode, int nc, int nj, int nz, double[] x, double[] f, double[] fj, int st) => { f[0] = x[1] - x[0] * x[0]; fj[0] = -2 * x[0]; fj[1] = 1; },
+                (ref int mode, int nl, double[] x, ref double objf, double[] g, int st) => { int m2 = 2; Obj(ref m2, 2, x, ref objf, g, st); },
+                2, 2, 1, nonln, 2, 0, 4, new double[] { 0, 1, 0, 1 }, new[] { 1, 2, 1, 2 }, new[] { 1, 3, 5 }, new double[] { -10, -10, 0, -1e25 },
+                new double[] { 10, 10, 1e25, 2 }, "C", 1, new[] { "" }, ref ns, xs, new int[4], clamda, out int miniz, out int minz, out int ninf,
+                out double sinf, out double obj, new int[500], new double[500], new E04.e04ugOptions(), out int ifail);
+            if (ifail == 0) Assert.Equal(1.0, obj, 6);
+            return ifail;
+        }
+
+        [Fact]
+        public void E04UG_SolvesTheSparseForm()
+        {
+            double[] xs = { 0.5, 1.5, 0, 0 }, clamda = new double[4];
+            Assert.Equal(0, E04ug(2, xs, clamda));
+            Near(new[] { 1.0, 1.0, 0.0, 2.0 }, xs, 1e-6);
+            Near(new[] { 0, 0, 2.0 / 3, -2.0 / 3 }, clamda, 1e-5);
+            Fails(7, "On entry, nonln = 3 and\n n = 2.", () => E04ug(3, xs, clamda));
+        }
+
         [Fact]
         public void E04UC_ReportsInconsistentBounds()
         {
