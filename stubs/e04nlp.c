@@ -261,8 +261,9 @@ static void nl_cons(unsigned m, double *res, unsigned n, const double *x, double
 
 /* Multipliers from the active constraints: grad f = sum_i lambda_i grad r_i over the active rows (least
    squares by dgelsd); lambda >= 0 at a lower bound, <= 0 at an upper one. istate: 0 free, 1 lower, 2 upper,
-   3 equal, -2 below the lower bound, -1 above the upper bound. r = (x, A x, c). */
-static void nlp_mult(nlp_t *p, const double *x, const double *g, double *r, int *istate, double *clamda, double ftol, double nftol)
+   3 equal, -2 below the lower bound, -1 above the upper bound. r = (x, A x, c). Returns the stationarity
+   residual max|grad f - sum lambda_i grad r_i| relative to 1 + max|grad f|. */
+static double nlp_mult(nlp_t *p, const double *x, const double *g, double *r, int *istate, double *clamda, double ftol, double nftol)
 {
     int n = p->n, na = 0, *ix = malloc(sizeof(int) * p->nt), rank;
     double *G = calloc((size_t)n * (p->nt + 1), sizeof(double)), *rhs = malloc(sizeof(double) * (p->nt + n)),
@@ -287,7 +288,15 @@ static void nlp_mult(nlp_t *p, const double *x, const double *g, double *r, int 
             clamda[i] = (s == 1 && rhs[k] < 0) || (s == 2 && rhs[k] > 0) ? 0.0 : rhs[k];
         }
     }
+    double gmax = 0.0, res = 0.0;
+    memcpy(rhs, g, sizeof(double) * n);
+    for (int k = 0; k < na; k++) {
+        if (ix[k] < n) { memset(gr, 0, sizeof(double) * n); gr[ix[k]] = 1.0; } else nlp_row(p, ix[k] - n, x, gr);
+        for (int j = 0; j < n; j++) rhs[j] -= clamda[ix[k]] * gr[j];
+    }
+    for (int j = 0; j < n; j++) { gmax = fmax(gmax, fabs(g[j])); res = fmax(res, fabs(rhs[j])); }
     free(ix); free(G); free(rhs); free(sv); free(gr);
+    return res / (1.0 + gmax);
 }
 
 /* The Hessian of the Lagrangian f - lambda'c by forward differences of the gradients (H n by n,
@@ -367,13 +376,14 @@ static int nlp_solve(nlp_t *p, double *x, double *f, double *g, double *r, int *
         p->have = 0;
         nlp_con(p, x);
         double *lam = malloc(sizeof(double) * (p->nt + 1));
-        nlp_mult(p, x, g, r, istate, clamda, ftol, nftol);
+        double kkt = nlp_mult(p, x, g, r, istate, clamda, ftol, nftol);
         for (int i = 0; i < p->ncnln; i++) lam[i] = clamda[n + p->nclin + i];
         if (H) nlp_hess(p, x, g, lam, H);
         free(lam);
         int lin = 0, nonl = 0;
         for (int i = 0; i < p->nt; i++) if (istate[i] < 0) { if (i < n + p->nclin) lin = 1; else nonl = 1; }
-        st = lin ? 2 : nonl ? 3 : p->stop == 3 || res == NLOPT_MAXEVAL_REACHED ? 4 : res < 0 ? 6 : 0;
+        /* a stop that NLopt calls a failure (roundoff) still counts as optimal where the point is stationary */
+        st = lin ? 2 : nonl ? 3 : p->stop == 3 || res == NLOPT_MAXEVAL_REACHED ? 4 : res < 0 && kkt > sqrt(opttol) ? 6 : 0;
     }
     return st;
 }
