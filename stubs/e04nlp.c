@@ -11,7 +11,7 @@
 #include <pthread.h>
 
 /* Reused from e04qp.c: option storage in the save arrays. */
-enum { IW_INIT, IW_PRINT, IW_ITLIM, IW_LIST, IW_HROWS, IW_PFILE };
+enum { IW_INIT, IW_PRINT, IW_ITLIM, IW_LIST, IW_HROWS, IW_PFILE, IW_VERIFY };
 enum { RW_INF, RW_FTOL, RW_OPT, RW_NFTOL };
 #define OPT_MAGIC 4047001
 int opt_apply(const char *str, int slot, int *iw, double *rw, const int *ivalue, const double *rvalue, char *key);
@@ -26,7 +26,8 @@ void E04NTFT(print_rec_t pr, print_rech_t prh, char *dn, int *ivalue, char *cw, 
 void E04NUFT(print_rec_t pr, print_rech_t prh, char *dn, double *rvalue, char *cw, int *iw, double *rw, char *errbuf,
              int *ifail, int64_t dn_len, int64_t cw_len, int64_t errbuf_len);
 
-/* ---- Options of the SQP solvers: major iteration limit (iw[IW_ITLIM]), optimality tolerance (rw[RW_OPT]),
+/* ---- Options of the SQP solvers: major iteration limit (iw[IW_ITLIM]), verify level (iw[IW_VERIFY], stored + 10),
+   optimality tolerance (rw[RW_OPT]),
    nonlinear feasibility tolerance (rw[RW_NFTOL]), linear feasibility tolerance (rw[RW_FTOL]); 0 means the
    default. Everything else as the QP options of e04qp.c. ---- */
 int nlp_apply(const char *str, int *iw, double *rw, const int *ivalue, const double *rvalue, char *key)
@@ -36,15 +37,16 @@ int nlp_apply(const char *str, int *iw, double *rw, const int *ivalue, const dou
     snprintf(buf, sizeof buf, "%s", str);
     for (char *p = buf; *p; p++) *p = *p == '=' ? ' ' : (char)tolower((unsigned char)*p);
     for (char *t = strtok(buf, " \t"); t && nw < 16; t = strtok(NULL, " \t")) w[nw++] = t;
-    if (nw && !strncmp(w[0], "defa", 4)) rw[RW_OPT] = rw[RW_NFTOL] = 0.0;
-    int k = !nw ? -1 : !strncmp(w[0], "majo", 4) && nw > 1 && !strncmp(w[1], "iter", 4) ? 0 : !strncmp(w[0], "opti", 4) ? 1
+    if (nw && !strncmp(w[0], "defa", 4)) { rw[RW_OPT] = rw[RW_NFTOL] = 0.0; iw[IW_VERIFY] = 0; }
+    int k = !nw ? -1 : !strncmp(w[0], "veri", 4) ? 4 : !strncmp(w[0], "majo", 4) && nw > 1 && !strncmp(w[1], "iter", 4) ? 0 : !strncmp(w[0], "opti", 4) ? 1
           : nw > 1 && !strncmp(w[1], "feas", 4) && !strncmp(w[0], "nonl", 4) ? 2 : nw > 1 && !strncmp(w[1], "feas", 4) && !strncmp(w[0], "line", 4) ? 3 : -1;
     if (k < 0) return opt_apply(str, -1, iw, rw, ivalue, rvalue, key);
     snprintf(key, 32, "%s", w[0]);
-    int kw = k == 1 ? 2 : 3;
+    int kw = k == 1 || k == 4 ? 2 : 3;
     if (!ivalue && !rvalue && nw < kw) return 1;
     double r = rvalue ? *rvalue : ivalue ? *ivalue : strtod(w[nw - 1], NULL);
     if (k == 0) { if (r < 0) return 1; iw[IW_ITLIM] = (int)r; return 0; }
+    if (k == 4) { if (r < -1 || r > 3) return 1; iw[IW_VERIFY] = (int)r + 10; return 0; }
     if (r <= 0.0) return 1;
     rw[k == 1 ? RW_OPT : k == 2 ? RW_NFTOL : RW_FTOL] = r;
     return 0;
@@ -143,7 +145,7 @@ typedef void (*lsqfh_t)(void *f, int *mode, int *m, int *n, int *ldfj, int *need
 
 typedef struct nlp nlp_t;
 struct nlp {
-    int n, nclin, ncnln, nt, iter, itlim, mode, stop;
+    int n, nclin, ncnln, nt, iter, itlim, mode, stop, verify;
     const double *A;                /* nclin by n, row-major */
     double *l, *u, *xc, *cc, *Jc;   /* bounds (infinite as HUGE_VAL); cached c and Jacobian at xc */
     int have;
@@ -341,8 +343,31 @@ static void nlp_chol(int n, const double *H, double *R)
     for (int j = 0; j < n; j++) for (int i = j + 1; i < n; i++) R[i + (size_t)j * n] = 0.0;
 }
 
+/* Verify Level >= 1: the gradient and the constraint Jacobian at x against central differences. Returns 0, 7 (objective
+   gradient wrong) or 8 (Jacobian wrong). */
+static int nlp_verify(nlp_t *p, double *x)
+{
+    int n = p->n, nn = p->ncnln, bad = 0;
+    double f, fp, fm, *g = malloc(sizeof(double) * n), *gs = malloc(sizeof(double) * n), *J = malloc(sizeof(double) * (nn * n + 1)),
+           *cp = malloc(sizeof(double) * (nn + 1)), *cm = malloc(sizeof(double) * (nn + 1)), *Js = malloc(sizeof(double) * (nn * n + 1));
+    p->fobj(p, x, &f, g);
+    if (nn) p->fcon(p, x, cm, J);
+    for (int j = 0; j < n && !bad; j++) {
+        double xj = x[j], h = cbrt(DBL_EPSILON) * (1.0 + fabs(xj));
+        x[j] = xj + h; p->fobj(p, x, &fp, gs); if (nn) p->fcon(p, x, cp, Js);
+        x[j] = xj - h; p->fobj(p, x, &fm, gs); if (nn) p->fcon(p, x, cm, Js);
+        x[j] = xj;
+        if (fabs((fp - fm) / (2 * h) - g[j]) > 1e-4 * (1.0 + fabs(g[j]) + fabs(f))) bad = 7;
+        for (int i = 0; i < nn && !bad; i++)
+            if (fabs((cp[i] - cm[i]) / (2 * h) - J[i + (size_t)j * nn]) > 1e-4 * (1.0 + fabs(J[i + (size_t)j * nn]) + fabs(cp[i]))) bad = 8;
+    }
+    free(g); free(gs); free(J); free(cp); free(cm); free(Js);
+    return bad;
+}
+
 /* Runs the solver from x. Returns 0 optimal, 1 stopped by the user (p->mode), 2 linear constraints infeasible,
-   3 nonlinear constraints infeasible, 4 iteration limit, 6 no further improvement. On exit f, g, r = (x, Ax, c),
+   3 nonlinear constraints infeasible, 4 iteration limit, 6 no further improvement, 7/8 objective gradient/constraint
+   Jacobian found wrong (Verify Level). On exit f, g, r = (x, Ax, c),
    istate, clamda and H (the Lagrangian's Hessian, column-major, when H is given) at x. */
 static int nlp_solve(nlp_t *p, double *x, double *f, double *g, double *r, int *istate, double *clamda, double *H,
                      double ftol, double nftol, double opttol)
@@ -353,6 +378,7 @@ static int nlp_solve(nlp_t *p, double *x, double *f, double *g, double *r, int *
     p->have = 0; p->iter = 0; p->stop = 0; p->mode = 0; p->nso = p->nsc = 1;
     p->opt = nlopt_create(NLOPT_LD_SLSQP, n);
     for (int j = 0; j < n; j++) x[j] = fmin(fmax(x[j], p->l[j]), p->u[j]);
+    int bad = p->verify > 0 ? nlp_verify(p, x) : 0;
     nlopt_set_lower_bounds(p->opt, p->l);
     nlopt_set_upper_bounds(p->opt, p->u);
     nlopt_set_min_objective(p->opt, nl_obj, p);
@@ -366,7 +392,7 @@ static int nlp_solve(nlp_t *p, double *x, double *f, double *g, double *r, int *
     nlopt_set_xtol_rel(p->opt, opttol);
     nlopt_set_maxeval(p->opt, 20 * p->itlim + 100);
     double fx;
-    nlopt_result res = nlopt_optimize(p->opt, x, &fx);
+    nlopt_result res = bad ? NLOPT_SUCCESS : nlopt_optimize(p->opt, x, &fx);
     nlopt_destroy(p->opt);
     p->opt = NULL;
     free(tol);
@@ -383,7 +409,7 @@ static int nlp_solve(nlp_t *p, double *x, double *f, double *g, double *r, int *
         int lin = 0, nonl = 0;
         for (int i = 0; i < p->nt; i++) if (istate[i] < 0) { if (i < n + p->nclin) lin = 1; else nonl = 1; }
         /* a stop that NLopt calls a failure (roundoff) still counts as optimal where the point is stationary */
-        st = lin ? 2 : nonl ? 3 : p->stop == 3 || res == NLOPT_MAXEVAL_REACHED ? 4 : res < 0 && kkt > sqrt(opttol) ? 6 : 0;
+        st = bad ? bad : lin ? 2 : nonl ? 3 : p->stop == 3 || res == NLOPT_MAXEVAL_REACHED ? 4 : res < 0 && kkt > sqrt(opttol) ? 6 : 0;
     }
     return st;
 }
@@ -461,6 +487,7 @@ static void uc_run(nlp_t *p, const char *name, print_rec_t pr, print_rech_t prh,
     for (int i = 0; i < nc; i++) for (int j = 0; j < N; j++) A[(size_t)i * N + j] = so == 2 ? a[(size_t)i * *lda + j] : a[(size_t)j * *lda + i];
     p->A = A;
     p->itlim = nlp_itlim(iwsav, N, nc, nn);
+    p->verify = iwsav[IW_VERIFY] ? iwsav[IW_VERIFY] - 10 : 0;
     nlp_bounds(p, bl, bu, big);
     double ftol = opt_or(rwsav[RW_FTOL], sqrt(DBL_EPSILON)), nftol = opt_or(rwsav[RW_NFTOL], pow(DBL_EPSILON, 0.33)),
            opttol = opt_or(rwsav[RW_OPT], pow(DBL_EPSILON, 0.8));
@@ -479,7 +506,7 @@ static void uc_run(nlp_t *p, const char *name, print_rec_t pr, print_rech_t prh,
     nlp_report(pr, prh, iwsav[IW_PRINT], name, st, *iter, *objf);
     free(A); free(rr); free(H); nlp_free(p);
     if (st == 1) *ifail = p->mode;
-    else if (st) stub_err(errbuf, errbuf_len, ifail, st, 1, NULL);
+    else if (st) stub_err(errbuf, errbuf_len, ifail, st == 8 ? 7 : st, 1, NULL);
     else *ifail = 0;
 }
 
@@ -545,7 +572,8 @@ void E04WDFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, int *nclin, 
     double *A = malloc(sizeof(double) * (nc * N + 1)), *rr = malloc(sizeof(double) * nt), *H = malloc(sizeof(double) * N * N);
     for (int i = 0; i < nc; i++) for (int j = 0; j < N; j++) A[(size_t)i * N + j] = so == 2 ? a[(size_t)i * *lda + j] : a[(size_t)j * *lda + i];
     nlp_t p = { .n = N, .nclin = nc, .ncnln = nn, .nt = nt, .A = A, .fobj = obj_user, .fcon = con_user, .obj = objfun,
-                .objh = objfnh, .con = confun, .conh = confnh, .iuser = iuser, .ruser = ruser, .itlim = nlp_itlim(iw, N, nc, nn) };
+                .objh = objfnh, .con = confun, .conh = confnh, .iuser = iuser, .ruser = ruser, .itlim = nlp_itlim(iw, N, nc, nn),
+                .verify = iw[IW_VERIFY] ? iw[IW_VERIFY] - 10 : 0 };
     nlp_bounds(&p, bl, bu, big);
     int st = nlp_solve(&p, x, objf, grad, rr, istate, clamda, H, opt_or(rw[RW_FTOL], sqrt(DBL_EPSILON)),
                        opt_or(rw[RW_NFTOL], sqrt(DBL_EPSILON)), opt_or(rw[RW_OPT], pow(DBL_EPSILON, 0.8)));
@@ -557,7 +585,7 @@ void E04WDFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, int *nclin, 
     }
     nlp_report(pr, prh, iw[IW_PRINT], "E04WDF", st, *majits, *objf);
     free(A); free(rr); free(H); nlp_free(&p);
-    static const int fail[] = { 0, 10, 4, 4, 6, 0, 7 }, code[] = { 0, 72, 11, 13, 32, 0, 1 };
+    static const int fail[] = { 0, 10, 4, 4, 6, 0, 7, 8, 8 }, code[] = { 0, 72, 11, 13, 32, 0, 1, 51, 52 };
     if (st == 1) stub_err(errbuf, errbuf_len, ifail, 10, p.stop == 2 ? 72 : 71, NULL);
     else if (st) stub_err(errbuf, errbuf_len, ifail, fail[st], code[st], NULL);
     else *ifail = 0;
@@ -575,7 +603,8 @@ int nlp_run1(int n, int nclin, int ncnln, const double *A, const double *bl, con
     int nt = n + nclin + ncnln;
     nlp_t p = { .n = n, .nclin = nclin, .ncnln = ncnln, .nt = nt, .A = A, .fobj = m ? obj_lsq : obj_user, .fcon = con_user,
                 .obj = obj, .objh = m ? NULL : (objfh_t)objh, .lsqh = m ? (lsqfh_t)objh : NULL, .con = con, .conh = (confh_t)conh,
-                .iuser = iuser, .ruser = ruser, .m = m, .y = y, .fv = fv, .fj = fj, .itlim = nlp_itlim(iw, n, nclin, ncnln) };
+                .iuser = iuser, .ruser = ruser, .m = m, .y = y, .fv = fv, .fj = fj, .itlim = nlp_itlim(iw, n, nclin, ncnln),
+                .verify = iw[IW_VERIFY] ? iw[IW_VERIFY] - 10 : 0 };
     double *rr = malloc(sizeof(double) * nt), *H = malloc(sizeof(double) * n * n);
     nlp_bounds(&p, bl, bu, rw[RW_INF]);
     int st = nlp_solve(&p, x, f, g, rr, istate, clamda, H, opt_or(rw[RW_FTOL], sqrt(DBL_EPSILON)),
@@ -681,7 +710,7 @@ void E04UFFT(int *sorder, print_rec_t pr, print_rech_t prh, int *irevcm, int *n,
         s->cq = malloc(sizeof(double) * (nn + 1)); s->Jq = malloc(sizeof(double) * (nn * N + 1));
         s->c = malloc(sizeof(double) * (nn + 1)); s->cjac = malloc(sizeof(double) * (nn * N + 1));
         s->clamda = malloc(sizeof(double) * nt); s->istate = malloc(sizeof(int) * nt); s->r = malloc(sizeof(double) * N * N);
-        s->iw = malloc(sizeof(int) * 8); memcpy(s->iw, iwsav, sizeof(int) * 8);
+        s->iw = malloc(sizeof(int) * 8); memcpy(s->iw, iwsav, sizeof(int) * 8);   /* the options the run reads */
         s->rw = malloc(sizeof(double) * 4); memcpy(s->rw, rwsav, sizeof(double) * 4);
         pthread_mutex_init(&s->mu, NULL); pthread_cond_init(&s->cv, NULL);
         pthread_mutex_lock(&s->mu);
@@ -832,7 +861,8 @@ void E04UGFT(print_rec_t pr, print_rech_t prh, void *confun, ugconh_t confnh, vo
     for (int i = N; i < N + nl; i++) if (perm[i] == N + io - 1) { l[i] = -big; u[i] = big; }
     ug_t ug = { D, M, *njnln, *nonln, io, nnzjac, jr, jc, confnh, objfnh, fj };
     nlp_t p = { .n = N, .nclin = nl, .ncnln = nn, .nt = nt, .A = D + (size_t)nn * N, .fobj = obj_ug, .fcon = con_ug,
-                .obj = objfun, .con = confun, .iuser = iuser, .ruser = ruser, .ext = &ug, .itlim = nlp_itlim(iwsav, N, nl, nn) };
+                .obj = objfun, .con = confun, .iuser = iuser, .ruser = ruser, .ext = &ug, .itlim = nlp_itlim(iwsav, N, nl, nn),
+                .verify = iwsav[IW_VERIFY] ? iwsav[IW_VERIFY] - 10 : 0 };
     nlp_bounds(&p, l, u, big);
     double f;
     int st = nlp_solve(&p, xs, &f, g, r, is, cl, H, opt_or(rwsav[RW_FTOL], sqrt(DBL_EPSILON)),
@@ -851,6 +881,6 @@ void E04UGFT(print_rec_t pr, print_rech_t prh, void *confun, ugconh_t confnh, vo
     }
     nlp_report(pr, prh, iwsav[IW_PRINT], "E04UGF", st, p.iter, *obj);
     free(jr); free(jc); free(perm); free(D); free(l); free(u); free(r); free(H); free(g); free(cl); free(fj); free(is); nlp_free(&p);
-    static const int fail[] = { 0, -1, 1, 1, 4, 0, 10 }, code[] = { 0, 1, 3, 2, 1, 0, 1 };
+    static const int fail[] = { 0, -1, 1, 1, 4, 0, 10, 8, 9 }, code[] = { 0, 1, 3, 2, 1, 0, 1, 1, 1 };
     if (st) stub_err(errbuf, errbuf_len, ifail, fail[st], code[st], NULL); else *ifail = 0;
 }

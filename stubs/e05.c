@@ -366,7 +366,7 @@ static void ms_run(print_rec_t pr, print_rech_t prh, int m, int n, int nclin, in
     double *A = malloc(sizeof(double) * (nclin * n + 1));
     for (int i = 0; i < nclin; i++) for (int j = 0; j < n; j++) A[(size_t)i * n + j] = a[(size_t)j * lda + i];
     /* one record per run: x, f, g, c, cjac, R, clamda, F, Fjac; istate; iter, status */
-    int rs = n + 1 + n + ncnln + ncnln * n + n * n + nt + m + m * n, found = 0, fails[8] = { 0 }, umode = 0;
+    int rs = n + 1 + n + ncnln + ncnln * n + n * n + nt + m + m * n, found = 0, fails[9] = { 0 }, umode = 0;
     double *rec = malloc(sizeof(double) * rs * (nb + 1));
     int *ist = malloc(sizeof(int) * nt * (nb + 1)), *its = malloc(sizeof(int) * (nb + 1));
     for (int k = 0; k < npts; k++) {
@@ -425,6 +425,7 @@ static void ms_run(print_rec_t pr, print_rech_t prh, int m, int n, int nclin, in
     }
     free(quas); free(A); free(rec); free(ist); free(its);
     if (umode < 0 && !found) *ifail = umode;
+    else if (!found && fails[7] + fails[8]) stub_err(errbuf, errbuf_len, ifail, 7, 1, NULL);
     else if (!found) stub_err(errbuf, errbuf_len, ifail, fails[4] >= fails[2] && fails[4] >= fails[3] ? 4 : fails[2] >= fails[3] ? 2 : 3, 1, NULL);
     else if (found < nb) stub_err(errbuf, errbuf_len, ifail, 8, 1, "%d", found);
     else *ifail = 0;

@@ -295,11 +295,15 @@ namespace TalteRia.Tests
         }
 
         [Fact]
-        public void E04UC_ReportsInconsistentBounds()
+        public void E04UC_ReportsInconsistentBoundsAndWrongDerivativesWhenVerifying()
         {
             int[] istate = new int[4];
             double[] x = { 0, 0 };
-            Fails(9, "the bounds on nonlinear constraint 1 are\ninconsistent", () => { E04.e04uc(2, 1, 1, A, Bl, new double[] { 10, 10, 2, -1 }, Con, Obj, out int it, istate, new double[1], new double[1, 2], new double[4], out double f, new double[2], new double[2, 2], x, new E04.e04ucOptions(), out int fl); return fl; });
+            var o = new E04.e04ucOptions();
+            Func<double[], E04.E04UC_OBJFUN, int> run = (bu, obj) => { E04.e04uc(2, 1, 1, A, Bl, bu, Con, obj, out int it, istate, new double[1], new double[1, 2], new double[4], out double f, new double[2], new double[2, 2], x, o, out int fl); return fl; };
+            Fails(9, "the bounds on nonlinear constraint 1 are\ninconsistent", () => run(new double[] { 10, 10, 2, -1 }, Obj));
+            o.Set("Verify Level = 1");
+            Fails(7, "Large errors found in the derivatives.", () => run(Bu, (ref int mode, int n, double[] xx, ref double f, double[] g, int ns) => { Obj(ref mode, n, xx, ref f, g, ns); g[1] += 1; }));
         }
     }
 }
