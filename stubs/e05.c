@@ -236,8 +236,13 @@ void E05JBFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, void *objfun
             if (bl[i] == bu[i]) { l[i] = u[i] = bl[i]; numpts[i] = 1; initpt[i] = 1; L(i, 0) = bl[i]; }
         }
     } else {
-        for (int i = 0; i < N; i++)
-            if (bl[i] != bu[i] && (bl[i] <= -inf || bu[i] >= inf)) { free(l); free(u); stub_err(errbuf, errbuf_len, ifail, 3, 1210, NULL); return; }
+        /* an infinite side: with random points (iinit 4) taken 1e3 from the other side (or from 0), else no list */
+        for (int i = 0; i < N; i++) {
+            if (bl[i] == bu[i] || (bl[i] > -inf && bu[i] < inf)) continue;
+            if (*iinit != 4) { free(l); free(u); stub_err(errbuf, errbuf_len, ifail, 3, 1210, NULL); return; }
+            if (bl[i] <= -inf) bl[i] = (bu[i] < inf ? bu[i] : 0.0) - 1e3;
+            if (bu[i] >= inf) bu[i] = bl[i] + 1e3;
+        }
         /* iinit 0: bounds and midpoint; 2, 3: sd (at most 9) evenly spaced points; 4: random interior points */
         unsigned long seed = comm[CM_REP] ? 1 : 12345;
         for (int i = 0; i < N; i++) {
