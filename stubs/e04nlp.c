@@ -16,6 +16,7 @@ enum { RW_INF, RW_FTOL, RW_OPT, RW_NFTOL };
 #define OPT_MAGIC 4047001
 int opt_apply(const char *str, int slot, int *iw, double *rw, const int *ivalue, const double *rvalue, char *key);
 void opt_defaults(int slot, int *iw, double *rw);
+void opt_list(print_rec_t pr, print_rech_t prh, int slot, const int *iw, const double *rw);
 void opt_err(char *errbuf, int64_t len, int *ifail, int ival, int code, const char *fmt, ...);
 void E04NPFT(print_rec_t pr, print_rech_t prh, char *cw, int *lencw, int *iw, int *leniw, double *rw, int *lenrw,
              char *errbuf, int *ifail, int64_t cw_len, int64_t errbuf_len);
@@ -486,6 +487,7 @@ static void uc_run(nlp_t *p, const char *name, print_rec_t pr, print_rech_t prh,
     double *A = malloc(sizeof(double) * (nc * N + 1)), *rr = malloc(sizeof(double) * p->nt), *H = malloc(sizeof(double) * N * N);
     for (int i = 0; i < nc; i++) for (int j = 0; j < N; j++) A[(size_t)i * N + j] = so == 2 ? a[(size_t)i * *lda + j] : a[(size_t)j * *lda + i];
     p->A = A;
+    opt_list(pr, prh, -1, iwsav, rwsav);
     p->itlim = nlp_itlim(iwsav, N, nc, nn);
     p->verify = iwsav[IW_VERIFY] ? iwsav[IW_VERIFY] - 10 : 0;
     nlp_bounds(p, bl, bu, big);
@@ -575,6 +577,7 @@ void E04WDFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, int *nclin, 
                 .objh = objfnh, .con = confun, .conh = confnh, .iuser = iuser, .ruser = ruser, .itlim = nlp_itlim(iw, N, nc, nn),
                 .verify = iw[IW_VERIFY] ? iw[IW_VERIFY] - 10 : 0 };
     nlp_bounds(&p, bl, bu, big);
+    opt_list(pr, prh, -1, iw, rw);
     int st = nlp_solve(&p, x, objf, grad, rr, istate, clamda, H, opt_or(rw[RW_FTOL], sqrt(DBL_EPSILON)),
                        opt_or(rw[RW_NFTOL], sqrt(DBL_EPSILON)), opt_or(rw[RW_OPT], pow(DBL_EPSILON, 0.8)));
     *majits = p.iter;
@@ -864,6 +867,7 @@ void E04UGFT(print_rec_t pr, print_rech_t prh, void *confun, ugconh_t confnh, vo
                 .obj = objfun, .con = confun, .iuser = iuser, .ruser = ruser, .ext = &ug, .itlim = nlp_itlim(iwsav, N, nl, nn),
                 .verify = iwsav[IW_VERIFY] ? iwsav[IW_VERIFY] - 10 : 0 };
     nlp_bounds(&p, l, u, big);
+    opt_list(pr, prh, -1, iwsav, rwsav);
     double f;
     int st = nlp_solve(&p, xs, &f, g, r, is, cl, H, opt_or(rwsav[RW_FTOL], sqrt(DBL_EPSILON)),
                        opt_or(rwsav[RW_NFTOL], sqrt(DBL_EPSILON)), opt_or(rwsav[RW_OPT], pow(DBL_EPSILON, 0.8)));

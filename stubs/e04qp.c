@@ -79,7 +79,7 @@ int opt_apply(const char *str, int slot, int *iw, double *rw, const int *ivalue,
 }
 
 /* Echoes the options in force when "List" is on. */
-static void opt_list(print_rec_t pr, print_rech_t prh, int slot, const int *iw, const double *rw)
+void opt_list(print_rec_t pr, print_rech_t prh, int slot, const int *iw, const double *rw)
 {
     char line[120];
     if (!iw[IW_LIST]) return;

@@ -67,8 +67,8 @@ static int jb_key(char **w, int nw)
     return -1;
 }
 
-/* Sets one option; kind 0 string value, 1 integer, 2 real (from the caller), 3 "name = value" parsed here.
-   Returns the ifail to report, with errbuf written. */
+/* Sets one option: the value from sval (On/Off options), iv or rv, else the last word of name ("name = value").
+   Sets *ifail, with errbuf written on an error. */
 static void jb_set(const char *name, const char *sval, const int *iv, const double *rv, double *comm, int lcomm,
                    char *errbuf, int64_t errbuf_len, int *ifail)
 {
@@ -211,7 +211,7 @@ void E05JBFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, void *objfun
     if (*iinit != 2 && sd < 3) { stub_err(errbuf, errbuf_len, ifail, 2, 1115, "%d %d", *iinit, sd); return; }
     if (*iinit == 2 && sd < 192) { stub_err(errbuf, errbuf_len, ifail, 2, 1116, "%d", sd); return; }
     if (comm[CM_SMAX] > 0 && comm[CM_SMAX] < nr + 3) { stub_err(errbuf, errbuf_len, ifail, 2, 9908, "%d %d", (int)comm[CM_SMAX], nr); return; }
-#define L(i, j) list[(size_t)(j) * N + (i)]
+#define L(i, j) (*(*sorder == 2 ? &list[(size_t)(i) * sd + (j)] : &list[(size_t)(j) * N + (i)]))
     double *l = malloc(sizeof(double) * N), *u = malloc(sizeof(double) * N);
     int st = 0;
     if (*iinit == 1) {   /* the caller's list: numpts[i] ascending values within the bounds, initpt[i] the start */
@@ -265,6 +265,12 @@ void E05JBFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, void *objfun
     if (c.hastgt) c.target += fmax(comm[CM_OBJERR] * fabs(comm[CM_TARGET]), comm[CM_OBJSFG]);
     double *xs = malloc(sizeof(double) * N);
     for (int i = 0; i < N; i++) xs[i] = L(i, initpt[i] - 1);
+    if (comm[CM_LIST]) {
+        char line[160];
+        snprintf(line, sizeof line, " Function Evaluations Limit %d, Static Limit %d, Local Searches %s, Infinite Bound Size %g",
+                 nf, c.stlim / (2 * N + 1), comm[CM_LCS] ? "On" : "Off", inf);
+        stub_print(pr, prh, line);
+    }
     jb_eval(&c, xs);
     jb_monitor(&c, 1);
     /* the sweep: each coordinate through its list values, the others at the best point so far */
