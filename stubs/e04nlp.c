@@ -17,6 +17,7 @@ enum { RW_INF, RW_FTOL, RW_OPT, RW_NFTOL };
 int opt_apply(const char *str, int slot, int *iw, double *rw, const int *ivalue, const double *rvalue, char *key);
 void opt_defaults(int slot, int *iw, double *rw);
 void opt_list(print_rec_t pr, print_rech_t prh, int slot, const int *iw, const double *rw);
+void sp_label(char *out, int n, int j, const char *names, int nname, int64_t len);
 void opt_err(char *errbuf, int64_t len, int *ifail, int ival, int code, const char *fmt, ...);
 void E04NPFT(print_rec_t pr, print_rech_t prh, char *cw, int *lencw, int *iw, int *leniw, double *rw, int *lenrw,
              char *errbuf, int *ifail, int64_t cw_len, int64_t errbuf_len);
@@ -842,8 +843,8 @@ void E04UGFT(print_rec_t pr, print_rech_t prh, void *confun, ugconh_t confnh, vo
     if (io > 0 && bl[N + io - 1] > -big) UGERR(24, "%d %d %g %g", N, io, bl[N + io - 1], big);
     if (io > 0 && bu[N + io - 1] < big) UGERR(25, "%d %d %g %g", N, io, bu[N + io - 1], big);
     for (int j = 0; j < nt; j++) {
-        char lab[16];
-        snprintf(lab, sizeof lab, "%s%d", j < N ? "V" : "R", j < N ? j + 1 : j - N + 1);
+        char lab[32];
+        sp_label(lab, N, j, names, *nname, names_len);
         if (bl[j] == bu[j] && fabs(bl[j]) >= big) UGERR(26, "%s %d %d %g %g", lab, j + 1, j + 1, bl[j], big);
         if (bl[j] > bu[j]) UGERR(27, "%s %d %g %d %g", lab, j + 1, bl[j], j + 1, bu[j]);
     }

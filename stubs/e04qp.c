@@ -524,7 +524,7 @@ int sp_superbasics(int mt, int m, const int *act)
     return fr > m ? fr - m : 0;
 }
 
-static void sp_label(char *out, int n, int j, const char *names, int nname, int64_t len)
+void sp_label(char *out, int n, int j, const char *names, int nname, int64_t len)
 {
     if (nname > 1) { char *s = stub_str(names + (size_t)j * len, len); for (char *p = s; *p; p++) if (*p == ' ') *p = '_'; snprintf(out, 32, "%s", *s ? s : "-"); free(s); }
     else snprintf(out, 32, "%s%d", j < n ? "V" : "L", j < n ? j + 1 : j - n + 1);
