@@ -107,12 +107,13 @@ namespace TalteRia.Tests
             int[] istate = new int[3];
             double[] c = new double[1], f = new double[3], clamda = new double[3], x = { 0, 0 };
             double[,] fjac = new double[3, 2], r = new double[2, 2];
-            E04.e04us(3, 2, 1, 0, A, new double[] { -10, -10, -1e25 }, new double[] { 10, 10, 1.5 }, new double[] { 1, 2, 4 },
+            double objf = 0;
+            Func<int, int> run = mm => { E04.e04us(mm, 2, 1, 0, A, new double[] { -10, -10, -1e25 }, new double[] { 10, 10, 1.5 }, new double[] { 1, 2, 4 },
                 (ref int mode, int nc, int n, int[] needc, double[] xx, double[] cc, double[,] cj, int ns) => { },
                 (ref int mode, int m, int n, int needfi, double[] xx, double[] fv, double[,] fj, int ns) =>
                 { for (int i = 0; i < 3; i++) { fv[i] = xx[0] + xx[1] * i; fj[i, 0] = 1; fj[i, 1] = i; } },
-                out int iter, istate, c, new double[1, 2], f, fjac, clamda, out double objf, r, x, o, out int ifail);
-            Assert.Equal(0, ifail);
+                out int iter, istate, c, new double[1, 2], f, fjac, clamda, out objf, r, x, o, out int ifail); return ifail; };
+            Assert.Equal(0, run(3));
             Near(new[] { 0.0, 1.5 }, x, 1e-6);
             Assert.Equal(1.125, objf, 6);
             Near(new[] { 0.0, 1.5, 3.0 }, f, 1e-6);
@@ -120,6 +121,7 @@ namespace TalteRia.Tests
             Assert.Equal(new[] { 0, 0, 2 }, istate);
             Assert.Equal(-2.5, clamda[2], 5);
             Assert.Equal(2.0, fjac[2, 1]);
+            Fails(9, "On entry, m = 0.", () => run(0));
         }
 
         // The six-hump camel function on [-3, 3] x [-2, 2]: global minimum -1.0316284535 at (0.0898, -0.7126) and
@@ -216,17 +218,19 @@ namespace TalteRia.Tests
             double[,] x = new double[2, 2], fv = new double[2, 2];
             double[,,] fj = new double[2, 2, 2];
             double[] f = new double[2];
-            E05.e05us(2, 2, 0, 0, new double[0, 0], new double[] { -2, -2 }, new double[] { 2, 2 }, new double[2],
+            int ifail = 0;
+            Func<int, int> run = mm => { E05.e05us(mm, 2, 0, 0, new double[0, 0], new double[] { -2, -2 }, new double[] { 2, 2 }, new double[2],
                 (ref int mode, int nc, int n, int[] needc, double[] xx, double[] c, double[,] cj, int ns) => { },
                 (ref int mode, int m, int n, int needfi, double[] xx, double[] F, double[,] J, int ns) =>
                 { F[0] = xx[0] * xx[0] - 1; F[1] = xx[1]; J[0, 0] = 2 * xx[0]; J[0, 1] = 0; J[1, 0] = 0; J[1, 1] = 1; },
                 8, x, E05.e05ucz, true, 2, f, fv, fj, 2, new int[2], new double[0, 2], new double[0, 2, 2], 2, new double[2, 2],
-                new int[2, 2], new E05.e05usOptions(), new int[2], out int ifail);
-            Assert.Equal(0, ifail);
+                new int[2, 2], new E05.e05usOptions(), new int[2], out ifail); return ifail; };
+            Assert.Equal(0, run(2));
             Near(new[] { 0.0, 0.0 }, f, 1e-10);
             Assert.Equal(0.0, x[0, 0] + x[0, 1], 5);
             Near(new[] { 1.0, 0.0, 0.0 }, new[] { Math.Abs(x[0, 0]), x[1, 0], fv[0, 0] }, 1e-5);
             Assert.Equal(2 * x[0, 1], fj[0, 0, 1], 5);
+            Fails(1, "On entry, m = 0.\n Constraint: m > 0.", () => run(0));
         }
 
         // min (x0 - 0.4)^2 + (x1 - 2.6)^2 (H = 2I, c = (-0.8, -5.2), objective x'Hx/2 + c'x) with x0 + x1 <= 2 and
