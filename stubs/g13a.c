@@ -608,7 +608,7 @@ void G13ASFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, int *i
         }
     if (LAPACKE_dpotrf(LAPACK_COL_MAJOR, 'U', np, A, np) != 0 || LAPACKE_dpotri(LAPACK_COL_MAJOR, 'U', np, A, np) != 0)
         ERR0(5, 99975);
-    for (int a = 0; a < np; a++) for (int b = 0; b < a; b++) A[a * np + b] = A[b * np + a];
+    for (int a = 0; a < np; a++) for (int b = 0; b < a; b++) A[b * np + a] = A[a * np + b];
     /* covariance (times n) in rcm first, then scaled to correlations */
     for (int k = 1; k <= M; k++)
         for (int l = 1; l <= M; l++) {

@@ -183,6 +183,12 @@ namespace TalteRia.Tests
             double xx = x.Sum(a => a * a);
             Assert.Equal(-x[0] * x[1] / xx / Math.Sqrt((1 - x[0] * x[0] / xx) * (1 - x[1] * x[1] / xx)), rcm[0, 1], 10);
             Assert.Equal(1.0, rcm[3, 3], 12);
+            // ARMA(1,1), theta -0.3: a second column theta^(k-1), (X'X)^-1 by the 2 x 2 inverse.
+            G13.g13as(80, v, new[] { 1, 0, 1, 0, 0, 0, 0 }, 5, new[] { 0.5, -0.3 }, 0, r, rcm, out chi, out idf, out siglev, out ifail);
+            double[] y = Enumerable.Range(0, 5).Select(k => Math.Pow(-0.3, k)).ToArray();
+            double xy = x.Zip(y, (a, b) => a * b).Sum(), yy = y.Sum(b => b * b), det = xx * yy - xy * xy;
+            Func<int, int, double> C = (k, l) => (k == l ? 1 : 0) - (yy * x[k] * x[l] - xy * (x[k] * y[l] + y[k] * x[l]) + xx * y[k] * y[l]) / det;
+            Assert.Equal(C(0, 2) / Math.Sqrt(C(0, 0) * C(2, 2)), rcm[0, 2], 10);
             string output = ExampleRun.Capture(() => G13.g13as(80, v, mr, 5, new[] { 1.2 }, 0, r, rcm, out chi, out idf, out siglev, out ifail));
             Assert.Equal(2, ifail);
             Assert.Contains("the non-seasonal autoregressive operator is nonstationary.", output);
