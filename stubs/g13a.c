@@ -311,7 +311,7 @@ static double arma_prelim(const double *r, int L, int na, int nm, double *ar, do
         if (!isfinite(dmax)) break;
         if (dmax < 1e-10) break;
     }
-    if (nm > 0 && (it == 500 || !isfinite(s2) || max_root(1, nm, ma) >= 1.0)) fail[1] = 1;
+    if (nm > 0 && (it == 500 || !(s2 > 0) || !(max_root(1, nm, ma) < 1.0))) fail[1] = 1;
     if (nm == 0) s2 = cc[0];
     return s2;
 }

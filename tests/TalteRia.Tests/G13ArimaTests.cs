@@ -90,7 +90,11 @@ namespace TalteRia.Tests
             G13.g13ad(new[] { 0, 0, 1, 0, 0, 0, 0 }, new[] { -0.4, 0.0 }, 2, 2.0, par, out rv, isf, out ifail);
             Assert.Equal(0, ifail);
             Near(new[] { 0.5, 2 / 1.25 }, new[] { par[0], rv }, 1e-8);
-            string output = ExampleRun.Capture(() => G13.g13ad(new[] { 0, 0, 0, 1, 0, 0, 4 }, new[] { 0.3, 0.2 }, 2, 2.0, par, out rv, isf, out ifail));
+            // r1 = 0.6 lies beyond the MA(1) bound 0.5: no invertible theta.
+            string output = ExampleRun.Capture(() => G13.g13ad(new[] { 0, 0, 1, 0, 0, 0, 0 }, new[] { 0.6, 0.0 }, 2, 2.0, par, out rv, isf, out ifail));
+            Assert.Equal(7, ifail);
+            Assert.Contains("isf[(I_vardef)-1] = ( - 1) for I_vardef = 2.", output);
+            output = ExampleRun.Capture(() => G13.g13ad(new[] { 0, 0, 0, 1, 0, 0, 4 }, new[] { 0.3, 0.2 }, 2, 2.0, par, out rv, isf, out ifail));
             Assert.Equal(2, ifail);
             Assert.Contains("On entry, nk = 2.\n Constraint: nk >= Math.Max((p + q),(s*(P + Q))).", output);
         }
