@@ -133,8 +133,8 @@ void G13BCFT(const double *x, const double *y, int *nxy, int *nl, double *s, dou
     double mx = 0, my = 0, vx = 0, vy = 0;
     for (int t = 0; t < N; t++) { mx += x[t] / N; my += y[t] / N; }
     for (int t = 0; t < N; t++) { vx += (x[t] - mx) * (x[t] - mx); vy += (y[t] - my) * (y[t] - my); }
-    if (vx <= 0) ERR0(11, 11);
-    if (vy <= 0) ERR0(21, 21);
+    if (!(vx > 1e-26 * N * mx * mx)) ERR0(11, 11);
+    if (!(vy > 1e-26 * N * my * my)) ERR0(21, 21);
     for (int l = 0; l <= L; l++) {
         double c = 0;
         for (int t = 0; t + l < N; t++) c += (x[t] - mx) * (y[t + l] - my);

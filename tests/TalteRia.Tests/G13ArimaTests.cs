@@ -245,6 +245,9 @@ namespace TalteRia.Tests
             string output = ExampleRun.Capture(() => G13.g13bc(x, y, 40, 40, out s, out r0, r, out stat, out ifail));
             Assert.Equal(32, ifail);
             Assert.Contains("On entry, nl >= nxy:\n nl = 40 and nxy = 40.", output);
+            output = ExampleRun.Capture(() => G13.g13bc(Enumerable.Repeat(0.1, 40).ToArray(), y, 40, 3, out s, out r0, r, out stat, out ifail));
+            Assert.Equal(11, ifail);   // a constant series, whose mean 0.1 has no exact binary form
+            Assert.Contains("One or both of the x and y series have zero variance.", output);
             output = ExampleRun.Capture(() => G13.g13bd(0, new[] { 0.3, 0.15, 0.075 }, 3, new[] { 1, 0, 1 }, -1, 2, wds, new int[2], out ifail));
             Assert.Equal(1, ifail);
             Assert.Contains("On entry, s = -1.\n Constraint: s > 0.0.", output);
