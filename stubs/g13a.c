@@ -311,7 +311,7 @@ static double arma_prelim(const double *r, int L, int na, int nm, double *ar, do
         if (!isfinite(dmax)) break;
         if (dmax < 1e-10) break;
     }
-    if (nm > 0 && (it == 500 || !isfinite(s2) || max_root(1, nm, ma) >= 1.0)) fail[1] = 1;
+    if (nm > 0 && (it == 500 || !(s2 > 0) || !(max_root(1, nm, ma) < 1.0))) fail[1] = 1;
     if (nm == 0) s2 = cc[0];
     return s2;
 }
@@ -608,7 +608,7 @@ void G13ASFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, int *i
         }
     if (LAPACKE_dpotrf(LAPACK_COL_MAJOR, 'U', np, A, np) != 0 || LAPACKE_dpotri(LAPACK_COL_MAJOR, 'U', np, A, np) != 0)
         ERR0(5, 99975);
-    for (int a = 0; a < np; a++) for (int b = 0; b < a; b++) A[a * np + b] = A[b * np + a];
+    for (int a = 0; a < np; a++) for (int b = 0; b < a; b++) A[b * np + a] = A[a * np + b];
     /* covariance (times n) in rcm first, then scaled to correlations */
     for (int k = 1; k <= M; k++)
         for (int l = 1; l <= M; l++) {

@@ -90,7 +90,11 @@ namespace TalteRia.Tests
             G13.g13ad(new[] { 0, 0, 1, 0, 0, 0, 0 }, new[] { -0.4, 0.0 }, 2, 2.0, par, out rv, isf, out ifail);
             Assert.Equal(0, ifail);
             Near(new[] { 0.5, 2 / 1.25 }, new[] { par[0], rv }, 1e-8);
-            string output = ExampleRun.Capture(() => G13.g13ad(new[] { 0, 0, 0, 1, 0, 0, 4 }, new[] { 0.3, 0.2 }, 2, 2.0, par, out rv, isf, out ifail));
+            // r1 = 0.6 lies beyond the MA(1) bound 0.5: no invertible theta.
+            string output = ExampleRun.Capture(() => G13.g13ad(new[] { 0, 0, 1, 0, 0, 0, 0 }, new[] { 0.6, 0.0 }, 2, 2.0, par, out rv, isf, out ifail));
+            Assert.Equal(7, ifail);
+            Assert.Contains("isf[(I_vardef)-1] = ( - 1) for I_vardef = 2.", output);
+            output = ExampleRun.Capture(() => G13.g13ad(new[] { 0, 0, 0, 1, 0, 0, 4 }, new[] { 0.3, 0.2 }, 2, 2.0, par, out rv, isf, out ifail));
             Assert.Equal(2, ifail);
             Assert.Contains("On entry, nk = 2.\n Constraint: nk >= Math.Max((p + q),(s*(P + Q))).", output);
         }
@@ -183,6 +187,12 @@ namespace TalteRia.Tests
             double xx = x.Sum(a => a * a);
             Assert.Equal(-x[0] * x[1] / xx / Math.Sqrt((1 - x[0] * x[0] / xx) * (1 - x[1] * x[1] / xx)), rcm[0, 1], 10);
             Assert.Equal(1.0, rcm[3, 3], 12);
+            // ARMA(1,1), theta -0.3: a second column theta^(k-1), (X'X)^-1 by the 2 x 2 inverse.
+            G13.g13as(80, v, new[] { 1, 0, 1, 0, 0, 0, 0 }, 5, new[] { 0.5, -0.3 }, 0, r, rcm, out chi, out idf, out siglev, out ifail);
+            double[] y = Enumerable.Range(0, 5).Select(k => Math.Pow(-0.3, k)).ToArray();
+            double xy = x.Zip(y, (a, b) => a * b).Sum(), yy = y.Sum(b => b * b), det = xx * yy - xy * xy;
+            Func<int, int, double> C = (k, l) => (k == l ? 1 : 0) - (yy * x[k] * x[l] - xy * (x[k] * y[l] + y[k] * x[l]) + xx * y[k] * y[l]) / det;
+            Assert.Equal(C(0, 2) / Math.Sqrt(C(0, 0) * C(2, 2)), rcm[0, 2], 10);
             string output = ExampleRun.Capture(() => G13.g13as(80, v, mr, 5, new[] { 1.2 }, 0, r, rcm, out chi, out idf, out siglev, out ifail));
             Assert.Equal(2, ifail);
             Assert.Contains("the non-seasonal autoregressive operator is nonstationary.", output);
@@ -235,6 +245,9 @@ namespace TalteRia.Tests
             string output = ExampleRun.Capture(() => G13.g13bc(x, y, 40, 40, out s, out r0, r, out stat, out ifail));
             Assert.Equal(32, ifail);
             Assert.Contains("On entry, nl >= nxy:\n nl = 40 and nxy = 40.", output);
+            output = ExampleRun.Capture(() => G13.g13bc(Enumerable.Repeat(0.1, 40).ToArray(), y, 40, 3, out s, out r0, r, out stat, out ifail));
+            Assert.Equal(11, ifail);   // a constant series, whose mean 0.1 has no exact binary form
+            Assert.Contains("One or both of the x and y series have zero variance.", output);
             output = ExampleRun.Capture(() => G13.g13bd(0, new[] { 0.3, 0.15, 0.075 }, 3, new[] { 1, 0, 1 }, -1, 2, wds, new int[2], out ifail));
             Assert.Equal(1, ifail);
             Assert.Contains("On entry, s = -1.\n Constraint: s > 0.0.", output);
