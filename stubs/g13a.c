@@ -403,14 +403,14 @@ int arima_nls_fit(int np, int nr, double *x, int (*res)(const double *, double *
     return bad ? -1 : it;
 }
 
-typedef struct { const int *mr; const double *x; int n, npar, kfc; } af_t;
+typedef struct { const int *mr; const double *x; int n, npar, kfc; double c; } af_t;
 
-/* Conditional residuals a_t, t = pa..nw-1, of the model at x = par (then c when kfc = 1). */
+/* Conditional residuals a_t, t = pa..nw-1, of the model at x = par (then c when kfc = 1; else c fixed). */
 static int af_res(const double *p, double *f, void *d)
 {
     af_t *m = d;
     arima_t ra;
-    arima_run(m->x, m->n, m->mr, p, m->kfc ? p[m->npar] : 0.0, 0, NULL, NULL, &ra);
+    arima_run(m->x, m->n, m->mr, p, m->kfc ? p[m->npar] : m->c, 0, NULL, NULL, &ra);
     for (int t = ra.pa; t < ra.nw; t++) f[t - ra.pa] = ra.res[t];
     free(ra.res);
     return 0;
@@ -419,7 +419,7 @@ static int af_res(const double *p, double *f, void *d)
 /* Residual count nw - (p + P s) of the model on n values. */
 static int arima_nres(const int *mr, int n) { return n - mr[1] - mr[4] * mr[6] - mr[0] - mr[3] * mr[6]; }
 
-/* Fits par (and c, the mean of the differenced series, when kfc = 1; else c = 0) by conditional least
+/* Fits par (and c, the mean of the differenced series, when kfc = 1; else c stays fixed) by conditional least
    squares from the values given, at most nit iterations, printing progress every kpiv iterations.
    s = sum a^2 / ndf, ndf = residuals less parameters; sd, cm (nppc = npar + kfc, leading dimension ldcm)
    from s (J'J)^-1; st the state set (nst); isf the admissibility of each parameter type; res the
@@ -442,10 +442,10 @@ void G13AFFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, const 
     double *p = malloc((np + 1) * sizeof(double)), *cv = malloc((size_t)np * np * sizeof(double)), ss;
     memcpy(p, par, *npar * sizeof(double));
     if (*kfc) p[*npar] = *c;
-    af_t m = {mr, x, N, *npar, *kfc};
+    af_t m = {mr, x, N, *npar, *kfc, *c};
     *itc = arima_nls_fit(np, nr, p, af_res, &m, *nit, *kpiv, print_rec, print_rech, cv, &ss, NULL, NULL);
     memcpy(par, p, *npar * sizeof(double));
-    *c = *kfc ? p[*npar] : 0.0;
+    if (*kfc) *c = p[*npar];
     *ndf = nr - np;
     *s = ss / *ndf;
     for (int i = 0; i < np; i++) {
@@ -509,7 +509,7 @@ void G13AHFT(int *iemode, const double *st, int *nst, const int *mr, const doubl
 
 /* ---------- G13AJ: state set and forecasts of a given model ---------- */
 
-/* The model (c the mean of the differenced series when kfc = 1, else none) on x: rms the root mean
+/* The model (c the mean of the differenced series, estimated or not as kfc says) on x: rms the root mean
    square of the conditional residuals, the state set (nstx values), nfv forecasts and their standard
    errors, isf the admissibility of each parameter type. The hidden length is a plain int. */
 void G13AJFT(int *mode, const int *mr, const double *par, int *npar, double *c, int *kfc, const double *x, int *n,
@@ -528,7 +528,7 @@ void G13AJFT(int *mode, const int *mr, const double *par, int *npar, double *c, 
     *nstx = st_len(mr);
     if (*nst < *nstx) ERR(4, 99994, "%d", *nstx);
     if (*nforc < imax(1, *nfv)) ERR(7, 99991, "%d %d", *nforc, *nfv);
-    double cc = *kfc ? *c : 0.0, cd[320];
+    double cc = *c, cd[320];
     arima_t ra;
     arima_run(x, *n, mr, par, cc, 0, NULL, NULL, &ra);
     arima_diff_poly(mr, cd);

@@ -250,7 +250,7 @@ static int tf_nst(const int *mr, int ni, const int *mt)
     return n;
 }
 
-/* Fits para by least squares on the noise residuals (c too when kfc = 1; else c = 0), from the values
+/* Fits para by least squares on the noise residuals (c too when kfc = 1; else c stays fixed), from the values
    given, at most nit iterations, progress printed every kpriv iterations; zsp (kzsp = 1) sets the
    search (see arima_nls_fit). s = residual sum of squares, ndf = residuals less estimated parameters,
    d = s (kef 1), the concentrated -2 log-likelihood n log(s/n) (kef 2) or s / ndf (kef 3); sd, cm the
@@ -289,7 +289,6 @@ void G13BEFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, int *i
     if (*imwa < nmwa) ERR(7, 99984, "%d", nmwa);
     for (int i = 0, o = nnp + 1; i < ni; o += 1 + mt[i * 4 + 1] + mt[i * 4 + 2], i++)
         if (max_root(1, mt[i * 4 + 2], para + o + 1 + mt[i * 4 + 1]) >= 1.0) ERR0(3, 99983);
-    if (!*kfc) para[nnp] = 0.0;
     tf_t m = {mr, mt, ni, N, *ldxxy, nnp, *kfc, np, nr, xxy, para, calloc((size_t)N * (ni + 1), sizeof(double)),
               malloc(N * sizeof(double))};
     double *x = malloc(np * sizeof(double)), *cv = malloc((size_t)np * np * sizeof(double)), ss;

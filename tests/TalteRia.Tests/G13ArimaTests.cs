@@ -118,6 +118,12 @@ namespace TalteRia.Tests
             Assert.Equal(198, ndf);
             Assert.Equal(1, nst);
             Assert.Equal(x[5] - phi * x[4], res[5], 6);
+            // kfc = 0 holds the given c: the ratio of the deviations from it.
+            c = 0.5; sxy = sxx = 0;
+            for (int t = 1; t < 200; t++) { sxy += (x[t] - c) * (x[t - 1] - c); sxx += (x[t - 1] - c) * (x[t - 1] - c); }
+            G13.g13af(new[] { 1, 0, 0, 0, 0, 0, 0 }, par, ref c, 0, x, 200, out s, out ndf, sd, 1,
+                new double[1, 1], st, out nst, 0, 50, out itc, isf, res, out nres, out ifail);
+            Assert.Equal(0.5, c); Near(new[] { sxy / sxx }, par, 1e-6);
             string output = ExampleRun.Capture(() => G13.g13af(new[] { 1, 0, 0, 0, 0, 0, 0 }, par, ref c, 0, x, 200, out s, out ndf, sd, 1,
                 new double[1, 1], st, out nst, 0, -1, out itc, isf, res, out nres, out ifail));
             Assert.Equal(3, ifail);
