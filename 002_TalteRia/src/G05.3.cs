@@ -145,7 +145,7 @@ errMess = string.Format("On entry, iq = {0}.\n Constraint: iq >= 1.", mt[3].Valu
 } else if (numErr=="5" && mtCount == 5 && ifail ==5){
 errMess = string.Format("On entry, theta[({0})-1] = {1}.\n Constraint: theta[(i)-1] >= 0.0.", mt[3].Value, mt[4].Value);
 } else if (numErr=="51" && mtCount == 4 && ifail ==51){
-errMess = string.Format("On entry, sum of for( int i_vardef = 2;i_vardef <= ip + iq + 1;i_vardef++) { theta[(i_vardef)-1]; } is >= 1.0:\nsum = {0}.", mt[3].Value);
+errMess = string.Format("On entry, sum of for( int i_vardef = 2;i_vardef <= ip + iq + 1;i_vardef++) {{ theta[(i_vardef)-1]; }} is >= 1.0:\nsum = {0}.", mt[3].Value);
 } else if (numErr=="7" && mtCount == 4 && ifail ==7){
 errMess = string.Format("On entry, df = {0}.\n Constraint: df >= 3.", mt[3].Value);
 } else if (numErr=="11" && mtCount == 7 && ifail ==11){
@@ -308,7 +308,7 @@ errMess = string.Format("On entry, theta[({0})-1] = {1}\nand gamma = {2}.\n Cons
 } else if (numErr=="51" && mtCount == 5 && ifail ==51){
 errMess = string.Format("On entry, theta[({0})-1] = {1}.\n Constraint: theta[i] >= 0.0.", mt[3].Value, mt[4].Value);
 } else if (numErr=="52" && mtCount == 4 && ifail ==52){
-errMess = string.Format("On entry, sum of theta[i] = {0}.\n Constraint: sum of for( int i_vardef = 1;i_vardef <= ip + iq;i_vardef++) { theta[i_vardef]; } is < 1.0.", mt[3].Value);
+errMess = string.Format("On entry, sum of theta[i] = {0}.\n Constraint: sum of for( int i_vardef = 1;i_vardef <= ip + iq;i_vardef++) {{ theta[i_vardef]; }} is < 1.0.", mt[3].Value);
 } else if (numErr=="7" && mtCount == 4 && ifail ==7){
 errMess = string.Format("On entry, df = {0}.\n Constraint: df >= 3.", mt[3].Value);
 } else if (numErr=="11" && mtCount == 7 && ifail ==11){

@@ -455,6 +455,13 @@ namespace TalteRia.Tests
             output = ExampleRun.Capture(() => G05.g05pf("N", 10, 1, 1, new[] { 0.1, 0.1, 0.5 }, -0.2, 0, new double[10], new double[10], true, new double[10], st, out f));
             Assert.Equal(5, f);
             Assert.Contains("Constraint: alpha i + gamma >= 0.", output);
+            // a1 + b1 >= 1: the sum's message (its text holds braces), not -9000
+            output = ExampleRun.Capture(() => G05.g05pe("N", 10, 1, 1, new[] { 0.1, 0.5, 0.6 }, 0.1, 0, new double[10], new double[10], true, new double[10], st, out f));
+            Assert.Equal(51, f);
+            Assert.Contains("sum = 1.1.", output);
+            output = ExampleRun.Capture(() => G05.g05pf("N", 10, 1, 1, new[] { 0.1, 0.5, 0.6 }, 0.1, 0, new double[10], new double[10], true, new double[10], st, out f));
+            Assert.Equal(52, f);
+            Assert.Contains("On entry, sum of theta[i] = 1.1.", output);
         }
 
         [Fact]
