@@ -1543,7 +1543,7 @@ void garch_sim(int type, char dc, int N, int P, int Q, const double *theta, doub
                double *r, int *state)
 {
     int nq = type == 3 ? 2 * Q : Q;
-    double c0 = 0, c1 = 0, sb = 0, am = sqrt(2 / M_PI), eh;   /* the expected ARCH terms are c0 + c1 h */
+    double c0 = 0, c1 = 0, sb = 0, am = abs_mean(dc == 'T', df), eh;   /* the expected ARCH terms are c0 + c1 h */
     for (int i = 1; i <= Q && type != 3; i++) { double t0 = arch_term(type, theta[i], g, 0, 0, 0, am); c0 += t0; c1 += arch_term(type, theta[i], g, 0, 1, 0, am) - t0; }
     for (int j = 1; j <= P; j++) sb += theta[nq + j];
     eh = type == 3 ? exp(theta[0] / (1 - sb)) : (theta[0] + c0) / fmax(1 - c1 - sb, 1e-3);

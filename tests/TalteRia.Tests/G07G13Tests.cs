@@ -398,6 +398,15 @@ namespace TalteRia.Tests
             // exponential: E ln h = a0 / (1 - b1)
             var (h3, e3) = Garch(3, new[] { -0.2, -0.1, 0.3, 0.5 }, 0, 40000);
             Assert.InRange(h3.Average(v => Math.Log(v)), -0.45, -0.35);
+            // with t errors (df 5) |z| is centred by the t's own E|z| = 4 sqrt(3) / (3 pi), as g13fg fits it
+            double[] h5 = new double[50], e5 = new double[50];
+            var st = new G05.G05State(1, 1, new[] { 4321 }, out int f);
+            G05.g05pg("T", 50, 1, 1, new[] { -0.2, -0.1, 0.3, 0.5 }, 5, h5, e5, true, new double[10], st, out f);
+            for (int t = 1; t < 50; t++)
+            {
+                double z = e5[t - 1] / Math.Sqrt(h5[t - 1]);
+                Assert.Equal(Math.Exp(-0.2 - 0.1 * z + 0.3 * (Math.Abs(z) - 4 * Math.Sqrt(3) / (3 * Math.PI)) + 0.5 * Math.Log(h5[t - 1])), h5[t], 10);
+            }
         }
 
         [Fact]
