@@ -762,6 +762,23 @@ static double varma_obj(unsigned nx, const double *x, double *grad, void *data)
     return f;
 }
 
+/* Minimises the negative log-likelihood over the first n values of x by L-BFGS; fail 4 when maxcal
+   evaluations did not suffice, 5 when the search failed. Returns the evaluations used. */
+static int varma_min(varma_t *m, int n, double *x, double cgetol, int maxcal, int *fail)
+{
+    double fmin;
+    nlopt_opt o = nlopt_create(NLOPT_LD_LBFGS, n);
+    nlopt_set_min_objective(o, varma_obj, m);
+    nlopt_set_ftol_rel(o, cgetol > 0 ? cgetol * 1e-6 : 1e-12);
+    nlopt_set_xtol_rel(o, 1e-10);
+    nlopt_set_maxeval(o, maxcal);
+    int r = nlopt_optimize(o, x, &fmin), k = nlopt_get_numevals(o);
+    if (r == NLOPT_MAXEVAL_REACHED) *fail = 4;
+    else if (r < 0 && r != NLOPT_ROUNDOFF_LIMITED) *fail = 5;
+    nlopt_destroy(o);
+    return k;
+}
+
 /* Fits the model by conditional maximum likelihood (NLopt L-BFGS on the concentrated likelihood;
    parhld entries stay at their starting values; the covariance matrix is profiled out). Returns
    par, qq (residual covariance), v (residuals), g (gradient of the log-likelihood), cm (inverse of
@@ -806,36 +823,16 @@ void G13DDFT(int *sorder, print_rec_t print_rec, print_rech_t print_rech, int *k
     }
     for (int i = 0; i < np; i++) if (!parhld[i]) m.freeidx[m.nfree++] = i;
     int nf = m.nfree, fail = 0, nx = nf + (*exact ? K * (K + 1) / 2 : 0);
-    double *x = malloc((nx + 1) * sizeof(double)), fmin = 0, sig[64];
+    double *x = malloc((nx + 1) * sizeof(double)), sig[64];
     for (int i = 0; i < nf; i++) x[i] = m.full[m.freeidx[i]];
-    if (nf > 0) {
-        nlopt_opt o = nlopt_create(NLOPT_LD_LBFGS, nf);
-        nlopt_set_min_objective(o, varma_obj, &m);
-        nlopt_set_ftol_rel(o, *cgetol > 0 ? *cgetol * 1e-6 : 1e-12);
-        nlopt_set_xtol_rel(o, 1e-10);
-        nlopt_set_maxeval(o, *maxcal);
-        int r = nlopt_optimize(o, x, &fmin);
-        if (r == NLOPT_MAXEVAL_REACHED) fail = 4;
-        else if (r < 0 && r != NLOPT_ROUNDOFF_LIMITED) fail = 5;
-        *niter = nlopt_get_numevals(o);
-        nlopt_destroy(o);
-    }
+    if (nf > 0) *niter = varma_min(&m, nf, x, *cgetol, *maxcal, &fail);
     *rlogl = varma_at(&m, x);
     if (*exact) {
         memcpy(sig, m.sig, sizeof sig);
         if (LAPACKE_dpotrf(LAPACK_ROW_MAJOR, 'L', K, sig, K) == 0) {
             for (int i = 0, c = nf; i < K; i++) for (int j = 0; j <= i; j++) x[c++] = sig[i * K + j];
             m.exact = 1;
-            nlopt_opt o = nlopt_create(NLOPT_LD_LBFGS, nx);
-            nlopt_set_min_objective(o, varma_obj, &m);
-            nlopt_set_ftol_rel(o, *cgetol > 0 ? *cgetol * 1e-6 : 1e-12);
-            nlopt_set_xtol_rel(o, 1e-10);
-            nlopt_set_maxeval(o, *maxcal);
-            int r = nlopt_optimize(o, x, &fmin);
-            if (r == NLOPT_MAXEVAL_REACHED) fail = 4;
-            else if (r < 0 && r != NLOPT_ROUNDOFF_LIMITED) fail = 5;
-            *niter += nlopt_get_numevals(o);
-            nlopt_destroy(o);
+            *niter += varma_min(&m, nx, x, *cgetol, *maxcal, &fail);
             *rlogl = varma_at(&m, x);
         }
     }
