@@ -310,7 +310,8 @@ void G02QGFT(int *sorder, int *ic1, int *lwt, int *n, int *m, double *dat, int *
     if (*lstate) { stub_err(errbuf, errbuf_len, ifail, *lstate, 20 + *lstate, NULL); return; }
     if (so != 1 && so != 2) { stub_err(errbuf, errbuf_len, ifail, 1, 17, "%d", so); return; }
     if (qr_checks(N, P, T, tau, errbuf, ifail, errbuf_len)) return;
-    if (*lddat < (so == 1 ? N : M)) { stub_err(errbuf, errbuf_len, ifail, 1, 15, "%d", *lddat); return; }
+    /* dat's leading dimension (its second C# extent) comes in the sddat slot; the lddat slot holds n or m */
+    if (*sddat < (so == 1 ? N : M)) { stub_err(errbuf, errbuf_len, ifail, 1, 15, "%d", *sddat); return; }
     for (int j = 0; j < M; j++) {
         if (isx[j] != 0 && isx[j] != 1) { stub_err(errbuf, errbuf_len, ifail, 1, 18, "%d %d", j + 1, isx[j]); return; }
         cnt += isx[j];
@@ -319,7 +320,7 @@ void G02QGFT(int *sorder, int *ic1, int *lwt, int *n, int *m, double *dat, int *
     if (*ic1 && *lwt < N) { stub_err(errbuf, errbuf_len, ifail, 1, 20, "%d %d", *lwt, N); return; }
     for (int i = 0; *ic1 && i < N; i++)
         if (wt[i] < 0) { stub_err(errbuf, errbuf_len, ifail, 2, 21, "%d %g", i + 1, wt[i]); return; }
-    double *D = get2(so, dat, *lddat, N, M), *X = malloc((size_t)N * P * sizeof *X), *w = malloc(N * sizeof *w);
+    double *D = get2(so, dat, *sddat, N, M), *X = malloc((size_t)N * P * sizeof *X), *w = malloc(N * sizeof *w);
     int c = 0;
     if (P == cnt + 1) for (int i = 0; i < N; i++) CM(X, N, i, c) = 1;
     c = P - cnt;

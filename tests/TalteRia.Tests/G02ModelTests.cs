@@ -38,8 +38,8 @@ namespace TalteRia.Tests
             Assert.Equal(0, f); Assert.Equal(8, df);
             for (int l = 0; l < 3; l++)
                 for (int j = 0; j < 2; j++) { Near(Qb[l, j], b[j, l]); Assert.True(bl[j, l] < b[j, l] && b[j, l] < bu[j, l]); }
-            // g02qg: x alone, the constant added (ip = 2), unit weights: the same fits, stored b[tau, effect]
-            double[,] dat = new double[10, 1], b2 = new double[3, 2], l2 = new double[3, 2], u2 = new double[3, 2], res = new double[3, 10];
+            // g02qg: x alone, the constant added (ip = 2), unit weights: the same fits, stored b[tau, effect]; dat is wider than m
+            double[,] dat = new double[10, 3], b2 = new double[3, 2], l2 = new double[3, 2], u2 = new double[3, 2], res = new double[3, 10];
             for (int i = 0; i < 10; i++) dat[i, 0] = i + 1;
             var opt = new G02.g02qgOptions();
             var st = new G05.G05State(1, 1, new[] { 1762543 }, out f);
