@@ -185,19 +185,23 @@ static int qr_lp(int n, int p, const double *X, const double *y, const double *w
 }
 
 /* Covariance of b under i.i.d. errors: tau (1 - tau) s^2 D^-1 D2 D^-1, D = X'WX, D2 = X'W^2X, with the sparsity
-   s = 1/f(F^-1(tau)) a difference quotient of the residual quantiles at tau -/+ h (bandwidth
-   h = n^-1/5 (4.5 phi(z)^4 / (2 z^2 + 1)^2)^1/5, z = Phi^-1(tau)). Returns nonzero if D is singular. */
+   s = 1/f(F^-1(tau)) a difference quotient of the residual quantiles at tau -/+ h, the fit's own zero residuals
+   (its basis points) left out (bandwidth h = n^-1/5 (4.5 phi(z)^4 / (2 z^2 + 1)^2)^1/5, z = Phi^-1(tau)).
+   Returns nonzero if D is singular. */
 static int qr_iid(int n, int p, const double *X, const double *w, const double *r, double tau, double *cov)
 {
     double *s = malloc(n * sizeof *s), *D = calloc((size_t)p * p, sizeof *D), *D2 = calloc((size_t)p * p, sizeof *D2);
     double z = gsl_cdf_ugaussian_Pinv(tau), f = gsl_ran_ugaussian_pdf(z);
     double h = pow(n, -0.2) * pow(4.5 * pow(f, 4) / pow(2 * z * z + 1, 2), 0.2), lo = tau - h, hi = tau + h;
-    memcpy(s, r, n * sizeof *s);
-    for (int i = 1; i < n; i++) for (int j = i; j > 0 && s[j - 1] > s[j]; j--) { double t = s[j]; s[j] = s[j - 1]; s[j - 1] = t; }
+    double big = 0;
+    int k = 0;
+    for (int i = 0; i < n; i++) big = fmax(big, fabs(r[i]));
+    for (int i = 0; i < n; i++) if (fabs(r[i]) > 1e-10 * big) s[k++] = r[i];
+    for (int i = 1; i < k; i++) for (int j = i; j > 0 && s[j - 1] > s[j]; j--) { double t = s[j]; s[j] = s[j - 1]; s[j - 1] = t; }
     if (lo < 1.0 / n) lo = 1.0 / n;
     if (hi > 1) hi = 1;
-    int il = (int)ceil(n * lo) - 1, ih = (int)ceil(n * hi) - 1;
-    double sp = (s[ih] - s[il]) / (hi - lo);
+    int il = (int)ceil(k * lo) - 1, ih = (int)ceil(k * hi) - 1;
+    double sp = k ? (s[ih] - s[il]) / (hi - lo) : 0;
     for (int a = 0; a < p; a++)
         for (int c = 0; c < p; c++)
             for (int i = 0; i < n; i++) {

@@ -38,6 +38,10 @@ namespace TalteRia.Tests
             Assert.Equal(0, f); Assert.Equal(8, df);
             for (int l = 0; l < 3; l++)
                 for (int j = 0; j < 2; j++) { Near(Qb[l, j], b[j, l]); Assert.True(bl[j, l] < b[j, l] && b[j, l] < bu[j, l]); }
+            // tau = 0.1 (scipy: b = (0, 1.95)): the fit's zero residuals are no data, the interval keeps its width
+            double[,] b1 = new double[2, 1], l1 = new double[2, 1], u1 = new double[2, 1];
+            G02.g02qf(10, 2, x, Qy, 1, new[] { 0.1 }, out df, b1, l1, u1, new int[1], out f);
+            Near(1.95, b1[1, 0]); Assert.InRange(b1[1, 0] - l1[1, 0], 0.01, 1);
             // g02qg: x alone, the constant added (ip = 2), unit weights: the same fits, stored b[tau, effect]; dat is wider than m
             double[,] dat = new double[10, 3], b2 = new double[3, 2], l2 = new double[3, 2], u2 = new double[3, 2], res = new double[3, 10];
             for (int i = 0; i < 10; i++) dat[i, 0] = i + 1;
