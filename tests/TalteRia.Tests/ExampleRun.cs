@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
+using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -43,6 +44,20 @@ namespace TalteRia.Tests
                 PrintManager.Warning = warning;
             }
             return writer.ToString();
+        }
+
+        /// <summary>Runs call with warnings captured; checks its ifail and that the wrapper printed text, and returns what it printed.</summary>
+        public static string Fails(Func<int> call, int code, string text)
+        {
+            var sb = new StringBuilder();
+            PrintManager.MessageLogger saved = PrintManager.Warning;
+            PrintManager.Warning = m => sb.Append(m);
+            int ifail;
+            try { ifail = call(); }
+            finally { PrintManager.Warning = saved; }
+            Assert.Equal(code, ifail);
+            Assert.Contains(text, sb.ToString());
+            return sb.ToString();
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using Xunit;
 
 namespace TalteRia.Tests
@@ -10,19 +9,6 @@ namespace TalteRia.Tests
     public class G02ModelTests
     {
         static void Near(double want, double got, double tol = 1e-6) => Assert.InRange(got, want - tol * (1 + Math.Abs(want)), want + tol * (1 + Math.Abs(want)));
-
-        /// <summary>Runs call with warnings captured; checks ifail and that the wrapper printed text.</summary>
-        static void Fails(Func<int> call, int code, string text)
-        {
-            var sb = new StringBuilder();
-            PrintManager.MessageLogger saved = PrintManager.Warning;
-            PrintManager.Warning = m => sb.Append(m);
-            int ifail;
-            try { ifail = call(); }
-            finally { PrintManager.Warning = saved; }
-            Assert.Equal(code, ifail);
-            Assert.Contains(text, sb.ToString());
-        }
 
         static readonly double[] Qy = { 2.1, 3.9, 6.3, 7.8, 10.4, 11.7, 14.6, 15.9, 18.8, 19.7 };
         static readonly double[] Tau = { 0.25, 0.5, 0.75 };
@@ -87,9 +73,9 @@ namespace TalteRia.Tests
         public void QuantileRegression_Errors()
         {
             double[,] x = new double[3, 1] { { 1 }, { 2 }, { 3 } }, b = new double[1, 1];
-            Fails(() => { G02.g02qf(3, 1, x, new double[] { 1, 2, 3 }, 1, new[] { 1.5 }, out _, b, b, b, new int[1], out int f); return f; }, 2, "returned with ifail = 2");
-            Fails(() => { var o = new G02.g02qgOptions(); o.Set("Bootstrap Iterations = 0"); return 0; }, 0, "integer optional is notvalid");
-            Fails(() => { var o = new G02.g02qgOptions(); o.Set("Significance Level = 2"); return 0; }, 0, "real optional is not valid");
+            ExampleRun.Fails(() => { G02.g02qf(3, 1, x, new double[] { 1, 2, 3 }, 1, new[] { 1.5 }, out _, b, b, b, new int[1], out int f); return f; }, 2, "returned with ifail = 2");
+            ExampleRun.Fails(() => { var o = new G02.g02qgOptions(); o.Set("Bootstrap Iterations = 0"); return 0; }, 0, "integer optional is notvalid");
+            ExampleRun.Fails(() => { var o = new G02.g02qgOptions(); o.Set("Significance Level = 2"); return 0; }, 0, "real optional is not valid");
         }
         static readonly double[,] Px = { { 1, 2, 0.5 }, { 2, 1, 1.5 }, { 3, 4, 0.2 }, { 4, 3, 2.0 }, { 5, 6, 1.1 }, { 6, 5, 0.3 }, { 7, 8, 1.7 }, { 8, 6, 0.9 } };
         static readonly double[,] Py = { { 2.4, 0.6 }, { 6.1, -0.5 }, { 3.2, 1.7 }, { 9.3, 0 }, { 6.2, 2.45 }, { 7.3, 2.8 }, { 9.2, 3.1 }, { 10.65, 3.05 } };
@@ -127,10 +113,10 @@ namespace TalteRia.Tests
         {
             double[] v3 = new double[3], v2 = new double[2];
             double[,] m3 = new double[3, 3], m8 = new double[8, 3], c = new double[2, 3], y8 = new double[8, 2], ycv = new double[3, 2];
-            Fails(() => { G02.g02la(8, 3, Px, new[] { 1, 1, 1 }, 3, 2, Py, v3, v2, 0, v3, v2, 3, m8, y8, m3, m3, m8, c, m8, v3, ycv, out int f); return f; }, 1, "Constraint: iscale = -1 , 1.");
-            Fails(() => { G02.g02lb(8, 3, Px, new[] { 1, 1, 0 }, 3, 2, Py, v3, v2, 1, v3, v2, 2, 100, 1e-8, m8, y8, m3, m3, m8, c, m8, v3, ycv, out int f); return f; }, 3, "sum( isx) = 2");
-            Fails(() => { G02.g02lc(3, 2, 3, 3, m3, c, m3, 1e-12, new double[3, 2], 1, v3, v2, 1, v3, v2, new double[4, 2], 3, ycv, new double[3, 3], out int f); return f; }, 1, "vipopt = 0 , 1 , my");
-            Fails(() => { G02.g02ld(3, 2, 1, v3, v2, 1, v3, v2, new double[4, 2], 2, 3, new[] { 1, 1, 0 }, new double[2, 3], new double[2, 2], out int f); return f; }, 3, "isz equal to 1 is not ip");
+            ExampleRun.Fails(() => { G02.g02la(8, 3, Px, new[] { 1, 1, 1 }, 3, 2, Py, v3, v2, 0, v3, v2, 3, m8, y8, m3, m3, m8, c, m8, v3, ycv, out int f); return f; }, 1, "Constraint: iscale = -1 , 1.");
+            ExampleRun.Fails(() => { G02.g02lb(8, 3, Px, new[] { 1, 1, 0 }, 3, 2, Py, v3, v2, 1, v3, v2, 2, 100, 1e-8, m8, y8, m3, m3, m8, c, m8, v3, ycv, out int f); return f; }, 3, "sum( isx) = 2");
+            ExampleRun.Fails(() => { G02.g02lc(3, 2, 3, 3, m3, c, m3, 1e-12, new double[3, 2], 1, v3, v2, 1, v3, v2, new double[4, 2], 3, ycv, new double[3, 3], out int f); return f; }, 1, "vipopt = 0 , 1 , my");
+            ExampleRun.Fails(() => { G02.g02ld(3, 2, 1, v3, v2, 1, v3, v2, new double[4, 2], 2, 3, new[] { 1, 1, 0 }, new double[2, 3], new double[2, 2], out int f); return f; }, 3, "isz equal to 1 is not ip");
         }
         static double[,] Rx() { var x = new double[8, 2]; for (int i = 0; i < 8; i++) { x[i, 0] = 1; x[i, 1] = i + 1; } return x; }
         static readonly double[] Ry = { 1.9, 4.2, 5.8, 8.1, 10.2, 11.9, 14.1, 30.0 };
@@ -200,11 +186,11 @@ namespace TalteRia.Tests
             double[] v2 = new double[2], v8 = new double[8], v3 = new double[3], v6 = new double[6];
             double s = 1;
             double[,] c = new double[2, 2], x6 = { { 1, 2 }, { 2, 3.5 }, { 3, 3.9 }, { 4, 6.2 }, { 5, 5.8 }, { 6, 8.1 } };
-            Fails(() => { G02.g02ha(0, 7, 0, 1, 8, 2, Rx(), Ry, 1, 0, 0, 0, 0, 0, v2, ref s, c, v8, v8, 1e-8, 50, 0, new double[4], out int f); return f; }, 2, "ipsi does not have a valid value: ipsi = 7");
-            Fails(() => { G02.g02hb(t => 1.0, 8, 2, Rx(), new double[] { 1, 0, 1 }, v8, 0, 1, 1e-8, 50, 0, out _, out int f); return f; }, 2, "bl > 0.0");
-            Fails(() => { G02.g02hd(t => -1.0, Huber, 1, 0.5, 0, 1, 8, 2, Rx(), Ry, v8, new double[2], out _, ref s, v8, 1e-8, 1e-8, 50, 0, out _, out int f); return f; }, 4, "Value given by chi function < 0");
-            Fails(() => { G02.g02hk(6, 2, x6, 1, v3, v2, 50, 0, 1e-8, out _, out int f); return f; }, 1, "eps >= 1.0");
-            Fails(() => { G02.g02hm((double t, out double u, out double w) => { u = -1; w = 1; }, 0, 6, 2, x6, v3, v3, v6, v2, 0.9, 0.9, 50, 0, 1e-8, out _, out int f); return f; }, 4, "u value returned by ucv < 0.0");
+            ExampleRun.Fails(() => { G02.g02ha(0, 7, 0, 1, 8, 2, Rx(), Ry, 1, 0, 0, 0, 0, 0, v2, ref s, c, v8, v8, 1e-8, 50, 0, new double[4], out int f); return f; }, 2, "ipsi does not have a valid value: ipsi = 7");
+            ExampleRun.Fails(() => { G02.g02hb(t => 1.0, 8, 2, Rx(), new double[] { 1, 0, 1 }, v8, 0, 1, 1e-8, 50, 0, out _, out int f); return f; }, 2, "bl > 0.0");
+            ExampleRun.Fails(() => { G02.g02hd(t => -1.0, Huber, 1, 0.5, 0, 1, 8, 2, Rx(), Ry, v8, new double[2], out _, ref s, v8, 1e-8, 1e-8, 50, 0, out _, out int f); return f; }, 4, "Value given by chi function < 0");
+            ExampleRun.Fails(() => { G02.g02hk(6, 2, x6, 1, v3, v2, 50, 0, 1e-8, out _, out int f); return f; }, 1, "eps >= 1.0");
+            ExampleRun.Fails(() => { G02.g02hm((double t, out double u, out double w) => { u = -1; w = 1; }, 0, 6, 2, x6, v3, v3, v6, v2, 0.9, 0.9, 50, 0, 1e-8, out _, out int f); return f; }, 4, "u value returned by ucv < 0.0");
         }
         static double[,] Oneway()
         {
@@ -232,8 +218,8 @@ namespace TalteRia.Tests
         public void MixedModel_Errors()
         {
             double[] g = { -1, 0 };
-            Fails(() => { G02.g02ja(12, 2, Oneway(), new[] { 1, 3 }, 1, 0, 0, new int[0], 1, 0, new int[0], 0, new int[0], 1, 2, g, out _, out _, out _, out _, new double[4], new double[4], 2, 1e-12, out _, out int f); return f; }, 4, "failed to converge in maxit iterations:\n maxit = 2");
-            Fails(() => { G02.g02jb(12, 2, Oneway(), new[] { 1, 3 }, 5, 0, 0, new int[0], 1, 0, new int[0], 0, new int[0], 1, 2, g, out _, out _, out _, out _, new double[4], new double[4], 50, 1e-8, out _, out int f); return f; }, 1, "returned with ifail = 1");
+            ExampleRun.Fails(() => { G02.g02ja(12, 2, Oneway(), new[] { 1, 3 }, 1, 0, 0, new int[0], 1, 0, new int[0], 0, new int[0], 1, 2, g, out _, out _, out _, out _, new double[4], new double[4], 2, 1e-12, out _, out int f); return f; }, 4, "failed to converge in maxit iterations:\n maxit = 2");
+            ExampleRun.Fails(() => { G02.g02jb(12, 2, Oneway(), new[] { 1, 3 }, 5, 0, 0, new int[0], 1, 0, new int[0], 0, new int[0], 1, 2, g, out _, out _, out _, out _, new double[4], new double[4], 50, 1e-8, out _, out int f); return f; }, 1, "returned with ifail = 1");
         }
     }
 }

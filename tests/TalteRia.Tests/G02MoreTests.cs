@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using Xunit;
 
 namespace TalteRia.Tests
@@ -10,19 +9,6 @@ namespace TalteRia.Tests
     public class G02MoreTests
     {
         static void Near(double want, double got, double tol = 1e-6) => Assert.InRange(got, want - tol * (1 + Math.Abs(want)), want + tol * (1 + Math.Abs(want)));
-
-        /// <summary>Runs call with warnings captured; checks ifail and that the wrapper printed text.</summary>
-        static void Fails(Func<int> call, int code, string text)
-        {
-            var sb = new StringBuilder();
-            PrintManager.MessageLogger saved = PrintManager.Warning;
-            PrintManager.Warning = m => sb.Append(m);
-            int ifail;
-            try { ifail = call(); }
-            finally { PrintManager.Warning = saved; }
-            Assert.Equal(code, ifail);
-            Assert.Contains(text, sb.ToString());
-        }
 
         static double[,] X5() => new double[,] { { 1, 2, 3 }, { 2, 4, 1 }, { 3, 5, 4 }, { 4, 4, 2 }, { 5, 7, 6 } };
 
@@ -64,13 +50,13 @@ namespace TalteRia.Tests
         [Fact]
         public void CorrelationVariantArguments_GiveConstraintMessages()
         {
-            Fails(() => { G02.g02ba(1, 2, new double[1, 2], new double[2], new double[2], new double[2, 2], new double[2, 2], out int f); return f; },
+            ExampleRun.Fails(() => { G02.g02ba(1, 2, new double[1, 2], new double[2], new double[2], new double[2, 2], new double[2, 2], out int f); return f; },
                 1, "On entry, n = 1.\n Constraint: n >= 2.");
-            Fails(() => { G02.g02bg(5, 3, X5(), 2, new[] { 1, 4 }, new double[2], new double[2], new double[2, 2], new double[2, 2], out int f); return f; },
+            ExampleRun.Fails(() => { G02.g02bg(5, 3, X5(), 2, new[] { 1, 4 }, new double[2], new double[2], new double[2, 2], new double[2, 2], out int f); return f; },
                 4, "kvar[(I_vardef)-1] = 4");
             double[,] x = X5();
             x[0, 0] = x[1, 0] = x[2, 0] = x[3, 0] = 9;
-            Fails(() => { G02.g02bb(5, 3, x, new[] { 1, 0, 0 }, new double[3] { 9, 0, 0 }, new double[3], new double[3], new double[3, 3], new double[3, 3], out _, out int f); return f; },
+            ExampleRun.Fails(() => { G02.g02bb(5, 3, x, new[] { 1, 0, 0 }, new double[3] { 9, 0, 0 }, new double[3], new double[3], new double[3, 3], new double[3, 3], out _, out int f); return f; },
                 5, "only one case remained");
         }
             [Fact]
@@ -106,13 +92,13 @@ namespace TalteRia.Tests
         [Fact]
         public void RegressionFromCorrelationArguments_GiveConstraintMessages()
         {
-            Fails(() => { G02.g02cg(3, 3, 2, new double[3], new double[3, 3], new double[3, 3], new double[13], new double[2, 3], new double[3], new double[2, 2], new double[2, 2], out int f); return f; },
+            ExampleRun.Fails(() => { G02.g02cg(3, 3, 2, new double[3], new double[3, 3], new double[3, 3], new double[13], new double[2, 3], new double[3], new double[2, 2], new double[2, 2], out int f); return f; },
                 3, "On entry, n = 3 and k1 = 3.\n Constraint: n > k1.");
-            Fails(() => { G02.g02ch(5, 3, 2, new double[3, 3], new double[3, 3], new double[13], new double[2, 3], new double[2, 2], new double[2, 2], out int f); return f; },
+            ExampleRun.Fails(() => { G02.g02ch(5, 3, 2, new double[3, 3], new double[3, 3], new double[13], new double[2, 3], new double[2, 2], new double[2, 2], out int f); return f; },
                 5, "partition of rz which requires inversion is\nnot positive definite.");
-            Fails(() => { G02.g02cf(2, new[] { 1, 1 }, new double[2], new double[2], new double[2, 2], new double[2, 2], out int f); return f; },
+            ExampleRun.Fails(() => { G02.g02cf(2, new[] { 1, 1 }, new double[2], new double[2], new double[2, 2], new double[2, 2], out int f); return f; },
                 4, "no one-to-one correspondence");
-            Fails(() => { G02.g02cd(3, new[] { 1.0, 2, 3 }, new[] { 1.0, 1, 1 }, 3, 1, new double[21], out int f); return f; },
+            ExampleRun.Fails(() => { G02.g02cd(3, new[] { 1.0, 2, 3 }, new[] { 1.0, 1, 1 }, 3, 1, new double[21], out int f); return f; },
                 2, "fewer than two cases remained");
         }
             [Fact]
@@ -180,16 +166,16 @@ namespace TalteRia.Tests
         public void GlmArguments_GiveConstraintMessages()
         {
             var x = new double[3, 1] { { 1 }, { 2 }, { 3 } };
-            Fails(() => { G02.g02gc("L", "M", "N", "U", 3, x, 1, new[] { 1 }, 2, new[] { 1.0, -2, 3 }, null, 0, out _, out _, new double[2], out _, new double[2], new double[3], new double[3, 9], 0, 10, 0, 0, out int f); return f; },
+            ExampleRun.Fails(() => { G02.g02gc("L", "M", "N", "U", 3, x, 1, new[] { 1 }, 2, new[] { 1.0, -2, 3 }, null, 0, out _, out _, new double[2], out _, new double[2], new double[3], new double[3, 9], 0, 10, 0, 0, out int f); return f; },
                 4, "On entry, y[(");
             double s = -1;
-            Fails(() => { G02.g02gd("L", "M", "N", "U", 3, x, 1, new[] { 1 }, 2, new[] { 1.0, 2, 3 }, null, ref s, 0, out _, out _, new double[2], out _, new double[2], new double[3], new double[3, 9], 0, 10, 0, 0, out int f); return f; },
+            ExampleRun.Fails(() => { G02.g02gd("L", "M", "N", "U", 3, x, 1, new[] { 1 }, 2, new[] { 1.0, 2, 3 }, null, ref s, 0, out _, out _, new double[2], out _, new double[2], new double[3], new double[3, 9], 0, 10, 0, 0, out int f); return f; },
                 1, "On entry, s = ");
-            Fails(() => { G02.g02gk(3, 3, new double[3, 10], new double[3, 3], new double[3], 1, new double[3], new double[6], out int f); return f; },
+            ExampleRun.Fails(() => { G02.g02gk(3, 3, new double[3, 10], new double[3, 3], new double[3], 1, new double[3], new double[6], out int f); return f; },
                 1, "On entry, iconst = ");
-            Fails(() => { G02.g02gn(2, 2, new double[2], new[] { 1.0, 0, 1 }, new double[2, 9], new[] { 1.0, 0 }, out _, out _, out _, out _, 0, out int f); return f; },
+            ExampleRun.Fails(() => { G02.g02gn(2, 2, new double[2], new[] { 1.0, 0, 1 }, new double[2, 9], new[] { 1.0, 0 }, out _, out _, out _, out _, 0, out int f); return f; },
                 2, "On entry, irank = ip, i.e., model of full rank.");
-            Fails(() => { G02.g02gp("B", "L", "M", "N", "U", 3, x, 1, new[] { 1 }, 2, new double[3], null, null, 1, 0, new double[2], new double[3], false, new double[3], new double[3], new double[3], new double[3], out int f); return f; },
+            ExampleRun.Fails(() => { G02.g02gp("B", "L", "M", "N", "U", 3, x, 1, new[] { 1 }, 2, new double[3], null, null, 1, 0, new double[2], new double[3], false, new double[3], new double[3], new double[3], new double[3], out int f); return f; },
                 102, "errfn and link combination is invalid");
         }
             [Fact]
@@ -224,9 +210,9 @@ namespace TalteRia.Tests
         {
             double h = -1;
             int niter = 10;
-            Fails(() => { G02.g02ka(5, 3, X5(), new[] { 1, 1, 0 }, 2, 0, new double[5], ref h, 1, ref niter, 1e-6, out _, 1, new double[3], new double[2], new double[5], out _, out _, 1, new double[5], out int f); return f; },
+            ExampleRun.Fails(() => { G02.g02ka(5, 3, X5(), new[] { 1, 1, 0 }, 2, 0, new double[5], ref h, 1, ref niter, 1e-6, out _, 1, new double[3], new double[2], new double[5], out _, out _, 1, new double[5], out int f); return f; },
                 1, "On entry, h = -1.\n Constraint: h > 0.0.");
-            Fails(() => { G02.g02kb(5, 3, X5(), new[] { 1, 1, 0 }, 2, new double[5], 1, new[] { 1.0 }, new double[1], 1, new double[3, 1], 0, new double[1, 1], 1, new[] { "Q" }, new double[1, 1], out int f); return f; },
+            ExampleRun.Fails(() => { G02.g02kb(5, 3, X5(), new[] { 1, 1, 0 }, 2, new double[5], 1, new[] { 1.0 }, new double[1], 1, new double[3, 1], 0, new double[1, 1], 1, new[] { "Q" }, new double[1, 1], out int f); return f; },
                 1, "pec[(i)-1] is invalid");
         }
             [Fact]
@@ -256,11 +242,11 @@ namespace TalteRia.Tests
         public void NearestCorrelationArguments_GiveConstraintMessages()
         {
             var g = new double[2, 2];
-            Fails(() => { G02.g02ab(g, 2, "A", 1.5, new double[2], 0, 10, 10, new double[2, 2], out _, out _, out _, out int f); return f; },
+            ExampleRun.Fails(() => { G02.g02ab(g, 2, "A", 1.5, new double[2], 0, 10, 10, new double[2, 2], out _, out _, out _, out int f); return f; },
                 1, "On entry, alpha = 1.5.\n Constraint: 0.0 < alpha < 1.0.");
-            Fails(() => { G02.g02ae(g, 2, 3, 0, 10, new double[2, 3], out _, out _, out _, out int f); return f; },
+            ExampleRun.Fails(() => { G02.g02ae(g, 2, 3, 0, 10, new double[2, 3], out _, out _, out _, out int f); return f; },
                 1, "On entry, k = 3 and n = 2.\n Constraint: 0 < k <= n.");
-            Fails(() => { G02.g02aa(new double[,] { { 1, 1, 0 }, { 1, 1, 1 }, { 0, 1, 1 } }, 3, 1e-14, 1, 50, new double[3, 3], out _, out _, out _, out int f); return f; },
+            ExampleRun.Fails(() => { G02.g02aa(new double[,] { { 1, 1, 0 }, { 1, 1, 1 }, { 0, 1, 1 } }, 3, 1e-14, 1, 50, new double[3, 3], out _, out _, out _, out int f); return f; },
                 2, "Newton iteration fails to converge in 1 iterations.");
         }
     }

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Text;
 using Xunit;
 
 namespace TalteRia.Tests
@@ -451,18 +450,8 @@ namespace TalteRia.Tests
         // ---- error paths: the wrapper's own message and ifail, not -9000 ----
 
         /// <summary>Runs call with warnings captured; checks ifail and that the wrapper printed text.</summary>
-        static void Fails(Func<int> call, int code, string text)
-        {
-            var sb = new StringBuilder();
-            PrintManager.MessageLogger saved = PrintManager.Warning;
-            PrintManager.Warning = m => sb.Append(m);
-            int ifail;
-            try { ifail = call(); }
-            finally { PrintManager.Warning = saved; }
-            Assert.Equal(code, ifail);
-            Assert.Contains(text, sb.ToString());
-            Assert.Contains("returned with ifail = " + code, sb.ToString());
-        }
+        static void Fails(Func<int> call, int code, string text) =>
+            Assert.Contains("returned with ifail = " + code, ExampleRun.Fails(call, code, text));
 
         [Fact]
         public void CorrelationArguments_GiveConstraintMessages()
