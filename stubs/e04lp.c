@@ -15,8 +15,9 @@ enum { IW_PRINT = 1, IW_ITLIM = 2 };
 enum { RW_INF = 0, RW_FTOL = 1 };
 
 /* min cvec'x subject to bl <= (x, A x) <= bu by GLPK's primal simplex (a: nclin by n, sorder 1 column-major,
-   2 row-major, leading dimension lda). istate: 0 basic or free, 1 at the lower bound, 2 at the upper,
-   3 fixed; clamda: the reduced costs of the variables, then the row duals (>= 0 at a lower bound). */
+   2 row-major, leading dimension lda), within the options' feasibility tolerance. istate: 0 basic or free, 1 at
+   the lower bound, 2 at the upper, 3 fixed; clamda: the reduced costs of the variables, then the row duals
+   (>= 0 at a lower bound). */
 void E04MFFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, int *nclin, double *a, int *lda, double *bl,
              double *bu, double *cvec, int *istate, double *x, int *iter, double *obj, double *ax, double *clamda,
              int *iwork, int *liwork, double *work, int *lwork, int *lwsav, int *iwsav, double *rwsav, char *rname,
@@ -53,6 +54,7 @@ void E04MFFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, int *nclin, 
     parm.msg_lev = GLP_MSG_OFF;
     parm.presolve = GLP_OFF;
     if (iwsav[IW_ITLIM] > 0) parm.it_lim = iwsav[IW_ITLIM];
+    if (rwsav[RW_FTOL] > 0.0 && rwsav[RW_FTOL] < 1.0) parm.tol_bnd = rwsav[RW_FTOL];
     int rc = glp_simplex(lp, &parm), st = glp_get_status(lp), weak = 0;
     for (int k = 0; k < mt; k++) {
         int s = k < N ? glp_get_col_stat(lp, k + 1) : glp_get_row_stat(lp, k - N + 1);

@@ -152,6 +152,14 @@ namespace TalteRia.Tests
             string output = ExampleRun.Capture(() => E04.e04mf(2, 2, a, bl, bu, c, istate, x, out iter, out obj, ax, cl, opt, out ifail));
             Assert.Equal(4, ifail);
             Assert.Contains("Too many iterations.", output);
+            // x0 + x1 <= 1, x0 >= 0.6, x1 >= 0.4 + 5e-7: infeasible by 5e-7, feasible within a feasibility tolerance of 1e-3
+            foreach (string tol in new[] { "1e-3", "1e-12" })
+            {
+                opt = new E04.e04mfOptions();
+                opt.Set("Feasibility Tolerance = " + tol);
+                ExampleRun.Capture(() => E04.e04mf(2, 1, new double[,] { { 1, 1 } }, new[] { 0.6, 0.4 + 5e-7, -1e25 }, new[] { 1e25, 1e25, 1 }, new double[] { 1, 2 }, new int[3], x, out iter, out obj, ax, new double[3], opt, out ifail));
+                Assert.Equal(tol == "1e-3" ? 0 : 3, ifail);
+            }
         }
 
         // f = x0^2 x1 + exp(x1) at (1, 0.5): value 0.5 + e^0.5, gradient (1, 1 + e^0.5), Hessian [[1, 2], [2, e^0.5]]
