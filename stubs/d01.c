@@ -465,12 +465,14 @@ void D01BCFT(int *itype, double *a, double *b, double *c, double *d, int *n, dou
     else *ifail = 0;
 }
 
-/* d01bd: the non-adaptive Gauss-Kronrod-Patterson rules 21, 43, 87 (gsl_integration_qng); no error channel. */
+/* d01bd: the non-adaptive Gauss-Kronrod-Patterson rules 21, 43, 87 (gsl_integration_qng); no error channel.
+   A relative tolerance below the one GSL accepts (with no absolute one) asks for all three rules. */
 void D01BDFT(void *f, void *fh, double *a, double *b, double *epsabs, double *epsrel, double *result, double *abserr,
              int *iuser, double *ruser)
 {
     size_t neval;
     D01_BEGIN(fh, f);
-    gsl_integration_qng(&gf, *a, *b, *epsabs, *epsrel, result, abserr, &neval);
+    gsl_integration_qng(&gf, *a, *b, *epsabs, *epsabs > 0.0 ? *epsrel : fmax(*epsrel, 50.0 * DBL_EPSILON), result,
+                        abserr, &neval);
     gsl_set_error_handler(old);
 }

@@ -189,6 +189,9 @@ namespace TalteRia.Tests
             D01.d01bd(Math.Exp, 0, 1, 1e-12, 0, out r, out e, out ifail);
             Assert.Equal(Math.E - 1, r, 10);
             Assert.InRange(e, 0, 1e-10);
+            // Zero tolerances ask for the most the rules give, not for nothing.
+            D01.d01bd(Math.Exp, 0, 1, 0, 0, out r, out e, out ifail);
+            Assert.Equal(Math.E - 1, r, 12);
         }
     
 
