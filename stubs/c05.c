@@ -59,7 +59,8 @@ static double c05_eval(double x, void *p)
 }
 
 /* Brent's method (GSL) on the bracket [*a, *b] with f(a) f(b) <= 0: stops when the bracket is within
-   2 eps or |f(x)| < eta. Returns 0, 1 (eps too small: no further progress) or 2 (|f| grew: a pole). */
+   2 eps or |f(x)| < eta. Returns 0, 1 (eps too small: no further progress) or 2 (|f| grew or is not
+   finite: a pole). */
 static int c05_brent(c05_cb *cb, double *a, double *b, double eps, double eta, double *x)
 {
     gsl_function gf = { c05_eval, cb };
@@ -68,10 +69,11 @@ static int c05_brent(c05_cb *cb, double *a, double *b, double eps, double eta, d
     gsl_root_fsolver *s = gsl_root_fsolver_alloc(gsl_root_fsolver_brent);
     int st = 0, it = 0;
     if (fa == 0.0 || fb == 0.0) { *x = fa == 0.0 ? *a : *b; goto done; }
+    if (isinf(fa) || isinf(fb)) { *x = isinf(fa) ? *a : *b; st = 2; goto done; }
     gsl_root_fsolver_set(s, &gf, *a, *b);
     for (;;) {
         double lo = *a, hi = *b;
-        gsl_root_fsolver_iterate(s);
+        if (gsl_root_fsolver_iterate(s)) { st = 2; break; }
         *x = gsl_root_fsolver_root(s);
         *a = gsl_root_fsolver_x_lower(s);
         *b = gsl_root_fsolver_x_upper(s);

@@ -236,6 +236,14 @@ namespace TalteRia.Tests
             output = ExampleRun.Capture(() => C05.c05au(ref x, 0.1, 1e-6, 0, t => t * t + 1, out a, out b, out ifail));
             Assert.Equal(2, ifail);
             Assert.Contains("An interval containing the zero could not be found.", output);
+            // 1/t is infinite at 0, where the mesh from -0.5 (step 0.5) and the secant step on [-1, 2] land: a pole.
+            x = -0.5;
+            output = ExampleRun.Capture(() => C05.c05au(ref x, 0.5, 1e-6, 0, t => 1 / t, out a, out b, out ifail));
+            Assert.Equal(3, ifail);
+            Assert.Contains("Solution may be a pole rather than a zero.", output);
+            output = ExampleRun.Capture(() => C05.c05ay(-1, 2, 1e-6, 0, t => 1 / t, out x, out ifail));
+            Assert.Equal(3, ifail);
+            Assert.Contains("might contain\n a pole rather than a zero.", output);
         }
 
         // x0^2 + x1^2 = 4 and x0 = x1: the root from (1, 2) is (sqrt 2, sqrt 2).
