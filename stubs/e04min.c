@@ -292,7 +292,7 @@ void E04DGFT(print_rec_t pr, print_rech_t prh, int *n, void *objfun, dgh_t objfn
 }
 
 /* e04dg's option lines go into iwsav/rwsav as e04nc's do; "Optimality Tolerance r" (its own) into
-   rwsav[RW_OPTTOL]. */
+   rwsav[RW_OPTTOL], which "Defaults" clears. */
 void E04DKFT(print_rec_t pr, print_rech_t prh, char *str, int *dlist, char *rname, int *lwsav, int *iwsav,
              double *rwsav, int *inform, int64_t str_len, int64_t rname_len)
 {
@@ -301,6 +301,7 @@ void E04DKFT(print_rec_t pr, print_rech_t prh, char *str, int *dlist, char *rnam
     if (sscanf(s, " %31s %31s", w1, w2) == 2 && !strncasecmp(w1, "optimality", 4) && !strncasecmp(w2, "tolerance", 4)
         && last && *end == '\0' && r >= EPS && r < 1.0) { rwsav[RW_OPTTOL] = r; *inform = 0; }
     else E04NEFT(pr, prh, str, dlist, rname, lwsav, iwsav, rwsav, inform, str_len, rname_len);
+    if (*inform == 0 && !strncasecmp(w1, "defaults", 4)) rwsav[RW_OPTTOL] = 0.0;
     free(s);
 }
 

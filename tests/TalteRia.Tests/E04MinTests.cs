@@ -69,6 +69,12 @@ namespace TalteRia.Tests
             string output = ExampleRun.Capture(() => E04.e04dg(2, fun, out iter, out f, g, x, opt, out ifail));
             Assert.Equal(3, ifail);
             Assert.Contains("Too many iterations.", output);
+            // Defaults restores the tolerance as well as the limit
+            opt.Set("Optimality Tolerance = 1e-2");
+            opt.Set("Defaults");
+            x = new[] { -1.2, 1 };
+            E04.e04dg(2, fun, out iter, out f, g, x, opt, out ifail);
+            Assert.Equal(0, ifail); Near(new[] { 1.0, 1.0 }, x, 1e-5);
         }
 
         // y = 2 exp(-t / 2) exactly at t = 0..5: each least-squares routine recovers (2, -0.5) with sum 0
