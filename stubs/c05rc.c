@@ -139,9 +139,11 @@ void C05AZFT(double *x, double *y, double *fx, double *tolx, int *ir, double *c,
 /* c05ax: a zero of f by continuation: from x0 (f0 = f(x0)) the problems f(x) = theta f0 are solved for
    theta falling from 1 to 0 in steps that double after a success and halve after a failure, each by
    secant steps from the last solution, the slope first from f(x0 + scal). An iterate is accepted when its
-   step is within tol (1 + |x|) (ir 0), tol (ir 1) or tol |x| (ir 2). ind -1 starts asking for f(x),
-   1 starts with fx = f(x); exits with ind 2, 3, 4 ask for fx = f(x); ind 0 ends. c (13 entries) keeps
-   {stage, f0, theta, step, target, solution, slope, last x, last f, iterations, scal, x0, slope there}. */
+   step is within tol (1 + |x|) (ir 0), tol (ir 1) or tol |x| (ir 2) and its residual f(x) - theta f0 is
+   within a tenth of (change of theta) f0 (a step kept small by a wild slope solves nothing). ind -1 starts
+   asking for f(x), 1 starts with fx = f(x); exits with ind 2, 3, 4 ask for fx = f(x); ind 0 ends. c (13
+   entries) keeps {stage, f0, theta, step, target, solution, slope, last x, last f, iterations, scal, x0,
+   slope there}. */
 void C05AXFT(double *x, double *fx, double *tol, int *ir, double *scal, double *c, int *ind, char *errbuf, int *ifail,
              int64_t errbuf_len)
 {
@@ -183,7 +185,7 @@ void C05AXFT(double *x, double *fx, double *tol, int *ir, double *scal, double *
             double s = (*fx - c[8]) / (*x - c[7]);
             if (s != 0.0 && isfinite(s)) c[6] = s;
         }
-        if (dx <= lim || g == 0.0) {
+        if ((dx <= lim && fabs(g) <= 0.1 * fabs((c[2] - c[4]) * c[1])) || g == 0.0) {
             c[2] = c[4]; c[5] = *x; c[12] = c[6];
             if (c[2] == 0.0) { *ind = 0; return; }
             c[3] = fmin(2.0 * c[3], c[2]);

@@ -333,6 +333,11 @@ namespace TalteRia.Tests
             C05.c05aw(ref x, 1e-12, 0, t => Math.Exp(-t) - t, 200, out ifail);
             Assert.Equal(0, ifail);
             Assert.Equal(0.5671432904097838, x, 10);
+            // From -5 the first secant steps of exp(x) - 10 overflow or stall; the continuation still reaches ln 10.
+            x = -5;
+            C05.c05aw(ref x, 1e-12, 0, t => Math.Exp(t) - 10, 1000, out ifail);
+            Assert.Equal(0, ifail);
+            Assert.Equal(Math.Log(10), x, 10);
         }
 
         [Fact]
