@@ -411,7 +411,7 @@ static int nlp_solve(nlp_t *p, double *x, double *f, double *g, double *r, int *
         int lin = 0, nonl = 0;
         for (int i = 0; i < p->nt; i++) if (istate[i] < 0) { if (i < n + p->nclin) lin = 1; else nonl = 1; }
         /* a stop that NLopt calls a failure (roundoff) still counts as optimal where the point is stationary */
-        st = bad ? bad : lin ? 2 : nonl ? 3 : p->stop == 3 || res == NLOPT_MAXEVAL_REACHED ? 4 : res < 0 && kkt > sqrt(opttol) ? 6 : 0;
+        st = bad ? bad : p->stop == 3 || res == NLOPT_MAXEVAL_REACHED ? 4 : lin ? 2 : nonl ? 3 : res < 0 && kkt > sqrt(opttol) ? 6 : 0;
     }
     return st;
 }

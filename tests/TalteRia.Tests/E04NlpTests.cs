@@ -92,7 +92,7 @@ namespace TalteRia.Tests
             Near(new[] { 0, 0, -2.0 / 3, 2.0 / 3 }, clamda, 1e-5);
             Near(new[] { 10.0 / 3, 0, 0, 2 }, new[] { h[0, 0], h[0, 1], h[1, 0], h[1, 1] }, 1e-3);
             o.Set("Major Iterations Limit", 2);
-            x = new[] { 0.5, 1.5 };
+            x = new[] { 3.0, 0 };   // infeasible: the limit, not infeasibility, is what stops it
             Fails(6, "Major iteration limit reached.", () => { E04.e04wd(2, 1, 1, A, Bl, Bu, Con, Obj, out iter, istate, c, cjac, clamda, out f, g, h, x, o, out int fl); return fl; });
             Assert.Equal(2, iter);
             Assert.Contains("option is invalid", ExampleRun.Capture(() => o.Set("Major Nonsense", 3)));
