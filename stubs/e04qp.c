@@ -13,14 +13,14 @@
 enum { IW_INIT, IW_PRINT, IW_ITLIM, IW_LIST, IW_HROWS, IW_PFILE };
 enum { RW_INF, RW_FTOL };
 #define OPT_MAGIC 4047001
-/* The problem-type words the e04nc and e04nf wrappers read to size their workspace:
+/* The problem-type words the e04nc and e04nf (and h02cb) wrappers read to size their workspace:
    e04nc 1 FP, 2 LP, 3-6 QP1-QP4, 7-10 LS1-LS4 (default LS1); e04nf 1 FP, 2 LP, 3-6 QP1-QP4 (default QP2). */
 static const char *ptypes[] = { "FP", "LP", "QP1", "QP2", "QP3", "QP4", "LS1", "LS2", "LS3", "LS4" };
 
 static int opt_slot(const char *rname, int64_t len)
 {
     char *s = stub_str(rname, len);
-    int slot = !strncmp(s, "E04NCF", 6) ? 402 : !strncmp(s, "E04NFF", 6) ? 364 : -1;
+    int slot = !strncmp(s, "E04NCF", 6) ? 402 : !strncmp(s, "E04NFF", 6) || !strncmp(s, "H02CBF", 6) ? 364 : -1;
     free(s);
     return slot;
 }

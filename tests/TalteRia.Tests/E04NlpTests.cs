@@ -235,14 +235,14 @@ namespace TalteRia.Tests
 
         // min (x0 - 0.4)^2 + (x1 - 2.6)^2 (H = 2I, c = (-0.8, -5.2), objective x'Hx/2 + c'x) with x0 + x1 <= 2 and
         // x integer: by hand the best point is (0, 2) (0.52 against 2.12 for (-1, 3) and 2.92 for (1, 1)), objective -6.4.
-        static int H02cb(int mdepth, double[] xs, out double obj)
+        static int H02cb(int mdepth, double[] xs, out double obj, H.h02cbOptions o = null)
         {
             H.h02cb(2, 1, new double[,] { { 1, 1 } }, new double[] { -5, -5, -1e25 }, new double[] { 5, 5, 2 }, new[] { -0.8, -5.2 },
                 new double[,] { { 2, 0 }, { 0, 2 } }, (int n, int j, double[,] h, double[] x, double[] hx, H.h02cbOptions op) =>
                 { for (int i = 0; i < n; i++) hx[i] = h[i, 0] * x[0] + h[i, 1] * x[1]; },
                 new[] { 1, 2 }, mdepth, new int[3], xs, out obj, new double[1], new double[3], 0,
                 (int f, int nodes, int d, double o, double[] x, ref double bv, double[] bs, double[] bl, double[] bu, int n, ref bool halt, ref int count) => { },
-                new H.h02cbOptions(), out int ifail);
+                o ?? new H.h02cbOptions(), out int ifail);
             return ifail;
         }
 
@@ -253,6 +253,13 @@ namespace TalteRia.Tests
             Assert.Equal(0, H02cb(20, xs, out double obj));
             Near(new[] { 0.0, 2.0 }, xs, 1e-9);
             Assert.Equal(-6.4, obj, 6);
+            // Problem Type LP drops H: -0.8 x0 - 5.2 x1 is least with x1 = 5 and x0 = 2 - 5 = -3 (each unit moved
+            // from x0 to x1 gains 4.4), -23.6.
+            var o = new H.h02cbOptions();
+            o.Set("Problem Type = LP");
+            Assert.Equal(0, H02cb(20, xs, out obj, o));
+            Near(new[] { -3.0, 5.0 }, xs, 1e-9);
+            Assert.Equal(-23.6, obj, 6);
             Fails(1, "On entry, mdepth = 0.", () => H02cb(0, xs, out obj));
         }
 
