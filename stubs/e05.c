@@ -328,7 +328,7 @@ void E05JBFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, void *objfun
 
 /* ---- e05uc/e05us: the SQP core of e04nlp.c from npts starting points (the user's start routine), keeping the
    nb best distinct local minima; options in iopts/opts (the E04 option words, through nlp_apply). ---- */
-enum { IW_INIT, IW_PRINT, IW_ITLIM };
+enum { IW_INIT, IW_PRINT, IW_ITLIM, IW_VERIFY = 6 };
 enum { RW_INF, RW_FTOL, RW_OPT, RW_NFTOL };
 #define OPT_MAGIC 4047001
 void opt_defaults(int slot, int *iw, double *rw);
@@ -498,7 +498,8 @@ void E05ZLFT(char *optstr, int *ivalue, double *rvalue, char *cvalue, int *optyp
 {
     static const struct { const char *k1, *k2; int real, slot; } keys[] = {
         { "majo", "iter", 0, IW_ITLIM }, { "iter", 0, 0, IW_ITLIM }, { "prin", "leve", 0, IW_PRINT }, { "opti", 0, 1, RW_OPT },
-        { "nonl", "feas", 1, RW_NFTOL }, { "line", "feas", 1, RW_FTOL }, { "feas", 0, 1, RW_FTOL }, { "infi", "boun", 1, RW_INF } };
+        { "nonl", "feas", 1, RW_NFTOL }, { "line", "feas", 1, RW_FTOL }, { "feas", 0, 1, RW_FTOL }, { "infi", "boun", 1, RW_INF },
+        { "veri", 0, 0, IW_VERIFY } };   /* Verify Level: kept + 10, 0 when never set */
     char *s = stub_str(optstr, optstr_len), w1[32] = "", w2[32] = "", txt[64];
     sscanf(s, "%31s %31s", w1, w2);
     free(s);
@@ -507,7 +508,7 @@ void E05ZLFT(char *optstr, int *ivalue, double *rvalue, char *cvalue, int *optyp
         if (!strncasecmp(w1, keys[k].k1, 4) && (!keys[k].k2 || !strncasecmp(w2, keys[k].k2, 4))) {
             *optype = keys[k].real ? 2 : 1;
             if (keys[k].real) { *rvalue = opts[keys[k].slot]; snprintf(txt, sizeof txt, "%g", *rvalue); }
-            else { *ivalue = iopts[keys[k].slot]; snprintf(txt, sizeof txt, "%d", *ivalue); }
+            else { *ivalue = iopts[keys[k].slot] - (keys[k].slot == IW_VERIFY && iopts[IW_VERIFY] ? 10 : 0); snprintf(txt, sizeof txt, "%d", *ivalue); }
             stub_fill(cvalue, cvalue_len, txt);
             *ifail = 0;
             return;

@@ -188,6 +188,9 @@ namespace TalteRia.Tests
             o.Set("Optimality Tolerance = 1e-12");
             o.Get("Optimality Tolerance", out double tol);
             Assert.Equal(1e-12, tol);
+            o.Set("Verify Level = 1");
+            o.Get("Verify Level", out int verify);
+            Assert.Equal(1, verify);
             double[,] x = new double[2, 2], g = new double[2, 2], cl = new double[2, 2];
             double[,,] r = new double[2, 2, 2];
             double[] f = new double[2];
