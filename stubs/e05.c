@@ -322,6 +322,7 @@ void E05JBFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, void *objfun
     if (c.stop == -2 && c.hastgt) stub_err(errbuf, errbuf_len, ifail, 4, 1310, NULL);
     else if (c.stop == 1410) stub_err(errbuf, errbuf_len, ifail, 5, 1410, NULL);
     else if (c.stop > 0) stub_err(errbuf, errbuf_len, ifail, 6, c.stop, NULL);
+    else if (c.hastgt && c.stop != -1) stub_err(errbuf, errbuf_len, ifail, 5, 1410, NULL);   /* the budget ran out, target unmet */
     else *ifail = 0;
 #undef L
 }

@@ -150,6 +150,9 @@ namespace TalteRia.Tests
             Assert.Equal(-1.0316284535, obj, 7);
             Assert.InRange(Math.Abs(x[0]), 0.0898 - 1e-3, 0.0898 + 1e-3);
             Assert.InRange(x[1] * Math.Sign(-x[0]), 0.7126 - 1e-3, 0.7126 + 1e-3);
+            var t = new E05.e05jbOptions();
+            t.Set("Target Objective Value", -2.0);   // below the global minimum: never reached
+            Fails(5, "The function evaluations limit was exceeded.", () => E05jb(t, 0, x, out obj));
             o.Set("Function Evaluations Limit", 15);
             o.Set("Local Searches", "Off");
             Fails(5, "The function evaluations limit was exceeded.", () => E05jb(o, 0, x, out obj));
