@@ -21,12 +21,6 @@ void sp_label(char *out, int n, int j, const char *names, int nname, int64_t len
 void opt_err(char *errbuf, int64_t len, int *ifail, int ival, int code, const char *fmt, ...);
 void E04NPFT(print_rec_t pr, print_rech_t prh, char *cw, int *lencw, int *iw, int *leniw, double *rw, int *lenrw,
              char *errbuf, int *ifail, int64_t cw_len, int64_t errbuf_len);
-void E04NSFT(print_rec_t pr, print_rech_t prh, char *dn, char *cw, int *iw, double *rw, char *errbuf, int *ifail,
-             int64_t dn_len, int64_t cw_len, int64_t errbuf_len);
-void E04NTFT(print_rec_t pr, print_rech_t prh, char *dn, int *ivalue, char *cw, int *iw, double *rw, char *errbuf,
-             int *ifail, int64_t dn_len, int64_t cw_len, int64_t errbuf_len);
-void E04NUFT(print_rec_t pr, print_rech_t prh, char *dn, double *rvalue, char *cw, int *iw, double *rw, char *errbuf,
-             int *ifail, int64_t dn_len, int64_t cw_len, int64_t errbuf_len);
 
 /* ---- Options of the SQP solvers: major iteration limit (iw[IW_ITLIM]), verify level (iw[IW_VERIFY], stored + 10),
    optimality tolerance (rw[RW_OPT]),
@@ -115,7 +109,7 @@ void E04WHFT(print_rec_t pr, print_rech_t prh, char *dn, double *rvalue, int *iw
              int64_t dn_len, int64_t errbuf_len)
 { wd_option(dn, dn_len, NULL, rvalue, iw, rw, errbuf, errbuf_len, ifail); }
 
-/* e04vh's option class (no solver to call): the same storage and codes as e04nq's. */
+/* e04vh's option class (no solver to call): initialised as e04nq's, set with the SQP option words as e04wd's. */
 void E04VGFT(print_rec_t pr, print_rech_t prh, char *cw, int *lencw, int *iw, int *leniw, double *rw, int *lenrw,
              char *errbuf, int *ifail, int64_t cw_len, int64_t errbuf_len)
 {
@@ -126,15 +120,15 @@ void E04VGFT(print_rec_t pr, print_rech_t prh, char *cw, int *lencw, int *iw, in
 
 void E04VLFT(print_rec_t pr, print_rech_t prh, char *dn, char *cw, int *iw, double *rw, char *errbuf, int *ifail,
              int64_t dn_len, int64_t cw_len, int64_t errbuf_len)
-{ E04NSFT(pr, prh, dn, cw, iw, rw, errbuf, ifail, dn_len, cw_len, errbuf_len); }
+{ wd_option(dn, dn_len, NULL, NULL, iw, rw, errbuf, errbuf_len, ifail); }
 
 void E04VMFT(print_rec_t pr, print_rech_t prh, char *dn, int *ivalue, char *cw, int *iw, double *rw, char *errbuf,
              int *ifail, int64_t dn_len, int64_t cw_len, int64_t errbuf_len)
-{ E04NTFT(pr, prh, dn, ivalue, cw, iw, rw, errbuf, ifail, dn_len, cw_len, errbuf_len); }
+{ wd_option(dn, dn_len, ivalue, NULL, iw, rw, errbuf, errbuf_len, ifail); }
 
 void E04VNFT(print_rec_t pr, print_rech_t prh, char *dn, double *rvalue, char *cw, int *iw, double *rw, char *errbuf,
              int *ifail, int64_t dn_len, int64_t cw_len, int64_t errbuf_len)
-{ E04NUFT(pr, prh, dn, rvalue, cw, iw, rw, errbuf, ifail, dn_len, cw_len, errbuf_len); }
+{ wd_option(dn, dn_len, NULL, rvalue, iw, rw, errbuf, errbuf_len, ifail); }
 
 /* ---- The SQP core: NLopt's SLSQP on min f(x), l <= (x, A x, c(x)) <= u ---- */
 

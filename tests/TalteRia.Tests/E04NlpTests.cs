@@ -96,6 +96,9 @@ namespace TalteRia.Tests
             Fails(6, "Major iteration limit reached.", () => { E04.e04wd(2, 1, 1, A, Bl, Bu, Con, Obj, out iter, istate, c, cjac, clamda, out f, g, h, x, o, out int fl); return fl; });
             Assert.Equal(2, iter);
             Assert.Contains("option is invalid", ExampleRun.Capture(() => o.Set("Major Nonsense", 3)));
+            var v = new E04.e04vhOptions();   // e04vh's options take the same SQP words
+            Assert.Equal("", ExampleRun.Capture(() => { v.Set("Major Iterations Limit", 2); v.Set("Optimality Tolerance", 1e-8); }));
+            Assert.Contains("option is invalid", ExampleRun.Capture(() => v.Set("Major Nonsense = 3")));
         }
 
         // Fit x0 + x1 t to y = (1, 2, 4) at t = (0, 1, 2) with x0 + x1 <= 1.5: by hand x = (0, 1.5), residuals
