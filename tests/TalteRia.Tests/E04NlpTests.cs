@@ -92,10 +92,13 @@ namespace TalteRia.Tests
             Near(new[] { 0, 0, -2.0 / 3, 2.0 / 3 }, clamda, 1e-5);
             Near(new[] { 10.0 / 3, 0, 0, 2 }, new[] { h[0, 0], h[0, 1], h[1, 0], h[1, 1] }, 1e-3);
             o.Set("Major Iterations Limit", 2);
-            x = new[] { 0.5, 1.5 };
+            x = new[] { 3.0, 0 };   // infeasible: the limit, not infeasibility, is what stops it
             Fails(6, "Major iteration limit reached.", () => { E04.e04wd(2, 1, 1, A, Bl, Bu, Con, Obj, out iter, istate, c, cjac, clamda, out f, g, h, x, o, out int fl); return fl; });
             Assert.Equal(2, iter);
             Assert.Contains("option is invalid", ExampleRun.Capture(() => o.Set("Major Nonsense", 3)));
+            var v = new E04.e04vhOptions();   // e04vh's options take the same SQP words
+            Assert.Equal("", ExampleRun.Capture(() => { v.Set("Major Iterations Limit", 2); v.Set("Optimality Tolerance", 1e-8); }));
+            Assert.Contains("option is invalid", ExampleRun.Capture(() => v.Set("Major Nonsense = 3")));
         }
 
         // Fit x0 + x1 t to y = (1, 2, 4) at t = (0, 1, 2) with x0 + x1 <= 1.5: by hand x = (0, 1.5), residuals
@@ -150,6 +153,9 @@ namespace TalteRia.Tests
             Assert.Equal(-1.0316284535, obj, 7);
             Assert.InRange(Math.Abs(x[0]), 0.0898 - 1e-3, 0.0898 + 1e-3);
             Assert.InRange(x[1] * Math.Sign(-x[0]), 0.7126 - 1e-3, 0.7126 + 1e-3);
+            var t = new E05.e05jbOptions();
+            t.Set("Target Objective Value", -2.0);   // below the global minimum: never reached
+            Fails(5, "The function evaluations limit was exceeded.", () => E05jb(t, 0, x, out obj));
             o.Set("Function Evaluations Limit", 15);
             o.Set("Local Searches", "Off");
             Fails(5, "The function evaluations limit was exceeded.", () => E05jb(o, 0, x, out obj));
@@ -188,6 +194,9 @@ namespace TalteRia.Tests
             o.Set("Optimality Tolerance = 1e-12");
             o.Get("Optimality Tolerance", out double tol);
             Assert.Equal(1e-12, tol);
+            o.Set("Verify Level = 1");
+            o.Get("Verify Level", out int verify);
+            Assert.Equal(1, verify);
             double[,] x = new double[2, 2], g = new double[2, 2], cl = new double[2, 2];
             double[,,] r = new double[2, 2, 2];
             double[] f = new double[2];
@@ -235,14 +244,14 @@ namespace TalteRia.Tests
 
         // min (x0 - 0.4)^2 + (x1 - 2.6)^2 (H = 2I, c = (-0.8, -5.2), objective x'Hx/2 + c'x) with x0 + x1 <= 2 and
         // x integer: by hand the best point is (0, 2) (0.52 against 2.12 for (-1, 3) and 2.92 for (1, 1)), objective -6.4.
-        static int H02cb(int mdepth, double[] xs, out double obj)
+        static int H02cb(int mdepth, double[] xs, out double obj, H.h02cbOptions o = null)
         {
             H.h02cb(2, 1, new double[,] { { 1, 1 } }, new double[] { -5, -5, -1e25 }, new double[] { 5, 5, 2 }, new[] { -0.8, -5.2 },
                 new double[,] { { 2, 0 }, { 0, 2 } }, (int n, int j, double[,] h, double[] x, double[] hx, H.h02cbOptions op) =>
                 { for (int i = 0; i < n; i++) hx[i] = h[i, 0] * x[0] + h[i, 1] * x[1]; },
                 new[] { 1, 2 }, mdepth, new int[3], xs, out obj, new double[1], new double[3], 0,
                 (int f, int nodes, int d, double o, double[] x, ref double bv, double[] bs, double[] bl, double[] bu, int n, ref bool halt, ref int count) => { },
-                new H.h02cbOptions(), out int ifail);
+                o ?? new H.h02cbOptions(), out int ifail);
             return ifail;
         }
 
@@ -253,6 +262,13 @@ namespace TalteRia.Tests
             Assert.Equal(0, H02cb(20, xs, out double obj));
             Near(new[] { 0.0, 2.0 }, xs, 1e-9);
             Assert.Equal(-6.4, obj, 6);
+            // Problem Type LP drops H: -0.8 x0 - 5.2 x1 is least with x1 = 5 and x0 = 2 - 5 = -3 (each unit moved
+            // from x0 to x1 gains 4.4), -23.6.
+            var o = new H.h02cbOptions();
+            o.Set("Problem Type = LP");
+            Assert.Equal(0, H02cb(20, xs, out obj, o));
+            Near(new[] { -3.0, 5.0 }, xs, 1e-9);
+            Assert.Equal(-23.6, obj, 6);
             Fails(1, "On entry, mdepth = 0.", () => H02cb(0, xs, out obj));
         }
 
