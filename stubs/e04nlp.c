@@ -162,7 +162,7 @@ static int obj_user(nlp_t *p, const double *x, double *f, double *g)
     return mode;
 }
 
-/* Least squares: f = 1/2 sum (y_i - F_i)^2, g = -J'(y - F); F and J kept in fv, fj. */
+/* Least squares: f = sum (y_i - F_i)^2, g = -2 J'(y - F); F and J kept in fv, fj. */
 static int obj_lsq(nlp_t *p, const double *x, double *f, double *g)
 {
     int mode = 2, needfi = 0;
@@ -172,8 +172,8 @@ static int obj_lsq(nlp_t *p, const double *x, double *f, double *g)
     for (int j = 0; j < p->n; j++) g[j] = 0.0;
     for (int i = 0; i < p->m; i++) {
         double r = p->y[i] - p->fv[i];
-        *f += 0.5 * r * r;
-        for (int j = 0; j < p->n; j++) g[j] -= p->fj[i + (size_t)j * p->m] * r;
+        *f += r * r;
+        for (int j = 0; j < p->n; j++) g[j] -= 2 * p->fj[i + (size_t)j * p->m] * r;
     }
     return mode;
 }

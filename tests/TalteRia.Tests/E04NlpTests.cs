@@ -102,7 +102,7 @@ namespace TalteRia.Tests
         }
 
         // Fit x0 + x1 t to y = (1, 2, 4) at t = (0, 1, 2) with x0 + x1 <= 1.5: by hand x = (0, 1.5), residuals
-        // (1, 0.5, 1), objective 1/2 sum r^2 = 1.125, and -J'r = (-2.5, -2.5) = lambda (1, 1), lambda = -2.5.
+        // (1, 0.5, 1), objective sum r^2 = 2.25, and -2 J'r = (-5, -5) = lambda (1, 1), lambda = -5.
         [Fact]
         public void E04US_FitsUnderALinearConstraint()
         {
@@ -118,11 +118,11 @@ namespace TalteRia.Tests
                 out int iter, istate, c, new double[1, 2], f, fjac, clamda, out objf, r, x, o, out int ifail); return ifail; };
             Assert.Equal(0, run(3));
             Near(new[] { 0.0, 1.5 }, x, 1e-6);
-            Assert.Equal(1.125, objf, 6);
+            Assert.Equal(2.25, objf, 6);
             Near(new[] { 0.0, 1.5, 3.0 }, f, 1e-6);
             Assert.Equal(1.5, c[0], 6);
             Assert.Equal(new[] { 0, 0, 2 }, istate);
-            Assert.Equal(-2.5, clamda[2], 5);
+            Assert.Equal(-5, clamda[2], 5);
             Assert.Equal(2.0, fjac[2, 1]);
             Fails(9, "On entry, m = 0.", () => run(0));
         }
