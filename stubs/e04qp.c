@@ -532,6 +532,21 @@ void sp_label(char *out, int n, int j, const char *names, int nname, int64_t len
 
 typedef void (*qphxh_nk_t)(void *qphx, int *nstate, int *ncolh, double *x, double *hx, int *iuser, double *ruser);
 
+/* The dense n by n Hessian H of the leading nh columns, symmetrised, from the user's products H e_j. */
+void nk_hess(int n, int nh, int *ncolh, void *qphx, qphxh_nk_t qphxh, int *iuser, double *ruser, double *H)
+{
+    double *e = calloc(nh + 1, sizeof(double)), *hx = malloc(sizeof(double) * (nh + 1));
+    memset(H, 0, sizeof(double) * n * n);
+    for (int j = 0; j < nh; j++) {
+        int nstate = j == 0;
+        memset(e, 0, sizeof(double) * nh); e[j] = 1.0;
+        memset(hx, 0, sizeof(double) * nh);
+        qphxh(qphx, &nstate, ncolh, e, hx, iuser, ruser);
+        for (int i = 0; i < nh; i++) { H[(size_t)i * n + j] += 0.5 * hx[i]; H[(size_t)j * n + i] += 0.5 * hx[i]; }
+    }
+    free(e); free(hx);
+}
+
 /* e04nk: minimise row iobj of A (the linear objective) + x'Hx/2 subject to the bounds on x and on A x
    (the objective row free). Dense copies of A and H live in z (minz = m n + n n), the active marks in
    iz (miniz = n + m). istate: 0 free, 1 lower, 2 upper, 3 equal; xs = (x, A x). */
@@ -571,17 +586,9 @@ void E04NKFT(print_rec_t pr, print_rech_t prh, int *n, int *m, int *nnz, int *io
     if (*leniz < *miniz) { stub_err(errbuf, errbuf_len, ifail, 12, 99981, NULL); return; }
     if (*lenz < *minz) { stub_err(errbuf, errbuf_len, ifail, 13, 99980, NULL); return; }
     double *C = z, *H = z + M * N, *g = calloc(N, sizeof(double)), *l = malloc(sizeof(double) * mt),
-           *u = malloc(sizeof(double) * mt), *y = malloc(sizeof(double) * mt), *e = calloc(nh + 1, sizeof(double)),
-           *hx = malloc(sizeof(double) * (nh + 1));
+           *u = malloc(sizeof(double) * mt), *y = malloc(sizeof(double) * mt);
     sp_dense(N, M, a, ha, ka, C);
-    memset(H, 0, sizeof(double) * N * N);
-    for (int j = 0; j < nh; j++) {
-        int nstate = j == 0;
-        memset(e, 0, sizeof(double) * nh); e[j] = 1.0;
-        memset(hx, 0, sizeof(double) * nh);
-        qphxh(qphx, &nstate, ncolh, e, hx, iuser, ruser);
-        for (int i = 0; i < nh; i++) { H[(size_t)i * N + j] += 0.5 * hx[i]; H[(size_t)j * N + i] += 0.5 * hx[i]; }
-    }
+    nk_hess(N, nh, ncolh, qphx, qphxh, iuser, ruser, H);
     if (*iobj > 0) memcpy(g, C + (size_t)(*iobj - 1) * N, sizeof(double) * N);
     qp_bounds(mt, bl, bu, big, l, u);
     for (int j = 0; j < N; j++) xs[j] = fmin(fmax(xs[j], l[j]), u[j]);
@@ -593,7 +600,7 @@ void E04NKFT(print_rec_t pr, print_rech_t prh, int *n, int *m, int *nnz, int *io
     *ns = sp_superbasics(mt, M, iz);
     sp_infeas(mt, xs, l, u, rwsav[RW_FTOL], ninf, sinf);
     qp_print(pr, prh, iwsav[IW_PRINT], "QP", N, mt, xs, l, u, istate, clamda, *obj, iter, st);
-    free(g); free(l); free(u); free(y); free(e); free(hx);
+    free(g); free(l); free(u); free(y);
     if (st == 1) stub_err(errbuf, errbuf_len, ifail, 4, 99988, NULL);
     else if (st == 2) stub_err(errbuf, errbuf_len, ifail, 3, 99989, "%s", "QP");
     else *ifail = 0;

@@ -256,6 +256,7 @@ void H02CBFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, int *nclin, 
 }
 
 typedef void (*qphxh_t)(void *qphx, int *nstate, int *ncolh, double *x, double *hx, int *iuser, double *ruser);
+void nk_hess(int n, int nh, int *ncolh, void *qphx, qphxh_t qphxh, int *iuser, double *ruser, double *H);
 
 /* h02ce: the e04nk problem (minimise row iobj of A + x'Hx/2, H's leading ncolh block from qphx, A column-compressed)
    with the variables listed in intvar integer; dense copies of A and H in z (minz = m n + n n), marks in iz
@@ -290,17 +291,9 @@ void H02CEFT(print_rec_t pr, print_rech_t prh, int *n, int *m, int *nnz, int *io
     if (*leniz < *miniz) { stub_err(errbuf, errbuf_len, ifail, 14, 99970, "%d %d", *leniz, *miniz); return; }
     if (*lenz < *minz) { stub_err(errbuf, errbuf_len, ifail, 15, 99969, "%d %d", *lenz, *minz); return; }
     for (int j = 0; j < mt; j++) if (bl[j] > bu[j]) { stub_err(errbuf, errbuf_len, ifail, 5, 99977, NULL); return; }
-    double *C = z, *H = z + M * N, *g = calloc(N, sizeof(double)), *l = malloc(sizeof(double) * mt), *u = malloc(sizeof(double) * mt),
-           *e = calloc(nh + 1, sizeof(double)), *hx = malloc(sizeof(double) * (nh + 1));
+    double *C = z, *H = z + M * N, *g = calloc(N, sizeof(double)), *l = malloc(sizeof(double) * mt), *u = malloc(sizeof(double) * mt);
     sp_dense(N, M, a, ha, ka, C);
-    memset(H, 0, sizeof(double) * N * N);
-    for (int j = 0; j < nh; j++) {
-        int nstate = j == 0;
-        memset(e, 0, sizeof(double) * nh); e[j] = 1.0;
-        memset(hx, 0, sizeof(double) * nh);
-        qphxh(qphx, &nstate, ncolh, e, hx, iuser, ruser);
-        for (int i = 0; i < nh; i++) { H[(size_t)i * N + j] += 0.5 * hx[i]; H[(size_t)j * N + i] += 0.5 * hx[i]; }
-    }
+    nk_hess(N, nh, ncolh, qphx, qphxh, iuser, ruser, H);
     if (*iobj > 0) memcpy(g, C + (size_t)(*iobj - 1) * N, sizeof(double) * N);
     qp_bounds(mt, bl, bu, rwsav[RW_INF], l, u);
     if (*iobj > 0) { l[N + *iobj - 1] = -HUGE_VAL; u[N + *iobj - 1] = HUGE_VAL; }
@@ -314,7 +307,7 @@ void H02CEFT(print_rec_t pr, print_rech_t prh, int *n, int *m, int *nnz, int *io
         *obj = qp_obj(N, H, g, xs);
         *ns = sp_superbasics(mt, M, b.act);
     }
-    free(g); free(l); free(u); free(e); free(hx); free(b.isint); free(b.y); free(b.act);
+    free(g); free(l); free(u); free(b.isint); free(b.y); free(b.act);
     static const int fl[] = { 0, 2, 5, 3, -1, 6 }, code[] = { 0, 99967, 99977, 99965, 99966, 99976 };
     if (st == 3) stub_err(errbuf, errbuf_len, ifail, 3, 99965, "%d", *mdepth);
     else if (st) stub_err(errbuf, errbuf_len, ifail, fl[st], code[st], NULL);
