@@ -181,6 +181,28 @@ static int m_cov(int n, int m, const double *X, const double *rs, const double *
     return ret;
 }
 
+/* One step of the lower triangular A: S's deviation from I, times gam, clipped to bd on the diagonal
+   and bl off it, then A = (I + that) A (B the workspace). Returns the largest change. */
+static double a_step(int m, double gam, double bd, double bl, double *S, double *A, double *B)
+{
+    double d = 0;
+    for (int r = 0; r < m; r++)
+        for (int q = 0; q <= r; q++) {
+            double e = gam * (CM(S, m, r, q) - (r == q)), lim = r == q ? bd : bl;
+            e = e > lim ? lim : e < -lim ? -lim : e;
+            CM(S, m, r, q) = e + (r == q);
+            d = fmax(d, fabs(e));
+        }
+    for (int r = 0; r < m; r++)
+        for (int q = 0; q <= r; q++) {
+            double s = 0;
+            for (int j = q; j <= r; j++) s += CM(S, m, r, j) * CM(A, m, j, q);
+            CM(B, m, r, q) = s;
+        }
+    for (int r = 0; r < m; r++) for (int q = 0; q <= r; q++) CM(A, m, r, q) = CM(B, m, r, q);
+    return d;
+}
+
 /* The lower triangular A (packed, row by row) with (1/n) sum u(z_i) (A x_i)(A x_i)' = I, z_i = |A x_i|: each step
    A <- (I + E) A, E = L^-1 - I for S = LL', its off-diagonal elements bounded by bl and diagonal ones by bd.
    Returns 0, 1 u < 0 (bad: t, u), 2 no convergence, 3 S not positive definite. */
@@ -205,21 +227,7 @@ static int a_iter(int n, int m, const double *X, const rfun *u, double *a, doubl
             for (int r = 0; r < m; r++) for (int q = 0; q < m; q++) CM(S, m, r, q) += ui * CM(v, n, i, r) * CM(v, n, i, q) / n;
         }
         if (LAPACKE_dpotrf(LAPACK_COL_MAJOR, 'L', m, S, m) || LAPACKE_dtrtri(LAPACK_COL_MAJOR, 'L', 'N', m, S, m)) { ret = 3; break; }
-        double d = 0;
-        for (int r = 0; r < m; r++)
-            for (int q = 0; q <= r; q++) {
-                double e = CM(S, m, r, q) - (r == q), lim = r == q ? bd : bl;
-                e = e > lim ? lim : e < -lim ? -lim : e;
-                CM(S, m, r, q) = e + (r == q);
-                d = fmax(d, fabs(e));
-            }
-        for (int r = 0; r < m; r++)
-            for (int q = 0; q <= r; q++) {
-                double s = 0;
-                for (int j = q; j <= r; j++) s += CM(S, m, r, j) * CM(A, m, j, q);
-                CM(B, m, r, q) = s;
-            }
-        for (int r = 0; r < m; r++) for (int q = 0; q <= r; q++) CM(A, m, r, q) = CM(B, m, r, q);
+        double d = a_step(m, 1, bd, bl, S, A, B);
         prt(pr, prh, mon, " Iteration %4d   largest change in A %12.4e", *nit, d);
         if (d < tol) { ret = 0; break; }
     }
@@ -437,20 +445,7 @@ static int cov_iter(int n, int m, const double *X, const cvf *f, int start, doub
         double gam = f->kind == 1 && g2 != 0 ? fmin(2, fmax(0.5, g1 / g2)) : 1;
         for (int j = 0; j < m; j++) { dt[j] /= f->kind == 1 ? d3 : d1; d = fmax(d, fabs(dt[j]) / fmax(1, fabs(theta[j]))); theta[j] += dt[j]; }
         if (LAPACKE_dpotrf(LAPACK_COL_MAJOR, 'L', m, S, m) || LAPACKE_dtrtri(LAPACK_COL_MAJOR, 'L', 'N', m, S, m)) { ret = 8; break; }
-        for (int r = 0; r < m; r++)
-            for (int q = 0; q <= r; q++) {
-                double e = gam * (CM(S, m, r, q) - (r == q)), lim = r == q ? bd : bl;
-                e = e > lim ? lim : e < -lim ? -lim : e;
-                CM(S, m, r, q) = e + (r == q);
-                d = fmax(d, fabs(e));
-            }
-        for (int r = 0; r < m; r++)
-            for (int q = 0; q <= r; q++) {
-                double s = 0;
-                for (int j = q; j <= r; j++) s += CM(S, m, r, j) * CM(A, m, j, q);
-                CM(B, m, r, q) = s;
-            }
-        for (int r = 0; r < m; r++) for (int q = 0; q <= r; q++) CM(A, m, r, q) = CM(B, m, r, q);
+        d = fmax(d, a_step(m, gam, bd, bl, S, A, B));
         prt(pr, prh, mon, " Iteration %4d   largest change %12.4e", *nit, d);
         if (d < tol) { ret = 0; break; }
     }
