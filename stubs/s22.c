@@ -18,7 +18,7 @@ void S22AAFT(int *mode, double *x, int *m, int *nl, double *p, char *errbuf, int
     if (*nl < 0) { stub_err(errbuf, errbuf_len, ifail, 1, am ? 99994 : 99996, "%d", *nl); return; }
     if (am == 0 && *nl > 100) { stub_err(errbuf, errbuf_len, ifail, 1, 99995, "%d", *nl); return; }
     if (am > 27) { stub_err(errbuf, errbuf_len, ifail, 1, 99993, "%d", am); return; }
-    if (*nl + am > 55) { stub_err(errbuf, errbuf_len, ifail, 1, 99992, "%d %d", *nl, am); return; }
+    if (am && *nl + am > 55) { stub_err(errbuf, errbuf_len, ifail, 1, 99992, "%d %d", *nl, am); return; }
     gsl_error_handler_t *old = gsl_set_error_handler_off();
     for (int i = 0; i <= *nl; i++) {
         int n = am + i;

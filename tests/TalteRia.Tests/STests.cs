@@ -251,6 +251,8 @@ namespace TalteRia.Tests
             S.s22aa(1, x, -2, 0, p, out ifail); Near(3 * w / 24, p[0]);
             S.s22aa(1, x, 0, 2, p, out ifail); Near(1, p[0]); Near(x, p[1]); Near((3 * x * x - 1) / 2, p[2]);
             S.s22aa(2, x, 1, 0, p, out ifail); Near(-Math.Sqrt(0.75 * w), p[0]);
+            var p100 = new double[101]; // m = 0 allows nl up to 100 (the 55 bound is for m != 0); P_100(0.3) from mpmath
+            S.s22aa(1, x, 0, 100, p100, out ifail); Assert.Equal(0, ifail); Near(0.0571273922028013504, p100[100]);
             Fails((double m, out int f) => { S.s22aa((int)m, x, 0, 1, p, out f); return 0; }, 3, 1, "Constraint: mode <= 2.");
             Fails((double m, out int f) => { S.s22aa(1, x, (int)m, 1, p, out f); return 0; }, 30, 1, "Constraint: Math.Abs( m) <= 27.");
         }
