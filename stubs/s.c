@@ -7,6 +7,7 @@
 #include <gsl/gsl_sf_psi.h>
 #include <gsl/gsl_sf_zeta.h>
 #include <gsl/gsl_sf_gamma.h>
+#include <gsl/gsl_sf_log.h>
 #include <gsl/gsl_errno.h>
 #include <gsl/gsl_cdf.h>
 #include <cerf.h>
@@ -214,17 +215,28 @@ double S14AEFT(double *x, int *k, char *errbuf, int *ifail, int64_t errbuf_len)
 void S14BAFT(double *a, double *x, double *tol, double *p, double *q, char *errbuf, int *ifail, int64_t errbuf_len)
 {
     const int maxit = 100000;
-    double A = *a, X = *x, t = fmax(*tol, DBL_EPSILON), pre, s, d, c, h, del;
+    double A = *a, X = *x, t = fmax(*tol, DBL_EPSILON), pre, s, d, c, h, del, u;
     int i;
     *ifail = 0;
     *p = *q = 0.0;
     if (A <= 0.0) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%.15g", A); return; }
     if (X < 0.0) { stub_err(errbuf, errbuf_len, ifail, 2, 99998, "%.15g", X); return; }
     if (X == 0.0) { *q = 1.0; return; }
-    pre = exp(A * log(X) - X - lgamma(A));
+    /* x^a e^-x / Gamma(a); for large a through Gamma*(a) and a (ln(x/a) - (x - a)/a), which keep it accurate */
+    u = (X - A) / A;
+    pre = A < 10.0 ? exp(A * log(X) - X - lgamma(A))
+        : exp(A * (fabs(u) < 0.5 ? gsl_sf_log_1plusx_mx(u) : log(X / A) - u)) * sqrt(A / (2.0 * M_PI)) / gsl_sf_gammastar(A);
     if (X < A + 1.0) {
         for (i = 1, s = del = 1.0 / A; i <= maxit && fabs(del) > t * s; i++) s += del *= X / (A + i);
         *p = pre * s; *q = 1.0 - *p;
+        if (*p > 0.9) { /* 1 - p would lose the small q (a < 1): q = 1 - x^a/Gamma(1+a) - a x^a/Gamma(1+a) sum_n>=1 (-x)^n/(n!(a+n)),
+                           ln Gamma(1+a) by its series in zeta(k) for small a */
+            double lg = A < 0.2 ? -M_EULER * A : lgamma(1.0 + A), w = 1.0, r = 0.0, e;
+            for (int k = 2; A < 0.2 && k <= 25; k++) lg += gsl_sf_zeta_int(k) * pow(-A, k) / k;
+            for (int n = 1; n <= 200 && (n == 1 || fabs(w) > t * fabs(r)); n++) r += (w *= -X / n) / (A + n);
+            e = A * log(X) - lg;
+            *q = -expm1(e) - exp(e) * A * r; *p = 1.0 - *q;
+        }
     } else {
         d = 1.0 / (X + 1.0 - A); c = 1.0 / DBL_MIN; h = d;
         for (i = 1, del = 0.0; i <= maxit && fabs(del - 1.0) > t; i++) {

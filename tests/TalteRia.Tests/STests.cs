@@ -173,6 +173,8 @@ namespace TalteRia.Tests
             S.s14ba(2, 1.5, 1e-14, out double p, out double q, out ifail);
             Assert.Equal(0, ifail);
             Near(1 - Math.Exp(-1.5) * 2.5, p); Near(Math.Exp(-1.5) * 2.5, q);
+            S.s14ba(1e6, 1e6, 1e-15, out p, out q, out ifail); Near(0.50013298076087259, p, 1e-13); // mpmath: large a, and small a (small q)
+            S.s14ba(1e-8, 1e-3, 1e-15, out p, out q, out ifail); Near(6.3315391719088761e-8, q, 1e-13 * 6.33e-8);
             Fails((double x, out int f) => { S.s14ad(x, 0, 1, ans, out f); return 0; }, 0, 1, "Constraint: x > 0.0.");
             Fails((double k, out int f) => S.s14ae(1, (int)k, out f), 7, 1, "Constraint: k <= 6.");
             Fails((double x, out int f) => S.s14ae(x, 1, out f), -3, 1, "x = -3 and nint( x) = -3.");
