@@ -160,6 +160,31 @@ double S14ACFT(double *x, char *errbuf, int *ifail, int64_t errbuf_len)
     return -0.5 / v - s;
 }
 
+/* Hurwitz zeta(s, q), s > 1, as gsl_sf_hzeta_e; for q >= max(s, 10), where GSL loses accuracy (and underflows where
+   q^-s does), the Euler-Maclaurin expansion q^(1-s)/(s-1) [1 + (s-1)/(2q) + sum_k B_2k/(2k)! (s-1)s...(s+2k-2) q^-2k],
+   with B_2k/(2k)! = (-1)^(k+1) 2 zeta(2k)/(2 pi)^2k. */
+static int hzeta_e(double s, double q, gsl_sf_result *r)
+{
+    double b = 1.0 + (s - 1.0) / (2.0 * q), p = -1.0, t;
+    if (q < fmax(s, 10.0)) return gsl_sf_hzeta_e(s, q, r);
+    if ((r->val = pow(q, 1.0 - s) / (s - 1.0)) < DBL_MIN) return GSL_EUNDRFLW;
+    for (int k = 1; k <= 30; k++) {
+        p *= -(s + 2 * k - 3) * (s + 2 * k - 2) / (4.0 * M_PI * M_PI * q * q);
+        b += t = 2.0 * gsl_sf_zeta_int(2 * k) * p;
+        if (fabs(t) < DBL_EPSILON * b) break;
+    }
+    r->val *= b;
+    return GSL_SUCCESS;
+}
+
+/* psi^(j)(x) = (-1)^(j+1) j! zeta(j+1, x), j >= 1 */
+static double psin(int j, double x)
+{
+    gsl_sf_result r;
+    hzeta_e(j + 1.0, x, &r);
+    return (j % 2 ? 1.0 : -1.0) * gsl_sf_fact(j) * r.val;
+}
+
 /* Scaled derivatives of psi: ans[i] = (-1)^(k+1) psi^(k)(x) / k!, k = n + i (the Hurwitz zeta(k+1, x) for k >= 1, -psi(x) for k = 0). */
 void S14ADFT(double *x, int *n, int *m, double *ans, char *errbuf, int *ifail, int64_t errbuf_len)
 {
@@ -170,7 +195,7 @@ void S14ADFT(double *x, int *n, int *m, double *ans, char *errbuf, int *ifail, i
     if (*m < 1) { stub_err(errbuf, errbuf_len, ifail, 3, 99997, "%d", *m); return; }
     gsl_error_handler_t *old = gsl_set_error_handler_off();
     for (int i = 0; i < *m; i++) {
-        int k = *n + i, st = k == 0 ? gsl_sf_psi_e(*x, &r) : gsl_sf_hzeta_e(k + 1.0, *x, &r);
+        int k = *n + i, st = k == 0 ? gsl_sf_psi_e(*x, &r) : hzeta_e(k + 1.0, *x, &r);
         ans[i] = k == 0 ? -r.val : r.val;
         if (st == GSL_EOVRFLW || !isfinite(ans[i])) { stub_err(errbuf, errbuf_len, ifail, 5, 99995, NULL); break; }
         if (st == GSL_EUNDRFLW || (k > 0 && ans[i] < DBL_MIN)) { stub_err(errbuf, errbuf_len, ifail, 4, 99996, NULL); break; }
@@ -193,7 +218,7 @@ double S14AEFT(double *x, int *k, char *errbuf, int *ifail, int64_t errbuf_len)
     }
     if (*k == 0) return lgamma(v);
     gsl_error_handler_t *old = gsl_set_error_handler_off();
-    if (v > 0.0) f = j == 0 ? gsl_sf_psi(v) : gsl_sf_psi_n(j, v);
+    if (v > 0.0) f = j == 0 ? gsl_sf_psi(v) : psin(j, v);
     else {
         for (int i = 0; i < j; i++) {
             double d[8] = { 0.0 };
@@ -202,11 +227,11 @@ double S14AEFT(double *x, int *k, char *errbuf, int *ifail, int64_t errbuf_len)
         }
         c = 1.0 / tan(M_PI * (v - nearbyint(v)));
         for (int e = j + 1; e >= 0; e--) pc = pc * c + p[e];
-        f = (j % 2 ? -1.0 : 1.0) * (j == 0 ? gsl_sf_psi(1.0 - v) : gsl_sf_psi_n(j, 1.0 - v)) - M_PI * pc;
+        f = (j % 2 ? -1.0 : 1.0) * (j == 0 ? gsl_sf_psi(1.0 - v) : psin(j, 1.0 - v)) - M_PI * pc;
     }
     gsl_set_error_handler(old);
     if (!isfinite(f)) { stub_err(errbuf, errbuf_len, ifail, 3, 99995, NULL); return copysign(DBL_MAX, f); }
-    if (f != 0.0 && fabs(f) < DBL_MIN) { stub_err(errbuf, errbuf_len, ifail, 2, 99996, NULL); return 0.0; }
+    if (fabs(f) < DBL_MIN) { stub_err(errbuf, errbuf_len, ifail, 2, 99996, NULL); return 0.0; }
     return f;
 }
 

@@ -170,6 +170,10 @@ namespace TalteRia.Tests
             Near(Math.Log(0.75 * SqrtPi), S.s14ae(2.5, 0, out ifail));
             Near(psi, S.s14ae(2.5, 1, out ifail));
             Near(tri + 4 + 4.0 / 9, S.s14ae(-1.5, 2, out ifail));
+            // large x: psi'(x) = 1/x + 1/(2x^2) + ..., zeta(2, x) likewise; psi''(x) ~ -1/x^2 underflows
+            Near(1e-300, S.s14ae(1e300, 2, out ifail), 1e-312); Assert.Equal(0, ifail);
+            S.s14ad(1e200, 1, 1, ans, out ifail); Assert.Equal(0, ifail); Near(1e-200, ans[0], 1e-212);
+            Fails((double x, out int f) => S.s14ae(x, 3, out f), 1e300, 2, "likelihood of underflow");
             S.s14ba(2, 1.5, 1e-14, out double p, out double q, out ifail);
             Assert.Equal(0, ifail);
             Near(1 - Math.Exp(-1.5) * 2.5, p); Near(Math.Exp(-1.5) * 2.5, q);
