@@ -217,8 +217,8 @@ void S21CBFT(double *z, double *ak2, double *sn, double *cn, double *dn, char *e
    L = -ln q >= pi, otherwise by the Poisson-summed form sqrt(pi/L) sum_j (-1 for theta_2)^j exp(-(x - j pi)^2/L). */
 double S21CCFT(int *k, double *x, double *q, char *errbuf, int *ifail, int64_t errbuf_len)
 {
-    double X = *x, Q = *q, L, sg = 1.0, f = 0.0;
-    int two, j;
+    double X = *x, Q = *q, L, sg = 1.0, f = 0.0, j;
+    int two;
     *ifail = 0;
     if (*k < 0) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d", *k); return 0.0; }
     if (*k > 4) { stub_err(errbuf, errbuf_len, ifail, 1, 99998, "%d", *k); return 0.0; }
@@ -227,9 +227,9 @@ double S21CCFT(int *k, double *x, double *q, char *errbuf, int *ifail, int64_t e
     two = *k == 1 || *k == 2;
     if (*k == 1) sg = -1.0;
     if (*k == 1 || *k == 0 || *k == 4) X += M_PI_2;
-    j = (int)floor(X / M_PI);
+    j = floor(X / M_PI);
     X -= j * M_PI;
-    if (two && j % 2) sg = -sg;
+    if (two && fmod(j, 2.0) != 0.0) sg = -sg;
     if (Q == 0.0) return two ? 0.0 : 1.0;
     L = -log(Q);
     if (L >= M_PI) {

@@ -352,6 +352,7 @@ namespace TalteRia.Tests
             Near(Math.Cos(0.5) * Math.Cosh(0.5), ccn.re); Near(-Math.Sin(0.5) * Math.Sinh(0.5), ccn.im); Near(1, cdn.re);
             Near(0.453223045104842, S.s21cc(1, 0.4, 0.3, out f)); Near(1.1959647162333584, S.s21cc(2, 0.4, 0.9, out f));
             Near(0.006572396958503965, S.s21cc(3, -2.3, 0.9, out f)); Near(1.0215954122358057, S.s21cc(4, 7.1, 0.3, out f));
+            Near(1.0524619572128757, S.s21cc(3, 1e10, 0.05, out f), 1e-5); // mpmath; far out, x/pi beyond the int range
             foreach (double q in new[] { 0.02, 0.5 })
                 Near(Math.Pow(S.s21cc(3, 0, q, out f), 4), Math.Pow(S.s21cc(2, 0, q, out f), 4) + Math.Pow(S.s21cc(0, 0, q, out f), 4));
             Fails((double u, out int g) => { S.s21ca(u, 0.5, out _, out _, out _, out g); return 0; }, 1e17, 1, "Math.Abs( u) is too large");
