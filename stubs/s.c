@@ -7,6 +7,7 @@
 #include <gsl/gsl_sf_psi.h>
 #include <gsl/gsl_sf_zeta.h>
 #include <gsl/gsl_sf_gamma.h>
+#include <gsl/gsl_sf_log.h>
 #include <gsl/gsl_errno.h>
 #include <gsl/gsl_cdf.h>
 #include <cerf.h>
@@ -159,6 +160,31 @@ double S14ACFT(double *x, char *errbuf, int *ifail, int64_t errbuf_len)
     return -0.5 / v - s;
 }
 
+/* Hurwitz zeta(s, q), s > 1, as gsl_sf_hzeta_e; for q >= max(s, 10), where GSL loses accuracy (and underflows where
+   q^-s does), the Euler-Maclaurin expansion q^(1-s)/(s-1) [1 + (s-1)/(2q) + sum_k B_2k/(2k)! (s-1)s...(s+2k-2) q^-2k],
+   with B_2k/(2k)! = (-1)^(k+1) 2 zeta(2k)/(2 pi)^2k. */
+static int hzeta_e(double s, double q, gsl_sf_result *r)
+{
+    double b = 1.0 + (s - 1.0) / (2.0 * q), p = -1.0, t;
+    if (q < fmax(s, 10.0)) return gsl_sf_hzeta_e(s, q, r);
+    if ((r->val = pow(q, 1.0 - s) / (s - 1.0)) < DBL_MIN) return GSL_EUNDRFLW;
+    for (int k = 1; k <= 30; k++) {
+        p *= -(s + 2 * k - 3) * (s + 2 * k - 2) / (4.0 * M_PI * M_PI * q * q);
+        b += t = 2.0 * gsl_sf_zeta_int(2 * k) * p;
+        if (fabs(t) < DBL_EPSILON * b) break;
+    }
+    r->val *= b;
+    return GSL_SUCCESS;
+}
+
+/* psi^(j)(x) = (-1)^(j+1) j! zeta(j+1, x), j >= 1 */
+static double psin(int j, double x)
+{
+    gsl_sf_result r;
+    hzeta_e(j + 1.0, x, &r);
+    return (j % 2 ? 1.0 : -1.0) * gsl_sf_fact(j) * r.val;
+}
+
 /* Scaled derivatives of psi: ans[i] = (-1)^(k+1) psi^(k)(x) / k!, k = n + i (the Hurwitz zeta(k+1, x) for k >= 1, -psi(x) for k = 0). */
 void S14ADFT(double *x, int *n, int *m, double *ans, char *errbuf, int *ifail, int64_t errbuf_len)
 {
@@ -169,7 +195,7 @@ void S14ADFT(double *x, int *n, int *m, double *ans, char *errbuf, int *ifail, i
     if (*m < 1) { stub_err(errbuf, errbuf_len, ifail, 3, 99997, "%d", *m); return; }
     gsl_error_handler_t *old = gsl_set_error_handler_off();
     for (int i = 0; i < *m; i++) {
-        int k = *n + i, st = k == 0 ? gsl_sf_psi_e(*x, &r) : gsl_sf_hzeta_e(k + 1.0, *x, &r);
+        int k = *n + i, st = k == 0 ? gsl_sf_psi_e(*x, &r) : hzeta_e(k + 1.0, *x, &r);
         ans[i] = k == 0 ? -r.val : r.val;
         if (st == GSL_EOVRFLW || !isfinite(ans[i])) { stub_err(errbuf, errbuf_len, ifail, 5, 99995, NULL); break; }
         if (st == GSL_EUNDRFLW || (k > 0 && ans[i] < DBL_MIN)) { stub_err(errbuf, errbuf_len, ifail, 4, 99996, NULL); break; }
@@ -192,7 +218,7 @@ double S14AEFT(double *x, int *k, char *errbuf, int *ifail, int64_t errbuf_len)
     }
     if (*k == 0) return lgamma(v);
     gsl_error_handler_t *old = gsl_set_error_handler_off();
-    if (v > 0.0) f = j == 0 ? gsl_sf_psi(v) : gsl_sf_psi_n(j, v);
+    if (v > 0.0) f = j == 0 ? gsl_sf_psi(v) : psin(j, v);
     else {
         for (int i = 0; i < j; i++) {
             double d[8] = { 0.0 };
@@ -201,11 +227,11 @@ double S14AEFT(double *x, int *k, char *errbuf, int *ifail, int64_t errbuf_len)
         }
         c = 1.0 / tan(M_PI * (v - nearbyint(v)));
         for (int e = j + 1; e >= 0; e--) pc = pc * c + p[e];
-        f = (j % 2 ? -1.0 : 1.0) * (j == 0 ? gsl_sf_psi(1.0 - v) : gsl_sf_psi_n(j, 1.0 - v)) - M_PI * pc;
+        f = (j % 2 ? -1.0 : 1.0) * (j == 0 ? gsl_sf_psi(1.0 - v) : psin(j, 1.0 - v)) - M_PI * pc;
     }
     gsl_set_error_handler(old);
     if (!isfinite(f)) { stub_err(errbuf, errbuf_len, ifail, 3, 99995, NULL); return copysign(DBL_MAX, f); }
-    if (f != 0.0 && fabs(f) < DBL_MIN) { stub_err(errbuf, errbuf_len, ifail, 2, 99996, NULL); return 0.0; }
+    if (fabs(f) < DBL_MIN) { stub_err(errbuf, errbuf_len, ifail, 2, 99996, NULL); return 0.0; }
     return f;
 }
 
@@ -214,17 +240,28 @@ double S14AEFT(double *x, int *k, char *errbuf, int *ifail, int64_t errbuf_len)
 void S14BAFT(double *a, double *x, double *tol, double *p, double *q, char *errbuf, int *ifail, int64_t errbuf_len)
 {
     const int maxit = 100000;
-    double A = *a, X = *x, t = fmax(*tol, DBL_EPSILON), pre, s, d, c, h, del;
+    double A = *a, X = *x, t = fmax(*tol, DBL_EPSILON), pre, s, d, c, h, del, u;
     int i;
     *ifail = 0;
     *p = *q = 0.0;
     if (A <= 0.0) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%.15g", A); return; }
     if (X < 0.0) { stub_err(errbuf, errbuf_len, ifail, 2, 99998, "%.15g", X); return; }
     if (X == 0.0) { *q = 1.0; return; }
-    pre = exp(A * log(X) - X - lgamma(A));
+    /* x^a e^-x / Gamma(a); for large a through Gamma*(a) and a (ln(x/a) - (x - a)/a), which keep it accurate */
+    u = (X - A) / A;
+    pre = A < 10.0 ? exp(A * log(X) - X - lgamma(A))
+        : exp(A * (fabs(u) < 0.5 ? gsl_sf_log_1plusx_mx(u) : log(X / A) - u)) * sqrt(A / (2.0 * M_PI)) / gsl_sf_gammastar(A);
     if (X < A + 1.0) {
         for (i = 1, s = del = 1.0 / A; i <= maxit && fabs(del) > t * s; i++) s += del *= X / (A + i);
         *p = pre * s; *q = 1.0 - *p;
+        if (*p > 0.9) { /* 1 - p would lose the small q (a < 1): q = 1 - x^a/Gamma(1+a) - a x^a/Gamma(1+a) sum_n>=1 (-x)^n/(n!(a+n)),
+                           ln Gamma(1+a) by its series in zeta(k) for small a */
+            double lg = A < 0.2 ? -M_EULER * A : lgamma(1.0 + A), w = 1.0, r = 0.0, e;
+            for (int k = 2; A < 0.2 && k <= 25; k++) lg += gsl_sf_zeta_int(k) * pow(-A, k) / k;
+            for (int n = 1; n <= 200 && (n == 1 || fabs(w) > t * fabs(r)); n++) r += (w *= -X / n) / (A + n);
+            e = A * log(X) - lg;
+            *q = -expm1(e) - exp(e) * A * r; *p = 1.0 - *q;
+        }
     } else {
         d = 1.0 / (X + 1.0 - A); c = 1.0 / DBL_MIN; h = d;
         for (i = 1, del = 0.0; i <= maxit && fabs(del - 1.0) > t; i++) {

@@ -170,9 +170,15 @@ namespace TalteRia.Tests
             Near(Math.Log(0.75 * SqrtPi), S.s14ae(2.5, 0, out ifail));
             Near(psi, S.s14ae(2.5, 1, out ifail));
             Near(tri + 4 + 4.0 / 9, S.s14ae(-1.5, 2, out ifail));
+            // large x: psi'(x) = 1/x + 1/(2x^2) + ..., zeta(2, x) likewise; psi''(x) ~ -1/x^2 underflows
+            Near(1e-300, S.s14ae(1e300, 2, out ifail), 1e-312); Assert.Equal(0, ifail);
+            S.s14ad(1e200, 1, 1, ans, out ifail); Assert.Equal(0, ifail); Near(1e-200, ans[0], 1e-212);
+            Fails((double x, out int f) => S.s14ae(x, 3, out f), 1e300, 2, "likelihood of underflow");
             S.s14ba(2, 1.5, 1e-14, out double p, out double q, out ifail);
             Assert.Equal(0, ifail);
             Near(1 - Math.Exp(-1.5) * 2.5, p); Near(Math.Exp(-1.5) * 2.5, q);
+            S.s14ba(1e6, 1e6, 1e-15, out p, out q, out ifail); Near(0.50013298076087259, p, 1e-13); // mpmath: large a, and small a (small q)
+            S.s14ba(1e-8, 1e-3, 1e-15, out p, out q, out ifail); Near(6.3315391719088761e-8, q, 1e-13 * 6.33e-8);
             Fails((double x, out int f) => { S.s14ad(x, 0, 1, ans, out f); return 0; }, 0, 1, "Constraint: x > 0.0.");
             Fails((double k, out int f) => S.s14ae(1, (int)k, out f), 7, 1, "Constraint: k <= 6.");
             Fails((double x, out int f) => S.s14ae(x, 1, out f), -3, 1, "x = -3 and nint( x) = -3.");
@@ -251,6 +257,8 @@ namespace TalteRia.Tests
             S.s22aa(1, x, -2, 0, p, out ifail); Near(3 * w / 24, p[0]);
             S.s22aa(1, x, 0, 2, p, out ifail); Near(1, p[0]); Near(x, p[1]); Near((3 * x * x - 1) / 2, p[2]);
             S.s22aa(2, x, 1, 0, p, out ifail); Near(-Math.Sqrt(0.75 * w), p[0]);
+            var p100 = new double[101]; // m = 0 allows nl up to 100 (the 55 bound is for m != 0); P_100(0.3) from mpmath
+            S.s22aa(1, x, 0, 100, p100, out ifail); Assert.Equal(0, ifail); Near(0.0571273922028013504, p100[100]);
             Fails((double m, out int f) => { S.s22aa((int)m, x, 0, 1, p, out f); return 0; }, 3, 1, "Constraint: mode <= 2.");
             Fails((double m, out int f) => { S.s22aa(1, x, (int)m, 1, p, out f); return 0; }, 30, 1, "Constraint: Math.Abs( m) <= 27.");
         }
@@ -344,6 +352,7 @@ namespace TalteRia.Tests
             Near(Math.Cos(0.5) * Math.Cosh(0.5), ccn.re); Near(-Math.Sin(0.5) * Math.Sinh(0.5), ccn.im); Near(1, cdn.re);
             Near(0.453223045104842, S.s21cc(1, 0.4, 0.3, out f)); Near(1.1959647162333584, S.s21cc(2, 0.4, 0.9, out f));
             Near(0.006572396958503965, S.s21cc(3, -2.3, 0.9, out f)); Near(1.0215954122358057, S.s21cc(4, 7.1, 0.3, out f));
+            Near(1.0524619572128757, S.s21cc(3, 1e10, 0.05, out f), 1e-5); // mpmath; far out, x/pi beyond the int range
             foreach (double q in new[] { 0.02, 0.5 })
                 Near(Math.Pow(S.s21cc(3, 0, q, out f), 4), Math.Pow(S.s21cc(2, 0, q, out f), 4) + Math.Pow(S.s21cc(0, 0, q, out f), 4));
             Fails((double u, out int g) => { S.s21ca(u, 0.5, out _, out _, out _, out g); return 0; }, 1e17, 1, "Math.Abs( u) is too large");
