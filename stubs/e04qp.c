@@ -437,6 +437,21 @@ void E04NCFT(int *sorder, print_rec_t pr, print_rech_t prh, int *m, int *n, int 
 typedef void (*qphesh_t)(void *qphess, int *n, int *jthcol, double *h, int *ldh, double *x, double *hx, int *iuser,
                          double *ruser, int *iwsav);
 
+/* Adds into H (n by n, zero on entry) the symmetrised Hessian from the user's products H e_j (jthcol = j). */
+void nf_hess(int *n, double *h, int *ldh, void *qphess, qphesh_t qphesh, int *iuser, double *ruser, int *iwsav, double *H)
+{
+    int N = *n;
+    double *e = malloc(sizeof(double) * N), *hx = malloc(sizeof(double) * N);
+    for (int j = 0; j < N; j++) {
+        int jth = j + 1;
+        memset(e, 0, sizeof(double) * N); e[j] = 1.0;
+        memset(hx, 0, sizeof(double) * N);
+        qphesh(qphess, n, &jth, h, ldh, e, hx, iuser, ruser, iwsav);
+        for (int i = 0; i < N; i++) { H[(size_t)i * N + j] += 0.5 * hx[i]; H[(size_t)j * N + i] += 0.5 * hx[i]; }
+    }
+    free(e); free(hx);
+}
+
 /* e04nf: problem type in iwsav[364]; the Hessian comes column by column from qphess (jthcol = j, x = e_j),
    g = cvec for LP, QP2 and QP4. */
 void E04NFFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, int *nclin, double *a, int *lda, double *bl,
@@ -454,17 +469,10 @@ void E04NFFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, int *nclin, 
     if (*ldh < 1) { stub_err(errbuf, errbuf_len, ifail, 6, 5, "%d", *ldh); return; }
     if (qp_check_bounds(N, mt, bl, bu, big, errbuf, errbuf_len, ifail)) return;
     double *H = calloc((size_t)N * N, sizeof(double)), *g = calloc(N, sizeof(double)), *C = malloc(sizeof(double) * (mc * N + 1)),
-           *l = malloc(sizeof(double) * mt), *u = malloc(sizeof(double) * mt), *y = malloc(sizeof(double) * mt),
-           *e = malloc(sizeof(double) * N), *hx = malloc(sizeof(double) * N);
+           *l = malloc(sizeof(double) * mt), *u = malloc(sizeof(double) * mt), *y = malloc(sizeof(double) * mt);
     int *act = malloc(sizeof(int) * mt);
     for (int i = 0; i < mc; i++) for (int j = 0; j < N; j++) C[(size_t)i * N + j] = AT(a, *sorder, *lda, i, j);
-    for (int j = 0; pt >= 3 && j < N; j++) {
-        int jth = j + 1;
-        memset(e, 0, sizeof(double) * N); e[j] = 1.0;
-        memset(hx, 0, sizeof(double) * N);
-        qphesh(qphess, n, &jth, h, ldh, e, hx, iuser, ruser, iwsav);
-        for (int i = 0; i < N; i++) { H[(size_t)i * N + j] += 0.5 * hx[i]; H[(size_t)j * N + i] += 0.5 * hx[i]; }
-    }
+    if (pt >= 3) nf_hess(n, h, ldh, qphess, qphesh, iuser, ruser, iwsav, H);
     if (pt == 2 || pt == 4 || pt == 6) memcpy(g, cvec, sizeof(double) * N);
     qp_bounds(mt, bl, bu, big, l, u);
     opt_list(pr, prh, 364, iwsav, rwsav);
@@ -474,7 +482,7 @@ void E04NFFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, int *nclin, 
     qp_states(mt, rows, l, u, y, act, rwsav[RW_FTOL], istate, clamda);
     *obj = qp_obj(N, H, g, x);
     qp_print(pr, prh, iwsav[IW_PRINT], pt <= 2 ? ptypes[pt - 1] : "QP", N, mt, rows, l, u, istate, clamda, *obj, *iter, st);
-    free(H); free(g); free(C); free(l); free(u); free(y); free(e); free(hx); free(act); free(rows);
+    free(H); free(g); free(C); free(l); free(u); free(y); free(act); free(rows);
     if (st == 1) stub_err(errbuf, errbuf_len, ifail, 4, 1, NULL);
     else if (st == 2) stub_err(errbuf, errbuf_len, ifail, 3, 1, NULL);
     else *ifail = 0;

@@ -207,6 +207,7 @@ static int *bbq_ints(int n, const int *intvar, int lintvr)
 
 typedef void (*qphesh_t)(void *qphess, int *n, int *jthcol, double *h, int *ldh, double *x, double *hx, int *iuser,
                          double *ruser, int *iwsav);
+void nf_hess(int *n, double *h, int *ldh, void *qphess, qphesh_t qphesh, int *iuser, double *ruser, int *iwsav, double *H);
 
 /* h02cb: the problem type (iwsav[364], as e04nf's: 1 FP, 2 LP, 3-6 QP1-QP4, default QP2) decides H (column by
    column from qphess) and g = cvec; a (nclin by n) in the wrapper's column-major copy. */
@@ -226,15 +227,9 @@ void H02CBFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, int *nclin, 
     if (*strtgy < 0 || *strtgy > 3) { stub_err(errbuf, errbuf_len, ifail, 1, 99994, "%d", *strtgy); return; }
     for (int j = 0; j < mt; j++) if (bl[j] > bu[j]) { stub_err(errbuf, errbuf_len, ifail, 1, 99986, NULL); return; }
     double *H = calloc((size_t)N * N, sizeof(double)), *g = calloc(N, sizeof(double)), *C = malloc(sizeof(double) * (mc * N + 1)),
-           *l = malloc(sizeof(double) * mt), *u = malloc(sizeof(double) * mt), *e = malloc(sizeof(double) * N), *hx = malloc(sizeof(double) * N);
+           *l = malloc(sizeof(double) * mt), *u = malloc(sizeof(double) * mt);
     for (int i = 0; i < mc; i++) for (int j = 0; j < N; j++) C[(size_t)i * N + j] = *sorder == 2 ? a[(size_t)i * *lda + j] : a[(size_t)j * *lda + i];
-    for (int j = 0; pt >= 3 && j < N; j++) {
-        int jth = j + 1;
-        memset(e, 0, sizeof(double) * N); e[j] = 1.0;
-        memset(hx, 0, sizeof(double) * N);
-        qphesh(qphess, n, &jth, h, ldh, e, hx, iuser, ruser, iwsav);
-        for (int i = 0; i < N; i++) { H[(size_t)i * N + j] += 0.5 * hx[i]; H[(size_t)j * N + i] += 0.5 * hx[i]; }
-    }
+    if (pt >= 3) nf_hess(n, h, ldh, qphess, qphesh, iuser, ruser, iwsav, H);
     if (pt == 2 || pt == 4 || pt == 6) memcpy(g, cvec, sizeof(double) * N);
     qp_bounds(mt, bl, bu, rwsav[RW_INF], l, u);
     bbq_t b = { N, mc, iwsav[IW_ITLIM] > 0 ? iwsav[IW_ITLIM] : 200000, *mdepth, *strtgy, bbq_ints(N, intvar, *lintvr), 0, 0, 0, 0, 0, 0,
@@ -248,7 +243,7 @@ void H02CBFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, int *nclin, 
         *obj = qp_obj(N, H, g, xs);
         free(rows);
     }
-    free(H); free(g); free(C); free(l); free(u); free(e); free(hx); free(b.isint); free(b.y); free(b.act);
+    free(H); free(g); free(C); free(l); free(u); free(b.isint); free(b.y); free(b.act);
     static const int fl[] = { 0, 1, 5, 3, -1, 6 }, code[] = { 0, 99983, 99989, 99981, 99982, 99988 };
     if (st == 3) stub_err(errbuf, errbuf_len, ifail, 3, 99981, "%d", *mdepth);
     else if (st) stub_err(errbuf, errbuf_len, ifail, fl[st], code[st], NULL);
