@@ -1236,6 +1236,24 @@ int glm_fit(const glm_t *g, int n, int ip, const double *D, const double *y, con
     return !conv;
 }
 
+/* The design D (the mean column when mc is 'M', then the columns of X that isx selects), the prior weights
+   pw (wt when wc is 'W', else 1) and the offsets (v's column 7 when oc is 'Y'); returns the count of
+   positive weights. */
+int glm_design(int n, int m, const int *isx, int mc, int wc, int oc, const double *X, const double *V,
+               const double *wt, double *D, double *pw, double *off)
+{
+    int neff = 0;
+    for (int i = 0; i < n; i++) {
+        int c = 0;
+        if (mc == 'M') CM(D, n, i, c++) = 1;
+        for (int j = 0; j < m; j++) if (isx[j] > 0) CM(D, n, i, c++) = CM(X, n, i, j);
+        pw[i] = wc == 'W' ? wt[i] : 1;
+        off[i] = oc == 'Y' ? CM(V, n, i, 6) : 0;
+        neff += pw[i] > 0;
+    }
+    return neff;
+}
+
 /* Shared checks and set-up of g02ga and g02gb; returns 0 when the fit may go ahead. */
 static int glm_run(glm_t *g, int so, print_rec_t pr, print_rech_t prh, const char *link, const char *mean,
                    const char *offset, const char *weight, int n, const double *x, int ldx, int m, const int *isx,
@@ -1266,15 +1284,7 @@ static int glm_run(glm_t *g, int so, print_rec_t pr, print_rech_t prh, const cha
     g->link = lc;
     double *X = get2(so, x, ldx, n, m), *V = get2(so, v, ldv, n, ip + 7), *D = malloc((size_t)n * ip * sizeof *D);
     double *pw = malloc(n * sizeof *pw), *off = malloc(n * sizeof *off), *cv = malloc((size_t)ip * ip * sizeof *cv);
-    int neff = 0;
-    for (int i = 0; i < n; i++) {
-        int c = 0;
-        if (mc == 'M') CM(D, n, i, c++) = 1;
-        for (int j = 0; j < m; j++) if (isx[j] > 0) CM(D, n, i, c++) = CM(X, n, i, j);
-        pw[i] = wc == 'W' ? wt[i] : 1;
-        off[i] = oc == 'Y' ? CM(V, n, i, 6) : 0;
-        neff += pw[i] > 0;
-    }
+    int neff = glm_design(n, m, isx, mc, wc, oc, X, V, wt, D, pw, off);
     int bad = glm_fit(g, n, ip, D, y, t, pw, off, tol, maxit, eps, iprint, pr, prh, b, cv, irank, dev, V, n);
     *idf = neff - *irank;
     if (scale && *scale <= 0) *scale = *idf > 0 ? *dev / *idf : 0;

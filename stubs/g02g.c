@@ -22,6 +22,8 @@ int glm_fit(const glm_t *g, int n, int ip, const double *D, const double *y, con
 int fit_r(int ip, const double *r, int ldr, const double *c1, double tol, int kfix, double *b, double *sv, double *pt,
           double *cv, int *rank, double *extra);
 void cov_se(int ip, const double *cv, double s2, double *cov, double *se);
+int glm_design(int n, int m, const int *isx, int mc, int wc, int oc, const double *X, const double *V,
+               const double *wt, double *D, double *pw, double *off);
 void G02DKFT(int *sorder, int *ip, int *iconst, double *p, double *c, int *ldc, double *b, double *rss, int *idf,
              double *se, double *cov, double *wk, char *errbuf, int *ifail, int64_t errbuf_len);
 void G02DNFT(int *ip, int *irank, double *b, double *cov, double *p, double *f, int *est, double *stat,
@@ -85,15 +87,8 @@ static void glm_family(int fam, const int *cd, int so, print_rec_t pr, print_rec
     double *X = get2(so, x, ldx, n, m), *V = get2(so, v, ldv, n, ip + 7), *D = malloc((size_t)n * ip * sizeof *D);
     double *pw = malloc(n * sizeof *pw), *off = malloc(n * sizeof *off), *cv = malloc((size_t)ip * ip * sizeof *cv);
     double *w = malloc(n * sizeof *w), *mu = malloc(n * sizeof *mu), *tau = malloc(ip * sizeof *tau), d, ch;
-    for (int i = 0; i < n; i++) {
-        int c = 0;
-        if (mc == 'M') CM(D, n, i, c++) = 1;
-        for (int j = 0; j < m; j++) if (isx[j] > 0) CM(D, n, i, c++) = CM(X, n, i, j);
-        pw[i] = wc == 'W' ? wt[i] : 1;
-        off[i] = oc == 'Y' ? CM(V, n, i, 6) : 0;
-        neff += pw[i] > 0;
-        mu[i] = y[i] > 0 ? y[i] : 0.1;
-    }
+    neff = glm_design(n, m, isx, mc, wc, oc, X, V, wt, D, pw, off);
+    for (int i = 0; i < n; i++) mu[i] = y[i] > 0 ? y[i] : 0.1;
     int mx = maxit > 0 ? maxit : 10;
     for (int it = 1; it <= mx && !conv; it++) {
         for (int i = 0; i < n; i++) w[i] = pw[i] / fmax(fam_var(fam, mu[i], 0), 1e-300);
