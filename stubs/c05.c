@@ -73,7 +73,7 @@ static int c05_brent(c05_cb *cb, double *a, double *b, double eps, double eta, d
     gsl_root_fsolver_set(s, &gf, *a, *b);
     for (;;) {
         double lo = *a, hi = *b;
-        if (gsl_root_fsolver_iterate(s)) { st = 2; break; }
+        if (gsl_root_fsolver_iterate(s)) { *x = gsl_root_fsolver_root(s); st = 2; break; }
         *x = gsl_root_fsolver_root(s);
         *a = gsl_root_fsolver_x_lower(s);
         *b = gsl_root_fsolver_x_upper(s);

@@ -246,6 +246,17 @@ namespace TalteRia.Tests
             Assert.Contains("might contain\n a pole rather than a zero.", output);
         }
 
+        [Fact]
+        public void C05ayReturnsThePointWhereItStoppedAtAPole()
+        {
+            // 1/(t - 0.5) changes sign on [0, 1] through its pole at 0.5, not through a zero.
+            int ifail = 0;
+            double x = 0;
+            ExampleRun.Capture(() => C05.c05ay(0, 1, 1e-10, 0, t => 1 / (t - 0.5), out x, out ifail));
+            Assert.Equal(3, ifail);
+            Assert.True(Math.Abs(x - 0.5) <= 1e-10);
+        }
+
         // x0^2 + x1^2 = 4 and x0 = x1: the root from (1, 2) is (sqrt 2, sqrt 2).
         static void Circle(int n, double[] x, double[] f) { f[0] = x[0] * x[0] + x[1] * x[1] - 4; f[1] = x[0] - x[1]; }
         static void CircleJ(double[] x, double[,] j) { j[0, 0] = 2 * x[0]; j[0, 1] = 2 * x[1]; j[1, 0] = 1; j[1, 1] = -1; }
