@@ -75,8 +75,9 @@ void C05AVFT(double *x, double *fx, double *h, double *boundl, double *boundu, d
 /* c05az: Brent's zero finder (inverse quadratic interpolation, secant and bisection) in reverse
    communication. ind -1 or 1 starts with fx = f(x) and the other end y; exits with ind 2, 3 (interpolation
    step) or 4 (bisection step) ask for fx = f(x); ind 0 ends with the zero in x and the other end of the
-   final bracket, |y - x| <= 4 eps |x| + tolx, in y. ir 1 or 2 reports a final |f| above its value at both
-   starting points as a pole. c (10 entries) keeps {stage, a, fa, b, fb, c, fc, d, e, max |f| at start}. */
+   final bracket, |y - x| <= 4 eps |x| + tolx, in y (y = x where f(x) = 0). ir 1 or 2 reports a final |f|
+   above its value at both starting points as a pole. c (10 entries) keeps {stage, a, fa, b, fb, c, fc, d,
+   e, max |f| at start}. */
 void C05AZFT(double *x, double *y, double *fx, double *tolx, int *ir, double *c, int *ind, char *errbuf, int *ifail,
              int64_t errbuf_len)
 {
@@ -111,7 +112,7 @@ void C05AZFT(double *x, double *y, double *fx, double *tolx, int *ir, double *c,
     xm = 0.5 * (cc - b);
     if (fabs(xm) <= tol1 || fb == 0.0) {
         *x = b;
-        *y = cc;
+        *y = fb == 0.0 ? b : cc;
         *ind = 0;
         if (*ir && fabs(fb) > c[9]) stub_err(errbuf, errbuf_len, ifail, 4, 1005, NULL);
         else if (fb != 0.0 && fabs(cc - b) > *tolx) stub_err(errbuf, errbuf_len, ifail, 5, 1006, "%g", *tolx);

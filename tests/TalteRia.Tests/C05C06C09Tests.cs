@@ -352,6 +352,20 @@ namespace TalteRia.Tests
         }
 
         [Fact]
+        public void C05azYEndsWithinTolxOfXWhenFxIsExactlyZero()
+        {
+            // exp(-t) - t is exactly 0 at an iterate near the omega constant 0.5671432904097838.
+            Func<double, double> f = t => Math.Exp(-t) - t;
+            double x = 0, y = 1, fx = f(0);
+            int ind = -1, ifail;
+            double[] c = new double[26];
+            do { C05.c05az(ref x, ref y, fx, 1e-11, 0, c, ref ind, out ifail); fx = f(x); } while (ind != 0);
+            Assert.Equal(0, ifail);
+            Assert.Equal(0.5671432904097838, x, 10);
+            Assert.True(Math.Abs(y - x) <= 2 * 2.220446049250313e-16 * Math.Max(1, Math.Abs(y)) + 1e-11);
+        }
+
+        [Fact]
         public void C05ReverseCommunicationSystemsSolve()
         {
             int irevcm = 0, ifail, calls = 0;
