@@ -246,6 +246,17 @@ namespace TalteRia.Tests
             Assert.Contains("might contain\n a pole rather than a zero.", output);
         }
 
+        [Fact]
+        public void C05ayReturnsThePointWhereItStoppedAtAPole()
+        {
+            // 1/(t - 0.5) changes sign on [0, 1] through its pole at 0.5, not through a zero.
+            int ifail = 0;
+            double x = 0;
+            ExampleRun.Capture(() => C05.c05ay(0, 1, 1e-10, 0, t => 1 / (t - 0.5), out x, out ifail));
+            Assert.Equal(3, ifail);
+            Assert.True(Math.Abs(x - 0.5) <= 1e-10);
+        }
+
         // x0^2 + x1^2 = 4 and x0 = x1: the root from (1, 2) is (sqrt 2, sqrt 2).
         static void Circle(int n, double[] x, double[] f) { f[0] = x[0] * x[0] + x[1] * x[1] - 4; f[1] = x[0] - x[1]; }
         static void CircleJ(double[] x, double[,] j) { j[0, 0] = 2 * x[0]; j[0, 1] = 2 * x[1]; j[1, 0] = 1; j[1, 1] = -1; }
@@ -338,6 +349,20 @@ namespace TalteRia.Tests
             C05.c05aw(ref x, 1e-12, 0, t => Math.Exp(t) - 10, 1000, out ifail);
             Assert.Equal(0, ifail);
             Assert.Equal(Math.Log(10), x, 10);
+        }
+
+        [Fact]
+        public void C05azYEndsWithinTolxOfXWhenFxIsExactlyZero()
+        {
+            // exp(-t) - t is exactly 0 at an iterate near the omega constant 0.5671432904097838.
+            Func<double, double> f = t => Math.Exp(-t) - t;
+            double x = 0, y = 1, fx = f(0);
+            int ind = -1, ifail;
+            double[] c = new double[26];
+            do { C05.c05az(ref x, ref y, fx, 1e-11, 0, c, ref ind, out ifail); fx = f(x); } while (ind != 0);
+            Assert.Equal(0, ifail);
+            Assert.Equal(0.5671432904097838, x, 10);
+            Assert.True(Math.Abs(y - x) <= 2 * 2.220446049250313e-16 * Math.Max(1, Math.Abs(y)) + 1e-11);
         }
 
         [Fact]
