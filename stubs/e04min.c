@@ -72,7 +72,7 @@ static int min1d(void *fun, abh_t fh, bbh_t gh, double e1, double e2, double *a,
         u = *x + (fabs(d) >= tol ? d : d > 0 ? tol : -tol);
         if (gh) gh(fun, &u, &fu, &gu, iuser, ruser); else fh(fun, &u, &fu, iuser, ruser);
         nf++;
-        if (fu <= *fx) {
+        if (gh ? (u - *x) * gu < 0 || (fu <= *fx && (u - *x) * *gx <= 0) : fu <= *fx) {
             if (u >= *x) *a = *x; else *b = *x;
             v = w; fv = fw; w = *x; fw = *fx; gw = *gx; *x = u; *fx = fu; *gx = gu;
         } else {

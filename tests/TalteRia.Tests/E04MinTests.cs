@@ -38,6 +38,19 @@ namespace TalteRia.Tests
             Assert.Equal(0.0, g, 6);
         }
 
+        // x^4 - 3x^2 + x on [0.3, 2]: minimum at 1.130901122629986, the root of 4x^3 - 6x + 1 (mpmath); f is flat
+        // to rounding there, so [a, b] must close in around it by the sign of g
+        [Fact]
+        public void E04BB_ClosesInOnTheMinimumWhereFIsFlat()
+        {
+            double e1 = 0, e2 = 1e-9, a = 0.3, b = 2, x, f, g;
+            int maxcal = 200, ifail, calls = 0;
+            E04.e04bb((double xc, out double fc, out double gc) => { calls++; fc = xc * xc * xc * xc - 3 * xc * xc + xc; gc = 4 * xc * xc * xc - 6 * xc + 1; }, ref e1, ref e2, ref a, ref b, ref maxcal, out x, out f, out g, out ifail);
+            Assert.Equal(0, ifail);
+            Assert.True(calls <= 40);
+            Assert.InRange(1.130901122629986, a, b);
+        }
+
         // Nelder-Mead on (x0 - 1)^2 + 10 (x1 + 2)^2; every vertex the monitor sees at the end lies near (1, -2)
         [Fact]
         public void E04CB_SimplexReachesTheMinimum()
