@@ -211,20 +211,25 @@ typedef void (*dgh_t)(void *f, int *mode, int *n, double *x, double *objf, doubl
 typedef void (*fn2h_t)(void *f, int *n, double *x, double *fc, double *gc, int *iuser, double *ruser);
 
 typedef struct {
-    nlopt_opt opt; void *f; dgh_t dg; fn2h_t f2; int n, nf, iters, mode, *iuser; double *ruser, *best, fbest, *gbest, gtol;
+    nlopt_opt opt; void *f; dgh_t dg; fn2h_t f2; int n, nf, iters, itlim, mode, *iuser; double *ruser, *best, fbest, *gbest, gtol, *ls;
 } lb_ctx;
 
 static double lb_fun(unsigned un, const double *x, double *grad, void *data)
 {
     lb_ctx *c = data;
-    double fx = 0.0, *g = grad ? grad : c->gbest + c->n;
+    double fx = 0.0, *g = grad ? grad : c->gbest + c->n, *o = c->ls, *p = c->ls + c->n, a = 0.0, b = 0.0, ab = 0.0;
     int mode = 2, nstate = c->nf == 0;
+    for (int j = 0; j < c->n; j++) { double d = x[j] - o[j], e = p[j] - o[j]; a += d * d; b += e * e; ab += d * e; }
+    if (c->nf && (c->nf == 1 || ab * ab <= (1.0 - 1e-10) * a * b)) {   /* off the line last searched: an iteration begins */
+        memcpy(o, p, sizeof(double) * c->n);
+        if (++c->iters > c->itlim && c->itlim) { nlopt_force_stop(c->opt); return HUGE_VAL; }
+    }
+    memcpy(p, x, sizeof(double) * c->n);
     if (c->dg) c->dg(c->f, &mode, &c->n, (double *)x, &fx, g, &nstate, c->iuser, c->ruser);
     else c->f2(c->f, &c->n, (double *)x, &fx, g, c->iuser, c->ruser);
     c->nf++;
     if (mode < 0) { c->mode = mode; nlopt_force_stop(c->opt); }
     if (c->nf == 1 || fx < c->fbest) {
-        if (c->nf > 1) c->iters++;
         c->fbest = fx; memcpy(c->best, x, sizeof(double) * c->n); memcpy(c->gbest, g, sizeof(double) * c->n);
         double gn = 0.0;
         for (int j = 0; j < c->n; j++) gn = fmax(gn, fabs(g[j]));
@@ -238,7 +243,7 @@ static nlopt_result lb_run(lb_ctx *c, double *x, const double *bl, const double 
 {
     int n = c->n;
     c->opt = nlopt_create(NLOPT_LD_LBFGS, n);
-    c->best = malloc(sizeof(double) * n); c->gbest = malloc(sizeof(double) * 2 * n);
+    c->best = malloc(sizeof(double) * n); c->gbest = malloc(sizeof(double) * 2 * n); c->ls = calloc(2 * n, sizeof(double));
     if (bl) { nlopt_set_lower_bounds(c->opt, bl); nlopt_set_upper_bounds(c->opt, bu); }
     nlopt_set_min_objective(c->opt, lb_fun, c);
     nlopt_set_ftol_rel(c->opt, 1e-15);
@@ -249,7 +254,7 @@ static nlopt_result lb_run(lb_ctx *c, double *x, const double *bl, const double 
     memcpy(x, c->best, sizeof(double) * n); memcpy(g, c->gbest, sizeof(double) * n);
     *f = c->fbest;
     nlopt_destroy(c->opt);
-    free(c->best); free(c->gbest);
+    free(c->best); free(c->gbest); free(c->ls);
     return r;
 }
 
@@ -276,9 +281,9 @@ void E04DGFT(print_rec_t pr, print_rech_t prh, int *n, void *objfun, dgh_t objfn
     *iter = 0; *objf = 0.0;
     if (N < 1) { stub_err(errbuf, errbuf_len, ifail, 9, 1, "%d", N); return; }
     double rtol = rwsav[RW_OPTTOL] > 0 ? rwsav[RW_OPTTOL] : pow(EPS, 0.8);
-    lb_ctx c = { .f = objfun, .dg = objfnh, .n = N, .iuser = iuser, .ruser = ruser, .gtol = sqrt(rtol) };
+    lb_ctx c = { .f = objfun, .dg = objfnh, .n = N, .iuser = iuser, .ruser = ruser, .gtol = sqrt(rtol), .itlim = itlim };
     nlopt_result r = lb_run(&c, x, NULL, NULL, 10 * itlim + 10, objf, objgrd);
-    *iter = c.iters;
+    *iter = c.iters > itlim ? itlim : c.iters;
     double gn = proj_gnorm(N, x, objgrd, NULL, NULL);
     int ok = gn <= sqrt(rtol) * (1.0 + fabs(*objf));
     if (iwsav[IW_PRINT] > 0) {
@@ -286,7 +291,7 @@ void E04DGFT(print_rec_t pr, print_rech_t prh, int *n, void *objfun, dgh_t objfn
         stub_print(pr, prh, line);
     }
     if (c.mode < 0) stub_err(errbuf, errbuf_len, ifail, c.mode, 1, NULL);
-    else if (c.iters > itlim || (!ok && r == NLOPT_MAXEVAL_REACHED)) { *iter = c.iters > itlim ? itlim : c.iters; stub_err(errbuf, errbuf_len, ifail, 3, 1, NULL); }
+    else if (c.iters > itlim || (!ok && r == NLOPT_MAXEVAL_REACHED)) stub_err(errbuf, errbuf_len, ifail, 3, 1, NULL);
     else if (!ok) stub_err(errbuf, errbuf_len, ifail, 6, 1, NULL);
     else *ifail = 0;
 }

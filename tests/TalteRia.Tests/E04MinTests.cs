@@ -90,6 +90,39 @@ namespace TalteRia.Tests
             Assert.Equal(0, ifail); Near(new[] { 1.0, 1.0 }, x, 1e-5);
         }
 
+        // Extended Rosenbrock in four variables from (-1.2, 1, -1.5, 1.2): minimum 0 at (1, 1, 1, 1). A run that
+        // meets its optimality test within the limit ends with ifail 0; a limit of 10 iterations stops the run
+        // there, with fewer calls than the whole run took
+        [Fact]
+        public void E04DG_IterationLimitStopsTheRun()
+        {
+            int calls = 0;
+            E04.E04DG_OBJFUN fun = (ref int mode, int n, double[] x, out double objf, double[] g, int nstate) =>
+            {
+                calls++; objf = 0;
+                for (int i = 0; i < n; i += 2)
+                {
+                    double[] xi = { x[i], x[i + 1] }, gi = new double[2];
+                    objf += Rosen(xi); RosenGrad(xi, gi); g[i] = gi[0]; g[i + 1] = gi[1];
+                }
+            };
+            var opt = new E04.e04dgOptions();
+            opt.Set("Iteration Limit = 100");
+            double[] x0 = { -1.2, 1, -1.5, 1.2 }, x = (double[])x0.Clone(), g = new double[4];
+            E04.e04dg(4, fun, out int iter, out double f, g, x, opt, out int ifail);
+            Assert.Equal(0, ifail);
+            Near(new[] { 1.0, 1, 1, 1 }, x, 1e-6);
+            Assert.InRange(iter, 11, 100);
+            int whole = calls;
+            calls = 0;
+            opt.Set("Iteration Limit = 10");
+            x = (double[])x0.Clone();
+            ExampleRun.Capture(() => E04.e04dg(4, fun, out iter, out f, g, x, opt, out ifail));
+            Assert.Equal(3, ifail);
+            Assert.Equal(10, iter);
+            Assert.True(calls < whole);
+        }
+
         // y = 2 exp(-t / 2) exactly at t = 0..5: each least-squares routine recovers (2, -0.5) with sum 0
         static readonly double[] T = { 0, 1, 2, 3, 4, 5 };
         static void Res(double[] x, double[] f) { for (int i = 0; i < 6; i++) f[i] = x[0] * Math.Exp(x[1] * T[i]) - 2 * Math.Exp(-0.5 * T[i]); }
