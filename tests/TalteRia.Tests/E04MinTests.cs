@@ -38,6 +38,19 @@ namespace TalteRia.Tests
             Assert.Equal(0.0, g, 6);
         }
 
+        // x^4 - 3x^2 + x on [0.3, 2]: minimum at 1.130901122629986, the root of 4x^3 - 6x + 1 (mpmath); f is flat
+        // to rounding there, so [a, b] must close in around it by the sign of g
+        [Fact]
+        public void E04BB_ClosesInOnTheMinimumWhereFIsFlat()
+        {
+            double e1 = 0, e2 = 1e-9, a = 0.3, b = 2, x, f, g;
+            int maxcal = 200, ifail, calls = 0;
+            E04.e04bb((double xc, out double fc, out double gc) => { calls++; fc = xc * xc * xc * xc - 3 * xc * xc + xc; gc = 4 * xc * xc * xc - 6 * xc + 1; }, ref e1, ref e2, ref a, ref b, ref maxcal, out x, out f, out g, out ifail);
+            Assert.Equal(0, ifail);
+            Assert.True(calls <= 40);
+            Assert.InRange(1.130901122629986, a, b);
+        }
+
         // Nelder-Mead on (x0 - 1)^2 + 10 (x1 + 2)^2; every vertex the monitor sees at the end lies near (1, -2)
         [Fact]
         public void E04CB_SimplexReachesTheMinimum()
@@ -75,6 +88,39 @@ namespace TalteRia.Tests
             x = new[] { -1.2, 1 };
             E04.e04dg(2, fun, out iter, out f, g, x, opt, out ifail);
             Assert.Equal(0, ifail); Near(new[] { 1.0, 1.0 }, x, 1e-5);
+        }
+
+        // Extended Rosenbrock in four variables from (-1.2, 1, -1.5, 1.2): minimum 0 at (1, 1, 1, 1). A run that
+        // meets its optimality test within the limit ends with ifail 0; a limit of 10 iterations stops the run
+        // there, with fewer calls than the whole run took
+        [Fact]
+        public void E04DG_IterationLimitStopsTheRun()
+        {
+            int calls = 0;
+            E04.E04DG_OBJFUN fun = (ref int mode, int n, double[] x, out double objf, double[] g, int nstate) =>
+            {
+                calls++; objf = 0;
+                for (int i = 0; i < n; i += 2)
+                {
+                    double[] xi = { x[i], x[i + 1] }, gi = new double[2];
+                    objf += Rosen(xi); RosenGrad(xi, gi); g[i] = gi[0]; g[i + 1] = gi[1];
+                }
+            };
+            var opt = new E04.e04dgOptions();
+            opt.Set("Iteration Limit = 100");
+            double[] x0 = { -1.2, 1, -1.5, 1.2 }, x = (double[])x0.Clone(), g = new double[4];
+            E04.e04dg(4, fun, out int iter, out double f, g, x, opt, out int ifail);
+            Assert.Equal(0, ifail);
+            Near(new[] { 1.0, 1, 1, 1 }, x, 1e-6);
+            Assert.InRange(iter, 11, 100);
+            int whole = calls;
+            calls = 0;
+            opt.Set("Iteration Limit = 10");
+            x = (double[])x0.Clone();
+            ExampleRun.Capture(() => E04.e04dg(4, fun, out iter, out f, g, x, opt, out ifail));
+            Assert.Equal(3, ifail);
+            Assert.Equal(10, iter);
+            Assert.True(calls < whole);
         }
 
         // y = 2 exp(-t / 2) exactly at t = 0..5: each least-squares routine recovers (2, -0.5) with sum 0
