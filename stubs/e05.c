@@ -313,7 +313,7 @@ void E05JBFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, void *objfun
         nlopt_destroy(c.opt);
         c.opt = NULL;
         free(dx); free(ll); free(uu);
-        if (c.stop == 0 || c.stop == 1410) c.stop = keep;
+        if (c.stop == 0) c.stop = keep;
     }
     memcpy(x, c.best, sizeof(double) * N);
     *obj = c.fbest;

@@ -163,6 +163,14 @@ namespace TalteRia.Tests
             Assert.Contains("non-positive value of (nf): nf = -3", ExampleRun.Capture(() => o.Set("Function Evaluations Limit = -3")));
         }
 
+        [Fact]
+        public void E05JB_ReportsTheSpentBudgetWithLocalSearchesOn()
+        {
+            var o = new E05.e05jbOptions();   // Local Searches On, the default
+            o.Set("Function Evaluations Limit", 20);
+            Fails(5, "The function evaluations limit was exceeded.", () => E05jb(o, 0, new double[2], out double obj));
+        }
+
         // max 5 x0 + 8 x1 subject to x0 + x1 <= 6, 5 x0 + 9 x1 <= 45, x >= 0 integer: the LP optimum is (2.25, 3.75)
         // with 41.25, the integer one (0, 5) with 40 (by enumerating x1 = 0..5 by hand).
         static int H02bb(int m, double[] x, out double obj, int maxdpt = 10)
