@@ -11,7 +11,7 @@
 #include <pthread.h>
 
 /* Reused from e04qp.c: option storage in the save arrays. */
-enum { IW_INIT, IW_PRINT, IW_ITLIM, IW_LIST, IW_HROWS, IW_PFILE, IW_VERIFY };
+enum { IW_INIT, IW_PRINT, IW_ITLIM, IW_LIST, IW_HROWS, IW_PFILE, IW_VERIFY, IW_WARM };
 enum { RW_INF, RW_FTOL, RW_OPT, RW_NFTOL };
 #define OPT_MAGIC 4047001
 int opt_apply(const char *str, int slot, int *iw, double *rw, const int *ivalue, const double *rvalue, char *key);
@@ -23,7 +23,7 @@ void E04NPFT(print_rec_t pr, print_rech_t prh, char *cw, int *lencw, int *iw, in
              char *errbuf, int *ifail, int64_t cw_len, int64_t errbuf_len);
 
 /* ---- Options of the SQP solvers: major iteration limit (iw[IW_ITLIM]), verify level (iw[IW_VERIFY], stored + 10),
-   optimality tolerance (rw[RW_OPT]),
+   Warm Start / Cold Start (iw[IW_WARM] 1 / 0), optimality tolerance (rw[RW_OPT]),
    nonlinear feasibility tolerance (rw[RW_NFTOL]), linear feasibility tolerance (rw[RW_FTOL]); 0 means the
    default. Everything else as the QP options of e04qp.c. ---- */
 int nlp_apply(const char *str, int *iw, double *rw, const int *ivalue, const double *rvalue, char *key)
@@ -33,10 +33,12 @@ int nlp_apply(const char *str, int *iw, double *rw, const int *ivalue, const dou
     snprintf(buf, sizeof buf, "%s", str);
     for (char *p = buf; *p; p++) *p = *p == '=' ? ' ' : (char)tolower((unsigned char)*p);
     for (char *t = strtok(buf, " \t"); t && nw < 16; t = strtok(NULL, " \t")) w[nw++] = t;
-    if (nw && !strncmp(w[0], "defa", 4)) { rw[RW_OPT] = rw[RW_NFTOL] = 0.0; iw[IW_VERIFY] = 0; }
+    if (nw && !strncmp(w[0], "defa", 4)) { rw[RW_OPT] = rw[RW_NFTOL] = 0.0; iw[IW_VERIFY] = iw[IW_WARM] = 0; }
     int k = !nw ? -1 : !strncmp(w[0], "veri", 4) ? 4 : !strncmp(w[0], "majo", 4) && nw > 1 && !strncmp(w[1], "iter", 4) ? 0 : !strncmp(w[0], "opti", 4) ? 1
-          : nw > 1 && !strncmp(w[1], "feas", 4) && !strncmp(w[0], "nonl", 4) ? 2 : nw > 1 && !strncmp(w[1], "feas", 4) && !strncmp(w[0], "line", 4) ? 3 : -1;
+          : nw > 1 && !strncmp(w[1], "feas", 4) && !strncmp(w[0], "nonl", 4) ? 2 : nw > 1 && !strncmp(w[1], "feas", 4) && !strncmp(w[0], "line", 4) ? 3
+          : nw > 1 && !strncmp(w[1], "star", 4) && (!strncmp(w[0], "warm", 4) || !strncmp(w[0], "cold", 4)) ? 5 : -1;
     if (k < 0) return opt_apply(str, -1, iw, rw, ivalue, rvalue, key);
+    if (k == 5) { iw[IW_WARM] = w[0][0] == 'w'; return 0; }
     snprintf(key, 32, "%s", w[0]);
     int kw = k == 1 || k == 4 ? 2 : 3;
     if (!ivalue && !rvalue && nw < kw) return 1;
@@ -479,6 +481,8 @@ static void uc_run(nlp_t *p, const char *name, print_rec_t pr, print_rech_t prh,
     if (uc_check(N, nc, nn, *lda, *ldcj, *ldr, p->m, *liwork, *lwork, errbuf, errbuf_len, ifail)) return;
     p->nt = N + nc + nn;
     if (uc_check_bounds(N, nc, p->nt, bl, bu, big, errbuf, errbuf_len, ifail)) return;
+    for (int j = 0; iwsav[IW_WARM] && j < p->nt; j++)   /* a Warm Start's working set: 0 free, 1 lower, 2 upper, 3 equal */
+        if (istate[j] < 0 || istate[j] > 3) { stub_err(errbuf, errbuf_len, ifail, 9, 14, "%d %d", j + 1, istate[j]); return; }
     double *A = malloc(sizeof(double) * (nc * N + 1)), *rr = malloc(sizeof(double) * p->nt), *H = malloc(sizeof(double) * N * N);
     for (int i = 0; i < nc; i++) for (int j = 0; j < N; j++) A[(size_t)i * N + j] = so == 2 ? a[(size_t)i * *lda + j] : a[(size_t)j * *lda + i];
     p->A = A;
@@ -708,6 +712,7 @@ void E04UFFT(int *sorder, print_rec_t pr, print_rech_t prh, int *irevcm, int *n,
         s->cq = malloc(sizeof(double) * (nn + 1)); s->Jq = malloc(sizeof(double) * (nn * N + 1));
         s->c = malloc(sizeof(double) * (nn + 1)); s->cjac = malloc(sizeof(double) * (nn * N + 1));
         s->clamda = malloc(sizeof(double) * nt); s->istate = malloc(sizeof(int) * nt); s->r = malloc(sizeof(double) * N * N);
+        memcpy(s->istate, istate, sizeof(int) * nt);   /* read by a Warm Start */
         s->iw = malloc(sizeof(int) * 8); memcpy(s->iw, iwsav, sizeof(int) * 8);   /* the options the run reads */
         s->rw = malloc(sizeof(double) * 4); memcpy(s->rw, rwsav, sizeof(double) * 4);
         pthread_mutex_init(&s->mu, NULL); pthread_cond_init(&s->cv, NULL);

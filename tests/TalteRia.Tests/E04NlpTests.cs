@@ -71,6 +71,29 @@ namespace TalteRia.Tests
             Near(new[] { Math.Sqrt(10.0 / 3), 0, 0, Math.Sqrt(2) }, new[] { r[0, 0], r[0, 1], r[1, 0], r[1, 1] }, 1e-3);
         }
 
+        // A Warm Start takes istate as the working set (0 to 3 each) and is refused with any other value; a Cold Start
+        // does not read it.
+        [Fact]
+        public void E04UC_E04UF_TakeAWarmStartAndCheckIstate()
+        {
+            var o = new E04.e04ucOptions();
+            Assert.Equal("", ExampleRun.Capture(() => { o.Set("Warm Start"); new E04.e04usOptions().Set("Warm Start"); }));
+            int[] istate = { 0, 0, 2, 7 };
+            double[] x = { 0.5, 1.5 }, clamda = new double[4];
+            Func<int> run = () => { E04.e04uc(2, 1, 1, A, Bl, Bu, Con, Obj, out int it, istate, new double[1], new double[1, 2], clamda, out double f, new double[2], new double[2, 2], x, o, out int fl); return fl; };
+            Fails(9, "On entry with a Warm Start,\n istate[(4)-1] = 7.", run);
+            var u = new E04.e04ufOptions();
+            u.Set("Warm Start");
+            int irevcm = 0, iter = 0;
+            double objf = 0;
+            Fails(9, "On entry with a Warm Start,\n istate[(4)-1] = 7.", () => { E04.e04uf(ref irevcm, 2, 1, 1, A, Bl, Bu, ref iter, istate, new double[1], new double[1, 2], clamda, ref objf, new double[2], new double[2, 2], x, new int[1], new int[9], new double[86], u, out int fl); return fl; });
+            o.Set("Cold Start");   // istate not read
+            Assert.Equal(0, run());
+            Near(new[] { 1.0, 1.0 }, x, 1e-6);
+            o.Set("Warm Start");
+            Assert.Equal(0, run());   // from the solution's own istate
+        }
+
         static void Fails(int code, string text, Func<int> call)
         {
             int ifail = 0;
