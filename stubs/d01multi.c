@@ -91,7 +91,8 @@ static int d01_cub(unsigned nd, const double *x, void *p, unsigned fdim, double 
 
 /* d01fc: h-adaptive cubature over the hyper-rectangle [a, b] (libcubature hcubature) with the degree-7
    rule of 2^n + 2n^2 + 2n + 1 points, at most maxpts evaluations (and as many regions as lenwrk holds,
-   n + 2 per region); at least minpts are made. minpts returns the number made, acc the relative error. */
+   n + 2 per region); at least minpts are made, by a second pass when the first made fewer and maxpts
+   leaves room. minpts returns the number made in both, acc the relative error. */
 void D01FCFT(int *ndim, double *a, double *b, int *minpts, int *maxpts, void *functn, void *fnctnh, double *eps,
              double *acc, int *lenwrk, double *wrkstr, double *finval, int *iuser, double *ruser, char *errbuf,
              int *ifail, int64_t errbuf_len)
@@ -107,10 +108,13 @@ void D01FCFT(int *ndim, double *a, double *b, int *minpts, int *maxpts, void *fu
     if (*eps <= 0.0) { stub_err(errbuf, errbuf_len, ifail, 1, 99996, "%g", *eps); return; }
     if (*lenwrk < 2 * (n + 2)) { stub_err(errbuf, errbuf_len, ifail, 1, 99995, "%d %d", *lenwrk, 2 * (n + 2)); return; }
     if (*maxpts < rule) { stub_err(errbuf, errbuf_len, ifail, 1, 99994, "%d %d", *maxpts, rule); return; }
+    /* hcubature bisects a region (2 rule points more) while it has made fewer than maxEval, so maxEval an
+       odd multiple of rule keeps it within lim; the second pass has what the first left. */
+    lim = rule * ((lim / rule - 1) | 1);
     hcubature(1, d01_cub, &c, n, a, b, lim, 0.0, *eps, ERROR_INDIVIDUAL, finval, &err);
-    if (c.nev < *minpts) {
-        c.nev = 0;
-        hcubature(1, d01_cub, &c, n, a, b, *minpts, 0.0, 0.0, ERROR_INDIVIDUAL, finval, &err);
+    long room = lim - c.nev - rule;
+    if (c.nev < *minpts && room > c.nev) {
+        hcubature(1, d01_cub, &c, n, a, b, *minpts < room ? *minpts : room, 0.0, 0.0, ERROR_INDIVIDUAL, finval, &err);
     }
     *minpts = (int)c.nev;
     *acc = *finval != 0.0 ? err / fabs(*finval) : err;
@@ -254,7 +258,8 @@ static double d01_polar(int n, const double *p, double *x)
 
 /* d01ja's integrand on the box libcubature sees: icoord 0 maps the unit cube to the ball by nested
    limits, icoord 1 maps the polar box to the ball, icoord 2 hands the polar coordinates to f; with
-   radius 0 the region is the cube [-1, 1]^n and icoord 0 and 1 call f there. */
+   radius 0 the region is the cube [-1, 1]^n and icoord 0 and 1 call f there. The 200000th evaluation
+   is the last: a refinement that would pass it fails, and pcubature keeps the result before it. */
 static int d01ja_cub(unsigned nd, const double *u, void *p, unsigned fdim, double *fv)
 {
     d01_nd *c = p;
@@ -272,6 +277,7 @@ static int d01ja_cub(unsigned nd, const double *u, void *p, unsigned fdim, doubl
         if (c->icoord == 2) jac = d01_polar(n, u, x);
         memcpy(x, u, n * sizeof *x);
     }
+    if (c->nev == 200000) return 1;
     c->nev++;
     *fv = jac * ((d01_fnh)c->fh)(c->f, &c->n, x, c->iuser, c->ruser);
     return 0;
@@ -279,7 +285,8 @@ static int d01ja_cub(unsigned nd, const double *u, void *p, unsigned fdim, doubl
 
 /* d01ja: the integral over the n-ball of the given radius (n = 2 .. 4; radius 0: the cube [-1, 1]^n) by
    libcubature on a box: methods 1 and 4 p-adaptive (pcubature), 0, 2 and 3 h-adaptive (hcubature), at
-   most 200000 evaluations; icoord as for d01ja_cub (methods 3 and 4 take polar f, icoord 2). */
+   most 200000 evaluations (hcubature's maxEval an odd multiple of its rule, as in d01fc); icoord as for
+   d01ja_cub (methods 3 and 4 take polar f, icoord 2). */
 void D01JAFT(void *f, void *fh, int *ndim, double *radius, double *epsa, double *epsr, int *method, int *icoord,
              double *result, double *esterr, int *nevals, int *iuser, double *ruser, char *errbuf, int *ifail,
              int64_t errbuf_len)
@@ -300,8 +307,9 @@ void D01JAFT(void *f, void *fh, int *ndim, double *radius, double *epsa, double 
         lo[k] = polar ? 0.0 : -1.0;
         hi[k] = !polar ? 1.0 : k == 0 ? *radius : k == n - 1 ? 2.0 * M_PI : M_PI;
     }
-    (*method == 1 || *method == 4 ? pcubature : hcubature)(1, d01ja_cub, &c, n, lo, hi, 200000, *epsa, *epsr,
-                                                           ERROR_INDIVIDUAL, result, esterr);
+    int rule = (1 << n) + 2 * n * n + 2 * n + 1;
+    (*method == 1 || *method == 4 ? pcubature : hcubature)(1, d01ja_cub, &c, n, lo, hi, rule * ((200000 / rule - 1) | 1),
+                                                           *epsa, *epsr, ERROR_INDIVIDUAL, result, esterr);
     *nevals = (int)c.nev;
     if (*esterr <= fmax(*epsa, *epsr * fabs(*result))) *ifail = 0;
     else if (*method < 3) stub_err(errbuf, errbuf_len, ifail, 3, 99989, NULL);

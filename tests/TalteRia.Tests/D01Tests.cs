@@ -282,5 +282,28 @@ namespace TalteRia.Tests
             Assert.Equal(1, ifail);
             Assert.Contains("maxord = 2 and\n minord = 2.", output);
         }
+
+        [Fact]
+        public void MultidimensionalIntegratorsCountAndKeepToTheirEvaluationLimits()
+        {
+            // d01fc's minpts returns every call made, the first pass included, and at most maxpts are made;
+            // d01ja makes at most the 200000 evaluations its stand-in allows.
+            int ifail = 0, minpts = 1000, calls = 0, nev = 0;
+            double acc = 0, ans = 0, err = 0;
+            D01.d01fc(3, new double[] { 0, 1, 0 }, new double[] { 1, 2, 1 }, ref minpts, 200000,
+                      (n, z) => { calls++; return z[0] * z[1] * z[1] * Math.Cos(z[2]); }, 1e-3, out acc, out ans, out ifail);
+            Assert.Equal(calls, minpts);
+            calls = minpts = 0;
+            ExampleRun.Capture(() => D01.d01fc(3, new double[3], new double[] { 1, 1, 1 }, ref minpts, 300,
+                (n, z) => { calls++; return Math.Sqrt(Math.Abs(z[0] - 0.37)) * Math.Exp(z[1] * z[2]); }, 1e-10, out acc, out ans, out ifail));
+            Assert.Equal(2, ifail);
+            Assert.Equal(calls, minpts);
+            Assert.InRange(calls, 1, 300);
+            calls = 0;
+            ExampleRun.Capture(() => D01.d01ja((n, x) => { calls++; return Math.Sqrt(Math.Abs(x[0] - 0.3)) + Math.Exp(x[1] * x[2] - x[3]); },
+                                               4, 1, 1e-8, 1e-8, 1, 1, out ans, out err, out nev, out ifail));
+            Assert.Equal(calls, nev);
+            Assert.InRange(nev, 1, 200000);
+        }
     }
 }
