@@ -264,9 +264,9 @@ static void cum2mom(int L, const double *kum, double *mom)
     }
 }
 
-/* Cumulants (rkum) and, for mom = M, moments about zero (rmom) of orders 1..l of Q = x'Ax for
-   x ~ N(mu, sigma) (the wrapper's checks; its text describes k-statistics of a sample): mean Z takes
-   mu = 0, M takes mu = emu (A symmetrised). */
+/* Cumulants (rkum) and moments (rmom: about the mean for mom = M or Y, about zero for N or Z) of orders
+   1..l of Q = x'Ax for x ~ N(mu, sigma) (the wrapper's checks; its text describes k-statistics of a
+   sample): mean N takes mu = 0, P or A takes mu = emu (A symmetrised). */
 void G01NAFT(int *sorder, char *mom, char *mean, int *n, double *a, int *lda, double *emu, double *sigma, int *ldsig,
              int *l, double *rkum, double *rmom, double *wk, char *errbuf, int *ifail, int64_t mom_len, int64_t mean_len,
              int64_t errbuf_len)
@@ -277,24 +277,27 @@ void G01NAFT(int *sorder, char *mom, char *mean, int *n, double *a, int *lda, do
     if (N <= 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d", N); return; }
     if (L < 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99998, "%d", L); return; }
     if (L > 12) { stub_err(errbuf, errbuf_len, ifail, 1, 99995, "%d", L); return; }
-    if (mo != 'C' && mo != 'M') { stub_err(errbuf, errbuf_len, ifail, 1, 99997, "%c", mo); return; }
-    if (me != 'Z' && me != 'M') { stub_err(errbuf, errbuf_len, ifail, 1, 99996, "%c", me); return; }
+    if (mo != 'M' && mo != 'Y' && mo != 'N' && mo != 'Z') { stub_err(errbuf, errbuf_len, ifail, 1, 99997, "%c", mo); return; }
+    if (me != 'N' && me != 'P' && me != 'A') { stub_err(errbuf, errbuf_len, ifail, 1, 99996, "%c", me); return; }
     if (*lda < N) { stub_err(errbuf, errbuf_len, ifail, 1, 99994, "%d %d", *lda, N); return; }
     if (*ldsig < N) { stub_err(errbuf, errbuf_len, ifail, 1, 99993, "%d %d", *ldsig, N); return; }
     double *A = malloc((3 * (size_t)N * N + N) * sizeof *A), *C = A + N * N, *T = C + N * N, *mu = T + N * N;
     for (i = 0; i < N; i++) {
-        mu[i] = me == 'M' ? emu[i] : 0;
+        mu[i] = me != 'N' ? emu[i] : 0;
         for (j = 0; j < N; j++) { A[i * N + j] = (EL(a, *lda, i, j) + EL(a, *lda, j, i)) / 2; T[i * N + j] = C[i * N + j] = EL(sigma, *ldsig, i, j); }
     }
     if (LAPACKE_dpotrf(LAPACK_ROW_MAJOR, 'L', N, T, N) != 0) { free(A); stub_err(errbuf, errbuf_len, ifail, 2, 99992, NULL); return; }
     qf_cum(N, A, C, mu, NULL, 0, L, rkum);
-    if (mo == 'M') cum2mom(L, rkum, rmom);
+    double k1 = rkum[0];
+    rkum[0] = mo == 'M' || mo == 'Y' ? 0 : k1; /* about the mean: the same sums with kappa_1 = 0 */
+    cum2mom(L, rkum, rmom);
+    rkum[0] = k1;
     free(A);
     *ifail = 0;
 #undef EL
 }
 
-/* Moments E[R^k], k = l1..l2, of the ratio R = N(x) / x'Bx for x ~ N(mu, sigma) (mean Z: mu = 0, M: emu):
+/* Moments E[R^k], k = l1..l2, of the ratio R = N(x) / x'Bx for x ~ N(mu, sigma) (mean N: mu = 0, M: emu):
    dncase Q: N = x'Ax; D: A and B taken as diagonal; L: N = x'Ax + ela'x + c (c the single value the
    wrapper passes). With sigma = LL', w = L^-1 x ~ N(L^-1 mu, I) and L'BL = Q diag(lam) Q',
    E[R^k] = (1/(k-1)!) int_0^inf t^(k-1) E[N^k e^(-t x'Bx)] dt, and E[N^k e^(-t x'Bx)] =
@@ -340,7 +343,7 @@ void G01NBFT(int *sorder, char *dncase, char *mean, int *n, double *a, int *lda,
     *lmax = 0; *abserr = 0;
     if (N <= 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99999, "%d", N); return; }
     if (dc != 'Q' && dc != 'D' && dc != 'L') { stub_err(errbuf, errbuf_len, ifail, 1, 99990, "%c", dc); return; }
-    if (me != 'Z' && me != 'M') { stub_err(errbuf, errbuf_len, ifail, 1, 99989, "%c", me); return; }
+    if (me != 'N' && me != 'M') { stub_err(errbuf, errbuf_len, ifail, 1, 99989, "%c", me); return; }
     if (L1 < 1) { stub_err(errbuf, errbuf_len, ifail, 1, 99993, "%d", L1); return; }
     if (L2 < L1) { stub_err(errbuf, errbuf_len, ifail, 1, 99992, "%d %d", L1, L2); return; }
     if (L2 > 12) { stub_err(errbuf, errbuf_len, ifail, 1, 99991, "%d", L2); return; }

@@ -537,7 +537,7 @@ namespace TalteRia.Tests
             Assert.InRange(ed, 0.248, 0.264);
             // x ~ N((1,2), I), Q = x'x is non-central chi-square(2, 5): cumulants 7, 24, 136; moments 7, 73, 983.
             double[] rk = new double[3], rm = new double[3];
-            G01.g01na("M", "M", 2, new double[,] { { 1, 0 }, { 0, 1 } }, new double[] { 1, 2 }, new double[,] { { 1, 0 }, { 0, 1 } }, 3, rk, rm, out f);
+            G01.g01na("Z", "A", 2, new double[,] { { 1, 0 }, { 0, 1 } }, new double[] { 1, 2 }, new double[,] { { 1, 0 }, { 0, 1 } }, 3, rk, rm, out f);
             Assert.Equal(new double[] { 7, 24, 136, 7, 73, 983 }, rk.Concat(rm).Select(t => Math.Round(t, 9)));
         }
 
@@ -550,13 +550,36 @@ namespace TalteRia.Tests
                 double p, pdf;
                 G01.g01jc(new double[] { 1, -2 }, new[] { 1, 1 }, new double[2], 2, 1.0, out p, out pdf, 1e-6, 50, out fails[0]);
                 G01.g01jd("S", 2, new double[] { 1, 1 }, 1, 1, out p, out fails[1]);
-                G01.g01na("C", "Z", 2, new double[2, 2], new double[2], new double[,] { { 1, 2 }, { 2, 1 } }, 2, new double[2], new double[2], out fails[2]);
+                G01.g01na("N", "N", 2, new double[2, 2], new double[2], new double[,] { { 1, 2 }, { 2, 1 } }, 2, new double[2], new double[2], out fails[2]);
             });
             Assert.Equal(new[] { 2, 2, 2 }, fails);
             Assert.Contains("On entry, a has an <= 0.0:\n a[(2)-1] = -2.", output);
             Assert.Contains("On entry, all values of rlam = d.", output);
             Assert.Contains("On entry, sigma is not positive definite.", output);
             Assert.DoesNotContain("-9000", output);
+        }
+
+        [Fact]
+        public void QuadraticFormMomentsTakeTheLettersTheirDocsList()
+        {
+            // x ~ N((1, -1), [[1, .5], [.5, 2]]), Q = x'Ax, A = [[2, 1], [1, 3]]: E Q = 12 and, expanding Q in independent
+            // standard Normals (sympy), E (Q - 12)^r = 0, 155, 4824, 310017. Letters the docs do not list are refused.
+            var fails = new int[4];
+            var rm = new double[4];
+            double[,] a = { { 2, 1 }, { 1, 3 } }, s = { { 1, 0.5 }, { 0.5, 2 } };
+            string output = ExampleRun.Capture(() =>
+            {
+                int lmax;
+                double err;
+                G01.g01na("y", "p", 2, a, new double[] { 1, -1 }, s, 4, new double[4], rm, out fails[0]);
+                G01.g01na("C", "A", 2, a, new double[] { 1, -1 }, s, 4, new double[4], new double[4], out fails[1]);
+                G01.g01na("n", "Z", 2, a, new double[] { 1, -1 }, s, 4, new double[4], new double[4], out fails[2]);
+                G01.g01nb("Q", "Z", 2, a, a, a, new double[2], new double[2], s, 1, 1, out lmax, new double[1], out err, 0, out fails[3]);
+            });
+            Assert.Equal(new[] { 0, 1, 1, 1 }, fails);
+            Assert.Equal(new double[] { 0, 155, 4824, 310017 }, rm.Select(t => Math.Round(t, 6)));
+            Assert.Contains("On entry, mom is not valid: mom = 'C'.", output);
+            Assert.Contains("On entry, mean is not valid: mean = 'Z'.", output);
         }
 
         [Fact]
@@ -629,10 +652,10 @@ namespace TalteRia.Tests
             double[,] I2 = { { 1, 0 }, { 0, 1 } }, one = new double[1, 1];
             var m = new double[3];
             // z1^2/(z1^2 + z2^2) is Beta(1/2, 1/2): moments 1/2, 3/8, 5/16.
-            G01.g01nb("Q", "Z", 2, new double[,] { { 1, 0 }, { 0, 0 } }, I2, I2, new double[2], new double[2], I2, 1, 3, out lmax, m, out err, 1e-9, out f);
+            G01.g01nb("Q", "N", 2, new double[,] { { 1, 0 }, { 0, 0 } }, I2, I2, new double[2], new double[2], I2, 1, 3, out lmax, m, out err, 1e-9, out f);
             Assert.Equal(new[] { 0.5, 0.375, 0.3125 }, m.Select(t => Math.Round(t, 7)));
             // x ~ N(0, diag(4, 1)): x1^2 / (x1^2/4 + x2^2) = 4 z1^2/(z1^2 + z2^2), mean 2 (diagonal case).
-            G01.g01nb("D", "Z", 2, new double[,] { { 1, 0 }, { 0, 0 } }, new double[,] { { 0.25, 0 }, { 0, 1 } }, one, new double[2], new double[2], new double[,] { { 4, 0 }, { 0, 1 } }, 1, 1, out lmax, m, out err, 1e-9, out f);
+            G01.g01nb("D", "N", 2, new double[,] { { 1, 0 }, { 0, 0 } }, new double[,] { { 0.25, 0 }, { 0, 1 } }, one, new double[2], new double[2], new double[,] { { 4, 0 }, { 0, 1 } }, 1, 1, out lmax, m, out err, 1e-9, out f);
             Assert.Equal(2, m[0], 7);
             // A = B: the ratio is 1 whatever the mean.
             G01.g01nb("Q", "M", 2, I2, I2, I2, new double[2], new double[] { 1, -2 }, I2, 1, 3, out lmax, m, out err, 1e-9, out f);
@@ -640,7 +663,7 @@ namespace TalteRia.Tests
             // Constant numerator 1 over chi-square(5): E 1/X = 1/3, E 1/X^2 = 1/(3*1); only moments k < 5/2 exist.
             var I5 = new double[5, 5];
             for (int i = 0; i < 5; i++) I5[i, i] = 1;
-            G01.g01nb("L", "Z", 5, new double[5, 5], I5, new double[,] { { 1 } }, new double[5], new double[5], I5, 1, 2, out lmax, m, out err, 1e-9, out f);
+            G01.g01nb("L", "N", 5, new double[5, 5], I5, new double[,] { { 1 } }, new double[5], new double[5], I5, 1, 2, out lmax, m, out err, 1e-9, out f);
             Assert.Equal(1 / 3.0, m[0], 7);
             Assert.Equal(1 / 3.0, m[1], 7);
             Assert.Equal(2, lmax);
@@ -655,9 +678,9 @@ namespace TalteRia.Tests
                 int lmax;
                 double err;
                 double[,] I2 = { { 1, 0 }, { 0, 1 } };
-                G01.g01nb("Q", "Z", 2, I2, I2, I2, new double[2], new double[2], I2, 1, 13, out lmax, new double[13], out err, 0, out fails[0]);
-                G01.g01nb("Q", "Z", 2, I2, new double[,] { { 1, 0 }, { 0, -1 } }, I2, new double[2], new double[2], I2, 1, 2, out lmax, new double[2], out err, 0, out fails[1]);
-                G01.g01nb("L", "Z", 2, I2, I2, new double[1, 1], new double[2], new double[2], I2, 1, 2, out lmax, new double[2], out err, 0, out fails[2]);
+                G01.g01nb("Q", "N", 2, I2, I2, I2, new double[2], new double[2], I2, 1, 13, out lmax, new double[13], out err, 0, out fails[0]);
+                G01.g01nb("Q", "N", 2, I2, new double[,] { { 1, 0 }, { 0, -1 } }, I2, new double[2], new double[2], I2, 1, 2, out lmax, new double[2], out err, 0, out fails[1]);
+                G01.g01nb("L", "N", 2, I2, I2, new double[1, 1], new double[2], new double[2], I2, 1, 2, out lmax, new double[2], out err, 0, out fails[2]);
             });
             Assert.Equal(new[] { 1, 2, 3 }, fails);
             Assert.Contains("On entry, l2 = 13.\n Constraint: l2 <= 12.", output);
