@@ -50,11 +50,12 @@ typedef void (*c05_fcnh)(void *fcn, int *n, double *x, double *fvec, int *iuser,
 typedef void (*c05_jach)(void *fcn, int *n, double *x, double *fvec, double *fjac, int *ldfjac, int *iuser,
                          double *ruser, int *iflag);
 
-typedef struct { void *f, *fh; int *iuser; double *ruser; int n; } c05_cb;
+typedef struct { void *f, *fh; int *iuser; double *ruser; int n; double xl; } c05_cb;   /* xl: the last x evaluated */
 
 static double c05_eval(double x, void *p)
 {
     c05_cb *c = p;
+    c->xl = x;
     return ((c05_fh)c->fh)(c->f, &x, c->iuser, c->ruser);
 }
 
@@ -73,7 +74,7 @@ static int c05_brent(c05_cb *cb, double *a, double *b, double eps, double eta, d
     gsl_root_fsolver_set(s, &gf, *a, *b);
     for (;;) {
         double lo = *a, hi = *b;
-        if (gsl_root_fsolver_iterate(s)) { *x = gsl_root_fsolver_root(s); st = 2; break; }
+        if (gsl_root_fsolver_iterate(s)) { *x = cb->xl; st = 2; break; }
         *x = gsl_root_fsolver_root(s);
         *a = gsl_root_fsolver_x_lower(s);
         *b = gsl_root_fsolver_x_upper(s);
