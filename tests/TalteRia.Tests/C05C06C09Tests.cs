@@ -249,12 +249,12 @@ namespace TalteRia.Tests
         [Fact]
         public void C05ayReturnsThePointWhereItStoppedAtAPole()
         {
-            // 1/(t - 0.5) changes sign on [0, 1] through its pole at 0.5, not through a zero.
+            // 1/t changes sign on [-1, 2] through its pole at 0, not through a zero; a later step lands on it.
             int ifail = 0;
-            double x = 0;
-            ExampleRun.Capture(() => C05.c05ay(0, 1, 1e-10, 0, t => 1 / (t - 0.5), out x, out ifail));
+            double x = 1;
+            ExampleRun.Capture(() => C05.c05ay(-1, 2, 1e-10, 0, t => 1 / t, out x, out ifail));
             Assert.Equal(3, ifail);
-            Assert.True(Math.Abs(x - 0.5) <= 1e-10);
+            Assert.True(Math.Abs(x) <= 1e-10);
         }
 
         // x0^2 + x1^2 = 4 and x0 = x1: the root from (1, 2) is (sqrt 2, sqrt 2).
