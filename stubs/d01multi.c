@@ -89,6 +89,14 @@ static int d01_cub(unsigned nd, const double *x, void *p, unsigned fdim, double 
     return 0;
 }
 
+/* hcubature bisects a region (2 rule points more) while it has made fewer than maxEval, so maxEval an odd
+   multiple of its rule of 2^n + 2n^2 + 2n + 1 points keeps it within lim. */
+static long d01_hlim(int n, long lim)
+{
+    long rule = (1L << n) + 2 * n * n + 2 * n + 1;
+    return rule * ((lim / rule - 1) | 1);
+}
+
 /* d01fc: h-adaptive cubature over the hyper-rectangle [a, b] (libcubature hcubature) with the degree-7
    rule of 2^n + 2n^2 + 2n + 1 points, at most maxpts evaluations (and as many regions as lenwrk holds,
    n + 2 per region); at least minpts are made, by a second pass when the first made fewer and maxpts
@@ -108,9 +116,7 @@ void D01FCFT(int *ndim, double *a, double *b, int *minpts, int *maxpts, void *fu
     if (*eps <= 0.0) { stub_err(errbuf, errbuf_len, ifail, 1, 99996, "%g", *eps); return; }
     if (*lenwrk < 2 * (n + 2)) { stub_err(errbuf, errbuf_len, ifail, 1, 99995, "%d %d", *lenwrk, 2 * (n + 2)); return; }
     if (*maxpts < rule) { stub_err(errbuf, errbuf_len, ifail, 1, 99994, "%d %d", *maxpts, rule); return; }
-    /* hcubature bisects a region (2 rule points more) while it has made fewer than maxEval, so maxEval an
-       odd multiple of rule keeps it within lim; the second pass has what the first left. */
-    lim = rule * ((lim / rule - 1) | 1);
+    lim = d01_hlim(n, lim);   /* the second pass has what the first left */
     hcubature(1, d01_cub, &c, n, a, b, lim, 0.0, *eps, ERROR_INDIVIDUAL, finval, &err);
     long room = lim - c.nev - rule;
     if (c.nev < *minpts && room > c.nev) {
@@ -285,7 +291,7 @@ static int d01ja_cub(unsigned nd, const double *u, void *p, unsigned fdim, doubl
 
 /* d01ja: the integral over the n-ball of the given radius (n = 2 .. 4; radius 0: the cube [-1, 1]^n) by
    libcubature on a box: methods 1 and 4 p-adaptive (pcubature), 0, 2 and 3 h-adaptive (hcubature), at
-   most 200000 evaluations (hcubature's maxEval an odd multiple of its rule, as in d01fc); icoord as for
+   most 200000 evaluations (hcubature's maxEval by d01_hlim); icoord as for
    d01ja_cub (methods 3 and 4 take polar f, icoord 2). */
 void D01JAFT(void *f, void *fh, int *ndim, double *radius, double *epsa, double *epsr, int *method, int *icoord,
              double *result, double *esterr, int *nevals, int *iuser, double *ruser, char *errbuf, int *ifail,
@@ -307,8 +313,7 @@ void D01JAFT(void *f, void *fh, int *ndim, double *radius, double *epsa, double 
         lo[k] = polar ? 0.0 : -1.0;
         hi[k] = !polar ? 1.0 : k == 0 ? *radius : k == n - 1 ? 2.0 * M_PI : M_PI;
     }
-    int rule = (1 << n) + 2 * n * n + 2 * n + 1;
-    (*method == 1 || *method == 4 ? pcubature : hcubature)(1, d01ja_cub, &c, n, lo, hi, rule * ((200000 / rule - 1) | 1),
+    (*method == 1 || *method == 4 ? pcubature : hcubature)(1, d01ja_cub, &c, n, lo, hi, d01_hlim(n, 200000),
                                                            *epsa, *epsr, ERROR_INDIVIDUAL, result, esterr);
     *nevals = (int)c.nev;
     if (*esterr <= fmax(*epsa, *epsr * fabs(*result))) *ifail = 0;
