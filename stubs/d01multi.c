@@ -289,9 +289,27 @@ static int d01ja_cub(unsigned nd, const double *u, void *p, unsigned fdim, doubl
     return 0;
 }
 
+/* d01ja_cub for pcubature on the unit cube, s_k taken to lo + (hi - lo) t with t = s (3 - s)/2. pcubature's
+   grids hold the ends of each dimension and are symmetric about its middle; on the box these fall where the
+   integrand and its Jacobian vanish or repeat, and its first error estimate can be 0; t moves the middle to 5/8. */
+typedef struct { d01_nd *c; const double *lo, *hi; } d01ja_p;
+
+static int d01ja_pcub(unsigned nd, const double *s, void *p, unsigned fdim, double *fv)
+{
+    d01ja_p *q = p;
+    double u[4], w = 1.0;
+    for (unsigned k = 0; k < nd; k++) {
+        u[k] = q->lo[k] + (q->hi[k] - q->lo[k]) * s[k] * (3.0 - s[k]) / 2.0;
+        w *= (q->hi[k] - q->lo[k]) * (3.0 - 2.0 * s[k]) / 2.0;
+    }
+    if (d01ja_cub(nd, u, q->c, fdim, fv)) return 1;
+    *fv *= w;
+    return 0;
+}
+
 /* d01ja: the integral over the n-ball of the given radius (n = 2 .. 4; radius 0: the cube [-1, 1]^n) by
-   libcubature on a box: methods 1 and 4 p-adaptive (pcubature), 0, 2 and 3 h-adaptive (hcubature), at
-   most 200000 evaluations (hcubature's maxEval by d01_hlim); icoord as for
+   libcubature on a box: methods 1 and 4 p-adaptive (pcubature, through d01ja_pcub), 0, 2 and 3 h-adaptive
+   (hcubature), at most 200000 evaluations (hcubature's maxEval by d01_hlim); icoord as for
    d01ja_cub (methods 3 and 4 take polar f, icoord 2). */
 void D01JAFT(void *f, void *fh, int *ndim, double *radius, double *epsa, double *epsr, int *method, int *icoord,
              double *result, double *esterr, int *nevals, int *iuser, double *ruser, char *errbuf, int *ifail,
@@ -313,8 +331,11 @@ void D01JAFT(void *f, void *fh, int *ndim, double *radius, double *epsa, double 
         lo[k] = polar ? 0.0 : -1.0;
         hi[k] = !polar ? 1.0 : k == 0 ? *radius : k == n - 1 ? 2.0 * M_PI : M_PI;
     }
-    (*method == 1 || *method == 4 ? pcubature : hcubature)(1, d01ja_cub, &c, n, lo, hi, d01_hlim(n, 200000),
-                                                           *epsa, *epsr, ERROR_INDIVIDUAL, result, esterr);
+    d01ja_p q = { &c, lo, hi };
+    double zero[4] = { 0.0 }, one[4] = { 1.0, 1.0, 1.0, 1.0 };
+    if (*method == 1 || *method == 4)
+        pcubature(1, d01ja_pcub, &q, n, zero, one, d01_hlim(n, 200000), *epsa, *epsr, ERROR_INDIVIDUAL, result, esterr);
+    else hcubature(1, d01ja_cub, &c, n, lo, hi, d01_hlim(n, 200000), *epsa, *epsr, ERROR_INDIVIDUAL, result, esterr);
     *nevals = (int)c.nev;
     if (*esterr <= fmax(*epsa, *epsr * fabs(*result))) *ifail = 0;
     else if (*method < 3) stub_err(errbuf, errbuf_len, ifail, 3, 99989, NULL);

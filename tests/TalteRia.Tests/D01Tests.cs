@@ -233,6 +233,22 @@ namespace TalteRia.Tests
         }
 
         [Fact]
+        public void BallIntegratorsPAdaptiveMethodsGiveTheIntegralOrAnError()
+        {
+            // pcubature's first grid (ends and middle of each side of d01ja's box) sees x1^2 only where it or the
+            // Jacobian of the nested limits vanishes, e^x2 only at x2 = 0 and rho^2 cos^2 phi only where cos^2 = 1.
+            // Unit disc: x1^2 gives pi/4, e^x2 2 pi I1(1); disc of radius 2 (f in polar form): rho^2 cos^2 phi gives 4 pi.
+            int nev, ifail;
+            double ans, err;
+            D01.d01ja((n, x) => x[0] * x[0], 2, 1, 1e-8, 1e-8, 1, 0, out ans, out err, out nev, out ifail);
+            Assert.True(ifail != 0 || Math.Abs(ans - Math.PI / 4) <= 1e-8, ans + ", ifail " + ifail);
+            D01.d01ja((n, x) => Math.Exp(x[1]), 2, 1, 1e-8, 1e-8, 1, 1, out ans, out err, out nev, out ifail);
+            Assert.True(ifail != 0 || Math.Abs(ans - 3.5509993784243619) <= 3.6e-8, ans + ", ifail " + ifail);
+            D01.d01ja((n, x) => x[0] * x[0] * Math.Cos(x[1]) * Math.Cos(x[1]), 2, 2, 1e-9, 1e-9, 4, 2, out ans, out err, out nev, out ifail);
+            Assert.True(ifail != 0 || Math.Abs(ans - 4 * Math.PI) <= 1.3e-8, ans + ", ifail " + ifail);
+        }
+
+        [Fact]
         public void KorobovRulesIntegrateOverVariableRegions()
         {
             int ifail;
