@@ -4,20 +4,20 @@
 #include <stdlib.h>
 #include <glpk.h>
 
-/* Reused from stubs/e04qp.c: bound checks (ifail 6, codes 120/121 and 130/131), the solver's listing,
-   option lines; iwsav/rwsav slots as e04qp.c keeps them. */
-int qp_check_bounds(int n, int mt, const double *bl, const double *bu, double big, char *errbuf, int64_t len, int *ifail);
+/* Reused from stubs/e04qp.c: bound checks (ifail 6, codes 120/121 and 130/131, a Warm Start's istate 10), the
+   solver's listing, option lines; iwsav/rwsav slots as e04qp.c keeps them. */
+int qp_check_bounds(int n, int mt, const double *bl, const double *bu, double big, const int *warm, char *errbuf, int64_t len, int *ifail);
 void qp_print(print_rec_t pr, print_rech_t prh, int level, const char *kind, int n, int mt, const double *ax,
               const double *l, const double *u, const int *istate, const double *clamda, double obj, int iter, int st);
 void E04NEFT(print_rec_t pr, print_rech_t prh, char *str, int *dlist, char *rname, int *lwsav, int *iwsav,
              double *rwsav, int *inform, int64_t str_len, int64_t rname_len);
-enum { IW_PRINT = 1, IW_ITLIM = 2 };
+enum { IW_PRINT = 1, IW_ITLIM = 2, IW_WARM = 7 };
 enum { RW_INF = 0, RW_FTOL = 1 };
 
 /* min cvec'x subject to bl <= (x, A x) <= bu by GLPK's primal simplex (a: nclin by n, sorder 1 column-major,
    2 row-major, leading dimension lda), within the options' feasibility tolerance. istate: 0 basic or free, 1 at
    the lower bound, 2 at the upper, 3 fixed; clamda: the reduced costs of the variables, then the row duals
-   (>= 0 at a lower bound). */
+   (>= 0 at a lower bound). A Warm Start's istate is checked only: the simplex starts from GLPK's own basis. */
 void E04MFFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, int *nclin, double *a, int *lda, double *bl,
              double *bu, double *cvec, int *istate, double *x, int *iter, double *obj, double *ax, double *clamda,
              int *iwork, int *liwork, double *work, int *lwork, int *lwsav, int *iwsav, double *rwsav, char *rname,
@@ -29,7 +29,7 @@ void E04MFFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, int *nclin, 
     if (N <= 0) { stub_err(errbuf, errbuf_len, ifail, 6, 1, "%d", N); return; }
     if (mc < 0) { stub_err(errbuf, errbuf_len, ifail, 6, 2, "%d", mc); return; }
     if (*lda < (mc > 1 ? mc : 1)) { stub_err(errbuf, errbuf_len, ifail, 6, 4, "%d %d", *lda, mc); return; }
-    if (qp_check_bounds(N, mt, bl, bu, big, errbuf, errbuf_len, ifail)) return;
+    if (qp_check_bounds(N, mt, bl, bu, big, iwsav[IW_WARM] ? istate : NULL, errbuf, errbuf_len, ifail)) return;
     glp_prob *lp = glp_create_prob();
     if (mc) glp_add_rows(lp, mc);
     glp_add_cols(lp, N);

@@ -14,7 +14,7 @@
 enum { IW_INIT, IW_PRINT, IW_ITLIM, IW_LIST, IW_HROWS, IW_PFILE, IW_VERIFY, IW_WARM };
 enum { RW_INF, RW_FTOL, RW_OPT, RW_NFTOL };
 #define OPT_MAGIC 4047001
-int opt_apply(const char *str, int slot, int *iw, double *rw, const int *ivalue, const double *rvalue, char *key);
+int opt_apply(const char *str, int slot, int *iw, double *rw, const int *ivalue, const double *rvalue, char *key, int warm);
 void opt_defaults(int slot, int *iw, double *rw);
 void opt_list(print_rec_t pr, print_rech_t prh, int slot, const int *iw, const double *rw);
 void sp_label(char *out, int n, int j, const char *names, int nname, int64_t len);
@@ -23,9 +23,9 @@ void E04NPFT(print_rec_t pr, print_rech_t prh, char *cw, int *lencw, int *iw, in
              char *errbuf, int *ifail, int64_t cw_len, int64_t errbuf_len);
 
 /* ---- Options of the SQP solvers: major iteration limit (iw[IW_ITLIM]), verify level (iw[IW_VERIFY], stored + 10),
-   Warm Start / Cold Start (iw[IW_WARM] 1 / 0), optimality tolerance (rw[RW_OPT]),
-   nonlinear feasibility tolerance (rw[RW_NFTOL]), linear feasibility tolerance (rw[RW_FTOL]); 0 means the
-   default. Everything else as the QP options of e04qp.c. ---- */
+   optimality tolerance (rw[RW_OPT]), nonlinear feasibility tolerance (rw[RW_NFTOL]), linear feasibility tolerance
+   (rw[RW_FTOL]); 0 means the default. Everything else, Warm Start and Cold Start included, as the QP options of
+   e04qp.c. ---- */
 int nlp_apply(const char *str, int *iw, double *rw, const int *ivalue, const double *rvalue, char *key)
 {
     char buf[256], *w[16];
@@ -33,12 +33,10 @@ int nlp_apply(const char *str, int *iw, double *rw, const int *ivalue, const dou
     snprintf(buf, sizeof buf, "%s", str);
     for (char *p = buf; *p; p++) *p = *p == '=' ? ' ' : (char)tolower((unsigned char)*p);
     for (char *t = strtok(buf, " \t"); t && nw < 16; t = strtok(NULL, " \t")) w[nw++] = t;
-    if (nw && !strncmp(w[0], "defa", 4)) { rw[RW_OPT] = rw[RW_NFTOL] = 0.0; iw[IW_VERIFY] = iw[IW_WARM] = 0; }
+    if (nw && !strncmp(w[0], "defa", 4)) { rw[RW_OPT] = rw[RW_NFTOL] = 0.0; iw[IW_VERIFY] = 0; }
     int k = !nw ? -1 : !strncmp(w[0], "veri", 4) ? 4 : !strncmp(w[0], "majo", 4) && nw > 1 && !strncmp(w[1], "iter", 4) ? 0 : !strncmp(w[0], "opti", 4) ? 1
-          : nw > 1 && !strncmp(w[1], "feas", 4) && !strncmp(w[0], "nonl", 4) ? 2 : nw > 1 && !strncmp(w[1], "feas", 4) && !strncmp(w[0], "line", 4) ? 3
-          : nw > 1 && !strncmp(w[1], "star", 4) && (!strncmp(w[0], "warm", 4) || !strncmp(w[0], "cold", 4)) ? 5 : -1;
-    if (k < 0) return opt_apply(str, -1, iw, rw, ivalue, rvalue, key);
-    if (k == 5) { iw[IW_WARM] = w[0][0] == 'w'; return 0; }
+          : nw > 1 && !strncmp(w[1], "feas", 4) && !strncmp(w[0], "nonl", 4) ? 2 : nw > 1 && !strncmp(w[1], "feas", 4) && !strncmp(w[0], "line", 4) ? 3 : -1;
+    if (k < 0) return opt_apply(str, -1, iw, rw, ivalue, rvalue, key, 1);
     snprintf(key, 32, "%s", w[0]);
     int kw = k == 1 || k == 4 ? 2 : 3;
     if (!ivalue && !rvalue && nw < kw) return 1;

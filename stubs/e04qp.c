@@ -10,7 +10,7 @@
 #include <lapacke.h>
 
 /* ---- Options, kept in the save arrays the option classes pass (iwsav/rwsav, or e04nq's iw/rw). ---- */
-enum { IW_INIT, IW_PRINT, IW_ITLIM, IW_LIST, IW_HROWS, IW_PFILE };
+enum { IW_INIT, IW_PRINT, IW_ITLIM, IW_LIST, IW_HROWS, IW_PFILE, IW_VERIFY, IW_WARM };
 enum { RW_INF, RW_FTOL };
 #define OPT_MAGIC 4047001
 /* The problem-type words the e04nc and e04nf (and h02cb) wrappers read to size their workspace:
@@ -27,21 +27,22 @@ static int opt_slot(const char *rname, int64_t len)
 
 void opt_defaults(int slot, int *iw, double *rw)
 {
-    iw[IW_INIT] = OPT_MAGIC; iw[IW_PRINT] = 0; iw[IW_ITLIM] = 0; iw[IW_LIST] = 0; iw[IW_HROWS] = 0; iw[IW_PFILE] = 0;
+    iw[IW_INIT] = OPT_MAGIC; iw[IW_PRINT] = 0; iw[IW_ITLIM] = 0; iw[IW_LIST] = 0; iw[IW_HROWS] = 0; iw[IW_PFILE] = 0; iw[IW_WARM] = 0;
     rw[RW_INF] = 1e20; rw[RW_FTOL] = sqrt(DBL_EPSILON);
     if (slot == 402) iw[402] = 7;
     if (slot == 364) iw[364] = 4;
 }
 
 /* Applies one option ("Print Level = 10", "List", "Infinite Bound Size 1e25", ...); keywords match on
-   their first four letters; the value is the last word unless ivalue/rvalue bring it. 0: done,
-   1: unknown keyword or bad value; *key gets the first word. */
-int opt_apply(const char *str, int slot, int *iw, double *rw, const int *ivalue, const double *rvalue, char *key)
+   their first four letters; the value is the last word unless ivalue/rvalue bring it; "Warm Start" and
+   "Cold Start" (iw[IW_WARM] 1 / 0) only where warm is set. 0: done, 1: unknown keyword or bad value;
+   *key gets the first word. */
+int opt_apply(const char *str, int slot, int *iw, double *rw, const int *ivalue, const double *rvalue, char *key, int warm)
 {
     static const struct { const char *k1, *k2; } keys[] = {
         { "defaults", 0 }, { "list", 0 }, { "nolist", 0 }, { "print", "level" }, { "print", "file" },
         { "iterations", 0 }, { "infinite", "bound" }, { "feasibility", "tolerance" }, { "problem", "type" },
-        { "hessian", "rows" } };
+        { "hessian", "rows" }, { "warm", "start" }, { "cold", "start" } };
     char buf[256], *w[16];
     int nw = 0;
     snprintf(buf, sizeof buf, "%s", str);
@@ -65,6 +66,7 @@ int opt_apply(const char *str, int slot, int *iw, double *rw, const int *ivalue,
         for (int t = 0; t < (slot == 402 ? 10 : 6); t++)
             if (!strcasecmp(v, ptypes[t])) { iw[slot] = t + 1; return 0; }
         return 1;
+    case 10: case 11: if (!warm) return 1; iw[IW_WARM] = k == 10; return 0;
     }
     if (!hasv) return 1;
     switch (k) {
@@ -110,13 +112,14 @@ void E04WBFT(char *ername, char *cwsav, int *lcwsav, int *lwsav, int *llwsav, in
     *ifail = 0;
 }
 
-/* E04NEF (e04nc), E04NHF (e04nf) and E04NMF (e04nk): one option line into iwsav/rwsav. */
+/* E04NEF (e04nc, e04mf), E04NHF (e04nf, h02cb) and E04NMF (e04nk, h02bb, h02ce): one option line into iwsav/rwsav;
+   warm: Warm Start and Cold Start are options (e04mf, e04nc and e04nf). */
 static void opt_line(print_rec_t pr, print_rech_t prh, char *str, char *rname, int *iwsav, double *rwsav, int *inform,
-                     int64_t str_len, int64_t rname_len)
+                     int64_t str_len, int64_t rname_len, int warm)
 {
     char *s = stub_str(str, str_len), key[32], line[300];
     if (iwsav[IW_INIT] != OPT_MAGIC) *inform = 1;
-    else if ((*inform = opt_apply(s, opt_slot(rname, rname_len), iwsav, rwsav, NULL, NULL, key)) != 0) {
+    else if ((*inform = opt_apply(s, opt_slot(rname, rname_len), iwsav, rwsav, NULL, NULL, key, warm)) != 0) {
         snprintf(line, sizeof line, " *** Unknown or invalid option: %s", s);
         stub_print(pr, prh, line);
     }
@@ -125,15 +128,15 @@ static void opt_line(print_rec_t pr, print_rech_t prh, char *str, char *rname, i
 
 void E04NEFT(print_rec_t pr, print_rech_t prh, char *str, int *dlist, char *rname, int *lwsav, int *iwsav,
              double *rwsav, int *inform, int64_t str_len, int64_t rname_len)
-{ opt_line(pr, prh, str, rname, iwsav, rwsav, inform, str_len, rname_len); }
+{ opt_line(pr, prh, str, rname, iwsav, rwsav, inform, str_len, rname_len, 1); }
 
 void E04NHFT(print_rec_t pr, print_rech_t prh, char *str, int *dlist, char *rname, int *lwsav, int *iwsav,
              double *rwsav, int *inform, int64_t str_len, int64_t rname_len)
-{ opt_line(pr, prh, str, rname, iwsav, rwsav, inform, str_len, rname_len); }
+{ opt_line(pr, prh, str, rname, iwsav, rwsav, inform, str_len, rname_len, *rname != 'H'); }
 
 void E04NMFT(print_rec_t pr, print_rech_t prh, char *str, int *dlist, char *rname, int *lwsav, int *iwsav,
              double *rwsav, int *inform, int64_t str_len, int64_t rname_len)
-{ opt_line(pr, prh, str, rname, iwsav, rwsav, inform, str_len, rname_len); }
+{ opt_line(pr, prh, str, rname, iwsav, rwsav, inform, str_len, rname_len, 0); }
 
 /* e04nq's option class: E04NPF initialises cw/iw/rw, E04NSF/E04NTF/E04NUF set one option. */
 void E04NPFT(print_rec_t pr, print_rech_t prh, char *cw, int *lencw, int *iw, int *leniw, double *rw, int *lenrw,
@@ -155,7 +158,7 @@ static void nq_option(char *dn, int64_t dn_len, const int *ivalue, const double 
 {
     char *s = stub_str(dn, dn_len), key[32];
     if (iw[IW_INIT] != OPT_MAGIC) stub_err(errbuf, errbuf_len, ifail, 1, 1000, "%d", 1);
-    else if (opt_apply(s, -1, iw, rw, ivalue, rvalue, key) == 0) *ifail = 0;
+    else if (opt_apply(s, -1, iw, rw, ivalue, rvalue, key, 0) == 0) *ifail = 0;
     else if (ivalue) stub_err(errbuf, errbuf_len, ifail, 2, 1, "%d %s %d", 2, key, *ivalue);
     else if (rvalue) stub_err(errbuf, errbuf_len, ifail, 2, 1, "%d %s %g", 2, key, *rvalue);
     else stub_err(errbuf, errbuf_len, ifail, 2, 1, "%d %s", 2, key);
@@ -329,11 +332,13 @@ void qp_bounds(int mt, const double *bl, const double *bu, double big, double *l
     }
 }
 
-/* e04nc/e04nf bound checks (ifail 6): inconsistent (130/131) or equal and infinite (120/121). */
-int qp_check_bounds(int n, int mt, const double *bl, const double *bu, double big, char *errbuf, int64_t len, int *ifail)
+/* e04mf/e04nc/e04nf bound checks (ifail 6): inconsistent (130/131) or equal and infinite (120/121); under a Warm
+   Start (warm: the istate given, else NULL) an entry outside the working set's 0 free, 1 lower, 2 upper, 3 equal (10). */
+int qp_check_bounds(int n, int mt, const double *bl, const double *bu, double big, const int *warm, char *errbuf, int64_t len, int *ifail)
 {
     for (int j = 0; j < mt; j++) {
         int k = j < n ? j + 1 : j - n + 1, lin = j >= n;
+        if (warm && (warm[j] < 0 || warm[j] > 3)) { stub_err(errbuf, len, ifail, 6, 10, "%d %d", j + 1, warm[j]); return 1; }
         if (bl[j] > bu[j]) { stub_err(errbuf, len, ifail, 6, 130 + lin, "%d %d %g %d %g", k, j + 1, bl[j], j + 1, bu[j]); return 1; }
         if (bl[j] == bu[j] && fabs(bl[j]) >= big) { stub_err(errbuf, len, ifail, 6, 120 + lin, "%d %d %d %g %g", k, j + 1, j + 1, bl[j], big); return 1; }
     }
@@ -401,7 +406,7 @@ void E04NCFT(int *sorder, print_rec_t pr, print_rech_t prh, int *m, int *n, int 
     if (M <= 0 && pt > 2) { stub_err(errbuf, errbuf_len, ifail, 6, 3, "%d", M); return; }
     if (*ldc < (mc > 1 ? mc : 1)) { stub_err(errbuf, errbuf_len, ifail, 6, 4, "%d %d", *ldc, mc); return; }
     if (pt > 2 && *lda < (M > 1 ? M : 1)) { stub_err(errbuf, errbuf_len, ifail, 6, 5, "%d %d", *lda, M); return; }
-    if (qp_check_bounds(N, mt, bl, bu, big, errbuf, errbuf_len, ifail)) return;
+    if (qp_check_bounds(N, mt, bl, bu, big, iwsav[IW_WARM] ? istate : NULL, errbuf, errbuf_len, ifail)) return;
     double *H = calloc((size_t)N * N, sizeof(double)), *g = calloc(N, sizeof(double)), *C = malloc(sizeof(double) * (mc * N + 1)),
            *l = malloc(sizeof(double) * mt), *u = malloc(sizeof(double) * mt), *y = malloc(sizeof(double) * mt), c0 = 0.0;
     int *act = malloc(sizeof(int) * mt);
@@ -467,7 +472,7 @@ void E04NFFT(int *sorder, print_rec_t pr, print_rech_t prh, int *n, int *nclin, 
     if (mc < 0) { stub_err(errbuf, errbuf_len, ifail, 6, 2, "%d", mc); return; }
     if (*lda < (mc > 1 ? mc : 1)) { stub_err(errbuf, errbuf_len, ifail, 6, 4, "%d %d", *lda, mc); return; }
     if (*ldh < 1) { stub_err(errbuf, errbuf_len, ifail, 6, 5, "%d", *ldh); return; }
-    if (qp_check_bounds(N, mt, bl, bu, big, errbuf, errbuf_len, ifail)) return;
+    if (qp_check_bounds(N, mt, bl, bu, big, iwsav[IW_WARM] ? istate : NULL, errbuf, errbuf_len, ifail)) return;
     double *H = calloc((size_t)N * N, sizeof(double)), *g = calloc(N, sizeof(double)), *C = malloc(sizeof(double) * (mc * N + 1)),
            *l = malloc(sizeof(double) * mt), *u = malloc(sizeof(double) * mt), *y = malloc(sizeof(double) * mt);
     int *act = malloc(sizeof(int) * mt);

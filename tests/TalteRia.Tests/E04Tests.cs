@@ -259,5 +259,30 @@ namespace TalteRia.Tests
             string output = ExampleRun.Capture(() => nq.Set("Nonsense = 3"));
             Assert.Contains("The option string is  Nonsense.", output);
         }
+
+        // E04NFE's problem (solution above, by KKT): a Warm Start from the Cold Start's x and istate (1 0 0 0 2 0) gives
+        // the same solution; an istate entry outside 0..3 is refused; "Defaults" goes back to a Cold Start.
+        [Fact]
+        public void E04NF_TakesAWarmStartAndChecksIstate()
+        {
+            var o = new E04.e04nfOptions();
+            int ifail = 0;
+            int[] istate = new int[6];
+            double[] x = new double[4], clamda = new double[6];
+            Action run = () => E04.e04nf(4, 2, new double[,] { { 1, 1, 1, 1 }, { 1, 0, 0, -1 } }, new[] { 0.5, -10, -10, -10, -1e25, -10 },
+                new[] { 10.0, 10, 10, 10, 6, 1e25 }, new[] { -2.0, -4, -12, -16 }, new double[,] { { 2, 0, 0, 0 }, { 0, 2, 0, 0 }, { 0, 0, 4, 0 }, { 0, 0, 0, 4 } },
+                E04.e04nfu, istate, x, out int iter, out double obj, new double[2], clamda, o, out ifail);
+            run();
+            Assert.Equal("", ExampleRun.Capture(() => o.Set("Warm Start")));
+            run();
+            Assert.Equal(0, ifail);
+            Near(new[] { 0.5, 0.25, 2.125, 3.125 }, x, 1e-9);
+            Near(new[] { 2.5, 0, 0, 0, -3.5, 0 }, clamda, 1e-9);
+            istate[5] = 7;
+            Fails(run, 6, () => ifail, "On entry with a Warm Start,\n istate[(6)-1] = 7.");
+            o.Set("Defaults");
+            run();
+            Assert.Equal(0, ifail);
+        }
     }
 }
