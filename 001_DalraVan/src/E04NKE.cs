@@ -67,6 +67,7 @@ namespace DalraVan
                 var istate = new int[n + nclin];
                 // ka holds n + 1 one-based column starts into a and ha; the last entry is nnz + 1.
                 var ka = new int[n + 1];
+                for (int j = 0; j <= n; j++) ka[j] = maxintf;
                 var crnames = new string[n + nclin];
             #endregion
             #region  Read in the name of the problem
