@@ -54,13 +54,6 @@ namespace DalraVan
                     {
                         break;
                     }
-                    // A nonzero ifail from the previous record stops processing before the next
-                    // call.
-                    if (ifail != 0)
-                    {
-                        break;
-                    }
-
 
                     ifail = 0;
 
@@ -71,6 +64,10 @@ namespace DalraVan
                         TalteRia.G07.
                             g07gb(n, e, varall,
                                   varex, out cx, out clx, out cux,out ifail);
+                    if (ifail != 0)
+                    {
+                        break;
+                    }
 
                     System.Console.WriteLine("  {0}  {1,10}", "Sample size                              :", n);
                     System.Console.WriteLine("  {0}  {1,10:f3}", "Largest absolute residual (E)            :", e);
