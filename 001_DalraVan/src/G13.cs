@@ -142,7 +142,7 @@ namespace DalraVan
 
             double[,] covar = new double[ns, nser];
 
-            for (i = 1; i <= 5; i++)
+            for (i = 1; i <= ns; i++)
             {
               dr.Reset();
               for (j = 1; j <= nser; j++)
@@ -649,9 +649,9 @@ namespace DalraVan
         double flev = 0.5;
         int ioptr = 16;
         int iout = 3;
-        // nhalf is the smallest power-of-two exponent for which 2^nhalf * vopt reaches 2 * ncov.
+        // nhalf is the smallest non-negative power-of-two exponent for which 2^nhalf * vopt reaches 2 * ncov.
         // For example, ncov = 100 and vopt = 80 give log2(2.5) = 1.32, which rounds up to 2.
-        int nhalf = (int)Math.Ceiling(Math.Log(2.0 * ncov / vopt) / Math.Log(2.0));
+        int nhalf = Math.Max(0, (int)Math.Ceiling(Math.Log(2.0 * ncov / vopt) / Math.Log(2.0)));
         // The array length is a multiple of vopt large enough to hold twice ncov. For example,
         // nhalf = 2 gives 4 * 80 = 320, and ncov = 40 gives nhalf = 0 and a length of 80.
         int nspec1 = (int)Math.Pow(2.0, nhalf) * vopt;
