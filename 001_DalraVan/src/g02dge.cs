@@ -58,15 +58,15 @@ namespace DalraVan
                 // The array should be defined,this is to accommodate a larger matrix
                 nx = n + 1;
 
-                // wk and b1 are fixed at 5 elements, so they hold at most 5 parameters.
-                double[] wk = new double[5];
+                // wk and b1 hold nx elements, enough for every independent variable plus a mean term.
+                double[] wk = new double[nx];
                 double[] r = new double[nx * (nx + 1) / 2];
                 double[] r2 = new double[m];
                 double[] y2 = new double[m];
                 double[] res = new double[nx * (nx + 2)];
                 double[,] dec = new double[m, nx + 1];
                 double[] rt = new double[m];
-                double[] b1 = new double[5];
+                double[] b1 = new double[nx];
                 double[] work2 = new double[5 * (nx - 1) + nx * nx];
                 double[] wt = new double[m];
                 double[,] data = new double[m, n];
