@@ -309,8 +309,8 @@ public void Set(DataReader sr)
       Regex i1=new Regex("^\\s*(\\*|End)");      
  // Regular Expression to find the Begin line
       Regex i2=new Regex("^\\s*Begin");      
-// Only lines strictly between the first Begin line and the first line starting with '*' or End are
-// applied, each through Set(string).
+// Only lines strictly between the first Begin line and the first line starting with End are
+// applied, each through Set(string). Lines starting with '*' in between are skipped.
 string Line;
       //Read any lines before Begin
       Line=sr.ReadLine();
@@ -323,13 +323,13 @@ string Line;
       if(Line==null) return;
       //Read Begin Line
       Line=sr.ReadLine();
-      // A line whose first non-space text is '*' stops the loop as well as End. Any option lines
-      // after it are never applied. Reaching end of input without End applies every remaining
+      // A line whose first non-space text is End stops the loop. A line whose first non-space
+      // text is '*' is skipped. Reaching end of input without End applies every remaining
       // line.
-      while(Line!=null && !i1.IsMatch(Line)){
+      while(Line!=null && !Regex.IsMatch(Line,"^\\s*End")){
         // Each line is sent as a single option string, so native errors are reported per line
         // through the warning sink and reading continues.
-        Set(Line);
+        if(!i1.IsMatch(Line)) Set(Line);
        Line=sr.ReadLine();  
       }
  }
