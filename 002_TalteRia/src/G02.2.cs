@@ -1063,10 +1063,18 @@ namespace TalteRia
         // read.
         double[,] ssp2 = new double[m, ldssp];
         double[,] r2 = new double[m, ldr];
+        if (xbar.Length < m)
+        {
+          throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", -4000);
+        }
+        else if (std.Length < m)
+        {
+          throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", -4000);
+        }
         ifail = 1;
         if (IntPtr.Size == 4)
         {
-          // xbar and std are passed directly, with no length check. The library writes one value
+          // xbar and std are passed directly, after their lengths were checked. The library writes one value
           // for each variable into them.
           G02BAFT32(ref q, ref n, ref m, x2, ref ldx, xbar, std, ssp2, ref ldssp, r2, ref ldr, errbuf, errbuf_len2, ref ifail);
         }
