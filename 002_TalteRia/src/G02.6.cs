@@ -481,12 +481,12 @@ if (i_ldcnt<0) throw new SelteRia("Invalid dimension for array cnt : Supplied va
       // Non-conforming array allocation
                 if(m < 0)
           throw new SelteRia("The expression m evaluates to a negative value", -8000);
-        // Double workspace of m entries, handed to the native call and not read afterwards.
-        double[] free_work1 = new double[m];
+        // Double workspace of n entries, handed to the native call and not read afterwards.
+        double[] free_work1 = new double[n];
       // Non-conforming array allocation
                 if(m < 0)
           throw new SelteRia("The expression m evaluates to a negative value", -8000);
-        double[] free_work2 = new double[m];
+        double[] free_work2 = new double[n];
       // ifail goes in as 1 and is overwritten by the native call. Any nonzero value on return is
       // treated as a failure.
       ifail = 1; // Set before Call to keep MD/VB compiler happy
