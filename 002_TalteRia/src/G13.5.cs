@@ -361,7 +361,7 @@ namespace TalteRia
           // npar is taken from par, so par's length defines the parameter count used for g, cm and
           // ldcm.
           npar = par.GetLength(0);
-          if (par.GetLength(0) != npar && parhld.GetLength(0) != npar && g.GetLength(0) != npar && cm.GetLength(1) != npar && cm.GetLength(1) != npar) throw new SelteRia("The array lengths are not the same for arrays  PAR PARHLD G CM CM ", -1000);
+          if (par.GetLength(0) != npar || parhld.GetLength(0) != npar || g.GetLength(0) != npar || cm.GetLength(0) != npar || cm.GetLength(1) != npar) throw new SelteRia("The array lengths are not the same for arrays  PAR PARHLD G CM CM ", -1000);
           // qq is k by k, so its leading dimension irqf equals k. The same irqf also sizes the
           // second index of w1 and v1.
           irqf = k;
