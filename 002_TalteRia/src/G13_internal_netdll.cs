@@ -219,7 +219,7 @@ namespace TalteRia
                     // length (nfv_Lvl). nfv itself is passed separately as the number of forecasts
                     // asked for.
                     int nforc = fva.GetLength(0);
-                    if (fva.GetLength(0) != nforc && fsd.GetLength(0) != nforc)
+                    if (fva.GetLength(0) != nforc || fsd.GetLength(0) < nforc)
                     {
                         throw new SelteRia("The array lengths are not the same for arrays  FVA FSD ", -1000);
                     }
