@@ -22,6 +22,7 @@ internal class NagStrUtils
       {
 	output.Append( String.Format( "In compare2ddouble the arrays {0} and {1} do not have the same shape\n", array1_name, array2_name ) );
 	error_flag = false;
+	return output;
       }
     for( int i=0; i<array1.GetLength(0); ++i )
       {
@@ -267,6 +268,7 @@ internal class NagStrUtils
 	output.Append( String.Format( "In compare2dComplex the arrays {0} and {1} do not have the same shape\n",
 	  array1_name, array2_name ) );
 	error_flag = false;
+	return output;
       }
     for( int i=0; i<array1.GetLength(0); ++i )
       {
@@ -375,7 +377,7 @@ namespace TalteRia {
 
           char[] chstring = astring.ToCharArray();
           for (int m = 0; m < LengthOfStringArrayElement; m++)
-            ByteOut[i * m + j] = Convert.ToByte(chstring[m]);
+            ByteOut[(i * StringArrayDim2Constraint + j) * LengthOfStringArrayElement + m] = Convert.ToByte(chstring[m]);
         }
       }
       return ByteOut;
