@@ -80,10 +80,10 @@ namespace TalteRia
 				Int32[] iwork3 = new Int32[n];
 				if (m < 0) {
 					throw new TalteRia.SelteRia("The expression m evaluates to a negative value", -8000); }
-				double[] work1 = new double[m];
+				double[] work1 = new double[n];
 				if (m < 0) {
 					throw new TalteRia.SelteRia("The expression m evaluates to a negative value", -8000); }
-				double[] work2 = new double[m];
+				double[] work2 = new double[n];
 				
 				// ifail is set to 1 just before the call, so the value passed in is 1 and not the
 				// 0 set at entry; the native routine overwrites it, and any nonzero result takes
