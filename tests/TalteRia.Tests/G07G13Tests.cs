@@ -530,6 +530,9 @@ namespace TalteRia.Tests
             output = ExampleRun.Capture(() => G13.g13dd(1, 10, 0, 0, false, new double[0], new double[1, 1], new double[1, 10], new bool[0], true, -1, 1e-4, 100, 0, out niter, out rlogl, new double[1, 10], new double[0], new double[0, 0], out ifail));
             Assert.Equal(1, ifail);
             Assert.Contains("On entry, ip = 0 and iq = 0.", output);
+            output = ExampleRun.Capture(() => G13.g13dd(1, 10, 1, 0, false, new double[1], new double[1, 1], new double[1, 10], new bool[1], true, -1, 1e-4, 100, 0, out niter, out rlogl, new double[1, 10], new double[1], new double[2, 1], out ifail));
+            Assert.Equal(-1000, ifail);
+            Assert.Contains("The array lengths are not the same for arrays  PAR PARHLD G CM CM", output);
             output = ExampleRun.Capture(() => G13.g13dk(1, 5, 1, ref mlast, new double[1, 1], new double[20], new double[1, 1], new double[1, 5], new double[1, 5], out ifail));
             Assert.Equal(1, ifail);
             Assert.Contains("Constraint: m < lmax - mlast.", output);

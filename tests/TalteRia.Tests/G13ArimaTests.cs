@@ -161,6 +161,9 @@ namespace TalteRia.Tests
             string output = ExampleRun.Capture(() => G13.g13aj(mr, par, 0, 0, y, 60, out rms, new double[5], out nst, 5, f1, s1, isf, out ifail));
             Assert.Equal(4, ifail);
             Assert.Contains("The state set array st is too small.\nMinimum required size: 10.", output);
+            output = ExampleRun.Capture(() => G13.g13aj(mr, par, 0, 0, y, 60, out _, st, out _, 5, f1, new double[2], isf, out ifail));
+            Assert.Equal(-1000, ifail);
+            Assert.Contains("The array lengths are not the same for arrays  FVA FSD", output);
             output = ExampleRun.Capture(() => G13.g13ag(st2, nst, mr, par, 0, one, 0, one, out ifail));
             Assert.Contains("On entry, nuv = 0.\n Constraint: nuv > 0.", output);
             output = ExampleRun.Capture(() => G13.g13ah(st2, nst, mr, par, 0, -1, 5, f2, s2, out ifail));
