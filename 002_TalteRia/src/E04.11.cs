@@ -646,9 +646,9 @@ namespace TalteRia
             public void Set(DataReader sr)
             {
                 // Accepts an options block that starts with a line beginning with "Begin" and ends
-                // with "End" or "*". Leading whitespace is allowed on both lines.
+                // with "End"; "*" lines are skipped. Leading whitespace is allowed on both lines.
                 Regex begin = new Regex(@"^\s*Begin");
-                Regex end = new Regex(@"^\s*(\*|End)");
+                Regex end = new Regex(@"^\s*End");
                 string str_to_set;
 
                 str_to_set = sr.ReadLine();
@@ -672,7 +672,7 @@ namespace TalteRia
                 // loop.
                 while (str_to_set != null && !end.IsMatch(str_to_set))
                 {
-                    Set(str_to_set);
+                    if (!Regex.IsMatch(str_to_set, @"^\s*\*")) Set(str_to_set);
                     str_to_set = sr.ReadLine();
                 }
             }
@@ -946,7 +946,7 @@ namespace TalteRia
                 // Same Begin/End block rules as e04dgOptions. A missing Begin line makes IsMatch
                 // throw once the input runs out.
                 Regex begin = new Regex(@"^\s*Begin");
-                Regex end = new Regex(@"^\s*(\*|End)");
+                Regex end = new Regex(@"^\s*End");
                 string str_to_set;
 
                 str_to_set = sr.ReadLine();
@@ -963,7 +963,7 @@ namespace TalteRia
                 str_to_set = sr.ReadLine();
                 while (str_to_set != null && !end.IsMatch(str_to_set))
                 {
-                    Set(str_to_set);
+                    if (!Regex.IsMatch(str_to_set, @"^\s*\*")) Set(str_to_set);
                     str_to_set = sr.ReadLine();
                 }
             }
