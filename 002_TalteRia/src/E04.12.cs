@@ -145,14 +145,14 @@ namespace TalteRia
             /// <summary>
             /// Reads an option block. Lines up to and including the first one that starts with
             /// "Begin" are skipped. Then each line is passed to Set(string) until a line starts
-            /// with "*" or "End", or the input ends.
+            /// with "End", or the input ends; lines starting with "*" are skipped.
             /// </summary>
             public void Set(DataReader sr)
             {
                 Regex beginPattern = new Regex("^\\s*Begin");
-                // A line starting with "*" ends the block just as "End" does. Leading whitespace
-                // is allowed.
-                Regex endPattern = new Regex("^\\s*(\\*|End)");
+                // Only a line starting with "End" ends the block; "*" lines are skipped. Leading
+                // whitespace is allowed.
+                Regex endPattern = new Regex("^\\s*End");
                 string line = sr.ReadLine();
                 // The input must contain a Begin line. If ReadLine returns null first,
                 // Regex.IsMatch receives null and throws ArgumentNullException.
@@ -165,7 +165,7 @@ namespace TalteRia
                 // End of input (null) also ends the block, so a missing End line is accepted.
                 while (line != null && !endPattern.IsMatch(line))
                 {
-                    Set(line);
+                    if (!Regex.IsMatch(line, "^\\s*\\*")) Set(line);
                     line = sr.ReadLine();
                 }
             }
@@ -327,7 +327,7 @@ namespace TalteRia
             public void Set(DataReader sr)
             {
                 Regex beginPattern = new Regex("^\\s*Begin");
-                Regex endPattern = new Regex("^\\s*(\\*|End)");
+                Regex endPattern = new Regex("^\\s*End");
                 string line = sr.ReadLine();
                 while (!beginPattern.IsMatch(line))
                 {
@@ -336,7 +336,7 @@ namespace TalteRia
                 line = sr.ReadLine();
                 while (line != null && !endPattern.IsMatch(line))
                 {
-                    Set(line);
+                    if (!Regex.IsMatch(line, "^\\s*\\*")) Set(line);
                     line = sr.ReadLine();
                 }
             }
@@ -479,12 +479,12 @@ namespace TalteRia
 
             /// <summary>
             /// This reads the block in the same way as the other classes: it starts after a Begin
-            /// line and stops at "*", "End" or the end of input.
+            /// line, skips "*" lines and stops at "End" or the end of input.
             /// </summary>
             public void Set(DataReader sr)
             {
                 Regex beginPattern = new Regex("^\\s*Begin");
-                Regex endPattern = new Regex("^\\s*(\\*|End)");
+                Regex endPattern = new Regex("^\\s*End");
                 string line = sr.ReadLine();
                 while (!beginPattern.IsMatch(line))
                 {
@@ -493,7 +493,7 @@ namespace TalteRia
                 line = sr.ReadLine();
                 while (line != null && !endPattern.IsMatch(line))
                 {
-                    Set(line);
+                    if (!Regex.IsMatch(line, "^\\s*\\*")) Set(line);
                     line = sr.ReadLine();
                 }
             }
