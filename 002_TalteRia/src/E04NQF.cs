@@ -193,7 +193,7 @@ namespace TalteRia
 
             /// <summary>
             /// Skips lines up to the first one starting with Begin, then passes each following line
-            /// to Set(String) until a line starting with '*' or End, or the end of input.
+            /// except '*' lines to Set(String) until a line starting with End, or the end of input.
             /// </summary>
             public void Set(DataReader sr)
             {
@@ -214,9 +214,9 @@ namespace TalteRia
                 }
                 input = sr.ReadLine();
                 // Stopping at null lets a block without an End line finish at the end of input.
-                while (input != null && reEndOrCrd.IsMatch(input) == false)
+                while (input != null && Regex.IsMatch(input, @"^\s*End") == false)
                 {
-                    Set(input);
+                    if (reEndOrCrd.IsMatch(input) == false) Set(input);
                     input = sr.ReadLine();
                 }
 
