@@ -171,8 +171,8 @@ namespace TalteRia
             }
 
             /// <summary>
-            /// Reads an options block between a Begin line and a line starting with '*' or End;
-            /// without a Begin line the search throws on null.
+            /// Reads an options block between a Begin line and a line starting with End, skipping
+            /// '*' lines; without a Begin line the search throws on null.
             /// </summary>
             public void Set(DataReader sr)
             {
@@ -188,9 +188,9 @@ namespace TalteRia
                     }
                 }
                 input = sr.ReadLine();
-                while (input != null && reEndOrCrd.IsMatch(input) == false)
+                while (input != null && Regex.IsMatch(input, @"^\s*End") == false)
                 {
-                    Set(input);
+                    if (reEndOrCrd.IsMatch(input) == false) Set(input);
                     input = sr.ReadLine();
                 }
             }
