@@ -167,8 +167,8 @@ namespace TalteRia
             }
 
             /// <summary>
-            /// Options block reader: skips to Begin, then passes lines to Set(String) until '*',
-            /// End or end of input; with no Begin line it throws on null.
+            /// Options block reader: skips to Begin, then passes lines but '*' ones to Set(String)
+            /// until End or end of input; with no Begin line it throws on null.
             /// </summary>
             public void Set(DataReader sr)
             {
@@ -184,9 +184,9 @@ namespace TalteRia
                     }
                 }
                 input = sr.ReadLine();
-                while (input != null && reEndOrCrd.IsMatch(input) == false)
+                while (input != null && Regex.IsMatch(input, @"^\s*End") == false)
                 {
-                    Set(input);
+                    if (reEndOrCrd.IsMatch(input) == false) Set(input);
                     input = sr.ReadLine();
                 }
             }
