@@ -171,9 +171,9 @@ namespace TalteRia
 		public  void Set( DataReader sr )
 		{
 			// Option lines are read only from inside a block. A block starts at a line beginning
-			// with Begin and ends at a line beginning with End or '*', leading blanks allowed.
+			// with Begin and ends at an End line, skipping '*' lines; leading blanks allowed.
 			System.Text.RegularExpressions.Regex begin = new System.Text.RegularExpressions.Regex( @"^\s*Begin" );
-			System.Text.RegularExpressions.Regex end = new System.Text.RegularExpressions.Regex( @"^\s*(\*|End)" );
+			System.Text.RegularExpressions.Regex end = new System.Text.RegularExpressions.Regex( @"^\s*End" );
 			string rec = sr.ReadLine();
 			// Lines before the first Begin line are skipped. If the first line is itself Begin,
 			// nothing is skipped.
@@ -189,7 +189,7 @@ namespace TalteRia
 			// reader with no End line is read to its end.
 			while( rec != null &&  !end.IsMatch(rec) )
 			{
-				Set( rec );
+				if( !System.Text.RegularExpressions.Regex.IsMatch( rec, @"^\s*\*" ) ) Set( rec );
 				rec = sr.ReadLine();
 			}
 		}
