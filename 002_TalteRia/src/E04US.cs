@@ -171,10 +171,10 @@ namespace TalteRia
 		/// <returns>"void"</returns>
 		public  void Set( DataReader sr )
 		{
-			// Only lines between a Begin line and the next line starting with End or '*' are
-			// applied.
+			// Only lines between a Begin line and the next line starting with End are applied,
+			// except '*' lines.
 			System.Text.RegularExpressions.Regex begin = new System.Text.RegularExpressions.Regex( @"^\s*Begin" );
-			System.Text.RegularExpressions.Regex end = new System.Text.RegularExpressions.Regex( @"^\s*(\*|End)" );
+			System.Text.RegularExpressions.Regex end = new System.Text.RegularExpressions.Regex( @"^\s*End" );
 			string rec = sr.ReadLine();
 			// Skips lines until a Begin line. If the first line already starts with Begin, no line
 			// is skipped.
@@ -186,11 +186,10 @@ namespace TalteRia
 			}
 			// Moves past the Begin line so it is not treated as an option.
 			rec = sr.ReadLine();
-			// Each line is passed to Set(string) as read. The block ends early at a '*' line as
-			// well as at End.
+			// Each line is passed to Set(string) as read, except '*' lines, which are skipped.
 			while( rec != null &&  !end.IsMatch(rec) )
 			{
-				Set( rec );
+				if( !System.Text.RegularExpressions.Regex.IsMatch( rec, @"^\s*\*" ) ) Set( rec );
 				rec = sr.ReadLine();
 			}
 		}
