@@ -333,10 +333,10 @@ namespace TalteRia
 		/// <returns>"void"</returns>
 		public  void Set( DataReader sr )
 		{
-			// Applies only the lines between a Begin line and the next line starting with End or
-			// '*'.
+			// Applies only the lines between a Begin line and the next line starting with End,
+			// skipping '*' lines.
 			System.Text.RegularExpressions.Regex begin = new System.Text.RegularExpressions.Regex( @"^\s*Begin" );
-			System.Text.RegularExpressions.Regex end = new System.Text.RegularExpressions.Regex( @"^\s*(\*|End)" );
+			System.Text.RegularExpressions.Regex end = new System.Text.RegularExpressions.Regex( @"^\s*End" );
 			string rec = sr.ReadLine();
 			// Lines before Begin are skipped. A Begin on the very first line skips nothing.
 			if(rec != null && !begin.IsMatch(rec))
@@ -351,7 +351,7 @@ namespace TalteRia
 			{
 				// Each line goes to the single-string Set and is parsed by the native routine.
 				// Lines with a value are not sent to the typed overloads.
-				Set( rec );
+				if( !System.Text.RegularExpressions.Regex.IsMatch( rec, @"^\s*\*" ) ) Set( rec );
 				rec = sr.ReadLine();
 			}
 		}
