@@ -643,10 +643,10 @@ namespace TalteRia
                 // Only a line that begins, after optional whitespace, with "Begin" opens the
                 // block. Everything before it is skipped.
                 System.Text.RegularExpressions.Regex begin = new System.Text.RegularExpressions.Regex(@"^\s*Begin");
-                // The block ends at a line starting with "*" or "End". The end of the data also
-                // ends it.
+                // The block ends at a line starting with "End"; "*" lines are skipped. The end of
+                // the data also ends it.
                 System.Text.RegularExpressions.Regex end =
-                    new System.Text.RegularExpressions.Regex(@"^\s*(\*|End)");
+                    new System.Text.RegularExpressions.Regex(@"^\s*End");
 
                 string s = sr.ReadLine();
                 
@@ -664,7 +664,7 @@ namespace TalteRia
                 {
                     // Each line is sent as a complete option string. Any rejection is reported
                     // through Warning, and reading continues with the next line.
-                    Set(s);
+                    if (!System.Text.RegularExpressions.Regex.IsMatch(s, @"^\s*\*")) Set(s);
                     s = sr.ReadLine();
                 }
 
@@ -2888,7 +2888,7 @@ namespace TalteRia
                 
                 System.Text.RegularExpressions.Regex begin = new System.Text.RegularExpressions.Regex(@"^\s*Begin");
                 System.Text.RegularExpressions.Regex end =
-                    new System.Text.RegularExpressions.Regex(@"^\s*(\*|End)");
+                    new System.Text.RegularExpressions.Regex(@"^\s*End");
 
                 string s = sr.ReadLine();
                 
@@ -2903,7 +2903,7 @@ namespace TalteRia
                 while (s != null && !end.IsMatch(s))
                 {
                     // Each line in the block is passed as a complete option string.
-                    Set( s);
+                    if (!System.Text.RegularExpressions.Regex.IsMatch(s, @"^\s*\*")) Set( s);
                     s = sr.ReadLine();
                 }
 
@@ -4592,7 +4592,7 @@ namespace TalteRia
             {               
                 System.Text.RegularExpressions.Regex begin = new System.Text.RegularExpressions.Regex(@"^\s*Begin");
                 System.Text.RegularExpressions.Regex end =
-                    new System.Text.RegularExpressions.Regex(@"^\s*(\*|End)");
+                    new System.Text.RegularExpressions.Regex(@"^\s*End");
 
                 string s = sr.ReadLine();
                 
@@ -4604,10 +4604,10 @@ namespace TalteRia
                         s = sr.ReadLine();
                 }
                 s = sr.ReadLine();
-                // Stops at a line starting with "End" or "*", or at the end of the data.
+                // Stops at a line starting with "End", or at the end of the data; skips "*" lines.
                 while (s != null && !end.IsMatch(s))
                 {
-                    Set( s);
+                    if (!System.Text.RegularExpressions.Regex.IsMatch(s, @"^\s*\*")) Set( s);
                     s = sr.ReadLine();
                 }
 
