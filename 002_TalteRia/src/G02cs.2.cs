@@ -801,9 +801,9 @@ namespace TalteRia
             public void Set(DataReader sr)
             {
                 // Only lines between a line starting with "Begin" and a line starting with "End"
-                // or "*" are applied, and leading whitespace is allowed.
+                // are applied, "*" lines excepted, and leading whitespace is allowed.
                 Regex bRegEx=new Regex("^\\s*Begin");
-                Regex eRegEx=new Regex("^\\s*(\\*|End)");
+                Regex eRegEx=new Regex("^\\s*End");
                 string str=sr.ReadLine();
                 // If the first line is not the Begin marker, lines are skipped until one is.
                 if(!bRegEx.IsMatch(str))
@@ -821,7 +821,7 @@ namespace TalteRia
                     {
                     // Each line is passed to Set(string), so an invalid line is reported through
                     // Warning and the following lines are still read.
-                    Set(str);
+                    if(!Regex.IsMatch(str,"^\\s*\\*")) Set(str);
                     str=sr.ReadLine();
                     }
             }
