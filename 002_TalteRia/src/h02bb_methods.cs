@@ -167,7 +167,7 @@ namespace TalteRia
       {
 
       System.Text.RegularExpressions.Regex BeginRegex = new System.Text.RegularExpressions.Regex(@"^\s*Begin");
-      System.Text.RegularExpressions.Regex EndRegex = new System.Text.RegularExpressions.Regex(@"^\s*(\*|End)");
+      System.Text.RegularExpressions.Regex EndRegex = new System.Text.RegularExpressions.Regex(@"^\s*End");
 
       string line = sr.ReadLine();
       // If the first line is already the Begin line, no skipping happens and the next read is the
@@ -187,7 +187,7 @@ namespace TalteRia
       line = sr.ReadLine();
       while ((line != null) &&  !EndRegex.IsMatch(line))
       {
-        Set(line);
+        if (!System.Text.RegularExpressions.Regex.IsMatch(line, @"^\s*\*")) Set(line);
         line = sr.ReadLine();
       }
 
