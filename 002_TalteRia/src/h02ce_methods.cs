@@ -173,7 +173,7 @@ namespace TalteRia
       {
 
       System.Text.RegularExpressions.Regex BeginRegex = new System.Text.RegularExpressions.Regex(@"^\s*Begin");
-      System.Text.RegularExpressions.Regex EndRegex = new System.Text.RegularExpressions.Regex(@"^\s*(\*|End)");
+      System.Text.RegularExpressions.Regex EndRegex = new System.Text.RegularExpressions.Regex(@"^\s*End");
 
       string line = sr.ReadLine();
       if (line != null && !BeginRegex.IsMatch(line))
@@ -190,7 +190,7 @@ namespace TalteRia
       line = sr.ReadLine();
       while ((line != null) &&  !EndRegex.IsMatch(line))
       {
-        Set(line);
+        if (!System.Text.RegularExpressions.Regex.IsMatch(line, @"^\s*\*")) Set(line);
         line = sr.ReadLine();
       }
 
