@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Xunit;
 
 namespace TalteRia.Tests
@@ -122,6 +123,20 @@ namespace TalteRia.Tests
             var v = new E04.e04vhOptions();   // e04vh's options take the same SQP words
             Assert.Equal("", ExampleRun.Capture(() => { v.Set("Major Iterations Limit", 2); v.Set("Optimality Tolerance", 1e-8); }));
             Assert.Contains("option is invalid", ExampleRun.Capture(() => v.Set("Major Nonsense = 3")));
+        }
+
+        [Fact]
+        public void E04WD_AppliesOptionLinesAfterACommentLineInTheBlock()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            File.WriteAllText(path, "Begin\nInfinite Bound Size = 1e25\n* comment\nMajor Iterations Limit = 2\nEnd\n");
+            var o = new E04.e04wdOptions();
+            try { Assert.Equal("", ExampleRun.Capture(() => o.Set(new DataReader(path)))); }
+            finally { File.Delete(path); }
+            int iter = 0;
+            double[] x = { 3.0, 0 };
+            Fails(6, "Major iteration limit reached.", () => { E04.e04wd(2, 1, 1, A, Bl, Bu, Con, Obj, out iter, new int[4], new double[1], new double[1, 2], new double[4], out double f, new double[2], new double[2, 2], x, o, out int fl); return fl; });
+            Assert.Equal(2, iter);
         }
 
         // Fit x0 + x1 t to y = (1, 2, 4) at t = (0, 1, 2) with x0 + x1 <= 1.5: by hand x = (0, 1.5), residuals
