@@ -466,6 +466,14 @@ namespace TalteRia.Tests
         }
 
         [Fact]
+        public void ShortMeansArray_GivesDimensionError()
+        {
+            var x = new double[3, 3] { { 1, 2, 3 }, { 2, 1, 5 }, { 4, 3, 2 } };
+            ExampleRun.Fails(() => { G02.g02ba(3, 3, x, new double[2], new double[3], new double[3, 3], new double[3, 3], out int f); return f; },
+                -4000, "Invalid dimension for array xbar");
+        }
+
+        [Fact]
         public void RegressionArguments_GiveConstraintMessages()
         {
             Fails(() => { G02.g02ca(2, new[] { 1.0, 2 }, new[] { 1.0, 3 }, new double[20], out int f); return f; }, 1, "On entry, n = 2.\n Constraint: n > 2.");
