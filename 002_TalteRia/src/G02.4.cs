@@ -214,6 +214,14 @@ namespace TalteRia
 				// the caller as 0.0.
 				double[,] sspz_workspace = new double[m, ldsspz];
 				double[,] rz_workspace = new double[m, ldrz];
+				if (xbar.Length < m)
+				{
+					throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", -4000);
+				}
+				if (std.Length < m)
+				{
+					throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", -4000);
+				}
 
 				// The native routine receives ifail = 1 on entry and overwrites it with its own
 				// status. Zero means success.
@@ -628,6 +636,14 @@ namespace TalteRia
 				// cnt is passed as a double workspace and transposed back the same way as the
 				// other outputs.
 				double[,] cnt_workspace = new double[m, ldcnt];
+				if (xbar.Length < m)
+				{
+					throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", -4000);
+				}
+				if (std.Length < m)
+				{
+					throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", -4000);
+				}
 
 				// Same convention as g02be: ifail = 1 on entry, and the native status replaces it.
 				ifail = 1;
@@ -1016,6 +1032,14 @@ namespace TalteRia
 				// (k1, k2) sits at flat offset (k2-1)*3 + (k1-1).
 				double[,] ssp_workspace = new double[nvars, ldssp];
 				double[,] r_workspace = new double[nvars, ldr];
+				if (xbar.Length < nvars)
+				{
+					throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", -4000);
+				}
+				if (std.Length < nvars)
+				{
+					throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", -4000);
+				}
 
 				// ifail = 1 on entry, as in the other wrappers.
 				ifail = 1;
