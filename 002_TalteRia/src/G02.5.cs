@@ -94,6 +94,14 @@ namespace TalteRia
 				// after the call.
 				System.Double[,] sspw = new System.Double[nvars,ldssp];
 				System.Double[,] rw = new System.Double[nvars,ldr];
+				if (xbar.Length < nvars)
+				{
+					throw new TalteRia.SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value " , -4000);
+					}
+				if (std.Length < nvars)
+				{
+					throw new TalteRia.SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value " , -4000);
+					}
 				// The native routine receives ifail = 1 on entry. Only the value it holds after
 				// the call decides whether a message is built.
 				ifail = 1;
@@ -335,6 +343,12 @@ namespace TalteRia
 				System.Double[,] rw = new System.Double[nvars,ldr];
 				// cntw follows the same transposed [nvars, ld] layout as the other work arrays.
 				System.Double[,] cntw = new System.Double[nvars,ldcnt];
+				if (xbar.Length < nvars) {
+					throw new TalteRia.SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value " , -4000);
+					}
+				if (std.Length < nvars) {
+					throw new TalteRia.SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value " , -4000);
+					}
 				// The native routine receives ifail = 1 on entry, and its value after the call
 				// selects the message.
 				ifail = 1;
@@ -553,6 +567,12 @@ namespace TalteRia
 				// sspz and rz after the call.
 				System.Double[,] sspzw = new System.Double[nvars,ldsspz];
 				System.Double[,] rzw = new System.Double[nvars,ldrz];
+				if (xbar.Length < nvars) {
+					throw new TalteRia.SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value " , -4000);
+					}
+				if (std.Length < nvars) {
+					throw new TalteRia.SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value " , -4000);
+					}
 				// The native routine receives ifail = 1 on entry, and its value after the call
 				// selects the message.
 				ifail = 1;
