@@ -477,6 +477,14 @@ namespace TalteRia
                 // transposed back into ssp2 and r2 after the call.
                 double[,] IMPLICIT38 = new double[m, ldssp2];
                 double[,] IMPLICIT39 = new double[m, ldr2];
+                if (xbar2.Length < m)
+                {
+                    throw new SelteRia("Invalid dimension for array xbar2 : Supplied value for the first dimension is less than the required value ", -4000);
+                }
+                if (std2.Length < m)
+                {
+                    throw new SelteRia("Invalid dimension for array std2 : Supplied value for the first dimension is less than the required value ", -4000);
+                }
 
                 ifail = 1;
                 if (IntPtr.Size == 4)
@@ -744,6 +752,14 @@ namespace TalteRia
                 // kwork is native workspace of n integers. It is allocated fresh on each call and
                 // never read afterwards.
                 Int32[] kwork = new Int32[n];
+                if (xbar.Length < n)
+                {
+                    throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", -4000);
+                }
+                if (std.Length < n)
+                {
+                    throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", -4000);
+                }
 
                 ifail = 1;
                 if (IntPtr.Size == 4)
