@@ -210,6 +210,18 @@ namespace TalteRia
 
                 ycv_x = new double[ycvDim2, ycvDim1];
 
+                if (xbar.Length < ip)
+                    throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", -4000);
+
+                if (ybar.Length < my)
+                    throw new SelteRia("Invalid dimension for array ybar : Supplied value for the first dimension is less than the required value ", -4000);
+
+                if (iscale == 1 && xstd.Length < ip)
+                    throw new SelteRia("Invalid dimension for array xstd : Supplied value for the first dimension is less than the required value ", -4000);
+
+                if (iscale == 1 && ystd.Length < my)
+                    throw new SelteRia("Invalid dimension for array ystd : Supplied value for the first dimension is less than the required value ", -4000);
+
                 ifail = 1;
 
                 if(Environment.Is64BitProcess == false) G02LAFT32(ref intOption1,PrintManager.Message,PrintManager.PRINT_RECH_DELEGATE_OBJECT32,ref n,ref mx,x_x,ref xxDim1,isx,ref ip,ref my,y_x,ref yyDim1,xbar,ybar,ref iscale,xstd,ystd,ref maxfac,xres_x,ref xresDim1,yres_x,ref yresDim1,w_x,ref wDim1,p_x,ref pDim1,t_x,ref tDim1,c_x,ref cDim1,u_x,ref uDim1,xcv,ycv_x,ref ycvDim1,enquire, lenquire, ref ifail);
