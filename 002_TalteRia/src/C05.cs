@@ -1258,12 +1258,12 @@ The final value of x returned is an accurate approximation to the zero."
                     // as -9000 instead of -4000.
                     if (n < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     // lr is a copy of n, so this test can only fail together with the one above.
                     if (lr < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     // check for local arrays
                     fjac_local = new double[n, lr];
@@ -1359,19 +1359,19 @@ Consider restarting the calculation from the final point held in x.", mc[3].Valu
                     {
                         if (fjac.GetLength(0) < lr)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                         }
                         if (fjac.GetLength(1) < n)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                         }
                         if (lr < 0)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                         }
                         if (n < 0)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                         }
                     }
                     // An empty fjac receives nothing. Otherwise the native work array, laid out
@@ -1532,11 +1532,11 @@ Consider restarting the calculation from the final point held in x.", mc[3].Valu
                     {
                         if (fjac.GetLength(0) < n)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                         }
                         if (fjac.GetLength(1) < n)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                         }
                         // Both negative-size tests look at n because fjac must be square n by n.
                         // They come after the GetLength tests, so a negative n first meets the
@@ -1544,11 +1544,11 @@ Consider restarting the calculation from the final point held in x.", mc[3].Valu
                         // negative bound.
                         if (n < 0)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                         }
                         if (n < 0)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                         }
                     }
                     // check for local arrays
@@ -1648,19 +1648,19 @@ Consider restarting the calculation from the final point held in x.", mc[3].Valu
                     {
                         if (fjac.GetLength(0) < n)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                         }
                         if (fjac.GetLength(1) < n)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                         }
                         if (n < 0)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                         }
                         if (n < 0)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                         }
                     }
                     // post process array arguments
@@ -1790,11 +1790,11 @@ Consider restarting the calculation from the final point held in x.", mc[3].Valu
                     lr = n;
                     if (n < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (lr < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     // check for local arrays
                     fjac_local = new double[n, lr];
@@ -1872,19 +1872,19 @@ Consider restarting the calculation from the final point held in x.", mc[3].Valu
                     {
                         if (fjac.GetLength(0) < lr)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                         }
                         if (fjac.GetLength(1) < n)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                         }
                         if (lr < 0)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                         }
                         if (n < 0)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                         }
                     }
                     if (fjac.GetLength(0) > 0 && fjac.GetLength(1) > 0)
@@ -2067,11 +2067,11 @@ Consider restarting the calculation from the final point held in x.", mc[3].Valu
                     lr = n;
                     if (n < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (lr < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     // check for local arrays
                     fjac_local = new double[n, lr];
@@ -2174,19 +2174,19 @@ Consider restarting the calculation from the final point held in x.", mc[3].Valu
                     {
                         if (fjac.GetLength(0) < lr)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                         }
                         if (fjac.GetLength(1) < n)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                         }
                         if (lr < 0)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                         }
                         if (n < 0)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                         }
                     }
                     if (fjac.GetLength(0) > 0 && fjac.GetLength(1) > 0)
@@ -2367,19 +2367,19 @@ Consider restarting the calculation from the final point held in x.", mc[3].Valu
                     {
                         if (fjac.GetLength(0) < n)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                         }
                         if (fjac.GetLength(1) < n)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                         }
                         if (n < 0)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                         }
                         if (n < 0)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                         }
                     }
                     // check for local arrays
@@ -2485,19 +2485,19 @@ the region of difficulty.", mc[3].Value);
                     {
                         if (fjac.GetLength(0) < n)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                         }
                         if (fjac.GetLength(1) < n)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                         }
                         if (n < 0)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                         }
                         if (n < 0)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                         }
                     }
                     // post process array arguments
@@ -2624,19 +2624,19 @@ the region of difficulty.", mc[3].Value);
                     {
                         if (fjac.GetLength(0) < m)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                         }
                         if (fjac.GetLength(1) < n)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                         }
                         if (m < 0)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                         }
                         if (n < 0)
                         {
-                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", -4000);
+                            throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                         }
                     }
                     // check for local arrays

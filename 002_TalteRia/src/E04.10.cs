@@ -175,19 +175,19 @@ namespace TalteRia
                 {
                     if (a.GetLength(0) < lda)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (a.GetLength(1) < ncola)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (lda < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (ncola < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // The native side reads a column-major array, so the managed copy is stored
@@ -212,19 +212,19 @@ namespace TalteRia
                 {
                     if (cjac.GetLength(0) < ldcj)
                     {
-                        throw new SelteRia("Invalid dimension for array cjac : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array cjac : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (cjac.GetLength(1) < ncolcj)
                     {
-                        throw new SelteRia("Invalid dimension for array cjac : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array cjac : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldcj < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array cjac : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array cjac : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (ncolcj < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array cjac : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array cjac : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // Transposed working copy of cjac in column-major order, cjac_local[j, i] holding
@@ -245,19 +245,19 @@ namespace TalteRia
                 {
                     if (h.GetLength(0) < ldh)
                     {
-                        throw new SelteRia("Invalid dimension for array h : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array h : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (h.GetLength(1) < n)
                     {
-                        throw new SelteRia("Invalid dimension for array h : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array h : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldh < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array h : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array h : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (n < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array h : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array h : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // Transposed working copy of h, filled from the caller's initial Hessian estimate
@@ -518,19 +518,19 @@ namespace TalteRia
                 {
                     if (cjac.GetLength(0) < ldcj)
                     {
-                        throw new SelteRia("Invalid dimension for array cjac : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array cjac : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (cjac.GetLength(1) < ncolcj)
                     {
-                        throw new SelteRia("Invalid dimension for array cjac : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array cjac : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldcj < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array cjac : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array cjac : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (ncolcj < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array cjac : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array cjac : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // The Jacobian is copied back to row-major order, undoing the transpose made
@@ -549,19 +549,19 @@ namespace TalteRia
                 {
                     if (h.GetLength(0) < ldh)
                     {
-                        throw new SelteRia("Invalid dimension for array h : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array h : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (h.GetLength(1) < n)
                     {
-                        throw new SelteRia("Invalid dimension for array h : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array h : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldh < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array h : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array h : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (n < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array h : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array h : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // The Hessian estimate is copied back to row-major order in the same way.
@@ -742,11 +742,11 @@ namespace TalteRia
                 }
                 if (hdim1 < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array h : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array h : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 if (lh < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array h : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array h : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // Transposed native copy, hdim1 by n, so the native side sees an n-row
                 // column-major array with lh = n.
@@ -830,19 +830,19 @@ namespace TalteRia
                 {
                     if (h.GetLength(0) < lh)
                     {
-                        throw new SelteRia("Invalid dimension for array h : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array h : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (h.GetLength(1) < hdim1)
                     {
-                        throw new SelteRia("Invalid dimension for array h : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array h : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (lh < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array h : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array h : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (hdim1 < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array h : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array h : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // An empty h skips the copy, which is allowed when mode is 0 and n is 1.
@@ -942,11 +942,11 @@ namespace TalteRia
                 fjac_local_dim1 = n;
                 if (fjac_local_dim1 < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 if (fjac_local_dim0 < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // Transposed native copy, n by m, so the native side sees an m-row column-major
                 // array.
@@ -1028,19 +1028,19 @@ namespace TalteRia
                 {
                     if (fjac.GetLength(0) < fjac_local_dim0)
                     {
-                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (fjac.GetLength(1) < fjac_local_dim1)
                     {
-                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (fjac_local_dim0 < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (fjac_local_dim1 < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // The Jacobian is copied back to the caller's row-major layout.

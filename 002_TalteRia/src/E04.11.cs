@@ -107,8 +107,8 @@ namespace TalteRia
                 Int32 ldfjac = m;
                 // These checks run before the allocation below, so a negative size raises a
                 // SelteRia and does not reach the array constructor.
-                if ( n < 0) throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", -4000);
-                if ( ldfjac < 0) throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", -4000);
+                if ( n < 0) throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+                if ( ldfjac < 0) throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 // The native routine fills this array column-major. Declaring it [n, ldfjac] means
                 // element [col, row] is Jacobian entry (row, col), which the copy at the end
                 // reverses.
@@ -252,19 +252,19 @@ namespace TalteRia
                 {
                     if (fjac.GetLength(0) < ldfjac)
                     {
-                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (fjac.GetLength(1) < n)
                     {
-                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldfjac < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (n < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
 

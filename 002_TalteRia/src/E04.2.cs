@@ -784,21 +784,21 @@ namespace TalteRia
                 FJAC_dim2 = n;
                 if (n < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 if (FJAC_dim1 < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 V_dim1 = n;
                 V_dim2 = n;
                 if (n < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 if (V_dim2 < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // fjac is passed as [n, m], the transpose of the caller's [m, n]. The native
                 // routine fills it in column order, and it is transposed back into fjac after the
@@ -954,19 +954,19 @@ namespace TalteRia
                 {
                     if (fjac.GetLength(0) < FJAC_dim1)
                     {
-                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (fjac.GetLength(1) < FJAC_dim2)
                     {
-                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (FJAC_dim1 < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (n < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // Copies the transposed native result into the caller's [m, n] fjac: fjac[i, j] =
@@ -986,19 +986,19 @@ namespace TalteRia
                 {
                     if (v.GetLength(0) < V_dim1)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (v.GetLength(1) < V_dim2)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (V_dim1 < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (n < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // Transposes the native n by n result back into v, so v[i, j] = V_passed[j, i].

@@ -252,13 +252,13 @@ namespace TalteRia
             int ldv = n;
             
             if (n < 0)
-              throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", -4000);
+              throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
             if (ldfjac < 0)
-              throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", -4000);
+              throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
             if (n < 0)
-              throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", -4000);
+              throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
             if (ldv < 0)
-              throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", -4000);
+              throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
             
             // The buffers are shaped [n, ld] so that native column-major access lines up with
             // them; their contents are transposed into fjac and v after the call.
@@ -363,13 +363,13 @@ namespace TalteRia
             if (fjac.Length != 0 || n != 1)
             {
               if (fjac.GetLength(0) < ldfjac)
-                throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", -4000);
+                throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
               if (fjac.GetLength(1) < n)
-                throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", -4000);
+                throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
               if (ldfjac < 0)
-                throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", -4000);
+                throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
               if (n < 0)
-                throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", -4000);
+                throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
             }
             // An empty fjac is skipped, so the caller can pass a zero-length array to skip the
             // Jacobian copy, but only when n = 1; otherwise the check above throws.
@@ -384,13 +384,13 @@ namespace TalteRia
             if (v.Length != 0 || n != 1)
             {
               if (v.GetLength(0) < ldv)
-                throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", -4000);
+                throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
               if (v.GetLength(1) < n)
-                throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", -4000);
+                throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
               if (ldv < 0)
-                throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", -4000);
+                throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
               if (n < 0)
-                throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", -4000);
+                throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
             }
             // As with fjac, a zero-length v skips the copy only when n = 1.
             if (v.GetLength(0) > 0 && v.GetLength(1) > 0)

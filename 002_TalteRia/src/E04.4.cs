@@ -716,13 +716,13 @@ try
       // All of these checks run before any native call, so a negative size ends the call with
       // ifail -4000 and leaves x untouched.
       if ( n < 0 )
-      throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  " , -4000);
+      throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
       if ( e04heLdfjac_1 < 0 )
-      throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  " , -4000);
+      throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
       if ( n < 0 )
-      throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  " , -4000);
+      throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
       if ( e04heLde04heV_1 < 0 )
-      throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  " , -4000);
+      throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
 
 double[,] fjac_ = new double[ n, e04heLdfjac_1  ];
 double[,] v_ = new double[ n, e04heLde04heV_1  ];
@@ -825,13 +825,13 @@ if (fjac.Length != 0 || n != 1)
 {
   //Validity checking of the dimensions of the array fjac.
   if ( fjac.GetLength(0) < e04heLdfjac_1 )
-  throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value " , -4000);
+  throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
   if ( fjac.GetLength(1) < n )
-  throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value " , -4000);
+  throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
     if ( e04heLdfjac_1 < 0 )
-    throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  " , -4000);
+    throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
     if ( n < 0 )
-    throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  " , -4000);
+    throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 if ( fjac.GetLength(0) > 0 && fjac.GetLength(1) > 0)
 {
@@ -847,13 +847,13 @@ if (v.Length != 0 || n != 1)
 {
   //Validity checking of the dimensions of the array v.
   if ( v.GetLength(0) < e04heLde04heV_1 )
-  throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value " , -4000);
+  throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
   if ( v.GetLength(1) < n )
-  throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value " , -4000);
+  throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
     if ( e04heLde04heV_1 < 0 )
-    throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  " , -4000);
+    throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
     if ( n < 0 )
-    throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  " , -4000);
+    throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 if ( v.GetLength(0) > 0 && v.GetLength(1) > 0)
 {

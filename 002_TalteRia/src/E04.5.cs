@@ -910,7 +910,7 @@ namespace TalteRia
                     // ifail with -4000. That replaces whatever code the native call returned,
                     // including 0. A null bndinfo instead raises a NullReferenceException and ends
                     // with ifail -9000.
-                    throw new SelteRia(" Invalid dimension for array  : " + "bndinfo length must be greater than or equal to " + " n" + "", -4000);
+                    throw new SelteRia(" Invalid dimension for array  : " + "bndinfo length must be greater than or equal to " + " n" + "", SelteRiaType.InvalidDimension);
                 }
 
                 Array.Copy(ibndw, 0, bndinfo, 0, n);
@@ -919,7 +919,7 @@ namespace TalteRia
 
                 if ((fdiff.Length) < (n))
                 {
-                    throw new SelteRia(" Invalid dimension for array  : " + "fdiff length must be greater than or equal to " + " n" + "", -4000);
+                    throw new SelteRia(" Invalid dimension for array  : " + "fdiff length must be greater than or equal to " + " n" + "", SelteRiaType.InvalidDimension);
                 }
 
                 Array.Copy(diff1, 0, fdiff, 0, n);

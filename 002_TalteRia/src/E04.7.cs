@@ -455,13 +455,13 @@ namespace TalteRia
         if(a.Length != 0 || n != 1)
         {
         if(a.GetLength(0) < lda)
-                    throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ",-4000);
+                    throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);
         if(a.GetLength(1) < n)
-                    throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ",-4000);
+                    throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension);
         if(lda < 0)
-                    throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ",-4000);
+                    throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);
         if(n < 0)
-                    throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ",-4000);
+                    throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);
         }
 
                 // The native routine expects column-major storage, so a is copied transposed into

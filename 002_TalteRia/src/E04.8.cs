@@ -218,22 +218,22 @@ else
 {
 if (a.GetLength(0) < lda)
 {
-	throw new SelteRia ( "Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+	throw new SelteRia ( "Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 }
 
 if (a.GetLength(1) < tda)
 {
-	throw new SelteRia ( "Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+	throw new SelteRia ( "Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 }
 
 if (lda < 0)
 {
-	throw new SelteRia ( "Invalid dimension for array a : Supplied value for the first dimension is negative  " , -4000 );
+	throw new SelteRia ( "Invalid dimension for array a : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension );
 }
 
 if (tda < 0)
 {
-	throw new SelteRia ( "Invalid dimension for array a : Supplied value for the second dimension is negative  " , -4000 );
+	throw new SelteRia ( "Invalid dimension for array a : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension );
 }
 }
 double[,] storage_for_a;
@@ -264,22 +264,22 @@ else
 {
 if (cjac.GetLength(0) < ldcj)
 {
-	throw new SelteRia ( "Invalid dimension for array cjac : Supplied value for the first dimension is less than the required value ", -4000);
+	throw new SelteRia ( "Invalid dimension for array cjac : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 }
 
 if (cjac.GetLength(1) < tdcj)
 {
-	throw new SelteRia ( "Invalid dimension for array cjac : Supplied value for the second dimension is less than the required value ", -4000);
+	throw new SelteRia ( "Invalid dimension for array cjac : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 }
 
 if (ldcj < 0)
 {
-	throw new SelteRia ( "Invalid dimension for array cjac : Supplied value for the first dimension is negative  " , -4000 );
+	throw new SelteRia ( "Invalid dimension for array cjac : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension );
 }
 
 if (tdcj < 0)
 {
-	throw new SelteRia ( "Invalid dimension for array cjac : Supplied value for the second dimension is negative  " , -4000 );
+	throw new SelteRia ( "Invalid dimension for array cjac : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension );
 }
 }
 double[,] storage_for_cjac;
@@ -308,22 +308,22 @@ else
 {
 if (r.GetLength(0) < ldr)
 {
-	throw new SelteRia ( "Invalid dimension for array r : Supplied value for the first dimension is less than the required value ", -4000);
+	throw new SelteRia ( "Invalid dimension for array r : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 }
 
 if (r.GetLength(1) < n)
 {
-	throw new SelteRia ( "Invalid dimension for array r : Supplied value for the second dimension is less than the required value ", -4000);
+	throw new SelteRia ( "Invalid dimension for array r : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 }
 
 if (ldr < 0)
 {
-	throw new SelteRia ( "Invalid dimension for array r : Supplied value for the first dimension is negative  " , -4000 );
+	throw new SelteRia ( "Invalid dimension for array r : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension );
 }
 
 if (n < 0)
 {
-	throw new SelteRia ( "Invalid dimension for array r : Supplied value for the second dimension is negative  " , -4000 );
+	throw new SelteRia ( "Invalid dimension for array r : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension );
 }
 }
 double[,] storage_for_r;
@@ -601,22 +601,22 @@ else
 {
 if (cjac.GetLength(0) < ldcj)
 {
-	throw new SelteRia ( "Invalid dimension for array cjac : Supplied value for the first dimension is less than the required value ", -4000);
+	throw new SelteRia ( "Invalid dimension for array cjac : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 }
 
 if (cjac.GetLength(1) < tdcj)
 {
-	throw new SelteRia ( "Invalid dimension for array cjac : Supplied value for the second dimension is less than the required value ", -4000);
+	throw new SelteRia ( "Invalid dimension for array cjac : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 }
 
 if (ldcj < 0)
 {
-	throw new SelteRia ( "Invalid dimension for array cjac : Supplied value for the first dimension is negative  " , -4000 );
+	throw new SelteRia ( "Invalid dimension for array cjac : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension );
 }
 
 if (tdcj < 0)
 {
-	throw new SelteRia ( "Invalid dimension for array cjac : Supplied value for the second dimension is negative  " , -4000 );
+	throw new SelteRia ( "Invalid dimension for array cjac : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension );
 }
 }
 if ( cjac.GetLength (0) > 0 && cjac.GetLength (1) > 0)
@@ -639,22 +639,22 @@ else
 {
 if (r.GetLength(0) < ldr)
 {
-	throw new SelteRia ( "Invalid dimension for array r : Supplied value for the first dimension is less than the required value ", -4000);
+	throw new SelteRia ( "Invalid dimension for array r : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 }
 
 if (r.GetLength(1) < n)
 {
-	throw new SelteRia ( "Invalid dimension for array r : Supplied value for the second dimension is less than the required value ", -4000);
+	throw new SelteRia ( "Invalid dimension for array r : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 }
 
 if (ldr < 0)
 {
-	throw new SelteRia ( "Invalid dimension for array r : Supplied value for the first dimension is negative  " , -4000 );
+	throw new SelteRia ( "Invalid dimension for array r : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension );
 }
 
 if (n < 0)
 {
-	throw new SelteRia ( "Invalid dimension for array r : Supplied value for the second dimension is negative  " , -4000 );
+	throw new SelteRia ( "Invalid dimension for array r : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension );
 }
 }
 if ( r.GetLength (0) > 0 && r.GetLength (1) > 0)

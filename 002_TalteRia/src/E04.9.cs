@@ -180,19 +180,19 @@ namespace TalteRia
             }
             if (array.GetLength(0) < firstDimension)
             {
-                throw new SelteRia("Invalid dimension for array " + name + " : Supplied value for the first dimension is less than the required value ", -4000);
+                throw new SelteRia("Invalid dimension for array " + name + " : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
             }
             if (array.GetLength(1) < secondDimension)
             {
-                throw new SelteRia("Invalid dimension for array " + name + " : Supplied value for the second dimension is less than the required value ", -4000);
+                throw new SelteRia("Invalid dimension for array " + name + " : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
             }
             if (firstDimension < 0)
             {
-                throw new SelteRia("Invalid dimension for array " + name + " : Supplied value for the first dimension is negative  ", -4000);
+                throw new SelteRia("Invalid dimension for array " + name + " : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
             }
             if (secondDimension < 0)
             {
-                throw new SelteRia("Invalid dimension for array " + name + " : Supplied value for the second dimension is negative  ", -4000);
+                throw new SelteRia("Invalid dimension for array " + name + " : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
             }
         }
 

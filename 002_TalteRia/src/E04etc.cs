@@ -186,21 +186,21 @@ namespace TalteRia
       // lets callers pass an empty array for an unused matrix.
       if(a__1!=1 || a.Length!=0) {
         if(a.GetLength(0)<lda) {
-          throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ",-4000);
+          throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);
         }
             
 
         if(a.GetLength(1)<a__1) {
-          throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ",-4000);
+          throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension);
         }
 
 
         if(lda<0) {
-          throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ",-4000);
+          throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);
         }
 
         if(a__1<0) {
-          throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ",-4000);
+          throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);
         }
 
       }
@@ -228,21 +228,21 @@ namespace TalteRia
         }
       if(cjac__2!=1 || cjac.Length!=0) {
         if(cjac.GetLength(0)<ldcj) {
-          throw new SelteRia("Invalid dimension for array cjac : Supplied value for the first dimension is less than the required value ",-4000);
+          throw new SelteRia("Invalid dimension for array cjac : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);
         }
             
 
         if(cjac.GetLength(1)<cjac__2) {
-          throw new SelteRia("Invalid dimension for array cjac : Supplied value for the second dimension is less than the required value ",-4000);
+          throw new SelteRia("Invalid dimension for array cjac : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension);
         }
 
 
         if(ldcj<0) {
-          throw new SelteRia("Invalid dimension for array cjac : Supplied value for the first dimension is negative  ",-4000);
+          throw new SelteRia("Invalid dimension for array cjac : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);
         }
 
         if(cjac__2<0) {
-          throw new SelteRia("Invalid dimension for array cjac : Supplied value for the second dimension is negative  ",-4000);
+          throw new SelteRia("Invalid dimension for array cjac : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);
         }
 
       }
@@ -261,21 +261,21 @@ namespace TalteRia
       int fjac__2 = (n);
       if(fjac__2!=1 || fjac.Length!=0) {
         if(fjac.GetLength(0)<ldfj) {
-          throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ",-4000);
+          throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);
         }
             
 
         if(fjac.GetLength(1)<fjac__2) {
-          throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ",-4000);
+          throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension);
         }
 
 
         if(ldfj<0) {
-          throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ",-4000);
+          throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);
         }
 
         if(fjac__2<0) {
-          throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ",-4000);
+          throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);
         }
 
       }
@@ -293,21 +293,21 @@ namespace TalteRia
       int r__2 = (n);
       if(r__2!=1 || r.Length!=0) {
         if(r.GetLength(0)<ldr) {
-          throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value ",-4000);
+          throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);
         }
             
 
         if(r.GetLength(1)<r__2) {
-          throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value ",-4000);
+          throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension);
         }
 
 
         if(ldr<0) {
-          throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ",-4000);
+          throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);
         }
 
         if(r__2<0) {
-          throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ",-4000);
+          throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);
         }
 
       }
@@ -500,21 +500,21 @@ namespace TalteRia
       if(cjac.Length != 0 || cjac__2 !=  1)
       {
         if(cjac.GetLength(0)<ldcj) {
-          throw new SelteRia("Invalid dimension for array cjac : Supplied value for the first dimension is less than the required value ",-4000);
+          throw new SelteRia("Invalid dimension for array cjac : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);
         }
             
 
         if(cjac.GetLength(1)<cjac__2) {
-          throw new SelteRia("Invalid dimension for array cjac : Supplied value for the second dimension is less than the required value ",-4000);
+          throw new SelteRia("Invalid dimension for array cjac : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension);
         }
 
 
         if(ldcj<0) {
-          throw new SelteRia("Invalid dimension for array cjac : Supplied value for the first dimension is negative  ",-4000);
+          throw new SelteRia("Invalid dimension for array cjac : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);
         }
 
         if(cjac__2<0) {
-          throw new SelteRia("Invalid dimension for array cjac : Supplied value for the second dimension is negative  ",-4000);
+          throw new SelteRia("Invalid dimension for array cjac : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);
         }
 
       }
@@ -532,21 +532,21 @@ namespace TalteRia
       if(fjac.Length != 0 || fjac__2 !=  1)
       {
         if(fjac.GetLength(0)<ldfj) {
-          throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ",-4000);
+          throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);
         }
             
 
         if(fjac.GetLength(1)<fjac__2) {
-          throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ",-4000);
+          throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension);
         }
 
 
         if(ldfj<0) {
-          throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ",-4000);
+          throw new SelteRia("Invalid dimension for array fjac : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);
         }
 
         if(fjac__2<0) {
-          throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ",-4000);
+          throw new SelteRia("Invalid dimension for array fjac : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);
         }
 
       }
@@ -563,21 +563,21 @@ namespace TalteRia
       if(r.Length != 0 || r__2 !=  1)
       {
         if(r.GetLength(0)<ldr) {
-          throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value ",-4000);
+          throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);
         }
             
 
         if(r.GetLength(1)<r__2) {
-          throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value ",-4000);
+          throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension);
         }
 
 
         if(ldr<0) {
-          throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ",-4000);
+          throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);
         }
 
         if(r__2<0) {
-          throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ",-4000);
+          throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);
         }
 
       }

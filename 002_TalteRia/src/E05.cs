@@ -933,25 +933,25 @@ namespace TalteRia
 			{
 				throw new SelteRia(
 					"Invalid dimension for array list : Supplied value for the first dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (list.GetLength(1) < junk_sdlist) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array list : Supplied value for the second dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (n < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array list : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (junk_sdlist < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array list : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			}
 			
@@ -1241,25 +1241,25 @@ namespace TalteRia
 				{
 				throw new SelteRia(
 					"Invalid dimension for array list : Supplied value for the first dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (list.GetLength(1) < junk_sdlist) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array list : Supplied value for the second dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (n < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array list : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (junk_sdlist < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array list : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				}
 
@@ -1458,25 +1458,25 @@ namespace TalteRia
 			{
 				throw new SelteRia(
 					"Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (a.GetLength(1) < gliscolumn_junk_ldx) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (junk_ldcjsl < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array a : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (gliscolumn_junk_ldx < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array a : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			}
 			
@@ -1500,97 +1500,97 @@ namespace TalteRia
 			{
 				throw new SelteRia(
 					"Invalid dimension for array x : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (junk_ldx < 0 ) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array x : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (nb < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array objgrd : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (junk_ldobjd < 0 ) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array objgrd : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (nb < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array c : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (junk_ldc < 0 ) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array c : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (nb < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array cjac : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (sdcjac < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array cjac : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (junk_ldcjac < 0 ) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array cjac : Supplied value for the third dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (nb < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array r : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (sdr < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array r : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (junk_ldr < 0 ) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array r : Supplied value for the third dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (nb < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array clamda : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (junk_ldclda < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array clamda : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (nb < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array istate : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (junk_listat < 0 ) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array istate : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			
 			// The output blocks are laid out one row per solution, so that each solution's values
@@ -1891,25 +1891,25 @@ namespace TalteRia
 				{
 				throw new SelteRia(
 					"Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (x.GetLength(1) < nb) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (n < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array x : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (nb < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array x : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				}
 
@@ -1935,25 +1935,25 @@ namespace TalteRia
 				{
 				throw new SelteRia(
 					"Invalid dimension for array objgrd : Supplied value for the first dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (objgrd.GetLength(1) < nb) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array objgrd : Supplied value for the second dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (n < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array objgrd : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (nb < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array objgrd : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				}
 
@@ -1977,25 +1977,25 @@ namespace TalteRia
 				{
 				throw new SelteRia(
 					"Invalid dimension for array c : Supplied value for the first dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (c.GetLength(1) < nb) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array c : Supplied value for the second dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (ncnln < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array c : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (nb < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array c : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				}
 
@@ -2020,37 +2020,37 @@ namespace TalteRia
 				{
 				throw new SelteRia(
 					"Invalid dimension for array cjac : Supplied value for the first dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (cjac.GetLength(1) < sdcjac) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array cjac : Supplied value for the second dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (cjac.GetLength(2) < nb) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array cjac : Supplied value for the third dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (ncnln < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array cjac : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (sdcjac < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array cjac : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (nb < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array cjac : Supplied value for the third dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				}
 
@@ -2081,37 +2081,37 @@ namespace TalteRia
 				{
 				throw new SelteRia(
 					"Invalid dimension for array r : Supplied value for the first dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (r.GetLength(1) < sdr) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array r : Supplied value for the second dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (r.GetLength(2) < nb) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array r : Supplied value for the third dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (n < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array r : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (sdr < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array r : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (nb < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array r : Supplied value for the third dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				}
 
@@ -2140,25 +2140,25 @@ namespace TalteRia
 				{
 				throw new SelteRia(
 					"Invalid dimension for array clamda : Supplied value for the first dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (clamda.GetLength(1) < nb) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array clamda : Supplied value for the second dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (n + nclin + ncnln < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array clamda : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (nb < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array clamda : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				}
 
@@ -2184,25 +2184,25 @@ namespace TalteRia
 				{
 				throw new SelteRia(
 					"Invalid dimension for array istate : Supplied value for the first dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (istate.GetLength(1) < nb) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array istate : Supplied value for the second dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (n + nclin + ncnln < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array istate : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (nb < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array istate : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				}
 
@@ -2374,25 +2374,25 @@ namespace TalteRia
 			{
 				throw new SelteRia(
 					"Invalid dimension for array quas : Supplied value for the first dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (quas.GetLength(1) < npts) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array quas : Supplied value for the second dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (n < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array quas : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (npts < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array quas : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			}
 
@@ -3277,25 +3277,25 @@ namespace TalteRia
 			{
 				throw new SelteRia(
 					"Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (a.GetLength(1) < gliscolumn_junk_ldx) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (junk_ldcjsl < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array a : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (gliscolumn_junk_ldx < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array a : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			}
 			
@@ -3315,97 +3315,97 @@ namespace TalteRia
 			{
 				throw new SelteRia(
 					"Invalid dimension for array x : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (junk_ldx < 0 ) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array x : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (nb < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array f : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (m < 0 ) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array f : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (nb < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (sdfjac < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (junk_ldfjac < 0 ) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array fjac : Supplied value for the third dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (nb < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array c : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (junk_ldc < 0 ) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array c : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (nb < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array cjac : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (sdcjac < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array cjac : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (junk_ldcjac < 0 ) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array cjac : Supplied value for the third dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (nb < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array clamda : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (junk_ldclda < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array clamda : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (nb < 0) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array istate : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			if (junk_listat < 0 ) 
 			{
 				throw new SelteRia(
 					"Invalid dimension for array istate : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 			}
 			
 			// Row-major [solution, value] buffers, which match column-major storage of the
@@ -3701,25 +3701,25 @@ namespace TalteRia
 				{
 				throw new SelteRia(
 					"Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (x.GetLength(1) < nb) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (n < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array x : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (nb < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array x : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				}
 
@@ -3743,25 +3743,25 @@ namespace TalteRia
 				{
 				throw new SelteRia(
 					"Invalid dimension for array f : Supplied value for the first dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (f.GetLength(1) < nb) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array f : Supplied value for the second dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (m < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array f : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (nb < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array f : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				}
 
@@ -3785,37 +3785,37 @@ namespace TalteRia
 				{
 				throw new SelteRia(
 					"Invalid dimension for array fjac : Supplied value for the first dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (fjac.GetLength(1) < sdfjac) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array fjac : Supplied value for the second dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (fjac.GetLength(2) < nb) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array fjac : Supplied value for the third dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (m < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array fjac : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (sdfjac < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array fjac : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (nb < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array fjac : Supplied value for the third dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				}
 
@@ -3844,25 +3844,25 @@ namespace TalteRia
 				{
 				throw new SelteRia(
 					"Invalid dimension for array c : Supplied value for the first dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (c.GetLength(1) < nb) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array c : Supplied value for the second dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (ncnln < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array c : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (nb < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array c : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				}
 
@@ -3886,37 +3886,37 @@ namespace TalteRia
 				{
 				throw new SelteRia(
 					"Invalid dimension for array cjac : Supplied value for the first dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (cjac.GetLength(1) < sdcjac) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array cjac : Supplied value for the second dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (cjac.GetLength(2) < nb) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array cjac : Supplied value for the third dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (ncnln < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array cjac : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (sdcjac < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array cjac : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (nb < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array cjac : Supplied value for the third dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				}
 
@@ -3943,25 +3943,25 @@ namespace TalteRia
 				{
 				throw new SelteRia(
 					"Invalid dimension for array clamda : Supplied value for the first dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (clamda.GetLength(1) < nb) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array clamda : Supplied value for the second dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (n + nclin + ncnln < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array clamda : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (nb < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array clamda : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				}
 
@@ -3985,25 +3985,25 @@ namespace TalteRia
 				{
 				throw new SelteRia(
 					"Invalid dimension for array istate : Supplied value for the first dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (istate.GetLength(1) < nb) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array istate : Supplied value for the second dimension is less than the required value ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (n + nclin + ncnln < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array istate : Supplied value for the first dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				if (nb < 0) 
 				{
 				throw new SelteRia(
 					"Invalid dimension for array istate : Supplied value for the second dimension is negative  ", 
-					-4000);
+					SelteRiaType.InvalidDimension);
 				}
 				}
 

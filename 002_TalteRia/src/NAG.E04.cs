@@ -114,18 +114,18 @@ public static void e04mf(
     {
       if (a.GetLength(0) < lena)
         throw new SelteRia("Invalid dimension for array a : " + 
-        "Supplied value for the first dimension is less than the required value ", -4000 );
+        "Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension );
       if (a.GetLength(1) < b_length)
         throw new SelteRia("Invalid dimension for array a : " + 
-        "Supplied value for the second dimension is less than the required value ", -4000 );
+        "Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension );
     }
     
     if (lena < 0)
       throw new SelteRia("Invalid dimension for array a : " + 
-        "Supplied value for the first dimension is negative  " , -4000 );   
+        "Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension );   
     if (b_length < 0)
       throw new SelteRia("Invalid dimension for array a : " + 
-      "Supplied value for the second dimension is negative  ", -4000 );
+      "Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension );
 
 
     // The buffer is shaped [columns, rows], so its row-major layout holds a column by column for
@@ -515,18 +515,18 @@ public static void e04nc(
     {
       if (c.GetLength(0) < lena)
         throw new SelteRia("Invalid dimension for array c : " + 
-        "Supplied value for the first dimension is less than the required value ", -4000 );
+        "Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension );
       if (c.GetLength(1) < b_length)
         throw new SelteRia("Invalid dimension for array c : " + 
-        "Supplied value for the second dimension is less than the required value ", -4000 );
+        "Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension );
     }
     
     if (lena < 0)
       throw new SelteRia("Invalid dimension for array c : " + 
-        "Supplied value for the first dimension is negative  " , -4000 );   
+        "Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension );   
     if (b_length < 0)
       throw new SelteRia("Invalid dimension for array c : " + 
-      "Supplied value for the second dimension is negative  ", -4000 );
+      "Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension );
 
 
     double[,] ref_c = new double[b_length, lena];
@@ -543,18 +543,18 @@ public static void e04nc(
     {
       if (a.GetLength(0) < c_dim1)
         throw new SelteRia("Invalid dimension for array a : " + 
-        "Supplied value for the first dimension is less than the required value ", -4000 );
+        "Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension );
       if (a.GetLength(1) < lenu)
         throw new SelteRia("Invalid dimension for array a : " + 
-        "Supplied value for the second dimension is less than the required value ", -4000 );
+        "Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension );
     }
     
     if (c_dim1 < 0)
       throw new SelteRia("Invalid dimension for array a : " + 
-        "Supplied value for the first dimension is negative  " , -4000 );   
+        "Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension );   
     if (lenu < 0)
       throw new SelteRia("Invalid dimension for array a : " + 
-      "Supplied value for the second dimension is negative  ", -4000 );
+      "Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension );
 
 
     // a is transposed into a [lenu, rows] buffer so the native routine sees it column by column.
@@ -850,18 +850,18 @@ public static void e04nc(
     if( a.Length != 0 || lenu != 1 ) {
       if (a.GetLength(0) < c_dim1)
         throw new SelteRia("Invalid dimension for array a : " + 
-        "Supplied value for the first dimension is less than the required value ", -4000 );
+        "Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension );
       if (a.GetLength(1) < lenu)
         throw new SelteRia("Invalid dimension for array a : " + 
-        "Supplied value for the second dimension is less than the required value ", -4000 );
+        "Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension );
     }
     
     if (c_dim1 < 0)
       throw new SelteRia("Invalid dimension for array a : " + 
-        "Supplied value for the first dimension is negative  " , -4000 );   
+        "Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension );   
     if (lenu < 0)
       throw new SelteRia("Invalid dimension for array a : " + 
-      "Supplied value for the second dimension is negative  ", -4000 );
+      "Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension );
     if( a.GetLength(0) > 0 && a.GetLength(1) > 0 ) {
       for( Int32 c_i=0; c_i<c_dim1; c_i++ ) {
         for( Int32 c_j=0; c_j<lenu; c_j++ ) {

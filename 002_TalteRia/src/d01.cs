@@ -3323,14 +3323,14 @@ try
    if (vert.Length != 0  ||  ldvert != 1)
    {
       if  (vert.GetLength(0) < sdvert)
-         throw new SelteRia("Invalid dimension for array vert : Supplied value for the first dimension is less than the required value ", -4000);
+         throw new SelteRia("Invalid dimension for array vert : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
       // ldvert was taken from vert.GetLength(1), so this comparison never fails.
       if  (vert.GetLength(1) < ldvert)
-         throw new SelteRia("Invalid dimension for array vert : Supplied value for the second dimension is less than the required value ", -4000);
+         throw new SelteRia("Invalid dimension for array vert : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
       if  (sdvert < 0)
-         throw new SelteRia("Invalid dimension for array vert : Supplied value for the first dimension is negative  ", -4000);
+         throw new SelteRia("Invalid dimension for array vert : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
       if  (ldvert < 0)
-         throw new SelteRia("Invalid dimension for array vert : Supplied value for the second dimension is negative  ", -4000);
+         throw new SelteRia("Invalid dimension for array vert : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
    }
     
    // The vertices are copied into a transposed buffer. Row-major wrap_vert[ldvert, sdvert] then
@@ -3431,13 +3431,13 @@ try
    if (vert.Length != 0  ||  ldvert != 1)
    {
       if  (vert.GetLength(0) < sdvert)
-         throw new SelteRia("Invalid dimension for array vert : Supplied value for the first dimension is less than the required value ", -4000);
+         throw new SelteRia("Invalid dimension for array vert : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
       if  (vert.GetLength(1) < ldvert)
-         throw new SelteRia("Invalid dimension for array vert : Supplied value for the second dimension is less than the required value ", -4000);
+         throw new SelteRia("Invalid dimension for array vert : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
       if  (sdvert < 0)
-         throw new SelteRia("Invalid dimension for array vert : Supplied value for the first dimension is negative  ", -4000);
+         throw new SelteRia("Invalid dimension for array vert : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
       if  (ldvert < 0)
-         throw new SelteRia("Invalid dimension for array vert : Supplied value for the second dimension is negative  ", -4000);
+         throw new SelteRia("Invalid dimension for array vert : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
    }
    // The native routine may update the vertex array, so the transposed buffer is copied back into
    // the caller's vert. This keeps vert consistent between successive calls.

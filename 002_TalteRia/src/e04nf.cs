@@ -111,19 +111,19 @@ namespace TalteRia
 				{
 					if ( (a.GetLength(0)) < sslda )
 					{
-						throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ",  - 4000);
+						throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ",  SelteRiaType.InvalidDimension);
 					}
 					if ( (a.GetLength(1)) < n_a_secondDims)
 					{
-						throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ",  - 4000);
+						throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ",  SelteRiaType.InvalidDimension);
 					}
 					if ( sslda < 0 )
 					{
-						throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ",  - 4000);
+						throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ",  SelteRiaType.InvalidDimension);
 					}
 					if ( n_a_secondDims < 0)
 					{
-						throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ",  - 4000);
+						throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ",  SelteRiaType.InvalidDimension);
 					}
 					
 				}
