@@ -202,19 +202,19 @@ namespace TalteRia
         {
           if (a.GetLength(0) < lda)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (a.GetLength(1) < n)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (lda < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension));
           }
           if (n < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension));
           }
         }
         // A .NET [,] array is row-major. Storing a[i,j] at c_a[j,i] lays each column of a out
@@ -322,19 +322,19 @@ namespace TalteRia
         {
           if (a.GetLength(0) < lda)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (a.GetLength(1) < n)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (lda < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension));
           }
           if (n < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension));
           }
         }
         // Undoes the transpose made before the call. Element c_a[j,i] returns to a[i,j], and a is
@@ -510,19 +510,19 @@ namespace TalteRia
         {
           if (a.GetLength(0) < lda)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (a.GetLength(1) < n)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (lda < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension));
           }
           if (n < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension));
           }
         }
         // Builds a column-major copy of a for the native routine, as in f01ed.
@@ -606,19 +606,19 @@ namespace TalteRia
         {
           if (a.GetLength(0) < lda)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (a.GetLength(1) < n)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (lda < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension));
           }
           if (n < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension));
           }
         }
         // Copies the result back into a, reversing the transpose made before the call.
@@ -678,19 +678,19 @@ namespace TalteRia
         {
           if (a.GetLength(0) < lda)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (a.GetLength(1) < n)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (lda < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension));
           }
           if (n < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension));
           }
         }
         // Column-major copy of a; the native routine reads from it and writes its result into it.
@@ -768,19 +768,19 @@ namespace TalteRia
         {
           if (a.GetLength(0) < lda)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (a.GetLength(1) < n)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (lda < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension));
           }
           if (n < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension));
           }
         }
         // Writes the result back into a, in the caller's row-major layout.
@@ -952,19 +952,19 @@ namespace TalteRia
         {
           if (a.GetLength(0) < lda)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (a.GetLength(1) < n)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (lda < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension));
           }
           if (n < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension));
           }
         }
         // Column-major copy of a. Only the triangle named by uplo matters to the conversion.
@@ -1044,19 +1044,19 @@ namespace TalteRia
         {
           if (a.GetLength(0) < lda)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (a.GetLength(1) < n)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (lda < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension));
           }
           if (n < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension));
           }
         }
         // Column-major copy of a, built the same way as in the real version.
@@ -1133,11 +1133,11 @@ namespace TalteRia
         // array allocation throw, and that failure would be reported as -9000 rather than -4000.
         if (n < 0)
         {
-          throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000));
+          throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension));
         }
         if (lda < 0)
         {
-          throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000));
+          throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension));
         }
         // Native output buffer. It is allocated as [n, lda] so that it has column-major layout
         // when viewed from the native side.
@@ -1168,19 +1168,19 @@ namespace TalteRia
         {
           if (a.GetLength(0) < lda)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (a.GetLength(1) < n)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (lda < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension));
           }
           if (n < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension));
           }
         }
         // Transposes the column-major result into the caller's row-major a.
@@ -1235,11 +1235,11 @@ namespace TalteRia
         // n is checked before the native buffer is allocated.
         if (n < 0)
         {
-          throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000));
+          throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension));
         }
         if (lda < 0)
         {
-          throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000));
+          throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension));
         }
         // Native writes go into this buffer; its [n, lda] shape gives column-major layout with
         // leading dimension lda.
@@ -1268,19 +1268,19 @@ namespace TalteRia
         {
           if (a.GetLength(0) < lda)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (a.GetLength(1) < n)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (lda < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension));
           }
           if (n < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension));
           }
         }
         // Transposes the result back into a.
@@ -1350,19 +1350,19 @@ namespace TalteRia
         {
           if (a.GetLength(0) < lda)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (a.GetLength(1) < n)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (lda < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension));
           }
           if (n < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension));
           }
         }
         // Column-major copy of a for the native routine.
@@ -1450,19 +1450,19 @@ namespace TalteRia
         {
           if (a.GetLength(0) < lda)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (a.GetLength(1) < n)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (lda < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension));
           }
           if (n < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension));
           }
         }
         // Column-major copy of the complex input.
@@ -1547,11 +1547,11 @@ namespace TalteRia
         Int32 uplo_len = 1;
         if (n < 0)
         {
-          throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000));
+          throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension));
         }
         if (lda < 0)
         {
-          throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000));
+          throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension));
         }
         // Native output buffer with column-major shape, as in f01vc.
         Double[,] c_a = new Double[n,lda];
@@ -1579,19 +1579,19 @@ namespace TalteRia
         {
           if (a.GetLength(0) < lda)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (a.GetLength(1) < n)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (lda < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension));
           }
           if (n < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension));
           }
         }
         // Copies the column-major result into a.
@@ -1656,11 +1656,11 @@ namespace TalteRia
         Int32 uplo_len = 1;
         if (n < 0)
         {
-          throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000));
+          throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension));
         }
         if (lda < 0)
         {
-          throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000));
+          throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension));
         }
         // Receives the native result before it is transposed into a.
         Complex[,] c_a = new Complex[n,lda];
@@ -1687,19 +1687,19 @@ namespace TalteRia
         {
           if (a.GetLength(0) < lda)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (a.GetLength(1) < n)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension));
           }
           if (lda < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension));
           }
           if (n < 0)
           {
-              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000));
+              throw (new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension));
           }
         }
         // Fills a from the column-major result buffer.

@@ -648,19 +648,19 @@ namespace TalteRia
                     // read past its bounds.
                     if (a.GetLength(0) < lda)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (a.GetLength(1) < n)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (lda < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (n < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // This buffer is the column-ordered copy that native code reads. Its shape is [n,
@@ -812,19 +812,19 @@ namespace TalteRia
                 {
                     if (a.GetLength(0) < lda)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (a.GetLength(1) < n)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (lda < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (n < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // This is a column-ordered copy of A with shape [n, lda]. The native routine reads
@@ -924,19 +924,19 @@ namespace TalteRia
                 {
                     if (a.GetLength(0) < lda)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (a.GetLength(1) < n)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (lda < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (n < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // A goes into column order before the call. B is filled in column order by the
@@ -954,11 +954,11 @@ namespace TalteRia
                 }
                 if (n < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 if (ldb < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // The native output buffer starts as all zeros. With 'U' or 'L', the parts outside
                 // the copied triangle come back as those zeros.
@@ -978,19 +978,19 @@ namespace TalteRia
                 {
                     if (b.GetLength(0) < ldb)
                     {
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (b.GetLength(1) < n)
                     {
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldb < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (n < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // This turns the column-ordered result back into row-by-column indexing. Every
@@ -1076,11 +1076,11 @@ namespace TalteRia
                 Int32 matrix_len = 1;
                 if (n < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 if (ldb < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // The native routine writes the whole initialised matrix into this [n, ldb]
                 // buffer, one row of the buffer per column of A.
@@ -1099,19 +1099,19 @@ namespace TalteRia
                 {
                     if (a.GetLength(0) < ldb)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (a.GetLength(1) < n)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldb < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (n < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // This copies the result back from column order. For m = 2 and n = 2 with 'G', the
@@ -1455,19 +1455,19 @@ namespace TalteRia
                 {
                     if (a.GetLength(0) < nrowa)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (a.GetLength(1) < nrowa1)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (nrowa < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (nrowa1 < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // This is A in column order with leading dimension nrowa. For side L and m = 3, it
@@ -1490,19 +1490,19 @@ namespace TalteRia
                 {
                     if (b.GetLength(0) < ldb)
                     {
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (b.GetLength(1) < Math.Max(1, n))
                     {
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldb < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (Math.Max(1, n) < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // b is copied into column order because the routine reads and overwrites B.
@@ -1540,19 +1540,19 @@ namespace TalteRia
                 {
                     if (b.GetLength(0) < ldb)
                     {
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (b.GetLength(1) < Math.Max(1, n))
                     {
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldb < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (Math.Max(1, n) < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // This writes the column-ordered result back into the caller's b over max(1, m)

@@ -667,10 +667,10 @@ namespace TalteRia
 					// These checks are skipped only when a is empty and Max(1, n) is 1, which lets
 					// n = 0 be passed with an empty array. Otherwise a needs at least Max(1, n)
 					// rows and columns. Extra rows and columns are allowed and are ignored.
-					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
-					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
-					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				// The copy swaps the two dimensions and fills it as a_intptr[j, i] = a[i, j]. A C#
@@ -701,10 +701,10 @@ namespace TalteRia
 					// af gets the same size rule as a. It is copied in as well as out, so factors
 					// held in af before the call reach the routine and the contents it leaves come
 					// back.
-					if (af.GetLength(0) < ldaf_internal) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is less than the required value ", -4000);
-					if (af.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldaf_internal < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is negative  ", -4000);
+					if (af.GetLength(0) < ldaf_internal) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (af.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldaf_internal < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				double[,] af_intptr = new double[(Math.Max(1, n)), ldaf_internal];
@@ -723,10 +723,10 @@ namespace TalteRia
 				//Allocate array b : b[ldb][Math.Max(1, nrhs)]
 				if (b.Length != 0 || (Math.Max(1, nrhs)) != 1)
 				{
-					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
-					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				// b is n × nrhs in caller order, so its buffer is nrhs × n. With n = 3 and nrhs =
@@ -745,8 +745,8 @@ namespace TalteRia
 				}
 
 				//Allocate array x : x[m_a][ldx]
-				if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
-				if (ldx_internal < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+				if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+				if (ldx_internal < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
 				// x is not copied in. Its buffer starts zeroed and serves only for output, which
 				// is why the caller's x is size-checked only after the call.
@@ -894,10 +894,10 @@ namespace TalteRia
 				// passed. a and b are copied back because the routine may change them.
 				if (a.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
-					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
-					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				if (a.GetLength(0) > 0 && a.GetLength(1) > 0)
@@ -914,10 +914,10 @@ namespace TalteRia
 				// af comes back in caller layout, holding whatever factors the routine left there.
 				if (af.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (af.GetLength(0) < ldaf_internal) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is less than the required value ", -4000);
-					if (af.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldaf_internal < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is negative  ", -4000);
+					if (af.GetLength(0) < ldaf_internal) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (af.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldaf_internal < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				if (af.GetLength(0) > 0 && af.GetLength(1) > 0)
@@ -933,10 +933,10 @@ namespace TalteRia
 
 				if (b.Length != 0 || (Math.Max(1, nrhs)) != 1)
 				{
-					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
-					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				if (b.GetLength(0) > 0 && b.GetLength(1) > 0)
@@ -956,10 +956,10 @@ namespace TalteRia
 				// contents.
 				if (x.Length != 0 || (Math.Max(1, nrhs)) != 1)
 				{
-					if (x.GetLength(0) < ldx_internal) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
-					if (x.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldx_internal < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+					if (x.GetLength(0) < ldx_internal) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (x.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldx_internal < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				if (x.GetLength(0) > 0 && x.GetLength(1) > 0)
@@ -1069,10 +1069,10 @@ namespace TalteRia
 				//Allocate array a : a[m_a][lda]
 				if (a.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
-					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
-					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				Complex[,] a_intptr = new Complex[(Math.Max(1, n)), m_a];
@@ -1091,10 +1091,10 @@ namespace TalteRia
 				//Allocate array af : af[m_a][ldaf]
 				if (af.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (af.GetLength(0) < ldaf_internal) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is less than the required value ", -4000);
-					if (af.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldaf_internal < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is negative  ", -4000);
+					if (af.GetLength(0) < ldaf_internal) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (af.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldaf_internal < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				Complex[,] af_intptr = new Complex[(Math.Max(1, n)), ldaf_internal];
@@ -1113,10 +1113,10 @@ namespace TalteRia
 				//Allocate array b : b[ldb][Math.Max(1, nrhs)]
 				if (b.Length != 0 || (Math.Max(1, nrhs)) != 1)
 				{
-					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
-					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				Complex[,] b_intptr = new Complex[(Math.Max(1, nrhs)), ldb_internal];
@@ -1133,8 +1133,8 @@ namespace TalteRia
 				}
 
 				//Allocate array x : x[m_a][ldx]
-				if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
-				if (ldx_internal < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+				if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+				if (ldx_internal < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
 				Complex[,] x_intptr = new Complex[(Math.Max(1, nrhs)), ldx_internal];
 				// The Complex workspace is exactly 2 * n with no minimum of one, so n = 0 gives an
@@ -1262,10 +1262,10 @@ namespace TalteRia
 				}
 				if (a.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
-					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
-					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				if (a.GetLength(0) > 0 && a.GetLength(1) > 0)
@@ -1281,10 +1281,10 @@ namespace TalteRia
 
 				if (af.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (af.GetLength(0) < ldaf_internal) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is less than the required value ", -4000);
-					if (af.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldaf_internal < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is negative  ", -4000);
+					if (af.GetLength(0) < ldaf_internal) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (af.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldaf_internal < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				if (af.GetLength(0) > 0 && af.GetLength(1) > 0)
@@ -1300,10 +1300,10 @@ namespace TalteRia
 
 				if (b.Length != 0 || (Math.Max(1, nrhs)) != 1)
 				{
-					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
-					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				if (b.GetLength(0) > 0 && b.GetLength(1) > 0)
@@ -1321,10 +1321,10 @@ namespace TalteRia
 				// info is replaced by -4000 and x is left as it was.
 				if (x.Length != 0 || (Math.Max(1, nrhs)) != 1)
 				{
-					if (x.GetLength(0) < ldx_internal) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
-					if (x.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldx_internal < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+					if (x.GetLength(0) < ldx_internal) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (x.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldx_internal < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				if (x.GetLength(0) > 0 && x.GetLength(1) > 0)
@@ -1395,10 +1395,10 @@ namespace TalteRia
 				//Allocate array a : a[m_a][lda]
 				if (a.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
-					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
-					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				// The buffer is Max(1, n) × Max(1, m). Each of the n columns lies contiguously
@@ -1463,10 +1463,10 @@ namespace TalteRia
 				}
 				if (a.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
-					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
-					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				if (a.GetLength(0) > 0 && a.GetLength(1) > 0)
@@ -1538,10 +1538,10 @@ namespace TalteRia
 				//Allocate array a : a[m_a][lda]
 				if (a.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
-					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
-					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				// a must be transposed exactly as f07ar returned it, since the routine reads it as
@@ -1562,10 +1562,10 @@ namespace TalteRia
 				//Allocate array b : b[ldb][Math.Max(1, nrhs)]
 				if (b.Length != 0 || (Math.Max(1, nrhs)) != 1)
 				{
-					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
-					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				Complex[,] b_intptr = new Complex[(Math.Max(1, nrhs)), ldb_internal];
@@ -1653,10 +1653,10 @@ namespace TalteRia
 				// Only b is written back, because a and ipiv were inputs.
 				if (b.Length != 0 || (Math.Max(1, nrhs)) != 1)
 				{
-					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
-					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				if (b.GetLength(0) > 0 && b.GetLength(1) > 0)
@@ -1748,10 +1748,10 @@ namespace TalteRia
 				//Allocate array a : a[m_a][lda]
 				if (a.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
-					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
-					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				double[,] a_intptr = new double[(Math.Max(1, n)), m_a];
@@ -1770,10 +1770,10 @@ namespace TalteRia
 				//Allocate array af : af[m_a][ldaf]
 				if (af.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (af.GetLength(0) < ldaf_internal) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is less than the required value ", -4000);
-					if (af.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldaf_internal < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is negative  ", -4000);
+					if (af.GetLength(0) < ldaf_internal) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (af.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldaf_internal < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				double[,] af_intptr = new double[(Math.Max(1, n)), ldaf_internal];
@@ -1792,10 +1792,10 @@ namespace TalteRia
 				//Allocate array b : b[ldb][Math.Max(1, nrhs)]
 				if (b.Length != 0 || (Math.Max(1, nrhs)) != 1)
 				{
-					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
-					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				double[,] b_intptr = new double[(Math.Max(1, nrhs)), ldb_internal];
@@ -1812,8 +1812,8 @@ namespace TalteRia
 				}
 
 				//Allocate array x : x[m_a][ldx]
-				if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
-				if (ldx_internal < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+				if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+				if (ldx_internal < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
 				double[,] x_intptr = new double[(Math.Max(1, nrhs)), ldx_internal];
 				// Both workspaces are sized exactly, with no minimum of one: n = 2 gives work 6
@@ -1940,10 +1940,10 @@ namespace TalteRia
 				}
 				if (a.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
-					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
-					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				if (a.GetLength(0) > 0 && a.GetLength(1) > 0)
@@ -1959,10 +1959,10 @@ namespace TalteRia
 
 				if (af.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (af.GetLength(0) < ldaf_internal) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is less than the required value ", -4000);
-					if (af.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldaf_internal < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is negative  ", -4000);
+					if (af.GetLength(0) < ldaf_internal) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (af.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldaf_internal < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				if (af.GetLength(0) > 0 && af.GetLength(1) > 0)
@@ -1978,10 +1978,10 @@ namespace TalteRia
 
 				if (b.Length != 0 || (Math.Max(1, nrhs)) != 1)
 				{
-					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
-					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				if (b.GetLength(0) > 0 && b.GetLength(1) > 0)
@@ -1999,10 +1999,10 @@ namespace TalteRia
 				// small, info becomes -4000 and x stays unchanged.
 				if (x.Length != 0 || (Math.Max(1, nrhs)) != 1)
 				{
-					if (x.GetLength(0) < ldx_internal) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
-					if (x.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldx_internal < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+					if (x.GetLength(0) < ldx_internal) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (x.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldx_internal < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				if (x.GetLength(0) > 0 && x.GetLength(1) > 0)
@@ -2095,10 +2095,10 @@ namespace TalteRia
 				//Allocate array a : a[m_a][lda]
 				if (a.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
-					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
-					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				Complex[,] a_intptr = new Complex[(Math.Max(1, n)), m_a];
@@ -2117,10 +2117,10 @@ namespace TalteRia
 				//Allocate array af : af[m_a][ldaf]
 				if (af.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (af.GetLength(0) < ldaf_internal) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is less than the required value ", -4000);
-					if (af.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldaf_internal < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is negative  ", -4000);
+					if (af.GetLength(0) < ldaf_internal) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (af.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldaf_internal < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				Complex[,] af_intptr = new Complex[(Math.Max(1, n)), ldaf_internal];
@@ -2139,10 +2139,10 @@ namespace TalteRia
 				//Allocate array b : b[ldb][Math.Max(1, nrhs)]
 				if (b.Length != 0 || (Math.Max(1, nrhs)) != 1)
 				{
-					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
-					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				Complex[,] b_intptr = new Complex[(Math.Max(1, nrhs)), ldb_internal];
@@ -2159,8 +2159,8 @@ namespace TalteRia
 				}
 
 				//Allocate array x : x[m_a][ldx]
-				if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
-				if (ldx_internal < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+				if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+				if (ldx_internal < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
 				Complex[,] x_intptr = new Complex[(Math.Max(1, nrhs)), ldx_internal];
 				// Neither workspace has a minimum of one, and the 2 * n check runs first, so n =
@@ -2283,10 +2283,10 @@ namespace TalteRia
 				}
 				if (a.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
-					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
-					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				if (a.GetLength(0) > 0 && a.GetLength(1) > 0)
@@ -2302,10 +2302,10 @@ namespace TalteRia
 
 				if (af.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (af.GetLength(0) < ldaf_internal) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is less than the required value ", -4000);
-					if (af.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldaf_internal < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is negative  ", -4000);
+					if (af.GetLength(0) < ldaf_internal) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (af.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldaf_internal < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array af : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				if (af.GetLength(0) > 0 && af.GetLength(1) > 0)
@@ -2321,10 +2321,10 @@ namespace TalteRia
 
 				if (b.Length != 0 || (Math.Max(1, nrhs)) != 1)
 				{
-					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
-					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				if (b.GetLength(0) > 0 && b.GetLength(1) > 0)
@@ -2342,10 +2342,10 @@ namespace TalteRia
 				// info becomes -4000.
 				if (x.Length != 0 || (Math.Max(1, nrhs)) != 1)
 				{
-					if (x.GetLength(0) < ldx_internal) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
-					if (x.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldx_internal < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+					if (x.GetLength(0) < ldx_internal) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (x.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldx_internal < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				if (x.GetLength(0) > 0 && x.GetLength(1) > 0)
@@ -2420,10 +2420,10 @@ namespace TalteRia
 				//Allocate array ab : ab[ldab][Math.Max(1, n)]
 				if (ab.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (ab.GetLength(0) < ldab_internal) throw new SelteRia("Invalid dimension for array ab : Supplied value for the first dimension is less than the required value ", -4000);
-					if (ab.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array ab : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldab_internal < 0) throw new SelteRia("Invalid dimension for array ab : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array ab : Supplied value for the second dimension is negative  ", -4000);
+					if (ab.GetLength(0) < ldab_internal) throw new SelteRia("Invalid dimension for array ab : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ab.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array ab : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldab_internal < 0) throw new SelteRia("Invalid dimension for array ab : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array ab : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				// The buffer is transposed like the full-matrix ones. Each column of ab, which
@@ -2510,10 +2510,10 @@ namespace TalteRia
 				}
 				if (ab.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (ab.GetLength(0) < ldab_internal) throw new SelteRia("Invalid dimension for array ab : Supplied value for the first dimension is less than the required value ", -4000);
-					if (ab.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array ab : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldab_internal < 0) throw new SelteRia("Invalid dimension for array ab : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array ab : Supplied value for the second dimension is negative  ", -4000);
+					if (ab.GetLength(0) < ldab_internal) throw new SelteRia("Invalid dimension for array ab : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ab.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array ab : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldab_internal < 0) throw new SelteRia("Invalid dimension for array ab : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array ab : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				if (ab.GetLength(0) > 0 && ab.GetLength(1) > 0)
@@ -2586,10 +2586,10 @@ namespace TalteRia
 				//Allocate array ab : ab[ldab][Math.Max(1, n)]
 				if (ab.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (ab.GetLength(0) < ldab_internal) throw new SelteRia("Invalid dimension for array ab : Supplied value for the first dimension is less than the required value ", -4000);
-					if (ab.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array ab : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldab_internal < 0) throw new SelteRia("Invalid dimension for array ab : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array ab : Supplied value for the second dimension is negative  ", -4000);
+					if (ab.GetLength(0) < ldab_internal) throw new SelteRia("Invalid dimension for array ab : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ab.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array ab : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldab_internal < 0) throw new SelteRia("Invalid dimension for array ab : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array ab : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				double[,] ab_intptr = new double[(Math.Max(1, n)), ldab_internal];
@@ -2608,10 +2608,10 @@ namespace TalteRia
 				//Allocate array b : b[ldb][Math.Max(1, nrhs)]
 				if (b.Length != 0 || (Math.Max(1, nrhs)) != 1)
 				{
-					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
-					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				double[,] b_intptr = new double[(Math.Max(1, nrhs)), ldb_internal];
@@ -2703,10 +2703,10 @@ namespace TalteRia
 				// Only b is written back.
 				if (b.Length != 0 || (Math.Max(1, nrhs)) != 1)
 				{
-					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
-					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				if (b.GetLength(0) > 0 && b.GetLength(1) > 0)
@@ -2787,10 +2787,10 @@ namespace TalteRia
 				//Allocate array a : a[m_a][lda]
 				if (a.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
-					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
-					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				double[,] a_intptr = new double[(Math.Max(1, n)), m_a];
@@ -2809,10 +2809,10 @@ namespace TalteRia
 				//Allocate array b : b[ldb][Math.Max(1, nrhs)]
 				if (b.Length != 0 || (Math.Max(1, nrhs)) != 1)
 				{
-					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
-					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				double[,] b_intptr = new double[(Math.Max(1, nrhs)), ldb_internal];
@@ -2918,10 +2918,10 @@ namespace TalteRia
 				// Only b is written back, because a was an input.
 				if (b.Length != 0 || (Math.Max(1, nrhs)) != 1)
 				{
-					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
-					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				if (b.GetLength(0) > 0 && b.GetLength(1) > 0)
@@ -3007,10 +3007,10 @@ namespace TalteRia
 				//Allocate array a : a[m_a][lda]
 				if (a.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
-					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
-					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				double[,] a_intptr = new double[(Math.Max(1, n)), m_a];
@@ -3029,10 +3029,10 @@ namespace TalteRia
 				//Allocate array b : b[ldb][Math.Max(1, nrhs)]
 				if (b.Length != 0 || (Math.Max(1, nrhs)) != 1)
 				{
-					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
-					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+					if (b.GetLength(0) < ldb_internal) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (b.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldb_internal < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				double[,] b_intptr = new double[(Math.Max(1, nrhs)), ldb_internal];
@@ -3051,10 +3051,10 @@ namespace TalteRia
 				//Allocate array x : x[m_a][ldx]
 				if (x.Length != 0 || (Math.Max(1, nrhs)) != 1)
 				{
-					if (x.GetLength(0) < ldx_internal) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
-					if (x.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
-					if (ldx_internal < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+					if (x.GetLength(0) < ldx_internal) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (x.GetLength(1) < Math.Max(1,nrhs)) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (ldx_internal < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, nrhs) < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				double[,] x_intptr = new double[(Math.Max(1, nrhs)), ldx_internal];
@@ -3229,10 +3229,10 @@ namespace TalteRia
 				//Allocate array a : a[m_a][lda]
 				if (a.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
-					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
-					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				double[,] a_intptr = new double[(Math.Max(1, n)), m_a];
@@ -3318,10 +3318,10 @@ namespace TalteRia
 				}
 				if (a.Length != 0 || (Math.Max(1, n)) != 1)
 				{
-					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
-					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
-					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
-					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+					if (a.GetLength(0) < m_a) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (a.GetLength(1) < Math.Max(1,n)) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+					if (m_a < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+					if (Math.Max(1, n) < 0) throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 
 				if (a.GetLength(0) > 0 && a.GetLength(1) > 0)

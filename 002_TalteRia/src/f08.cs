@@ -153,13 +153,13 @@ namespace TalteRia
                 // least 1.
                 if ((a.Length != 0) || (Math.Max(1, n) != 1))
                     if (a.GetLength(0) < lda)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (a.GetLength(1) < Math.Max(1, n))
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (lda < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, n) < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 // a_tmp is stored as [column, row], so each column of A is contiguous in memory,
                 // which is what a column-major routine expects. For example, with m = 3 and n = 2,
                 // a_tmp is 2 by 3 and a[2,1] lands in a_tmp[1,2].
@@ -175,13 +175,13 @@ namespace TalteRia
                 // Same guard as for a: an empty b passes only when nrhs is 0 or 1.
                 if ((b.Length != 0) || (Math.Max(1, nrhs) != 1))
                     if (b.GetLength(0) < ldb)
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (b.GetLength(1) < Math.Max(1, nrhs))
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (ldb < 0)
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, nrhs) < 0)
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 // b_tmp is transposed to column-major in the same way, with ldb rows per column,
                 // so the rows beyond m give the routine room to write the longer solution when n >
                 // m.
@@ -267,13 +267,13 @@ namespace TalteRia
                 // index outside the caller's array.
                 if (a.Length != 0 || Math.Max(1, n) != 1)
                     if (a.GetLength(0) < lda)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (a.GetLength(1) < Math.Max(1, n))
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (lda < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, n) < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 // This is the reverse transposition from column-major back to the caller's [row,
                 // column] layout. All lda rows are copied, so every row the caller supplied up to
                 // max(1, m) is overwritten.
@@ -283,13 +283,13 @@ namespace TalteRia
                             a[j_nc, j] = a_tmp[j, j_nc];
                 if (b.Length != 0 || Math.Max(1, nrhs) != 1)
                     if (b.GetLength(0) < ldb)
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (b.GetLength(1) < Math.Max(1, nrhs))
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (ldb < 0)
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, nrhs) < 0)
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 // All ldb rows of b are written back. When n > m, the solution occupies the first
                 // n rows, so the caller's b must hold max(m, n) rows to receive it.
                 if (b.GetLength(0) > 0 && b.GetLength(1) > 0)
@@ -405,13 +405,13 @@ namespace TalteRia
                 // when k is 0 or 1.
                 if (a.Length != 0 || Math.Max(1, k) != 1)
                     if (a.GetLength(0) < lda)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (a.GetLength(1) < Math.Max(1, k))
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (lda < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, k) < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 // Only the k reflector columns are transposed. Columns of a beyond k are not
                 // passed.
                 a_tmp = new double[Math.Max(1, k), lda];
@@ -423,13 +423,13 @@ namespace TalteRia
                 // only when n is 0 or 1.
                 if (c.Length != 0 || Math.Max(1, n) != 1)
                     if (c.GetLength(0) < ldc)
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (c.GetLength(1) < Math.Max(1, n))
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (ldc < 0)
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, n) < 0)
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 c_tmp = new double[Math.Max(1, n), ldc];
                 if (c.GetLength(0) > 0 && c.GetLength(1) > 0)
                     for (j = 0; j < ldc; j++)
@@ -504,13 +504,13 @@ namespace TalteRia
                 // Only c is copied back, since it is the only matrix the native routine modifies.
                 if (c.Length != 0 || Math.Max(1, n) != 1)
                     if (c.GetLength(0) < ldc)
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (c.GetLength(1) < Math.Max(1, n))
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (ldc < 0)
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, n) < 0)
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 if (c.GetLength(0) > 0 && c.GetLength(1) > 0)
                     for (_nr = 0; _nr < ldc; _nr++)
@@ -598,13 +598,13 @@ namespace TalteRia
 
                 if ((a.Length != 0) || (Math.Max(1, n) != 1))
                     if (a.GetLength(0) < lda)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (a.GetLength(1) < Math.Max(1, n))
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (lda < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, n) < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 // Complex elements are transposed one by one into column-major order. Each Complex
                 // value moves as a whole.
                 a_tmp = new Complex[Math.Max(1, n), lda];
@@ -615,13 +615,13 @@ namespace TalteRia
 
                 if ((b.Length != 0) || (Math.Max(1, nrhs) != 1))
                     if (b.GetLength(0) < ldb)
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (b.GetLength(1) < Math.Max(1, nrhs))
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (ldb < 0)
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, nrhs) < 0)
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 b_tmp = new Complex[Math.Max(1, nrhs), ldb];
                 if (b.GetLength(0) > 0 && b.GetLength(1) > 0)
                     for (s = 0; s < ldb; s++)
@@ -685,26 +685,26 @@ namespace TalteRia
 
                 if (a.Length != 0 || Math.Max(1, n) != 1)
                     if (a.GetLength(0) < lda)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (a.GetLength(1) < Math.Max(1, n))
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (lda < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, n) < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (a.GetLength(0) > 0 && a.GetLength(1) > 0)
                     for (j_nc = 0; j_nc < lda; j_nc++)
                         for (j = 0; j < Math.Max(1, n); j++)
                             a[j_nc, j] = a_tmp[j, j_nc];
                 if (b.Length != 0 || Math.Max(1, nrhs) != 1)
                     if (b.GetLength(0) < ldb)
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (b.GetLength(1) < Math.Max(1, nrhs))
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (ldb < 0)
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, nrhs) < 0)
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 // All ldb rows are returned, including the extra rows that hold the solution when
                 // n > m.
                 if (b.GetLength(0) > 0 && b.GetLength(1) > 0)
@@ -772,13 +772,13 @@ namespace TalteRia
                 // the native routine directly.
                 if (a.Length != 0 || Math.Max(1, n) != 1)
                     if (a.GetLength(0) < lda)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (a.GetLength(1) < Math.Max(1, n))
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (lda < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, n) < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 a_tmp = new double[Math.Max(1, n), lda];
                 if (a.GetLength(0) > 0 && a.GetLength(1) > 0)
                     for (j = 0; j < lda; j++)
@@ -821,13 +821,13 @@ namespace TalteRia
                 // arrays.
                 if (a.Length != 0 || Math.Max(1, n) != 1)
                     if (a.GetLength(0) < lda)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (a.GetLength(1) < Math.Max(1, n))
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (lda < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, n) < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 if (a.GetLength(0) > 0 && a.GetLength(1) > 0)
                     for (s_nr = 0; s_nr < lda; s_nr++)
@@ -894,13 +894,13 @@ namespace TalteRia
                 call_vendor_boolean_int = MelraFen.getIntValFromBool(call_vendor_boolean);
                 if (a.Length != 0 || Math.Max(1, n) != 1)
                     if (a.GetLength(0) < lda)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (a.GetLength(1) < Math.Max(1, n))
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (lda < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, n) < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 a_tmp = new double[Math.Max(1, n), lda];
                 if (a.GetLength(0) > 0 && a.GetLength(1) > 0)
                     for (j = 0; j < lda; j++)
@@ -946,13 +946,13 @@ namespace TalteRia
                 }
                 if (a.Length != 0 || Math.Max(1, n) != 1)
                     if (a.GetLength(0) < lda)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (a.GetLength(1) < Math.Max(1, n))
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (lda < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, n) < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (a.GetLength(0) > 0 && a.GetLength(1) > 0)
                     for (s_nr = 0; s_nr < lda; s_nr++)
                         for (s_nc = 0; s_nc < Math.Max(1, n); s_nc++)
@@ -1046,13 +1046,13 @@ namespace TalteRia
                 call_vendor_boolean_int = MelraFen.getIntValFromBool(call_vendor_boolean);
                 if (a.Length != 0 || Math.Max(1, n) != 1)
                     if (a.GetLength(0) < lda)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (a.GetLength(1) < Math.Max(1, n))
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (lda < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, n) < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 a_tmp = new double[Math.Max(1, n), lda];
                 // Only the triangle named by uplo is meaningful on entry, but the whole array is
                 // transposed. This is harmless because the other triangle is ignored.
@@ -1116,19 +1116,19 @@ namespace TalteRia
                 {
                     if (a.GetLength(0) < lda)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (a.GetLength(1) < Math.Max(1, n))
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (lda < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (Math.Max(1, n) < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // a is copied back whether or not the call succeeded.
@@ -1279,13 +1279,13 @@ namespace TalteRia
                     s_nc = 1;
                 if (a.Length != 0 || Math.Max(1, n) != 1)
                     if (a.GetLength(0) < lda)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (a.GetLength(1) < Math.Max(1, n))
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (lda < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, n) < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 a_tmp = new double[Math.Max(1, n), lda];
                 if (a.GetLength(0) > 0 && a.GetLength(1) > 0)
                     for (i = 0; i < lda; i++)
@@ -1295,9 +1295,9 @@ namespace TalteRia
                 // s_nc and ldz are both at least 1 by construction, so these two checks cannot
                 // fire.
                 if (s_nc < 0)
-                    throw new SelteRia("Invalid dimension for array z : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array z : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (ldz < 0)
-                    throw new SelteRia("Invalid dimension for array z : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array z : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 // z_tmp is always allocated, even when jobz is "N", because the native call needs
                 // a real array argument.
                 z_tmp = new double[s_nc, ldz];
@@ -1421,19 +1421,19 @@ namespace TalteRia
                 {
                     if (a.GetLength(0) < lda)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (a.GetLength(1) < Math.Max(1, n))
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (lda < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (Math.Max(1, n) < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // a is copied back. Its contents after the call are whatever the routine leaves,
@@ -1446,13 +1446,13 @@ namespace TalteRia
                 // jobz "N", an empty z is accepted and receives nothing.
                 if (z.Length != 0 || s_nc != 1)
                     if (z.GetLength(0) < ldz)
-                        throw new SelteRia("Invalid dimension for array z : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array z : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (z.GetLength(1) < s_nc)
-                        throw new SelteRia("Invalid dimension for array z : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array z : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (ldz < 0)
-                        throw new SelteRia("Invalid dimension for array z : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array z : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (s_nc < 0)
-                        throw new SelteRia("Invalid dimension for array z : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array z : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 // Only the first ldz rows and s_nc columns are returned. For jobz "V", that is n
                 // by n, with eigenvector i in column i - 1 for i up to m.
                 if (z.GetLength(0) > 0 && z.GetLength(1) > 0)
@@ -1709,13 +1709,13 @@ namespace TalteRia
                     s_nc = 1;
                 if (a.Length != 0 || Math.Max(1, n) != 1)
                     if (a.GetLength(0) < lda)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (a.GetLength(1) < Math.Max(1, n))
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (lda < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, n) < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 // The complex matrix is transposed into column-major order.
                 a_tmp = new Complex[Math.Max(1, n), lda];
                 if (a.GetLength(0) > 0 && a.GetLength(1) > 0)
@@ -1724,9 +1724,9 @@ namespace TalteRia
                             a_tmp[j, i] = a[i, j];
 
                 if (s_nc < 0)
-                    throw new SelteRia("Invalid dimension for array z : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array z : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (ldz < 0)
-                    throw new SelteRia("Invalid dimension for array z : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array z : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 z_tmp = new Complex[s_nc, ldz];
 
                 // The real workspace is 7·n and the integer workspace is 5·n, each with a minimum
@@ -1846,19 +1846,19 @@ namespace TalteRia
                 {
                     if (a.GetLength(0) < lda)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (a.GetLength(1) < Math.Max(1, n))
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (lda < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (Math.Max(1, n) < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 if (a.GetLength(0) > 0 && a.GetLength(1) > 0)
@@ -1868,13 +1868,13 @@ namespace TalteRia
                 // An empty z is accepted when only one column is needed, as with jobz "N".
                 if (z.Length != 0 || s_nc != 1)
                     if (z.GetLength(0) < ldz)
-                        throw new SelteRia("Invalid dimension for array z : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array z : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (z.GetLength(1) < s_nc)
-                        throw new SelteRia("Invalid dimension for array z : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array z : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (ldz < 0)
-                        throw new SelteRia("Invalid dimension for array z : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array z : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (s_nc < 0)
-                        throw new SelteRia("Invalid dimension for array z : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array z : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 // z is returned transposed back to [row, column], n by n for jobz "V".
                 if (z.GetLength(0) > 0 && z.GetLength(1) > 0)
                     for (i = 0; i < ldz; i++)
@@ -2025,13 +2025,13 @@ namespace TalteRia
                     vt_nc = 1;
                 if (a.Length != 0 || Math.Max(1, n) != 1)
                     if (a.GetLength(0) < lda)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (a.GetLength(1) < Math.Max(1, n))
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (lda < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, n) < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 a_tmp = new double[Math.Max(1, n), lda];
                 if (a.GetLength(0) > 0 && a.GetLength(1) > 0)
                     for (j = 0; j < lda; j++)
@@ -2040,13 +2040,13 @@ namespace TalteRia
 
                 // These four sizes are at least 1 by construction, so the checks cannot fire.
                 if (u_nc < 0)
-                    throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (ldu < 0)
-                    throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (vt_nc < 0)
-                    throw new SelteRia("Invalid dimension for array vt : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array vt : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (ldvt < 0)
-                    throw new SelteRia("Invalid dimension for array vt : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array vt : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 // The buffers are [columns, rows] like the other transposed arrays. For example,
                 // jobu "S" with m = 5 and n = 3 gives u_tmp as 3 by 5.
                 u_tmp = new double[u_nc, ldu];
@@ -2110,19 +2110,19 @@ namespace TalteRia
                 {
                     if (a.GetLength(0) < lda)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (a.GetLength(1) < Math.Max(1, n))
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (lda < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (Math.Max(1, n) < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // a is copied back in full. With jobu or jobvt "O", it holds singular vectors.
@@ -2133,13 +2133,13 @@ namespace TalteRia
                             a[j, i] = a_tmp[i, j];
                 if (u.Length != 0 || u_nc != 1)
                     if (u.GetLength(0) < ldu)
-                        throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (u.GetLength(1) < u_nc)
-                        throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (ldu < 0)
-                        throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (u_nc < 0)
-                        throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 // u is returned as ldu rows by u_nc columns.
                 if (u.GetLength(0) > 0 && u.GetLength(1) > 0)
                     for (j = 0; j < ldu; j++)
@@ -2149,13 +2149,13 @@ namespace TalteRia
                 // no rows of VT are returned in it.
                 if (vt.Length != 0 || vt_nc != 1)
                     if (vt.GetLength(0) < ldvt)
-                        throw new SelteRia("Invalid dimension for array vt : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array vt : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (vt.GetLength(1) < vt_nc)
-                        throw new SelteRia("Invalid dimension for array vt : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array vt : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (ldvt < 0)
-                        throw new SelteRia("Invalid dimension for array vt : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array vt : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (vt_nc < 0)
-                        throw new SelteRia("Invalid dimension for array vt : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array vt : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (vt.GetLength(0) > 0 && vt.GetLength(1) > 0)
                     for (j = 0; j < ldvt; j++)
                         for (i = 0; i < vt_nc; i++)
@@ -2302,13 +2302,13 @@ namespace TalteRia
                     vt_nc = 1;
                 if (a.Length != 0 || Math.Max(1, n) != 1)
                     if (a.GetLength(0) < lda)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (a.GetLength(1) < Math.Max(1, n))
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (lda < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, n) < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 a_tmp = new Complex[Math.Max(1, n), lda];
                 if (a.GetLength(0) > 0 && a.GetLength(1) > 0)
                     for (j = 0; j < lda; j++)
@@ -2316,13 +2316,13 @@ namespace TalteRia
                             a_tmp[i, j] = a[j, i];
 
                 if (u_nc < 0)
-                    throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (ldu < 0)
-                    throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (vt_nc < 0)
-                    throw new SelteRia("Invalid dimension for array vt : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array vt : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (ldvt < 0)
-                    throw new SelteRia("Invalid dimension for array vt : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array vt : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 u_tmp = new Complex[u_nc, ldu];
                 vt_tmp = new Complex[vt_nc, ldvt];
 
@@ -2390,22 +2390,22 @@ namespace TalteRia
                     if (a.GetLength(0) < lda)
                     {
 
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (a.GetLength(1) < Math.Max(1, n))
                     {
 
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (lda < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (Math.Max(1, n) < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // a is copied back whatever the jobu/jobvt choice. It holds vectors only for "O".
@@ -2418,22 +2418,22 @@ namespace TalteRia
                     if (u.GetLength(0) < ldu)
                     {
 
-                        throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (u.GetLength(1) < u_nc)
                     {
 
-                        throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldu < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (u_nc < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // u is copied back as ldu rows by u_nc columns.
@@ -2446,22 +2446,22 @@ namespace TalteRia
                     if (vt.GetLength(0) < ldvt)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vt : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array vt : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (vt.GetLength(1) < vt_nc)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vt : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array vt : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldvt < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vt : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array vt : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (vt_nc < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vt : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array vt : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // vt is copied back as ldvt rows by n columns.
@@ -2639,13 +2639,13 @@ namespace TalteRia
                 // a is square, so both dimensions are checked against max(1, n).
                 if (a.Length != 0 || Math.Max(1, n) != 1)
                     if (a.GetLength(0) < lda)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (a.GetLength(1) < Math.Max(1, n))
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (lda < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, n) < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 a_tmp = new double[Math.Max(1, n), lda];
                 if (a.GetLength(0) > 0 && a.GetLength(1) > 0)
                     for (j = 0; j < lda; j++)
@@ -2653,13 +2653,13 @@ namespace TalteRia
                             a_tmp[i, j] = a[j, i];
 
                 if (vl_nc < 0)
-                    throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (ldvl < 0)
-                    throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (vr_nc < 0)
-                    throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (ldvr < 0)
-                    throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 // vl_tmp and vr_tmp are always allocated so the native call receives real arrays
                 // even when no vectors are wanted.
                 vl_tmp = new double[vl_nc, ldvl];
@@ -2739,22 +2739,22 @@ namespace TalteRia
                     if (a.GetLength(0) < lda)
                     {
 
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (a.GetLength(1) < Math.Max(1, n))
                     {
 
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (lda < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (Math.Max(1, n) < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // a is copied back. On exit it holds the routine's overwritten contents, not the
@@ -2770,22 +2770,22 @@ namespace TalteRia
                     if (vl.GetLength(0) < ldvl)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (vl.GetLength(1) < vl_nc)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldvl < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (vl_nc < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // Left eigenvectors are returned n by n in [row, column] order.
@@ -2798,22 +2798,22 @@ namespace TalteRia
                     if (vr.GetLength(0) < ldvr)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (vr.GetLength(1) < vr_nc)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldvr < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (vr_nc < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // Right eigenvectors are returned n by n in [row, column] order.
@@ -2987,13 +2987,13 @@ namespace TalteRia
                     vr_nc = 1;
                 if (a.Length != 0 || Math.Max(1, n) != 1)
                     if (a.GetLength(0) < lda)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (a.GetLength(1) < Math.Max(1, n))
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (lda < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, n) < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 // The complex a is transposed into column-major order.
                 a_tmp = new Complex[Math.Max(1, n), lda];
                 if (a.GetLength(0) > 0 && a.GetLength(1) > 0)
@@ -3002,13 +3002,13 @@ namespace TalteRia
                             a_tmp[i, j] = a[j, i];
 
                 if (vl_nc < 0)
-                    throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (ldvl < 0)
-                    throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (vr_nc < 0)
-                    throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (ldvr < 0)
-                    throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 vl_tmp = new Complex[vl_nc, ldvl];
                 vr_tmp = new Complex[vr_nc, ldvr];
 
@@ -3082,22 +3082,22 @@ namespace TalteRia
                     if (a.GetLength(0) < lda)
                     {
 
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (a.GetLength(1) < Math.Max(1, n))
                     {
 
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (lda < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (Math.Max(1, n) < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // a is copied back with its overwritten contents.
@@ -3110,22 +3110,22 @@ namespace TalteRia
                     if (vl.GetLength(0) < ldvl)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (vl.GetLength(1) < vl_nc)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldvl < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (vl_nc < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // vl is returned n by n when jobvl is "V".
@@ -3138,22 +3138,22 @@ namespace TalteRia
                     if (vr.GetLength(0) < ldvr)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (vr.GetLength(1) < vr_nc)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldvr < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (vr_nc < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // vr is returned n by n when jobvr is "V".
@@ -3351,13 +3351,13 @@ namespace TalteRia
                 // are overwritten by the routine.
                 if (a.Length != 0 || Math.Max(1, n) != 1)
                     if (a.GetLength(0) < lda)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (a.GetLength(1) < Math.Max(1, n))
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (lda < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, n) < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 a_tmp = new double[Math.Max(1, n), lda];
                 if (a.GetLength(0) > 0 && a.GetLength(1) > 0)
                     for (j = 0; j < lda; j++)
@@ -3366,13 +3366,13 @@ namespace TalteRia
 
                 if (b.Length != 0 || Math.Max(1, n) != 1)
                     if (b.GetLength(0) < ldb)
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (b.GetLength(1) < Math.Max(1, n))
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (ldb < 0)
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, n) < 0)
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 b_tmp = new double[Math.Max(1, n), ldb];
                 if (b.GetLength(0) > 0 && b.GetLength(1) > 0)
                     for (j = 0; j < ldb; j++)
@@ -3381,13 +3381,13 @@ namespace TalteRia
 
                 // These sizes are at least 1, so these checks cannot fire.
                 if (vl_nc < 0)
-                    throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (ldvl < 0)
-                    throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (vr_nc < 0)
-                    throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (ldvr < 0)
-                    throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 vl_tmp = new double[vl_nc, ldvl];
                 vr_tmp = new double[vr_nc, ldvr];
 
@@ -3473,22 +3473,22 @@ namespace TalteRia
                     if (a.GetLength(0) < lda)
                     {
 
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (a.GetLength(1) < Math.Max(1, n))
                     {
 
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (lda < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (Math.Max(1, n) < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // a and b are copied back, each holding the routine's output in place of the
@@ -3502,22 +3502,22 @@ namespace TalteRia
                     if (b.GetLength(0) < ldb)
                     {
 
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (b.GetLength(1) < Math.Max(1, n))
                     {
 
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldb < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (Math.Max(1, n) < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 if (b.GetLength(0) > 0 && b.GetLength(1) > 0)
@@ -3529,22 +3529,22 @@ namespace TalteRia
                     if (vl.GetLength(0) < ldvl)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (vl.GetLength(1) < vl_nc)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldvl < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (vl_nc < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // Left eigenvectors are returned n by n.
@@ -3557,22 +3557,22 @@ namespace TalteRia
                     if (vr.GetLength(0) < ldvr)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (vr.GetLength(1) < vr_nc)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldvr < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (vr_nc < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // Right eigenvectors are returned n by n.
@@ -3765,13 +3765,13 @@ namespace TalteRia
                 // a and b are transposed into column-major buffers.
                 if (a.Length != 0 || Math.Max(1, n) != 1)
                     if (a.GetLength(0) < lda)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (a.GetLength(1) < Math.Max(1, n))
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (lda < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, n) < 0)
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 a_tmp = new Complex[Math.Max(1, n), lda];
                 if (a.GetLength(0) > 0 && a.GetLength(1) > 0)
                     for (j = 0; j < lda; j++)
@@ -3780,13 +3780,13 @@ namespace TalteRia
 
                 if (b.Length != 0 || Math.Max(1, n) != 1)
                     if (b.GetLength(0) < ldb)
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (b.GetLength(1) < Math.Max(1, n))
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     else if (ldb < 0)
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     else if (Math.Max(1, n) < 0)
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 b_tmp = new Complex[Math.Max(1, n), ldb];
                 if (b.GetLength(0) > 0 && b.GetLength(1) > 0)
                     for (j = 0; j < ldb; j++)
@@ -3795,13 +3795,13 @@ namespace TalteRia
 
                 // These sizes are at least 1, so these checks cannot fire.
                 if (vl_nc < 0)
-                    throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (ldvl < 0)
-                    throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (vr_nc < 0)
-                    throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (ldvr < 0)
-                    throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 vl_tmp = new Complex[vl_nc, ldvl];
                 vr_tmp = new Complex[vr_nc, ldvr];
 
@@ -3888,22 +3888,22 @@ namespace TalteRia
                     if (a.GetLength(0) < lda)
                     {
 
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (a.GetLength(1) < Math.Max(1, n))
                     {
 
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (lda < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (Math.Max(1, n) < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // a is copied back with the routine's output.
@@ -3916,22 +3916,22 @@ namespace TalteRia
                     if (b.GetLength(0) < ldb)
                     {
 
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (b.GetLength(1) < Math.Max(1, n))
                     {
 
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldb < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (Math.Max(1, n) < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // b is copied back with the routine's output.
@@ -3944,22 +3944,22 @@ namespace TalteRia
                     if (vl.GetLength(0) < ldvl)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (vl.GetLength(1) < vl_nc)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldvl < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (vl_nc < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array vl : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // Left generalized eigenvectors are returned n by n when requested.
@@ -3972,22 +3972,22 @@ namespace TalteRia
                     if (vr.GetLength(0) < ldvr)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (vr.GetLength(1) < vr_nc)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldvr < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (vr_nc < 0)
                     {
 
-                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array vr : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // Right generalized eigenvectors are returned n by n when requested.
