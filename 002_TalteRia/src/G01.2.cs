@@ -513,18 +513,18 @@ Vstring_len = Vstring_len;
                         // ifail -4000 before any native call.
                         if ((nobs.Length != 0) || (n!=1) ) {
                                 if (nobs.GetLength(0) < pd1) {
-                                        throw(new SelteRia("Invalid dimension for array nobs : Supplied value for the first dimension is less than the required value ",-4000));
+                                        throw(new SelteRia("Invalid dimension for array nobs : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension));
                                 }
                                 if (nobs.GetLength(1) < n) {
-                                        throw(new SelteRia("Invalid dimension for array nobs : Supplied value for the second dimension is less than the required value ",-4000));
+                                        throw(new SelteRia("Invalid dimension for array nobs : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension));
                                 }
                                 if (pd1 < 0 ) 
                                 {
-                                        throw(new SelteRia("Invalid dimension for array nobs : Supplied value for the first dimension is negative  ",-4000));
+                                        throw(new SelteRia("Invalid dimension for array nobs : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension));
                                 }
                                 if (n < 0 ) 
                                 {
-                                        throw(new SelteRia("Invalid dimension for array nobs : Supplied value for the second dimension is negative  ",-4000));
+                                        throw(new SelteRia("Invalid dimension for array nobs : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension));
                                 }
                         }
                         // nobs_c is nobs transposed: row-major [m,n] becomes [n,m], so a column of
@@ -543,11 +543,11 @@ Vstring_len = Vstring_len;
                         // negative size makes the array constructor throw.
                         if(n<0)
                         {
-                                throw(new SelteRia("Invalid dimension for array pred : Supplied value for the first dimension is negative  ",-4000));
+                                throw(new SelteRia("Invalid dimension for array pred : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension));
                         }
                         if(pd2<0)
                         {
-                                throw(new SelteRia("Invalid dimension for array pred : Supplied value for the second dimension is negative  ",-4000));
+                                throw(new SelteRia("Invalid dimension for array pred : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension));
                         }
                         // pred_c has the same transposed [n,m] shape as nobs_c, so the routine
                         // fills it column by column. It is copied back into pred after the call.
@@ -614,18 +614,18 @@ Vstring_len = Vstring_len;
                                 // -4000 is reported through the catch.
                                 if ((nobs.Length != 0) || (n!=1) ) {
                                         if (nobs.GetLength(0) < pd1) {
-                                                throw(new SelteRia("Invalid dimension for array nobs : Supplied value for the first dimension is less than the required value ",-4000));
+                                                throw(new SelteRia("Invalid dimension for array nobs : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension));
                                         }
                                         if (nobs.GetLength(1) < n) {
-                                                throw(new SelteRia("Invalid dimension for array nobs : Supplied value for the second dimension is less than the required value ",-4000));
+                                                throw(new SelteRia("Invalid dimension for array nobs : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension));
                                         }
                                         if (pd1 < 0 ) 
                                         {
-                                                throw(new SelteRia("Invalid dimension for array nobs : Supplied value for the first dimension is negative  ",-4000));
+                                                throw(new SelteRia("Invalid dimension for array nobs : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension));
                                         }
                                         if (n < 0 ) 
                                         {
-                                                throw(new SelteRia("Invalid dimension for array nobs : Supplied value for the second dimension is negative  ",-4000));
+                                                throw(new SelteRia("Invalid dimension for array nobs : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension));
                                         }
                                 }
                                 // This reverses the transposition, writing nobs_c[nr,ip] into
@@ -644,18 +644,18 @@ Vstring_len = Vstring_len;
                                 // run.
                                 if ((pred.Length != 0) || (n!=1) ) {
                                         if (pred.GetLength(0) < pd2) {
-                                                throw(new SelteRia("Invalid dimension for array pred : Supplied value for the first dimension is less than the required value ",-4000));
+                                                throw(new SelteRia("Invalid dimension for array pred : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension));
                                         }
                                         if (pred.GetLength(1) < n) {
-                                                throw(new SelteRia("Invalid dimension for array pred : Supplied value for the second dimension is less than the required value ",-4000));
+                                                throw(new SelteRia("Invalid dimension for array pred : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension));
                                         }
                                         if (pd2 < 0 ) 
                                         {
-                                                throw(new SelteRia("Invalid dimension for array pred : Supplied value for the first dimension is negative  ",-4000));
+                                                throw(new SelteRia("Invalid dimension for array pred : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension));
                                         }
                                         if (n < 0 ) 
                                         {
-                                                throw(new SelteRia("Invalid dimension for array pred : Supplied value for the second dimension is negative  ",-4000));
+                                                throw(new SelteRia("Invalid dimension for array pred : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension));
                                         }
                                 }
                                 // This transposes pred_c [n,m] back into the caller's [m,n] pred.

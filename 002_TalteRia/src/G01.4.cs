@@ -422,19 +422,19 @@ namespace TalteRia
 				{
 					if (sig.GetLength(0) < (ldsig))
 					{
-						throw new SelteRia("Invalid dimension for array sig : Supplied value for the first dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array sig : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (sig.GetLength(1) < n)
 					{
-						throw new SelteRia("Invalid dimension for array sig : Supplied value for the second dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array sig : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if ((ldsig) < 0)
 					{
-						throw new SelteRia("Invalid dimension for array sig : Supplied value for the first dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array sig : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 					if (n < 0)
 					{
-						throw new SelteRia("Invalid dimension for array sig : Supplied value for the second dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array sig : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 				}
 				// The native routine reads sig in column-major order, so the copy below transposes

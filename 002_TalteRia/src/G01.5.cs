@@ -134,11 +134,11 @@ namespace TalteRia
     // for that single case. Any other shape must be at least n by n.
     if ( a.Length != 0 || n != 1 )
     {
-    if ( a.GetLength(0) < n ) throw new SelteRia ("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ",-4000);
-    if ( a.GetLength(1) < n ) throw new SelteRia ("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ",-4000);
+    if ( a.GetLength(0) < n ) throw new SelteRia ("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);
+    if ( a.GetLength(1) < n ) throw new SelteRia ("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension);
 
-    if ( n < 0   ) throw new SelteRia ("Invalid dimension for array a : Supplied value for the first dimension is negative  ",-4000);
-    if ( n < 0 ) throw new SelteRia ("Invalid dimension for array a : Supplied value for the second dimension is negative  ",-4000);
+    if ( n < 0   ) throw new SelteRia ("Invalid dimension for array a : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);
+    if ( n < 0 ) throw new SelteRia ("Invalid dimension for array a : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);
     } 
 
     // The native routine reads matrices column by column, while a C# rectangular array is stored
@@ -163,11 +163,11 @@ _a[j,i] = a[i,j];
     // This follows the same empty-array rule as a: sigma may be empty only when n is 1.
     if ( sigma.Length != 0 || n != 1 )
     {
-    if ( sigma.GetLength(0) < n ) throw new SelteRia ("Invalid dimension for array sigma : Supplied value for the first dimension is less than the required value ",-4000);
-    if ( sigma.GetLength(1) < n ) throw new SelteRia ("Invalid dimension for array sigma : Supplied value for the second dimension is less than the required value ",-4000);
+    if ( sigma.GetLength(0) < n ) throw new SelteRia ("Invalid dimension for array sigma : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);
+    if ( sigma.GetLength(1) < n ) throw new SelteRia ("Invalid dimension for array sigma : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension);
 
-    if ( n < 0   ) throw new SelteRia ("Invalid dimension for array sigma : Supplied value for the first dimension is negative  ",-4000);
-    if ( n < 0 ) throw new SelteRia ("Invalid dimension for array sigma : Supplied value for the second dimension is negative  ",-4000);
+    if ( n < 0   ) throw new SelteRia ("Invalid dimension for array sigma : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);
+    if ( n < 0 ) throw new SelteRia ("Invalid dimension for array sigma : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);
     } 
 
     // sigma is transposed into column-major order for the same reason as a.
@@ -473,11 +473,11 @@ string name = "g01na";
     // The empty-array exception applies only when n is 1, the same rule as in g01na.
     if ( a.Length != 0 || n != 1 )
     {
-    if ( a.GetLength(0) < n ) throw new SelteRia ("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ",-4000);
-    if ( a.GetLength(1) < n ) throw new SelteRia ("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ",-4000);
+    if ( a.GetLength(0) < n ) throw new SelteRia ("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);
+    if ( a.GetLength(1) < n ) throw new SelteRia ("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension);
 
-    if ( n < 0   ) throw new SelteRia ("Invalid dimension for array a : Supplied value for the first dimension is negative  ",-4000);
-    if ( n < 0 ) throw new SelteRia ("Invalid dimension for array a : Supplied value for the second dimension is negative  ",-4000);
+    if ( n < 0   ) throw new SelteRia ("Invalid dimension for array a : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);
+    if ( n < 0 ) throw new SelteRia ("Invalid dimension for array a : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);
     } 
 
     // This transposes into column-major order for the native routine.
@@ -495,11 +495,11 @@ _a[j,i] = a[i,j];
     // b follows the same rules as a: it must be at least n by n unless it is empty and n is 1.
     if ( b.Length != 0 || n != 1 )
     {
-    if ( b.GetLength(0) < n ) throw new SelteRia ("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ",-4000);
-    if ( b.GetLength(1) < n ) throw new SelteRia ("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ",-4000);
+    if ( b.GetLength(0) < n ) throw new SelteRia ("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);
+    if ( b.GetLength(1) < n ) throw new SelteRia ("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension);
 
-    if ( n < 0   ) throw new SelteRia ("Invalid dimension for array b : Supplied value for the first dimension is negative  ",-4000);
-    if ( n < 0 ) throw new SelteRia ("Invalid dimension for array b : Supplied value for the second dimension is negative  ",-4000);
+    if ( n < 0   ) throw new SelteRia ("Invalid dimension for array b : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);
+    if ( n < 0 ) throw new SelteRia ("Invalid dimension for array b : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);
     } 
 
     // This transposes b into column-major order.
@@ -518,11 +518,11 @@ _b[j,i] = b[i,j];
     // against "Q" alone, which is safe because dncase was upper-cased above, so 'q' also matches.
     if ( c.Length != 0 || ((dncase == "Q") ? n : 1 ) != 1 )
     {
-    if ( c.GetLength(0) < ((dncase == "Q") ? n : 1) ) throw new SelteRia ("Invalid dimension for array c : Supplied value for the first dimension is less than the required value ",-4000);
-    if ( c.GetLength(1) < ((dncase == "Q") ? n : 1) ) throw new SelteRia ("Invalid dimension for array c : Supplied value for the second dimension is less than the required value ",-4000);
+    if ( c.GetLength(0) < ((dncase == "Q") ? n : 1) ) throw new SelteRia ("Invalid dimension for array c : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);
+    if ( c.GetLength(1) < ((dncase == "Q") ? n : 1) ) throw new SelteRia ("Invalid dimension for array c : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension);
 
-    if ( ((dncase == "Q") ? n : 1) < 0   ) throw new SelteRia ("Invalid dimension for array c : Supplied value for the first dimension is negative  ",-4000);
-    if ( ((dncase == "Q") ? n : 1) < 0 ) throw new SelteRia ("Invalid dimension for array c : Supplied value for the second dimension is negative  ",-4000);
+    if ( ((dncase == "Q") ? n : 1) < 0   ) throw new SelteRia ("Invalid dimension for array c : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);
+    if ( ((dncase == "Q") ? n : 1) < 0 ) throw new SelteRia ("Invalid dimension for array c : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);
     } 
 
     // The 'Q'-dependent size is used for the allocation, the copy loops and ldc alike, so all
@@ -545,11 +545,11 @@ _c[j,i] = c[i,j];
     // sigma follows the same rules as a.
     if ( sigma.Length != 0 || n != 1 )
     {
-    if ( sigma.GetLength(0) < n ) throw new SelteRia ("Invalid dimension for array sigma : Supplied value for the first dimension is less than the required value ",-4000);
-    if ( sigma.GetLength(1) < n ) throw new SelteRia ("Invalid dimension for array sigma : Supplied value for the second dimension is less than the required value ",-4000);
+    if ( sigma.GetLength(0) < n ) throw new SelteRia ("Invalid dimension for array sigma : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);
+    if ( sigma.GetLength(1) < n ) throw new SelteRia ("Invalid dimension for array sigma : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension);
 
-    if ( n < 0   ) throw new SelteRia ("Invalid dimension for array sigma : Supplied value for the first dimension is negative  ",-4000);
-    if ( n < 0 ) throw new SelteRia ("Invalid dimension for array sigma : Supplied value for the second dimension is negative  ",-4000);
+    if ( n < 0   ) throw new SelteRia ("Invalid dimension for array sigma : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);
+    if ( n < 0 ) throw new SelteRia ("Invalid dimension for array sigma : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);
     } 
 
     // This transposes sigma into column-major order.

@@ -132,22 +132,22 @@ namespace TalteRia
 					if (q.GetLength(0) >= ldq) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (q.GetLength(1) >= ip+1) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (ldq >= 0) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 					if (ip+1 >= 0) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 				}
 				// qx holds the transpose of q, so the row-major C# layout of qx matches the
@@ -280,22 +280,22 @@ namespace TalteRia
 					if (q.GetLength(0) >= ldq) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (q.GetLength(1) >= ip+1) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (ldq >= 0) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 					if (ip+1 >= 0) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 				}
 				// qx uses [size2, size1]. Pass back to user as [size1,size2]
@@ -419,22 +419,22 @@ namespace TalteRia
 					if (q.GetLength(0) >= ldq) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (q.GetLength(1) >= ip+1) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (ldq >= 0) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 					if (ip+1 >= 0) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 				}
 				// qx is the transpose of q, with ip+1 rows and ldq columns, so it matches the
@@ -633,22 +633,22 @@ namespace TalteRia
 					if (q.GetLength(0) >= ldq) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (q.GetLength(1) >= ip+2) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (ldq >= 0) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 					if (ip+2 >= 0) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 				}
 				// qx is the transpose of q, with ip+2 rows and n columns, in the column-major
@@ -752,22 +752,22 @@ namespace TalteRia
 					if (q.GetLength(0) >= ldq) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (q.GetLength(1) >= ip+2) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (ldq >= 0) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 					if (ip+2 >= 0) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 				}
 				// qx uses [size2, size1]. Pass back to user as [size1,size2]
@@ -834,22 +834,22 @@ namespace TalteRia
 					if (q.GetLength(0) >= ldq) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (q.GetLength(1) >= ip+1) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (ldq >= 0) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 					if (ip+1 >= 0) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 				}
 				// qx is the transpose of q, with ip+1 rows and ip columns, so the native routine
@@ -942,22 +942,22 @@ namespace TalteRia
 					if (q.GetLength(0) >= ldq) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (q.GetLength(1) >= ip+1) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (ldq >= 0) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 					if (ip+1 >= 0) {
 					}
 					else {
-						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 				}
 				// qx uses [size2, size1]. Pass back to user as [size1,size2]

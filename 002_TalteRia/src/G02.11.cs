@@ -255,16 +255,16 @@ namespace TalteRia
                 if (x.Length != 0 || m != 1)
                 {
                     if (x.GetLength(0) < n_m_the_number_of)
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                     if (x.GetLength(1) < m)
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                     if (n_m_the_number_of < 0)
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 
                     if (m < 0)
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 }
                 // The native routine reads each variable's n values contiguously, which is column
@@ -286,16 +286,16 @@ namespace TalteRia
                 if (v.Length != 0 || ip+7 != 1)
                 {
                     if (v.GetLength(0) < ldv)
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                     if (v.GetLength(1) < ip+7)
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                     if (ldv < 0)
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 
                     if (ip+7 < 0)
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 }
                 // v is transposed into v_m_ for the same reason as x. Its contents are sent in as
@@ -492,16 +492,16 @@ namespace TalteRia
                 if (v.Length != 0 || ip+7 != 1)
                 {
                     if (v.GetLength(0) < ldv)
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                     if (v.GetLength(1) < ip+7)
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                     if (ldv < 0)
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 
                     if (ip+7 < 0)
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 }
                 // Results are transposed back from v_m_ into the caller's v, over the same n rows
@@ -783,16 +783,16 @@ namespace TalteRia
                 if (x.Length != 0 || m != 1)
                 {
                     if (x.GetLength(0) < n_m_the_number_of)
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                     if (x.GetLength(1) < m)
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                     if (n_m_the_number_of < 0)
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 
                     if (m < 0)
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 }
                 // x is transposed into x_m_[m, n] so that each variable's n values are contiguous
@@ -812,16 +812,16 @@ namespace TalteRia
                 if (v.Length != 0 || ip+7 != 1)
                 {
                     if (v.GetLength(0) < ldv)
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                     if (v.GetLength(1) < ip+7)
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                     if (ldv < 0)
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 
                     if (ip+7 < 0)
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 }
                 v_m_ = new double[ip+7, ldv];
@@ -1004,16 +1004,16 @@ namespace TalteRia
                 if (v.Length != 0 || ip+7 != 1)
                 {
                     if (v.GetLength(0) < ldv)
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                     if (v.GetLength(1) < ip+7)
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                     if (ldv < 0)
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 
                     if (ip+7 < 0)
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 }
                 // The copy back covers the n by (ip + 7) block of the caller's v, reversing the

@@ -53,21 +53,21 @@ namespace TalteRia
                 {
                     if (v.GetLength(0) < ldv)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (v.GetLength(1) < (ip + 7))
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     // With ldv = ip, a negative ip fails here with -4000 before the later ip < 0
                     // check is reached.
                     if (ldv < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if ((ip + 7) < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // The native code reads arrays column by column, but .NET stores them row by row.
@@ -299,19 +299,19 @@ namespace TalteRia
                 {
                     if (x.GetLength(0) < ldx)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (x.GetLength(1) < m)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldx < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (m < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // Copies x into column-major order; see the same step in g02gn. For example, with
@@ -484,19 +484,19 @@ namespace TalteRia
                 {
                     if (x.GetLength(0) < ldx)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (x.GetLength(1) < m)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldx < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (m < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 double[,] array_transposed = new double[m, ldx];
@@ -517,11 +517,11 @@ namespace TalteRia
                 // OverflowException and be reported as -9000 instead of -4000.
                 if (m < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 if (ldc < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 double[,] array_transposed2 = new double[m, ldc];
                 ifail = 1;
@@ -663,19 +663,19 @@ namespace TalteRia
                 {
                     if (x.GetLength(0) < ldx)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (x.GetLength(1) < m)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldx < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (m < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // Copies the possibly modified column-major x back into the caller's row-major
@@ -696,19 +696,19 @@ namespace TalteRia
                 {
                     if (c.GetLength(0) < ldc)
                     {
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (c.GetLength(1) < m)
                     {
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldc < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (m < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // Copies the m by m result into c with the indices swapped back. For example,

@@ -137,18 +137,18 @@ namespace TalteRia
         // least n by m, and a failure throws with -4000 before any native call.
         if( ( x.Length != 0 || m != 1 ) ) {
           if( x.GetLength( 0 ) < (nnmax) ) {
-            throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000 );
+            throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension );
           }
           if( x.GetLength( 1 ) < (m) ) {
-            throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000 );
+            throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension );
           }
           // These sign checks run after the size comparisons. A negative n or m with a large
           // enough x still fails here with -4000 instead of reaching the allocation below.
           if( nnmax < 0 ) {
-            throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000 );
+            throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension );
           }
           if( m < 0 ) {
-            throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000 );
+            throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension );
           }
         }
         xx = new double[m, nnmax];
@@ -495,16 +495,16 @@ namespace TalteRia
         nnmax = n;
         if( ( x.Length != 0 || m != 1 ) ) {
           if( x.GetLength( 0 ) < (nnmax) ) {
-            throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000 );
+            throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension );
           }
           if( x.GetLength( 1 ) < (m) ) {
-            throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000 );
+            throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension );
           }
           if( nnmax < 0 ) {
-            throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000 );
+            throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension );
           }
           if( m < 0 ) {
-            throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000 );
+            throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension );
           }
         }
         xx = new double[m, nnmax];
@@ -644,16 +644,16 @@ namespace TalteRia
         // Copy x back
         if( ( x.Length != 0 || m != 1 ) ) {
           if( x.GetLength( 0 ) < (nnmax) ) {
-            throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000 );
+            throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension );
           }
           if( x.GetLength( 1 ) < (m) ) {
-            throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000 );
+            throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension );
           }
           if( nnmax < 0 ) {
-            throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000 );
+            throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension );
           }
           if( m < 0 ) {
-            throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000 );
+            throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension );
           }
         }
         if( x.GetLength( 0 ) > 0 && x.GetLength( 1 ) > 0 ) {
@@ -824,16 +824,16 @@ namespace TalteRia
         nnmax = n;
         if( ( x.Length != 0 || m != 1 ) ) {
           if( x.GetLength( 0 ) < (nnmax) ) {
-            throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000 );
+            throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension );
           }
           if( x.GetLength( 1 ) < (m) ) {
-            throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000 );
+            throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension );
           }
           if( nnmax < 0 ) {
-            throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000 );
+            throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension );
           }
           if( m < 0 ) {
-            throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000 );
+            throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension );
           }
         }
         xx = new double[m, nnmax];
@@ -847,10 +847,10 @@ namespace TalteRia
         // is laid out column-major to match.
         l1_0 = m;
         if( m < 0 ) {
-          throw new SelteRia( "Invalid dimension for array c : Supplied value for the first dimension is negative  ", -4000 );
+          throw new SelteRia( "Invalid dimension for array c : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension );
         }
         if( l1_0 < 0 ) {
-          throw new SelteRia( "Invalid dimension for array c : Supplied value for the second dimension is negative  ", -4000 );
+          throw new SelteRia( "Invalid dimension for array c : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension );
         }
         cc = new double[m, l1_0];
 
@@ -946,16 +946,16 @@ namespace TalteRia
         // Copy the results back
         if( ( c.Length != 0 || m != 1 ) ) {
           if( c.GetLength( 0 ) < (l1_0) ) {
-            throw new SelteRia( "Invalid dimension for array c : Supplied value for the first dimension is less than the required value ", -4000 );
+            throw new SelteRia( "Invalid dimension for array c : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension );
           }
           if( c.GetLength( 1 ) < (m) ) {
-            throw new SelteRia( "Invalid dimension for array c : Supplied value for the second dimension is less than the required value ", -4000 );
+            throw new SelteRia( "Invalid dimension for array c : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension );
           }
           if( l1_0 < 0 ) {
-            throw new SelteRia( "Invalid dimension for array c : Supplied value for the first dimension is negative  ", -4000 );
+            throw new SelteRia( "Invalid dimension for array c : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension );
           }
           if( m < 0 ) {
-            throw new SelteRia( "Invalid dimension for array c : Supplied value for the second dimension is negative  ", -4000 );
+            throw new SelteRia( "Invalid dimension for array c : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension );
           }
         }
         if( c.GetLength( 0 ) > 0 && c.GetLength( 1 ) > 0 ) {
@@ -1084,16 +1084,16 @@ namespace TalteRia
         nnmax = n;
         if( ( x.Length != 0 || m != 1 ) ) {
           if( x.GetLength( 0 ) < (nnmax) ) {
-            throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000 );
+            throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension );
           }
           if( x.GetLength( 1 ) < (m) ) {
-            throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000 );
+            throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension );
           }
           if( nnmax < 0 ) {
-            throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000 );
+            throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension );
           }
           if( m < 0 ) {
-            throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000 );
+            throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension );
           }
         }
         xx = new double[m, nnmax];

@@ -67,22 +67,22 @@ namespace TalteRia
                     // instead of this specific message.
                     if (x.GetLength(0) < ldx)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (x.GetLength(1) < mx)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (ldx < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                     if (mx < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                 }
@@ -114,22 +114,22 @@ namespace TalteRia
                 {
                     if (y.GetLength(0) < ldy)
                     {
-                        throw new SelteRia("Invalid dimension for array y : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array y : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (y.GetLength(1) < my)
                     {
-                        throw new SelteRia("Invalid dimension for array y : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array y : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (ldy < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array y : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array y : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                     if (my < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array y : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array y : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                 }
@@ -153,82 +153,82 @@ namespace TalteRia
                 // exception and would be reported only as -9000.
                 if (ip < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array xres : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array xres : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (n < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array xres : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array xres : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (my < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array yres : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array yres : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (n < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array yres : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array yres : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (maxfac < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array w : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array w : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (ip < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array w : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array w : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (maxfac < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (ip < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (maxfac < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array t : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array t : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (n < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array t : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array t : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (maxfac < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (my < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (maxfac < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (n < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (my < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array ycv : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array ycv : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (maxfac < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array ycv : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array ycv : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 // Each work array is the transpose of the caller's output array, sized as
@@ -358,22 +358,22 @@ namespace TalteRia
                 {
                     if (xres.GetLength(0) < ldxres)
                     {
-                        throw new SelteRia("Invalid dimension for array xres : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array xres : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (xres.GetLength(1) < ip)
                     {
-                        throw new SelteRia("Invalid dimension for array xres : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array xres : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (ldxres < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array xres : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array xres : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                     if (ip < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array xres : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array xres : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                 }
@@ -398,22 +398,22 @@ namespace TalteRia
                 {
                     if (yres.GetLength(0) < ldyres)
                     {
-                        throw new SelteRia("Invalid dimension for array yres : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array yres : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (yres.GetLength(1) < my)
                     {
-                        throw new SelteRia("Invalid dimension for array yres : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array yres : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (ldyres < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array yres : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array yres : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                     if (my < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array yres : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array yres : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                 }
@@ -437,22 +437,22 @@ namespace TalteRia
                 {
                     if (w.GetLength(0) < ldw)
                     {
-                        throw new SelteRia("Invalid dimension for array w : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array w : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (w.GetLength(1) < maxfac)
                     {
-                        throw new SelteRia("Invalid dimension for array w : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array w : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (ldw < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array w : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array w : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                     if (maxfac < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array w : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array w : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                 }
@@ -474,22 +474,22 @@ namespace TalteRia
                 {
                     if (p.GetLength(0) < ldp)
                     {
-                        throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (p.GetLength(1) < maxfac)
                     {
-                        throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (ldp < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                     if (maxfac < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                 }
@@ -511,22 +511,22 @@ namespace TalteRia
                 {
                     if (t.GetLength(0) < ldt)
                     {
-                        throw new SelteRia("Invalid dimension for array t : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array t : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (t.GetLength(1) < maxfac)
                     {
-                        throw new SelteRia("Invalid dimension for array t : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array t : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (ldt < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array t : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array t : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                     if (maxfac < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array t : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array t : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                 }
@@ -548,22 +548,22 @@ namespace TalteRia
                 {
                     if (c.GetLength(0) < ldc)
                     {
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (c.GetLength(1) < maxfac)
                     {
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (ldc < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                     if (maxfac < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                 }
@@ -585,22 +585,22 @@ namespace TalteRia
                 {
                     if (u.GetLength(0) < ldu)
                     {
-                        throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (u.GetLength(1) < maxfac)
                     {
-                        throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (ldu < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                     if (maxfac < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                 }
@@ -623,22 +623,22 @@ namespace TalteRia
                 {
                     if (ycv.GetLength(0) < ldycv)
                     {
-                        throw new SelteRia("Invalid dimension for array ycv : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array ycv : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (ycv.GetLength(1) < my)
                     {
-                        throw new SelteRia("Invalid dimension for array ycv : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array ycv : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (ldycv < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array ycv : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array ycv : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                     if (my < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array ycv : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array ycv : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                 }

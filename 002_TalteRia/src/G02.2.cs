@@ -111,11 +111,11 @@ namespace TalteRia
         // to reject n == 0 through its own code 1001.
         if (n < 0)
         {
-          throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+          throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
         }
         else if (ldx < 0)
         {
-          throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+          throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
         }
         #endregion
 
@@ -384,19 +384,19 @@ namespace TalteRia
         {
           if (g.GetLength(0) < ldg)
           {
-            throw new SelteRia("Invalid dimension for array g : Supplied value for the first dimension is less than the required value ", -4000);
+            throw new SelteRia("Invalid dimension for array g : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
           }
           else if (g.GetLength(1) < n)
           {
-            throw new SelteRia("Invalid dimension for array g : Supplied value for the second dimension is less than the required value ", -4000);
+            throw new SelteRia("Invalid dimension for array g : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
           }
           else if (ldg < 0)
           {
-            throw new SelteRia("Invalid dimension for array g : Supplied value for the first dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array g : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
           }
           else if (n < 0)
           {
-            throw new SelteRia("Invalid dimension for array g : Supplied value for the second dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array g : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
           }
         }
         #endregion
@@ -419,11 +419,11 @@ namespace TalteRia
         #region Check for error conditions
         if (n < 0)
         {
-          throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+          throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
         }
         else if (m < 0)
         {
-          throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+          throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
         }
         #endregion
         // x2 is a fresh zeroed n-by-n buffer, so anything already in the caller's x is never read.
@@ -546,19 +546,19 @@ namespace TalteRia
         {
           if (g.GetLength(0) < ldg)
           {
-            throw new SelteRia("Invalid dimension for array g : Supplied value for the first dimension is less than the required value ", -4000);
+            throw new SelteRia("Invalid dimension for array g : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
           }
           else if (g.GetLength(1) < n)
           {
-            throw new SelteRia("Invalid dimension for array g : Supplied value for the second dimension is less than the required value ", -4000);
+            throw new SelteRia("Invalid dimension for array g : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
           }
           else if (ldg < 0)
           {
-            throw new SelteRia("Invalid dimension for array g : Supplied value for the first dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array g : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
           }
           else if (n < 0)
           {
-            throw new SelteRia("Invalid dimension for array g : Supplied value for the second dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array g : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
           }
         }
         #endregion
@@ -581,19 +581,19 @@ namespace TalteRia
         {
           if (x.GetLength(0) < m)
           {
-            throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
+            throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
           }
           else if (x.GetLength(1) < n)
           {
-            throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
+            throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
           }
           else if (m < 0)
           {
-            throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
           }
           else if (n < 0)
           {
-            throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
           }
         }
         #endregion
@@ -719,19 +719,19 @@ namespace TalteRia
         {
           if (g.GetLength(0) < ldg)
           {
-            throw new SelteRia("Invalid dimension for array g : Supplied value for the first dimension is less than the required value ", -4000);
+            throw new SelteRia("Invalid dimension for array g : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
           }
           else if (g.GetLength(1) < n)
           {
-            throw new SelteRia("Invalid dimension for array g : Supplied value for the second dimension is less than the required value ", -4000);
+            throw new SelteRia("Invalid dimension for array g : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
           }
           else if (ldg < 0)
           {
-            throw new SelteRia("Invalid dimension for array g : Supplied value for the first dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array g : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
           }
           else if (n < 0)
           {
-            throw new SelteRia("Invalid dimension for array g : Supplied value for the second dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array g : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
           }
         }
         #endregion
@@ -750,11 +750,11 @@ namespace TalteRia
         #region Check for error conditions
         if (k < 0)
         {
-          throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+          throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
         }
         else if (m < 0)
         {
-          throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+          throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
         }
         #endregion
         // x2 is k by m, so k is the outer dimension in this layout. The check above rejects a
@@ -844,19 +844,19 @@ namespace TalteRia
         {
           if (g.GetLength(0) < ldg)
           {
-            throw new SelteRia("Invalid dimension for array g : Supplied value for the first dimension is less than the required value ", -4000);
+            throw new SelteRia("Invalid dimension for array g : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
           }
           else if (g.GetLength(1) < n)
           {
-            throw new SelteRia("Invalid dimension for array g : Supplied value for the second dimension is less than the required value ", -4000);
+            throw new SelteRia("Invalid dimension for array g : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
           }
           else if (ldg < 0)
           {
-            throw new SelteRia("Invalid dimension for array g : Supplied value for the first dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array g : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
           }
           else if (n < 0)
           {
-            throw new SelteRia("Invalid dimension for array g : Supplied value for the second dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array g : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
           }
         }
         #endregion
@@ -879,19 +879,19 @@ namespace TalteRia
           // k-by-n shape. For example, with n = 3 and k = 2, x must be at least [3,2].
           if (x.GetLength(0) < m)
           {
-            throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
+            throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
           }
           else if (x.GetLength(1) < k)
           {
-            throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
+            throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
           }
           else if (m < 0)
           {
-            throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
           }
           else if (k < 0)
           {
-            throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
           }
         }
         #endregion
@@ -1007,19 +1007,19 @@ namespace TalteRia
         {
           if (x.GetLength(0) < ldx)
           {
-            throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
+            throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
           }
           else if (x.GetLength(1) < m)
           {
-            throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
+            throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
           }
           else if (ldx < 0)
           {
-            throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
           }
           else if (m < 0)
           {
-            throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
           }
         }
         #endregion
@@ -1043,19 +1043,19 @@ namespace TalteRia
         // fails the same way, with code -4000.
         if (m < 0)
         {
-          throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  ", -4000);
+          throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
         }
         else if (ldssp < 0)
         {
-          throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  ", -4000);
+          throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
         }
         else if (m < 0)
         {
-          throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ", -4000);
+          throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
         }
         else if (ldr < 0)
         {
-          throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ", -4000);
+          throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
         }
         #endregion
 
@@ -1148,19 +1148,19 @@ namespace TalteRia
         {
           if (ssp.GetLength(0) < ldssp)
           {
-            throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is less than the required value ", -4000);
+            throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
           }
           else if (ssp.GetLength(1) < m)
           {
-            throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is less than the required value ", -4000);
+            throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
           }
           else if (ldssp < 0)
           {
-            throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
           }
           else if (m < 0)
           {
-            throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
           }
         }
         #endregion
@@ -1183,19 +1183,19 @@ namespace TalteRia
         {
           if (r.GetLength(0) < ldr)
           {
-            throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value ", -4000);
+            throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
           }
           else if (r.GetLength(1) < m)
           {
-            throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value ", -4000);
+            throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
           }
           else if (ldr < 0)
           {
-            throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
           }
           else if (m < 0)
           {
-            throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
           }
         }
         #endregion

@@ -60,10 +60,10 @@ namespace TalteRia
 			// native call.
 			if(x.Length != 0 || m != 1)
 	    	{
-	    		if (x.GetLength(0) < ldx) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
-	    		if (x.GetLength(1) < m) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
-	    		if (ldx < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
-	    		if (m < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);	    		
+	    		if (x.GetLength(0) < ldx) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    		if (x.GetLength(1) < m) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    		if (ldx < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+	    		if (m < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);	    		
 	    	}
 	    	// This transposes x into column-major order. The managed array is row-major, so
 	    	// storing it as [m, n] lays out each variable's n observations next to each other.
@@ -83,10 +83,10 @@ namespace TalteRia
 	    	}
 	    	
 	    
-	    	if (m < 0) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  ", -4000);
-	    	if (ldssp < 0) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  ", -4000);
-	    	if (m < 0) throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ", -4000);
-	    	if (ldr < 0) throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ", -4000);
+	    	if (m < 0) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+	    	if (ldssp < 0) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
+	    	if (m < 0) throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+	    	if (ldr < 0) throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 	    		// The native routine fills these scratch arrays in column-major order. Their
 	    		// contents are transposed back into the caller's arrays after the call.
 	    		sspT = new double[m,ldssp];
@@ -171,10 +171,10 @@ namespace TalteRia
 	    	{
 	    		// The output arrays are checked only after the native call. A too-small ssp
 	    		// therefore throws -4000 after xbar, std and ncases have already been written.
-	    		if (ssp.GetLength(0) < ldssp) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is less than the required value ", -4000);
-	    		if (ssp.GetLength(1) < m) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is less than the required value ", -4000);
-	    		if (ldssp < 0) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  ", -4000);
-	    		if (m < 0) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  ", -4000);	    		
+	    		if (ssp.GetLength(0) < ldssp) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    		if (ssp.GetLength(1) < m) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    		if (ldssp < 0) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+	    		if (m < 0) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);	    		
 	    	}
 	    	// This transposes the column-major result back into row-major form: ssp[i, j] takes
 	    	// sspT[j, i] for the first m rows and columns.
@@ -190,10 +190,10 @@ namespace TalteRia
 	    //Copy internal matrix format to external function output format
 	    if(r.Length != 0 || m != 1)
 	    	{
-	    		if (r.GetLength(0) < ldr) throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value ", -4000);
-	    		if (r.GetLength(1) < m) throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value ", -4000);
-	    		if (ldr < 0) throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ", -4000);
-	    		if (m < 0) throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ", -4000);	    		
+	    		if (r.GetLength(0) < ldr) throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    		if (r.GetLength(1) < m) throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    		if (ldr < 0) throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+	    		if (m < 0) throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);	    		
 	    	}
 	    	if (r.GetLength(0)>0 && r.GetLength(1)>0)
 	    	{
@@ -276,10 +276,10 @@ namespace TalteRia
 	    
 			if(x.Length != 0 || m != 1)
 	    	{
-	    		if (x.GetLength(0) < ldx) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
-	    		if (x.GetLength(1) < m) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
-	    		if (ldx < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
-	    		if (m < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);	    		
+	    		if (x.GetLength(0) < ldx) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    		if (x.GetLength(1) < m) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    		if (ldx < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+	    		if (m < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);	    		
 	    	}
 	    	// This transposes x into column-major order, so each variable's n observations are
 	    	// contiguous for the native routine.
@@ -294,14 +294,14 @@ namespace TalteRia
 	    	}
 	    	
 	    
-	    	if (m < 0) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  ", -4000);
-	    	if (ldssp < 0) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  ", -4000);
-	    	if (m < 0) throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ", -4000);
-	    	if (ldr < 0) throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ", -4000);
+	    	if (m < 0) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+	    	if (ldssp < 0) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
+	    	if (m < 0) throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+	    	if (ldr < 0) throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 	    	// These checks on m and the leading dimensions run again here even though x was
 	    	// validated above. The scratch allocations below depend on them.
-	    	if (m < 0) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is negative  ", -4000);
-	    	if (ldcnt < 0) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is negative  ", -4000);
+	    	if (m < 0) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+	    	if (ldcnt < 0) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 	    		sspT = new double[m,ldssp];
 	    		
 	    		rT = new double[m,ldr];
@@ -378,10 +378,10 @@ namespace TalteRia
 	    //Copy internal matrix format to external function output format
 	    if(ssp.Length != 0 || m != 1)
 	    	{
-	    		if (ssp.GetLength(0) < ldssp) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is less than the required value ", -4000);
-	    		if (ssp.GetLength(1) < m) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is less than the required value ", -4000);
-	    		if (ldssp < 0) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  ", -4000);
-	    		if (m < 0) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  ", -4000);	    		
+	    		if (ssp.GetLength(0) < ldssp) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    		if (ssp.GetLength(1) < m) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    		if (ldssp < 0) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+	    		if (m < 0) throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);	    		
 	    	}
 	    	if (ssp.GetLength(0)>0 && ssp.GetLength(1)>0)
 	    	{
@@ -395,10 +395,10 @@ namespace TalteRia
 	    //Copy internal matrix format to external function output format
 	    if(r.Length != 0 || m != 1)
 	    	{
-	    		if (r.GetLength(0) < ldr) throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value ", -4000);
-	    		if (r.GetLength(1) < m) throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value ", -4000);
-	    		if (ldr < 0) throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ", -4000);
-	    		if (m < 0) throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ", -4000);	    		
+	    		if (r.GetLength(0) < ldr) throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    		if (r.GetLength(1) < m) throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    		if (ldr < 0) throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+	    		if (m < 0) throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);	    		
 	    	}
 	    	if (r.GetLength(0)>0 && r.GetLength(1)>0)
 	    	{
@@ -413,10 +413,10 @@ namespace TalteRia
 	    	{
 	    		// cnt is validated only after the native call, so a too-small cnt throws -4000
 	    		// after ssp and r have already been filled.
-	    		if (cnt.GetLength(0) < ldcnt) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is less than the required value ", -4000);
-	    		if (cnt.GetLength(1) < m) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is less than the required value ", -4000);
-	    		if (ldcnt < 0) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is negative  ", -4000);
-	    		if (m < 0) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is negative  ", -4000);	    		
+	    		if (cnt.GetLength(0) < ldcnt) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    		if (cnt.GetLength(1) < m) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    		if (ldcnt < 0) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+	    		if (m < 0) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);	    		
 	    	}
 	    	if (cnt.GetLength(0)>0 && cnt.GetLength(1)>0)
 	    	{
@@ -490,10 +490,10 @@ namespace TalteRia
 	    
 			if(x.Length != 0 || m != 1)
 	    	{
-	    		if (x.GetLength(0) < ldx) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
-	    		if (x.GetLength(1) < m) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
-	    		if (ldx < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
-	    		if (m < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);	    		
+	    		if (x.GetLength(0) < ldx) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    		if (x.GetLength(1) < m) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    		if (ldx < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+	    		if (m < 0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);	    		
 	    	}
 	    	// This transposes x into column-major order for the native routine.
 	    	Opt_XT = new double[m, ldx];
@@ -507,10 +507,10 @@ namespace TalteRia
 	    	}
 	    	
 	    
-	    	if (m < 0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  ", -4000);
-	    	if (ldsspz < 0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  ", -4000);
-	    	if (m < 0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  ", -4000);
-	    	if (ldrz < 0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  ", -4000);
+	    	if (m < 0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+	    	if (ldsspz < 0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
+	    	if (m < 0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+	    	if (ldrz < 0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 	    		// The native routine fills these scratch matrices in column-major order. They are
 	    		// transposed into sspz and rz after the call.
 	    		sspzT = new double[m,ldsspz];
@@ -576,10 +576,10 @@ namespace TalteRia
 	    	{
 	    		// sspz and rz are checked after the call. A size failure here throws -4000 after
 	    		// xbar and std have been written.
-	    		if (sspz.GetLength(0) < ldsspz) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is less than the required value ", -4000);
-	    		if (sspz.GetLength(1) < m) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is less than the required value ", -4000);
-	    		if (ldsspz < 0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  ", -4000);
-	    		if (m < 0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  ", -4000);	    		
+	    		if (sspz.GetLength(0) < ldsspz) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    		if (sspz.GetLength(1) < m) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    		if (ldsspz < 0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+	    		if (m < 0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);	    		
 	    	}
 	    	if (sspz.GetLength(0)>0 && sspz.GetLength(1)>0)
 	    	{
@@ -594,10 +594,10 @@ namespace TalteRia
 	    //Copy internal matrix format to external function output format
 	    if(rz.Length != 0 || m != 1)
 	    	{
-	    		if (rz.GetLength(0) < ldrz) throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is less than the required value ", -4000);
-	    		if (rz.GetLength(1) < m) throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is less than the required value ", -4000);
-	    		if (ldrz < 0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  ", -4000);
-	    		if (m < 0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  ", -4000);	    		
+	    		if (rz.GetLength(0) < ldrz) throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    		if (rz.GetLength(1) < m) throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    		if (ldrz < 0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+	    		if (m < 0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);	    		
 	    	}
 	    	if (rz.GetLength(0)>0 && rz.GetLength(1)>0)
 	    	{

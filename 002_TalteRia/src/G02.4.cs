@@ -161,19 +161,19 @@ namespace TalteRia
 				{
 					if (x.GetLength(0) < ldx)
 					{
-						throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (x.GetLength(1) < m)
 					{
-						throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (ldx < 0)
 					{
-						throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 					if (m < 0)
 					{
-						throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 				}
 				// The native routine expects column-major storage with leading dimension ldx, so x
@@ -196,19 +196,19 @@ namespace TalteRia
 				// That error is caught as a general exception with -9000.
 				if (m < 0)
 				{
-					throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  ", -4000);
+					throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 				if (ldsspz < 0)
 				{
-					throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  ", -4000);
+					throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 				if (m < 0)
 				{
-					throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  ", -4000);
+					throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 				if (ldrz < 0)
 				{
-					throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  ", -4000);
+					throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 				// New arrays start at zero, so any entries the native routine does not write reach
 				// the caller as 0.0.
@@ -321,19 +321,19 @@ namespace TalteRia
 				{
 					if (sspz.GetLength(0) < ldsspz)
 					{
-						throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (sspz.GetLength(1) < m)
 					{
-						throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (ldsspz < 0)
 					{
-						throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 					if (m < 0)
 					{
-						throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 				}
 
@@ -355,19 +355,19 @@ namespace TalteRia
 				{
 					if (rz.GetLength(0) < ldrz)
 					{
-						throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (rz.GetLength(1) < m)
 					{
-						throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (ldrz < 0)
 					{
-						throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 					if (m < 0)
 					{
-						throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 				}
 
@@ -568,19 +568,19 @@ namespace TalteRia
 				{
 					if (x.GetLength(0) < ldx)
 					{
-						throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (x.GetLength(1) < m)
 					{
-						throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (ldx < 0)
 					{
-						throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 					if (m < 0)
 					{
-						throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 				}
 				// x is transposed into column-major layout with leading dimension ldx = n, as in
@@ -601,27 +601,27 @@ namespace TalteRia
 				// only matter for the derived leading dimensions.
 				if (m < 0)
 				{
-					throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  ", -4000);
+					throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 				if (ldsspz < 0)
 				{
-					throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  ", -4000);
+					throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 				if (m < 0)
 				{
-					throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  ", -4000);
+					throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 				if (ldrz < 0)
 				{
-					throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  ", -4000);
+					throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 				if (m < 0)
 				{
-					throw new SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is negative  ", -4000);
+					throw new SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 				if (ldcnt < 0)
 				{
-					throw new SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is negative  ", -4000);
+					throw new SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 				double[,] sspz_workspace = new double[m, ldsspz];
 				double[,] rz_workspace = new double[m, ldrz];
@@ -727,19 +727,19 @@ namespace TalteRia
 				{
 					if (sspz.GetLength(0) < ldsspz)
 					{
-						throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (sspz.GetLength(1) < m)
 					{
-						throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (ldsspz < 0)
 					{
-						throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 					if (m < 0)
 					{
-						throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 				}
 
@@ -757,19 +757,19 @@ namespace TalteRia
 				{
 					if (rz.GetLength(0) < ldrz)
 					{
-						throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (rz.GetLength(1) < m)
 					{
-						throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (ldrz < 0)
 					{
-						throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 					if (m < 0)
 					{
-						throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 				}
 
@@ -788,19 +788,19 @@ namespace TalteRia
 				{
 					if (cnt.GetLength(0) < ldcnt)
 					{
-						throw new SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (cnt.GetLength(1) < m)
 					{
-						throw new SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (ldcnt < 0)
 					{
-						throw new SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 					if (m < 0)
 					{
-						throw new SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 				}
 
@@ -964,19 +964,19 @@ namespace TalteRia
 				{
 					if (x.GetLength(0) < ldx)
 					{
-						throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (x.GetLength(1) < m)
 					{
-						throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (ldx < 0)
 					{
-						throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 					if (m < 0)
 					{
-						throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 				}
 				// The whole m-column x is transposed, not just the kvar columns, because the
@@ -998,19 +998,19 @@ namespace TalteRia
 				// nvars-and-m message below.
 				if (nvars < 0)
 				{
-					throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  ", -4000);
+					throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 				if (ldssp < 0)
 				{
-					throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  ", -4000);
+					throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 				if (nvars < 0)
 				{
-					throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ", -4000);
+					throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 				if (ldr < 0)
 				{
-					throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ", -4000);
+					throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 				}
 				// Workspaces are nvars by nvars in column-major layout. For nvars = 3, element
 				// (k1, k2) sits at flat offset (k2-1)*3 + (k1-1).
@@ -1111,19 +1111,19 @@ namespace TalteRia
 				{
 					if (ssp.GetLength(0) < ldssp)
 					{
-						throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (ssp.GetLength(1) < nvars)
 					{
-						throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (ldssp < 0)
 					{
-						throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 					if (nvars < 0)
 					{
-						throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 				}
 
@@ -1143,19 +1143,19 @@ namespace TalteRia
 				{
 					if (r.GetLength(0) < ldr)
 					{
-						throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (r.GetLength(1) < nvars)
 					{
-						throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value ", -4000);
+						throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 					}
 					if (ldr < 0)
 					{
-						throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 					if (nvars < 0)
 					{
-						throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ", -4000);
+						throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 					}
 				}
 

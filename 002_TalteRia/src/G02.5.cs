@@ -42,19 +42,19 @@ namespace TalteRia
 				{
 					if (x.GetLength(0) < ldx)
 					{
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (x.GetLength(1) < m)
 					{
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (ldx < 0)
 					{
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (m < 0)
 					{
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					}
 				// The caller's x is row-major [n, m], but the native routine reads column-major
@@ -75,19 +75,19 @@ namespace TalteRia
 					}
 				if (ldssp < 0)
 				{
-					throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  " , -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 					}
 				if (ldssp < 0)
 				{
-					throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  " , -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 					}
 				if (ldr < 0)
 				{
-					throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  " , -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 					}
 				if (ldr < 0)
 				{
-					throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  " , -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 					}
 				// The work arrays are laid out [nvars, ld], the transpose of what the caller gets
 				// back. The native routine fills them column-major, and they are transposed again
@@ -195,19 +195,19 @@ namespace TalteRia
 				{
 					if (ssp.GetLength(0) < ldssp)
 					{
-						throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is less than the required value " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (ssp.GetLength(1) < nvars)
 					{
-						throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is less than the required value " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (ldssp < 0)
 					{
-						throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (nvars < 0)
 					{
-						throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					}
 				// This transposes the column-major work array back into the caller's row-major
@@ -229,19 +229,19 @@ namespace TalteRia
 				{
 					if (r.GetLength(0) < ldr)
 					{
-						throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (r.GetLength(1) < nvars)
 					{
-						throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (ldr < 0)
 					{
-						throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (nvars < 0)
 					{
-						throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					}
 				if (r.GetLength(0) > 0 && r.GetLength(1) > 0)
@@ -291,16 +291,16 @@ namespace TalteRia
 				System.Int32 ldcnt = nvars;
 				if (x.Length != 0 || m != 1) {
 					if (x.GetLength(0) < ldx) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (x.GetLength(1) < m) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (ldx < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (m < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					}
 				// The row-major x is transposed into column-major storage with leading dimension
@@ -314,22 +314,22 @@ namespace TalteRia
 						}
 					}
 				if (ldssp < 0) {
-					throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  " , -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 					}
 				if (ldssp < 0) {
-					throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  " , -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 					}
 				if (ldr < 0) {
-					throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  " , -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 					}
 				if (ldr < 0) {
-					throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  " , -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 					}
 				if (ldcnt < 0) {
-					throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is negative  " , -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 					}
 				if (ldcnt < 0) {
-					throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is negative  " , -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 					}
 				System.Double[,] sspw = new System.Double[nvars,ldssp];
 				System.Double[,] rw = new System.Double[nvars,ldr];
@@ -422,16 +422,16 @@ namespace TalteRia
 				// keep their new values.
 				if (ssp.Length != 0 || nvars != 1) {
 					if (ssp.GetLength(0) < ldssp) {
-						throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is less than the required value " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (ssp.GetLength(1) < nvars) {
-						throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is less than the required value " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (ldssp < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (nvars < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					}
 				if (ssp.GetLength(0) > 0 && ssp.GetLength(1) > 0) {
@@ -443,16 +443,16 @@ namespace TalteRia
 					}
 				if (r.Length != 0 || nvars != 1) {
 					if (r.GetLength(0) < ldr) {
-						throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (r.GetLength(1) < nvars) {
-						throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (ldr < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (nvars < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					}
 				if (r.GetLength(0) > 0 && r.GetLength(1) > 0) {
@@ -465,16 +465,16 @@ namespace TalteRia
 				// The check is skipped only when cnt is empty and nvars is 1.
 				if (cnt.Length != 0 || nvars != 1) {
 					if (cnt.GetLength(0) < ldcnt) {
-						throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is less than the required value " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (cnt.GetLength(1) < nvars) {
-						throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is less than the required value " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (ldcnt < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is negative  " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (nvars < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is negative  " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					}
 				// cnt comes back through the same transpose as ssp and r.
@@ -515,16 +515,16 @@ namespace TalteRia
 				System.Int32 ldrz = nvars;
 				if (x.Length != 0 || m != 1) {
 					if (x.GetLength(0) < ldx) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (x.GetLength(1) < m) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (ldx < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (m < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					}
 				// The row-major x is transposed into column-major storage with leading dimension
@@ -538,16 +538,16 @@ namespace TalteRia
 						}
 					}
 				if (ldsspz < 0) {
-					throw new TalteRia.SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  " , -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 					}
 				if (ldsspz < 0) {
-					throw new TalteRia.SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  " , -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 					}
 				if (ldrz < 0) {
-					throw new TalteRia.SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  " , -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 					}
 				if (ldrz < 0) {
-					throw new TalteRia.SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  " , -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 					}
 				// The work arrays hold the native column-major results. They are transposed into
 				// sspz and rz after the call.
@@ -628,16 +628,16 @@ namespace TalteRia
 				// and std already filled and sets ifail to -4000.
 				if (sspz.Length != 0 || nvars != 1) {
 					if (sspz.GetLength(0) < ldsspz) {
-						throw new TalteRia.SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is less than the required value " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (sspz.GetLength(1) < nvars) {
-						throw new TalteRia.SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is less than the required value " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (ldsspz < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (nvars < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					}
 				// This transposes the column-major sspzw back into the row-major sspz. The loops
@@ -652,16 +652,16 @@ namespace TalteRia
 				// The check is skipped only when rz is empty and nvars is 1.
 				if (rz.Length != 0 || nvars != 1) {
 					if (rz.GetLength(0) < ldrz) {
-						throw new TalteRia.SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is less than the required value " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (rz.GetLength(1) < nvars) {
-						throw new TalteRia.SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is less than the required value " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (ldrz < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					if (nvars < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  " , -4000);
+						throw new TalteRia.SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  " , TalteRia.SelteRiaType.InvalidDimension);
 						}
 					}
 				if (rz.GetLength(0) > 0 && rz.GetLength(1) > 0) {

@@ -98,20 +98,20 @@ namespace TalteRia
       // and m columns.
       if (x.Length != 0 || m != 1)
       {
-        if(x.GetLength(0)<i_ldx) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value " , -4000);
-        if(x.GetLength(1)<m) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value " , -4000);
-        if (i_ldx<0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
-        if (m<0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+        if(x.GetLength(0)<i_ldx) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
+        if(x.GetLength(1)<m) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
+        if (i_ldx<0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+        if (m<0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
       }
         // Copies x from case-by-variable order into a variable-by-case buffer, so the native side
         // reads it column by column with leading dimension n. For example, x[2, 0] (third case,
         // first variable) lands in wrk_x[0, 2].
         double[,] wrk_x = new double[m, i_ldx]; if(x.GetLength(0) > 0 && x.GetLength(1) > 0) for(int i=0; i<i_ldx; i++) for(int j=0; j<m; j++) wrk_x[j, i] = x[i, j];
       // Conforming Output array Size Allocation
-      if(nvars < 0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  ", -4000);
-      if(i_ldsspz < 0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  ", -4000);
-      if(nvars < 0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  ", -4000);
-      if(i_ldrz < 0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  ", -4000);
+      if(nvars < 0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+      if(i_ldsspz < 0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
+      if(nvars < 0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+      if(i_ldrz < 0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
       // Output buffers are nvars by nvars, with leading dimension nvars.
       double[,] wrk_sspz = new double[nvars,   i_ldsspz];
       double[,] wrk_rz = new double[nvars,   i_ldrz];
@@ -179,10 +179,10 @@ namespace TalteRia
 	  // Conforming Output array Size Assignment
       if (sspz.Length != 0 || nvars != 1)
       {
-if(sspz.GetLength(0)<i_ldsspz) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is less than the required value " , -4000);
-                if(sspz.GetLength(1)<nvars) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is less than the required value " , -4000);
-if (i_ldsspz<0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  ", -4000);
-                if (nvars<0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  ", -4000);
+if(sspz.GetLength(0)<i_ldsspz) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
+                if(sspz.GetLength(1)<nvars) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
+if (i_ldsspz<0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+                if (nvars<0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 		}
 	  // Reads wrk_sspz[j, i] into sspz[i, j], undoing the native column-major layout. This runs
 	  // only after the size checks above.
@@ -190,10 +190,10 @@ if (i_ldsspz<0) throw new SelteRia("Invalid dimension for array sspz : Supplied 
 	  // Conforming Output array Size Assignment
       if (rz.Length != 0 || nvars != 1)
       {
-if(rz.GetLength(0)<i_ldrz) throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is less than the required value " , -4000);
-                if(rz.GetLength(1)<nvars) throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is less than the required value " , -4000);
-if (i_ldrz<0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  ", -4000);
-                if (nvars<0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  ", -4000);
+if(rz.GetLength(0)<i_ldrz) throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
+                if(rz.GetLength(1)<nvars) throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
+if (i_ldrz<0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+                if (nvars<0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 		}
 	  // Reads wrk_rz[j, i] into rz[i, j] to undo the native column-major layout.
 	  if(rz.GetLength(0)>0 && rz.GetLength(1)>0) for(int i=0; i<i_ldrz; i++) for(int j=0; j<nvars; j++) rz[i, j] = wrk_rz[j, i];
@@ -285,22 +285,22 @@ if (i_ldrz<0) throw new SelteRia("Invalid dimension for array rz : Supplied valu
       i_ldcnt = nvars;
       if (x.Length != 0 || m != 1)
       {
-        if(x.GetLength(0)<i_ldx) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value " , -4000);
-        if(x.GetLength(1)<m) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value " , -4000);
-        if (i_ldx<0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
-        if (m<0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+        if(x.GetLength(0)<i_ldx) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
+        if(x.GetLength(1)<m) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
+        if (i_ldx<0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+        if (m<0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
       }
         // Copies x from case-by-variable order into a variable-by-case buffer, so the native side
         // reads it column by column with leading dimension n. When x has a zero dimension, nothing
         // is copied and the buffer stays all zeros.
         double[,] wrk_x = new double[m, i_ldx]; if(x.GetLength(0) > 0 && x.GetLength(1) > 0) for(int i=0; i<i_ldx; i++) for(int j=0; j<m; j++) wrk_x[j, i] = x[i, j];
       // Conforming Output array Size Allocation
-      if(nvars < 0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  ", -4000);
-      if(i_ldsspz < 0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  ", -4000);
-      if(nvars < 0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  ", -4000);
-      if(i_ldrz < 0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  ", -4000);
-      if(nvars < 0) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is negative  ", -4000);
-      if(i_ldcnt < 0) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is negative  ", -4000);
+      if(nvars < 0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+      if(i_ldsspz < 0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
+      if(nvars < 0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+      if(i_ldrz < 0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
+      if(nvars < 0) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+      if(i_ldcnt < 0) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
       double[,] wrk_sspz = new double[nvars,   i_ldsspz];
       double[,] wrk_rz = new double[nvars,   i_ldrz];
       double[,] wrk_cnt = new double[nvars,   i_ldcnt];
@@ -363,30 +363,30 @@ if (i_ldrz<0) throw new SelteRia("Invalid dimension for array rz : Supplied valu
 	  // Conforming Output array Size Assignment
       if (sspz.Length != 0 || nvars != 1)
       {
-if(sspz.GetLength(0)<i_ldsspz) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is less than the required value " , -4000);
-                if(sspz.GetLength(1)<nvars) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is less than the required value " , -4000);
-if (i_ldsspz<0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  ", -4000);
-                if (nvars<0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  ", -4000);
+if(sspz.GetLength(0)<i_ldsspz) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
+                if(sspz.GetLength(1)<nvars) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
+if (i_ldsspz<0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+                if (nvars<0) throw new SelteRia("Invalid dimension for array sspz : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 		}
 	  // Reads wrk_sspz[j, i] into sspz[i, j] to undo the native column-major layout.
 	  if(sspz.GetLength(0)>0 && sspz.GetLength(1)>0) for(int i=0; i<i_ldsspz; i++) for(int j=0; j<nvars; j++) sspz[i, j] = wrk_sspz[j, i];
 	  // Conforming Output array Size Assignment
       if (rz.Length != 0 || nvars != 1)
       {
-if(rz.GetLength(0)<i_ldrz) throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is less than the required value " , -4000);
-                if(rz.GetLength(1)<nvars) throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is less than the required value " , -4000);
-if (i_ldrz<0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  ", -4000);
-                if (nvars<0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  ", -4000);
+if(rz.GetLength(0)<i_ldrz) throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
+                if(rz.GetLength(1)<nvars) throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
+if (i_ldrz<0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+                if (nvars<0) throw new SelteRia("Invalid dimension for array rz : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 		}
 	  // Reads wrk_rz[j, i] into rz[i, j] to undo the native column-major layout.
 	  if(rz.GetLength(0)>0 && rz.GetLength(1)>0) for(int i=0; i<i_ldrz; i++) for(int j=0; j<nvars; j++) rz[i, j] = wrk_rz[j, i];
 	  // Conforming Output array Size Assignment
       if (cnt.Length != 0 || nvars != 1)
       {
-if(cnt.GetLength(0)<i_ldcnt) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is less than the required value " , -4000);
-                if(cnt.GetLength(1)<nvars) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is less than the required value " , -4000);
-if (i_ldcnt<0) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is negative  ", -4000);
-                if (nvars<0) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is negative  ", -4000);
+if(cnt.GetLength(0)<i_ldcnt) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
+                if(cnt.GetLength(1)<nvars) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
+if (i_ldcnt<0) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+                if (nvars<0) throw new SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 		}
 	  // Reads wrk_cnt[j, i] into cnt[i, j] to undo the native column-major layout. The counts
 	  // arrive as doubles.
@@ -454,18 +454,18 @@ if (i_ldcnt<0) throw new SelteRia("Invalid dimension for array cnt : Supplied va
       i_ldrr = m;
       if (x.Length != 0 || m != 1)
       {
-        if(x.GetLength(0)<i_ldx) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value " , -4000);
-        if(x.GetLength(1)<m) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value " , -4000);
-        if (i_ldx<0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
-        if (m<0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+        if(x.GetLength(0)<i_ldx) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
+        if(x.GetLength(1)<m) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
+        if (i_ldx<0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+        if (m<0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
       }
         // Copies x from case-by-variable order into a variable-by-case buffer, so the native side
         // reads it column by column with leading dimension n. The same buffer is copied back into
         // x after the call.
         double[,] wrk_x = new double[m, i_ldx]; if(x.GetLength(0) > 0 && x.GetLength(1) > 0) for(int i=0; i<i_ldx; i++) for(int j=0; j<m; j++) wrk_x[j, i] = x[i, j];
       // Conforming Output array Size Allocation
-      if(m < 0) throw new SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is negative  ", -4000);
-      if(i_ldrr < 0) throw new SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is negative  ", -4000);
+      if(m < 0) throw new SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+      if(i_ldrr < 0) throw new SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
       double[,] wrk_rr = new double[m,   i_ldrr];
       // Workspace allocation
       // Non-conforming array allocation
@@ -540,10 +540,10 @@ if (i_ldcnt<0) throw new SelteRia("Invalid dimension for array cnt : Supplied va
 	  // Conforming Output array Size Assignment
       if (x.Length != 0 || m != 1)
       {
-if(x.GetLength(0)<i_ldx) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value " , -4000);
-                if(x.GetLength(1)<m) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value " , -4000);
-if (i_ldx<0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
-                if (m<0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+if(x.GetLength(0)<i_ldx) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
+                if(x.GetLength(1)<m) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
+if (i_ldx<0) throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+                if (m<0) throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 		}
 	  // Overwrites the caller's x with the buffer that was passed to the native call, in the
 	  // caller's case-by-variable order.
@@ -551,10 +551,10 @@ if (i_ldx<0) throw new SelteRia("Invalid dimension for array x : Supplied value 
 	  // Conforming Output array Size Assignment
       if (rr.Length != 0 || m != 1)
       {
-if(rr.GetLength(0)<i_ldrr) throw new SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is less than the required value " , -4000);
-                if(rr.GetLength(1)<m) throw new SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is less than the required value " , -4000);
-if (i_ldrr<0) throw new SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is negative  ", -4000);
-                if (m<0) throw new SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is negative  ", -4000);
+if(rr.GetLength(0)<i_ldrr) throw new SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
+                if(rr.GetLength(1)<m) throw new SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
+if (i_ldrr<0) throw new SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+                if (m<0) throw new SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 		}
 	  // Reads wrk_rr[j, i] into rr[i, j] to undo the native column-major layout.
 	  if(rr.GetLength(0)>0 && rr.GetLength(1)>0) for(int i=0; i<i_ldrr; i++) for(int j=0; j<m; j++) rr[i, j] = wrk_rr[j, i];

@@ -29,13 +29,13 @@ namespace TalteRia
 				// Rewrap the array variable x from a multi-dimention .NET array into a single dimensional FORTRAN array
 				if (x.Length != 0 || m != 1) {
 					if (x.GetLength(0) < ldx) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (x.GetLength(1) < m) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (ldx < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (m < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension); }
 				}
 				
 				// The native routine takes column-first storage, so xa holds x transposed: xa[j,
@@ -57,11 +57,11 @@ namespace TalteRia
 				
 				if (m < 0) 
 				{
-					throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is negative  ", -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension);
 				}
 				if (ldrr < 0) 
 				{
-					throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is negative  ", -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension);
 				}
 				// rra is the column-first buffer the routine writes its result into; it is m by
 				// ldrr with ldrr = m.
@@ -212,13 +212,13 @@ namespace TalteRia
 				// Overwrite modified Fortran variable x with the _fm version
 				if (x.Length != 0 || m != 1) {
 					if (x.GetLength(0) < ldx) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (x.GetLength(1) < m) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (ldx < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (m < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension); }
 				}
 				
 				{
@@ -237,13 +237,13 @@ namespace TalteRia
 				// Overwrite modified Fortran variable rr with the _fm version
 				if (rr.Length != 0 || m != 1) {
 					if (rr.GetLength(0) < ldrr) {
-						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is less than the required value ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is less than the required value ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (rr.GetLength(1) < m) {
-						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is less than the required value ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is less than the required value ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (ldrr < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is negative  ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (m < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is negative  ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension); }
 				}
 				
 				{
@@ -301,13 +301,13 @@ namespace TalteRia
 				// Rewrap the array variable x from a multi-dimention .NET array into a single dimensional FORTRAN array
 				if (x.Length != 0 || m != 1) {
 					if (x.GetLength(0) < ldx) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (x.GetLength(1) < m) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (ldx < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (m < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension); }
 				}
 				
 				double[,] xa = new double [m, ldx];
@@ -323,11 +323,11 @@ namespace TalteRia
 				
 				if (m < 0) 
 				{
-					throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is negative  ", -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension);
 				}
 				if (ldrr < 0) 
 				{
-					throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is negative  ", -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension);
 				}
 				double[,] rra = new double [m, ldrr];
 				
@@ -440,13 +440,13 @@ namespace TalteRia
 				// Overwrite modified Fortran variable rr with the _fm version
 				if (rr.Length != 0 || m != 1) {
 					if (rr.GetLength(0) < ldrr) {
-						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is less than the required value ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is less than the required value ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (rr.GetLength(1) < m) {
-						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is less than the required value ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is less than the required value ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (ldrr < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is negative  ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (m < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is negative  ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension); }
 				}
 				
 				{
@@ -499,13 +499,13 @@ namespace TalteRia
 				// Rewrap the array variable x from a multi-dimention .NET array into a single dimensional FORTRAN array
 				if (x.Length != 0 || m != 1) {
 					if (x.GetLength(0) < ldx) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (x.GetLength(1) < m) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (ldx < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (m < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension); }
 				}
 				
 				double[,] xa = new double [m, ldx];
@@ -521,11 +521,11 @@ namespace TalteRia
 				
 				if (m < 0) 
 				{
-					throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is negative  ", -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension);
 				}
 				if (ldrr < 0) 
 				{
-					throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is negative  ", -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension);
 				}
 				double[,] rra = new double [m, ldrr];
 				
@@ -654,13 +654,13 @@ namespace TalteRia
 				// Overwrite modified Fortran variable rr with the _fm version
 				if (rr.Length != 0 || m != 1) {
 					if (rr.GetLength(0) < ldrr) {
-						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is less than the required value ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is less than the required value ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (rr.GetLength(1) < m) {
-						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is less than the required value ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is less than the required value ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (ldrr < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is negative  ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (m < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is negative  ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension); }
 				}
 				
 				{
@@ -716,13 +716,13 @@ namespace TalteRia
 				// Rewrap the array variable x from a multi-dimention .NET array into a single dimensional FORTRAN array
 				if (x.Length != 0 || m != 1) {
 					if (x.GetLength(0) < ldx) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (x.GetLength(1) < m) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (ldx < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (m < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension); }
 				}
 				
 				double[,] xa = new double [m, ldx];
@@ -738,19 +738,19 @@ namespace TalteRia
 				
 				if (m < 0) 
 				{
-					throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is negative  ", -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension);
 				}
 				if (ldrr < 0) 
 				{
-					throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is negative  ", -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension);
 				}
 				if (m < 0) 
 				{
-					throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is negative  ", -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension);
 				}
 				if (ldcnt < 0) 
 				{
-					throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is negative  ", -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension);
 				}
 				double[,] rra = new double [m, ldrr];
 				// cnta is the column-first buffer the routine fills; it is read back into cnt
@@ -895,13 +895,13 @@ namespace TalteRia
 				// Overwrite modified Fortran variable rr with the _fm version
 				if (rr.Length != 0 || m != 1) {
 					if (rr.GetLength(0) < ldrr) {
-						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is less than the required value ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is less than the required value ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (rr.GetLength(1) < m) {
-						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is less than the required value ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is less than the required value ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (ldrr < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is negative  ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the first dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (m < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is negative  ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array rr : Supplied value for the second dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension); }
 				}
 				
 				{
@@ -918,13 +918,13 @@ namespace TalteRia
 				// Overwrite modified Fortran variable cnt with the _fm version
 				if (cnt.Length != 0 || m != 1) {
 					if (cnt.GetLength(0) < ldcnt) {
-						throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is less than the required value ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is less than the required value ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (cnt.GetLength(1) < m) {
-						throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is less than the required value ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is less than the required value ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (ldcnt < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is negative  ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the first dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension); }
 					if (m < 0) {
-						throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is negative  ", -4000); }
+						throw new TalteRia.SelteRia("Invalid dimension for array cnt : Supplied value for the second dimension is negative  ", TalteRia.SelteRiaType.InvalidDimension); }
 				}
 				
 				{

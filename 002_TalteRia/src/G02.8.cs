@@ -223,12 +223,12 @@ namespace TalteRia
 
 
 		// Marshalling check
-		if ((x.Length !=0 || (m  != 1) )  && (x.GetLength(0)<nx2d) ) { throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ",-4000);}
+		if ((x.Length !=0 || (m  != 1) )  && (x.GetLength(0)<nx2d) ) { throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);}
 		// These checks are skipped only when x is empty and m is 1. Otherwise x must be at least n
 		// by m, and neither size may be negative.
-		if ((x.Length !=0 || (m  != 1) )  && (x.GetLength(1)<m) ) { throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ",-4000);}
-					if ((x.Length !=0 || (m  != 1) )  && (nx2d<0) ) { throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ",-4000);}
-		if ((x.Length !=0 || (m  != 1) )  && (m<0) ) { throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ",-4000);}
+		if ((x.Length !=0 || (m  != 1) )  && (x.GetLength(1)<m) ) { throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension);}
+					if ((x.Length !=0 || (m  != 1) )  && (nx2d<0) ) { throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);}
+		if ((x.Length !=0 || (m  != 1) )  && (m<0) ) { throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);}
 		// Create destination array
 		double [,] xrev = new double[m,nx2d];
 		// copy the array into the transpose
@@ -496,10 +496,10 @@ namespace TalteRia
 		int nv2d = m;
 
 		// Marshalling check
-		if ((x.Length !=0 || (m  != 1) )  && (x.GetLength(0)<nx2d) ) { throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ",-4000);}
-		if ((x.Length !=0 || (m  != 1) )  && (x.GetLength(1)<m) ) { throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ",-4000);}
-					if ((x.Length !=0 || (m  != 1) )  && (nx2d<0) ) { throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ",-4000);}
-		if ((x.Length !=0 || (m  != 1) )  && (m<0) ) { throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ",-4000);}
+		if ((x.Length !=0 || (m  != 1) )  && (x.GetLength(0)<nx2d) ) { throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);}
+		if ((x.Length !=0 || (m  != 1) )  && (x.GetLength(1)<m) ) { throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension);}
+					if ((x.Length !=0 || (m  != 1) )  && (nx2d<0) ) { throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);}
+		if ((x.Length !=0 || (m  != 1) )  && (m<0) ) { throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);}
 		// Create destination array
 		double [,] xrev = new double[m,nx2d];
 		// copy the array into the transpose
@@ -516,11 +516,11 @@ namespace TalteRia
 
 
 		// No Rectangular transpose needed -create destination array
-		if (m<0) { throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ",-4000);}
-		if (nv2d<0) { throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ",-4000);}
+		if (m<0) { throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);}
+		if (nv2d<0) { throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);}
 		// No Rectangular transpose needed -create destination array
-		if (m<0) { throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ",-4000);}
-		if (nv2d<0) { throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ",-4000);}
+		if (m<0) { throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);}
+		if (nv2d<0) { throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);}
 		// These are work buffers in native layout. Nothing from the caller's v or r is copied in,
 		// so their input contents are not used.
 		double [,] vrev = new double[m,nv2d];
@@ -654,10 +654,10 @@ namespace TalteRia
 		PrintManager.Warning("\n  Message \n"+  messageString +"\n    Call to    "+methodString+" returned with ifail = "+ ifail +"\n");
 		}
 		// Marshalling check
-		if ((v.Length !=0 || (m  != 1) )  && (v.GetLength(0)<nv2d) ) { throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ",-4000);}
-		if ((v.Length !=0 || (m  != 1) )  && (v.GetLength(1)<m) ) { throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ",-4000);}
-					if ((v.Length !=0 || (m  != 1) )  && (nv2d<0) ) { throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ",-4000);}
-		if ((v.Length !=0 || (m  != 1) )  && (m<0) ) { throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ",-4000);}
+		if ((v.Length !=0 || (m  != 1) )  && (v.GetLength(0)<nv2d) ) { throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);}
+		if ((v.Length !=0 || (m  != 1) )  && (v.GetLength(1)<m) ) { throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension);}
+					if ((v.Length !=0 || (m  != 1) )  && (nv2d<0) ) { throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);}
+		if ((v.Length !=0 || (m  != 1) )  && (m<0) ) { throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);}
 	if (v.GetLength(0) > 0 && v.GetLength(1) > 0) {
 
   		// vrev is copied back transposed into v even when ifail is nonzero. The outputs then hold
@@ -671,10 +671,10 @@ namespace TalteRia
 
 
 		// Marshalling check
-		if ((r.Length !=0 || (m  != 1) )  && (r.GetLength(0)<nv2d) ) { throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value ",-4000);}
-		if ((r.Length !=0 || (m  != 1) )  && (r.GetLength(1)<m) ) { throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value ",-4000);}
-					if ((r.Length !=0 || (m  != 1) )  && (nv2d<0) ) { throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ",-4000);}
-		if ((r.Length !=0 || (m  != 1) )  && (m<0) ) { throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ",-4000);}
+		if ((r.Length !=0 || (m  != 1) )  && (r.GetLength(0)<nv2d) ) { throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);}
+		if ((r.Length !=0 || (m  != 1) )  && (r.GetLength(1)<m) ) { throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension);}
+					if ((r.Length !=0 || (m  != 1) )  && (nv2d<0) ) { throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);}
+		if ((r.Length !=0 || (m  != 1) )  && (m<0) ) { throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);}
 	// The copy-back into r follows the same rules as v.
 	if (r.GetLength(0) > 0 && r.GetLength(1) > 0) {
 
@@ -722,10 +722,10 @@ namespace TalteRia
 		int np2d = ny;
 
 		// Marshalling check
-		if ((r.Length !=0 || (m  != 1) )  && (r.GetLength(0)<nr2d) ) { throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value ",-4000);}
-		if ((r.Length !=0 || (m  != 1) )  && (r.GetLength(1)<m) ) { throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value ",-4000);}
-					if ((r.Length !=0 || (m  != 1) )  && (nr2d<0) ) { throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ",-4000);}
-		if ((r.Length !=0 || (m  != 1) )  && (m<0) ) { throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ",-4000);}
+		if ((r.Length !=0 || (m  != 1) )  && (r.GetLength(0)<nr2d) ) { throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);}
+		if ((r.Length !=0 || (m  != 1) )  && (r.GetLength(1)<m) ) { throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension);}
+					if ((r.Length !=0 || (m  != 1) )  && (nr2d<0) ) { throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);}
+		if ((r.Length !=0 || (m  != 1) )  && (m<0) ) { throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);}
 		// Create destination array
 		double [,] rrev = new double[m,nr2d];
 		// copy the array into the transpose
@@ -741,8 +741,8 @@ namespace TalteRia
 
 
 
-		if (ny<0) { throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is negative  ",-4000);}
-		if (np2d<0) { throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is negative  ",-4000);}
+		if (ny<0) { throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);}
+		if (np2d<0) { throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);}
 		// Create destination array
 		double [,] prev = new double[ny,np2d];
 
@@ -894,10 +894,10 @@ namespace TalteRia
 		PrintManager.Warning("\n  Message \n"+  messageString +"\n    Call to    "+methodString+" returned with ifail = "+ ifail +"\n");
 		}
 		// Marshalling check
-		if ((p.Length !=0 || (ny  != 1) )  && (p.GetLength(0)<np2d) ) { throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is less than the required value ",-4000);}
-		if ((p.Length !=0 || (ny  != 1) )  && (p.GetLength(1)<ny) ) { throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is less than the required value ",-4000);}
-					if ((p.Length !=0 || (ny  != 1) )  && (np2d<0) ) { throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is negative  ",-4000);}
-		if ((p.Length !=0 || (ny  != 1) )  && (ny<0) ) { throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is negative  ",-4000);}
+		if ((p.Length !=0 || (ny  != 1) )  && (p.GetLength(0)<np2d) ) { throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);}
+		if ((p.Length !=0 || (ny  != 1) )  && (p.GetLength(1)<ny) ) { throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is less than the required value ",SelteRiaType.InvalidDimension);}
+					if ((p.Length !=0 || (ny  != 1) )  && (np2d<0) ) { throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);}
+		if ((p.Length !=0 || (ny  != 1) )  && (ny<0) ) { throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);}
 	if (p.GetLength(0) > 0 && p.GetLength(1) > 0) {
 
   		// Copies back prev transposed, giving ny by ny values, even when ifail is nonzero.

@@ -111,12 +111,12 @@ namespace TalteRia
                     if (ssp.GetLength(0) < _LDSSP)
                     {
                         throw new SelteRia("Invalid dimension for array ssp : " +
-                            "Supplied value for the first dimension is less than the required value ", -4000);
+                            "Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ssp.GetLength(1) < k1)
                     {
                         throw new SelteRia("Invalid dimension for array ssp : " +
-                            "Supplied value for the second dimension is less than the required value ", -4000);
+                            "Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     // These negative-size tests run after the GetLength comparisons, so a negative
                     // k1 usually trips the "less than the required value" message first, because
@@ -124,12 +124,12 @@ namespace TalteRia
                     if (_LDSSP < 0)
                     {
                         throw new SelteRia("Invalid dimension for array ssp : " +
-                            "Supplied value for the first dimension is negative  ", -4000);
+                            "Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (k1 < 0)
                     {
                         throw new SelteRia("Invalid dimension for array ssp : " +
-                            "Supplied value for the second dimension is negative  ", -4000);
+                            "Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // The native code reads column-major storage, so the buffer is built transposed:
@@ -155,22 +155,22 @@ namespace TalteRia
                     if (r.GetLength(0) < _LDR)
                     {
                         throw new SelteRia("Invalid dimension for array r : " +
-                            "Supplied value for the first dimension is less than the required value ", -4000);
+                            "Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (r.GetLength(1) < k1)
                     {
                         throw new SelteRia("Invalid dimension for array r : " +
-                            "Supplied value for the second dimension is less than the required value ", -4000);
+                            "Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (_LDR < 0)
                     {
                         throw new SelteRia("Invalid dimension for array r : " +
-                            "Supplied value for the first dimension is negative  ", -4000);
+                            "Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (k1 < 0)
                     {
                         throw new SelteRia("Invalid dimension for array r : " +
-                            "Supplied value for the second dimension is negative  ", -4000);
+                            "Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 _R = new double[k1, _LDR];
@@ -189,27 +189,27 @@ namespace TalteRia
                 if (_LDCOEF < 0)
                 {
                     throw new SelteRia("Invalid dimension for array coef : " +
-                            "Supplied value for the second dimension is negative  ", -4000);
+                            "Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 if (k < 0)
                 {
                     throw new SelteRia("Invalid dimension for array rinv : " +
-                            "Supplied value for the first dimension is negative  ", -4000);
+                            "Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 if (_LDRINV < 0)
                 {
                     throw new SelteRia("Invalid dimension for array rinv : " +
-                            "Supplied value for the second dimension is negative  ", -4000);
+                            "Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 if (k < 0)
                 {
                     throw new SelteRia("Invalid dimension for array c : " +
-                            "Supplied value for the first dimension is negative  ", -4000);
+                            "Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 if (_LDC < 0)
                 {
                     throw new SelteRia("Invalid dimension for array c : " +
-                            "Supplied value for the second dimension is negative  ", -4000);
+                            "Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // coef is staged as 3 by k, which means the caller's coef must be k by 3 when the
                 // values are copied back.
@@ -340,12 +340,12 @@ namespace TalteRia
                 if (coef.GetLength(0) < _LDCOEF)
                 {
                     throw new SelteRia("Invalid dimension for array coef : " +
-                            "Supplied value for the first dimension is less than the required value ", -4000);
+                            "Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 }
                 if (_LDCOEF < 0)
                 {
                     throw new SelteRia("Invalid dimension for array coef : " +
-                            "Supplied value for the first dimension is negative  ", -4000);
+                            "Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // Copy-back undoes the transposition, so coef[i, j] = _COEF[j, i]. An empty caller
                 // array skips the copy and returns nothing.
@@ -365,22 +365,22 @@ namespace TalteRia
                     if (rinv.GetLength(0) < _LDRINV)
                     {
                         throw new SelteRia("Invalid dimension for array rinv : " +
-                                "Supplied value for the first dimension is less than the required value ", -4000);
+                                "Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (rinv.GetLength(1) < k)
                     {
                         throw new SelteRia("Invalid dimension for array rinv : " +
-                                "Supplied value for the second dimension is less than the required value ", -4000);
+                                "Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (_LDRINV < 0)
                     {
                         throw new SelteRia("Invalid dimension for array rinv : " +
-                                "Supplied value for the first dimension is negative  ", -4000);
+                                "Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (k < 0)
                     {
                         throw new SelteRia("Invalid dimension for array rinv : " +
-                                "Supplied value for the second dimension is negative  ", -4000);
+                                "Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 if (rinv.GetLength(0) > 0 && rinv.GetLength(1) > 0)
@@ -397,22 +397,22 @@ namespace TalteRia
                     if (c.GetLength(0) < _LDC)
                     {
                         throw new SelteRia("Invalid dimension for array c : " +
-                                "Supplied value for the first dimension is less than the required value ", -4000);
+                                "Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (c.GetLength(1) < k)
                     {
                         throw new SelteRia("Invalid dimension for array c : " +
-                                "Supplied value for the second dimension is less than the required value ", -4000);
+                                "Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (_LDC < 0)
                     {
                         throw new SelteRia("Invalid dimension for array c : " +
-                                "Supplied value for the first dimension is negative  ", -4000);
+                                "Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (k < 0)
                     {
                         throw new SelteRia("Invalid dimension for array c : " +
-                                "Supplied value for the second dimension is negative  ", -4000);
+                                "Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 if (c.GetLength(0) > 0 && c.GetLength(1) > 0)
@@ -538,22 +538,22 @@ namespace TalteRia
                     if (sspz.GetLength(0) < _LDSSPZ)
                     {
                         throw new SelteRia("Invalid dimension for array sspz : " +
-                            "Supplied value for the first dimension is less than the required value ", -4000);
+                            "Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (sspz.GetLength(1) < k1)
                     {
                         throw new SelteRia("Invalid dimension for array sspz : " +
-                            "Supplied value for the second dimension is less than the required value ", -4000);
+                            "Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (_LDSSPZ < 0)
                     {
                         throw new SelteRia("Invalid dimension for array sspz : " +
-                            "Supplied value for the first dimension is negative  ", -4000);
+                            "Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (k1 < 0)
                     {
                         throw new SelteRia("Invalid dimension for array sspz : " +
-                            "Supplied value for the second dimension is negative  ", -4000);
+                            "Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // sspz is transposed into column-major form for the native code; for k1 = 3,
@@ -575,22 +575,22 @@ namespace TalteRia
                     if (rz.GetLength(0) < _LDRZ)
                     {
                         throw new SelteRia("Invalid dimension for array rz : " +
-                            "Supplied value for the first dimension is less than the required value ", -4000);
+                            "Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (rz.GetLength(1) < k1)
                     {
                         throw new SelteRia("Invalid dimension for array rz : " +
-                            "Supplied value for the second dimension is less than the required value ", -4000);
+                            "Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (_LDRZ < 0)
                     {
                         throw new SelteRia("Invalid dimension for array rz : " +
-                            "Supplied value for the first dimension is negative  ", -4000);
+                            "Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (k1 < 0)
                     {
                         throw new SelteRia("Invalid dimension for array rz : " +
-                            "Supplied value for the second dimension is negative  ", -4000);
+                            "Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 _RZ = new double[k1, _LDRZ];
@@ -607,27 +607,27 @@ namespace TalteRia
                 if (_LDCOEF < 0)
                 {
                     throw new SelteRia("Invalid dimension for array coef : " +
-                            "Supplied value for the second dimension is negative  ", -4000);
+                            "Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 if (k < 0)
                 {
                     throw new SelteRia("Invalid dimension for array rznv : " +
-                            "Supplied value for the first dimension is negative  ", -4000);
+                            "Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 if (_LDRZNV < 0)
                 {
                     throw new SelteRia("Invalid dimension for array rznv : " +
-                            "Supplied value for the second dimension is negative  ", -4000);
+                            "Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 if (k < 0)
                 {
                     throw new SelteRia("Invalid dimension for array cz : " +
-                            "Supplied value for the first dimension is negative  ", -4000);
+                            "Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 if (_LDCZ < 0)
                 {
                     throw new SelteRia("Invalid dimension for array cz : " +
-                            "Supplied value for the second dimension is negative  ", -4000);
+                            "Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // coef is staged as 3 by k, so the caller's coef must be k by 3 when the values
                 // are copied back.
@@ -753,12 +753,12 @@ namespace TalteRia
                 if (coef.GetLength(0) < _LDCOEF)
                 {
                     throw new SelteRia("Invalid dimension for array coef : " +
-                            "Supplied value for the first dimension is less than the required value ", -4000);
+                            "Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 }
                 if (_LDCOEF < 0)
                 {
                     throw new SelteRia("Invalid dimension for array coef : " +
-                            "Supplied value for the first dimension is negative  ", -4000);
+                            "Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // The copy reverses the column-major staging; an empty coef receives nothing.
                 if (coef.GetLength(0) > 0 && coef.GetLength(1) > 0)
@@ -777,22 +777,22 @@ namespace TalteRia
                     if (rznv.GetLength(0) < _LDRZNV)
                     {
                         throw new SelteRia("Invalid dimension for array rznv : " +
-                                "Supplied value for the first dimension is less than the required value ", -4000);
+                                "Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (rznv.GetLength(1) < k)
                     {
                         throw new SelteRia("Invalid dimension for array rznv : " +
-                                "Supplied value for the second dimension is less than the required value ", -4000);
+                                "Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (_LDRZNV < 0)
                     {
                         throw new SelteRia("Invalid dimension for array rznv : " +
-                                "Supplied value for the first dimension is negative  ", -4000);
+                                "Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (k < 0)
                     {
                         throw new SelteRia("Invalid dimension for array rznv : " +
-                                "Supplied value for the second dimension is negative  ", -4000);
+                                "Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 if (rznv.GetLength(0) > 0 && rznv.GetLength(1) > 0)
@@ -809,22 +809,22 @@ namespace TalteRia
                     if (cz.GetLength(0) < _LDCZ)
                     {
                         throw new SelteRia("Invalid dimension for array cz : " +
-                                "Supplied value for the first dimension is less than the required value ", -4000);
+                                "Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (cz.GetLength(1) < k)
                     {
                         throw new SelteRia("Invalid dimension for array cz : " +
-                                "Supplied value for the second dimension is less than the required value ", -4000);
+                                "Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (_LDCZ < 0)
                     {
                         throw new SelteRia("Invalid dimension for array cz : " +
-                                "Supplied value for the first dimension is negative  ", -4000);
+                                "Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (k < 0)
                     {
                         throw new SelteRia("Invalid dimension for array cz : " +
-                                "Supplied value for the second dimension is negative  ", -4000);
+                                "Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 if (cz.GetLength(0) > 0 && cz.GetLength(1) > 0)
@@ -1011,22 +1011,22 @@ namespace TalteRia
                     if (x.GetLength(0) < _LDX)
                     {
                         throw new SelteRia("Invalid dimension for array x : " +
-                            "Supplied value for the first dimension is less than the required value ", -4000);
+                            "Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (x.GetLength(1) < m)
                     {
                         throw new SelteRia("Invalid dimension for array x : " +
-                            "Supplied value for the second dimension is less than the required value ", -4000);
+                            "Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (_LDX < 0)
                     {
                         throw new SelteRia("Invalid dimension for array x : " +
-                            "Supplied value for the first dimension is negative  ", -4000);
+                            "Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (m < 0)
                     {
                         throw new SelteRia("Invalid dimension for array x : " +
-                            "Supplied value for the second dimension is negative  ", -4000);
+                            "Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // x is transposed into column-major form: _X[i, j] = x[j, i], so each observation
@@ -1045,10 +1045,10 @@ namespace TalteRia
                 // the caller's q must also provide.
                 if (ip + 1 < 0)
                     throw new SelteRia("Invalid dimension for array q : " +
-                            "Supplied value for the first dimension is negative  ", -4000);
+                            "Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (_LDQ < 0)
                     throw new SelteRia("Invalid dimension for array q : " +
-                            "Supplied value for the second dimension is negative  ", -4000);
+                            "Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 // For n = 10 and ip = 3, q is staged as 4 by 10 and the caller's q must be at
                 // least 10 by 4.
                 _Q = new double[ip + 1, _LDQ];
@@ -1179,22 +1179,22 @@ namespace TalteRia
                     if (q.GetLength(0) < _LDQ)
                     {
                         throw new SelteRia("Invalid dimension for array q : " +
-                                "Supplied value for the first dimension is less than the required value ", -4000);
+                                "Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (q.GetLength(1) < ip + 1)
                     {
                         throw new SelteRia("Invalid dimension for array q : " +
-                                "Supplied value for the second dimension is less than the required value ", -4000);
+                                "Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (_LDQ < 0)
                     {
                         throw new SelteRia("Invalid dimension for array q : " +
-                                "Supplied value for the first dimension is negative  ", -4000);
+                                "Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (ip + 1 < 0)
                     {
                         throw new SelteRia("Invalid dimension for array q : " +
-                                "Supplied value for the second dimension is negative  ", -4000);
+                                "Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // The copy reverses the staging, so q[i, j] = _Q[j, i], row i being an

@@ -395,19 +395,19 @@ namespace TalteRia
                 {
                     if (ssp.GetLength(0) < ldssp)
                     {
-                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ssp.GetLength(1) < n)
                     {
-                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldssp < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (n < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // IMPLICIT22 is laid out transposed so that its row-major memory is the
@@ -430,19 +430,19 @@ namespace TalteRia
                 {
                     if (r.GetLength(0) < ldr)
                     {
-                        throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (r.GetLength(1) < n)
                     {
-                        throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldr < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (n < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // Same transposed layout for r, with leading dimension ldr.
@@ -459,19 +459,19 @@ namespace TalteRia
                 }
                 if (m < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array ssp2 : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array ssp2 : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 if (ldssp2 < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array ssp2 : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array ssp2 : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 if (m < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array r2 : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array r2 : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 if (ldr2 < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array r2 : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array r2 : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // Output buffers are m by m. The native routine fills them, and they are
                 // transposed back into ssp2 and r2 after the call.
@@ -545,19 +545,19 @@ namespace TalteRia
                 {
                     if (ssp2.GetLength(0) < ldssp2)
                     {
-                        throw new SelteRia("Invalid dimension for array ssp2 : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array ssp2 : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ssp2.GetLength(1) < m)
                     {
-                        throw new SelteRia("Invalid dimension for array ssp2 : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array ssp2 : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldssp2 < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array ssp2 : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array ssp2 : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (m < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array ssp2 : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array ssp2 : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 if (ssp2.GetLength(0) > 0 && ssp2.GetLength(1) > 0)
@@ -576,19 +576,19 @@ namespace TalteRia
                 {
                     if (r2.GetLength(0) < ldr2)
                     {
-                        throw new SelteRia("Invalid dimension for array r2 : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array r2 : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (r2.GetLength(1) < m)
                     {
-                        throw new SelteRia("Invalid dimension for array r2 : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array r2 : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldr2 < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array r2 : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array r2 : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (m < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array r2 : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array r2 : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 if (r2.GetLength(0) > 0 && r2.GetLength(1) > 0)
@@ -678,19 +678,19 @@ namespace TalteRia
                 {
                     if (ssp.GetLength(0) < ldssp)
                     {
-                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ssp.GetLength(1) < n)
                     {
-                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldssp < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (n < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // Column-major copy of ssp, with leading dimension n; see g02ce for a worked
@@ -710,19 +710,19 @@ namespace TalteRia
                 {
                     if (r.GetLength(0) < ldr)
                     {
-                        throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (r.GetLength(1) < n)
                     {
-                        throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldr < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (n < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 double[,] IMPLICIT30 = new double[n, ldr];
@@ -798,19 +798,19 @@ namespace TalteRia
                 {
                     if (ssp.GetLength(0) < ldssp)
                     {
-                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ssp.GetLength(1) < n)
                     {
-                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldssp < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (n < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array ssp : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 if (ssp.GetLength(0) > 0 && ssp.GetLength(1) > 0)
@@ -829,19 +829,19 @@ namespace TalteRia
                 {
                     if (r.GetLength(0) < ldr)
                     {
-                        throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (r.GetLength(1) < n)
                     {
-                        throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldr < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array r : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (n < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array r : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 if (r.GetLength(0) > 0 && r.GetLength(1) > 0)

@@ -253,19 +253,19 @@ namespace TalteRia
                         // The first-dimension test runs before the negativity tests, so a negative
                         // n with a nonempty x is already caught here as too small only if x has
                         // fewer rows. Otherwise the later branch reports it.
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     else if (x.GetLength(1) < m)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     else if (m_x0_dim1 < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     else if (m < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // Copy from C 2D memory of .NET to Fortran 2D memory of .NET    
@@ -300,19 +300,19 @@ namespace TalteRia
                     v.GetLength(1) returns the second dimenson of v array. */
                     if (v.GetLength(0) < nv_ldv)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     else if (v.GetLength(1) < nv_dim1)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     else if (nv_ldv < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     else if (nv_dim1 < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // Copy from C 2D memory of .NET to Fortran 2D memory of .NET    
@@ -536,19 +536,19 @@ namespace TalteRia
                     v.GetLength(1) returns the second dimenson of v array. */
                     if (v.GetLength(0) < nv_ldv)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     else if (v.GetLength(1) < nv_dim1)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     else if (nv_ldv < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     else if (nv_dim1 < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
 

@@ -244,19 +244,19 @@ namespace TalteRia
                     x.GetLength(1) returns the second dimenson of x array. */
                     if (x.GetLength(0) < m_x0_dim1)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     else if (x.GetLength(1) < m)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     else if (m_x0_dim1 < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     else if (m < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // Copy from C 2D memory of .NET to Fortran 2D memory of .NET    
@@ -288,19 +288,19 @@ namespace TalteRia
                     v.GetLength(1) returns the second dimenson of v array. */
                     if (v.GetLength(0) < nv_ldv)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     else if (v.GetLength(1) < nv_dim1)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     else if (nv_ldv < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     else if (nv_dim1 < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // Copy from C 2D memory of .NET to Fortran 2D memory of .NET    
@@ -521,19 +521,19 @@ namespace TalteRia
                     v.GetLength(1) returns the second dimenson of v array. */
                     if (v.GetLength(0) < nv_ldv)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     else if (v.GetLength(1) < nv_dim1)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     else if (nv_ldv < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     else if (nv_dim1 < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
 

@@ -62,19 +62,19 @@ namespace TalteRia
                     v.GetLength(1) returns the second dimenson of v array. */
                     if (v.GetLength(0) < nv_ldv)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     else if (v.GetLength(1) < nv_dim1)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     else if (nv_ldv < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     else if (nv_dim1 < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // Copy from C 2D memory of .NET to Fortran 2D memory of .NET    
@@ -109,19 +109,19 @@ namespace TalteRia
                     c.GetLength(1) returns the second dimenson of c array. */
                     if (c.GetLength(0) < k_c_dim1)
                     {
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     else if (c.GetLength(1) < iconst)
                     {
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     else if (k_c_dim1 < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     else if (iconst < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
 

@@ -95,17 +95,17 @@ namespace TalteRia
                 {
                     xFirstPageDim = x.GetLength(0);
                     if (xFirstPageDim < nDim1)
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
     
                     xSecondPageDim = x.GetLength(1);
                     if (xSecondPageDim < m)
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
     
                     if (nDim1 < 0)
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
     
                     if (m < 0)
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
     
                 x_x = new double[m, nDim1];
@@ -120,22 +120,22 @@ namespace TalteRia
                 }
 
                 if (wantb_o < 0)
-                    throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
     
                 if (bDim1 < 0)
-                    throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 if (wantvf_o < 0)
-                    throw new SelteRia("Invalid dimension for array vf : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array vf : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
     
                 if (vfDim1 < 0)
-                    throw new SelteRia("Invalid dimension for array vf : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array vf : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
     
                 if (lpec_o < 0)
-                    throw new SelteRia("Invalid dimension for array pe : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array pe : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
     
                 if (peDim1 < 0)
-                    throw new SelteRia("Invalid dimension for array pe : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array pe : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
     
                 b_x = new double[wantb_o, bDim1];
                 
@@ -204,17 +204,17 @@ namespace TalteRia
                 {
                     bFirstPageDim = b.GetLength(0);
                     if (bFirstPageDim < bDim1)
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
     
                     bi = b.GetLength(1);
                     if (bi < wantb_o)
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
     
                     if (bDim1 < 0)
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
     
                     if (wantb_o < 0)
-                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array b : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 
                 if (b.GetLength(0) > 0 && b.GetLength(1) > 0)
@@ -230,17 +230,17 @@ namespace TalteRia
                 {
                     vfFirstPageDim = vf.GetLength(0);
                     if (vfFirstPageDim < vfDim1)
-                        throw new SelteRia("Invalid dimension for array vf : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array vf : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
     
                     vfi = vf.GetLength(1);
                     if (vfi < wantvf_o)
-                        throw new SelteRia("Invalid dimension for array vf : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array vf : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
     
                     if (vfDim1 < 0)
-                        throw new SelteRia("Invalid dimension for array vf : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array vf : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
     
                     if (wantvf_o < 0)
-                        throw new SelteRia("Invalid dimension for array vf : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array vf : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (vf.GetLength(0) > 0 && vf.GetLength(1) > 0)
@@ -256,17 +256,17 @@ namespace TalteRia
                 {
                     pecFirstPageDim = pe.GetLength(0);
                     if (pecFirstPageDim < peDim1)
-                        throw new SelteRia("Invalid dimension for array pe : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array pe : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
     
                     pei = pe.GetLength(1);
                     if (pei < lpec_o)
-                        throw new SelteRia("Invalid dimension for array pe : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array pe : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
     
                     if (peDim1 < 0)
-                        throw new SelteRia("Invalid dimension for array pe : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array pe : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
     
                     if (lpec_o < 0)
-                        throw new SelteRia("Invalid dimension for array pe : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array pe : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
     
                 if (pe.GetLength(0) > 0 && pe.GetLength(1) > 0)

@@ -95,17 +95,17 @@ namespace TalteRia
                 {
                     xFirstPageDim = x.GetLength(0);
                     if (xFirstPageDim < xxDim1)
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
     
                     xSecondPageDim = x.GetLength(1);
                     if (xSecondPageDim < mx)
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
     
                     if (xxDim1 < 0)
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
     
                     if (mx < 0)
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 x_x = new double[mx, xxDim1];
@@ -123,17 +123,17 @@ namespace TalteRia
                 {
                     yFirstPageDim = y.GetLength(0);
                     if (yFirstPageDim < yyDim1)
-                        throw new SelteRia("Invalid dimension for array y : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array y : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
     
                     ySecondPageDim = y.GetLength(1);
                     if (ySecondPageDim < my)
-                        throw new SelteRia("Invalid dimension for array y : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array y : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
     
                     if (yyDim1 < 0)
-                        throw new SelteRia("Invalid dimension for array y : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array y : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
     
                     if (my < 0)
-                        throw new SelteRia("Invalid dimension for array y : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array y : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 y_x = new double[my, yyDim1];
@@ -147,52 +147,52 @@ namespace TalteRia
                     }
                 }
                 if (xresDim2 < 0)
-                    throw new SelteRia("Invalid dimension for array xres : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array xres : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 if (xresDim1 < 0)
-                    throw new SelteRia("Invalid dimension for array xres : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array xres : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 if (yresDim2 < 0)
-                    throw new SelteRia("Invalid dimension for array yres : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array yres : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 if (yresDim1 < 0)
-                    throw new SelteRia("Invalid dimension for array yres : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array yres : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 if (wDim2 < 0)
-                    throw new SelteRia("Invalid dimension for array w : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array w : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 if (wDim1 < 0)
-                    throw new SelteRia("Invalid dimension for array w : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array w : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 if (pDim2 < 0)
-                    throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 if (pDim1 < 0)
-                    throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 if (tDim2 < 0)
-                    throw new SelteRia("Invalid dimension for array t : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array t : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 if (tDim1 < 0)
-                    throw new SelteRia("Invalid dimension for array t : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array t : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 if (cDim2 < 0)
-                    throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 if (cDim1 < 0)
-                    throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 if (uDim2 < 0)
-                    throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 if (uDim1 < 0)
-                    throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 if (ycvDim2 < 0)
-                    throw new SelteRia("Invalid dimension for array ycv : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array ycv : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 if (ycvDim1 < 0)
-                    throw new SelteRia("Invalid dimension for array ycv : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array ycv : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
                 xres_x = new double[xresDim2, xresDim1];
 
@@ -279,17 +279,17 @@ namespace TalteRia
                 {
                     xresFirstPageDim = xres.GetLength(0);
                     if (xresFirstPageDim < xresDim1)
-                        throw new SelteRia("Invalid dimension for array xres : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array xres : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
     
                     xresi = xres.GetLength(1);
                     if (xresi < xresDim2)
-                        throw new SelteRia("Invalid dimension for array xres : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array xres : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                     if (xresDim1 < 0)
-                        throw new SelteRia("Invalid dimension for array xres : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array xres : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 
                     if (xresDim2 < 0)
-                        throw new SelteRia("Invalid dimension for array xres : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array xres : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (xres.GetLength(0) > 0 && xres.GetLength(1) > 0)
@@ -305,17 +305,17 @@ namespace TalteRia
                 {
                     yresFirstPageDim = yres.GetLength(0);
                     if (yresFirstPageDim < yresDim1)
-                        throw new SelteRia("Invalid dimension for array yres : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array yres : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
     
                     yresi = yres.GetLength(1);
                     if (yresi < yresDim2)
-                        throw new SelteRia("Invalid dimension for array yres : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array yres : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                     if (yresDim1 < 0)
-                        throw new SelteRia("Invalid dimension for array yres : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array yres : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 
                     if (yresDim2 < 0)
-                        throw new SelteRia("Invalid dimension for array yres : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array yres : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (yres.GetLength(0) > 0 && yres.GetLength(1) > 0)
@@ -331,17 +331,17 @@ namespace TalteRia
                 {
                     wFirstPageDim = w.GetLength(0);
                     if (wFirstPageDim < wDim1)
-                        throw new SelteRia("Invalid dimension for array w : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array w : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
     
                     wi = w.GetLength(1);
                     if (wi < wDim2)
-                        throw new SelteRia("Invalid dimension for array w : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array w : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                     if (wDim1 < 0)
-                        throw new SelteRia("Invalid dimension for array w : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array w : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 
                     if (wDim2 < 0)
-                        throw new SelteRia("Invalid dimension for array w : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array w : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (w.GetLength(0) > 0 && w.GetLength(1) > 0)
@@ -356,17 +356,17 @@ namespace TalteRia
                 {
                     pFirstPageDim = p.GetLength(0);
                     if (pFirstPageDim < pDim1)
-                        throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
     
                     pi = p.GetLength(1);
                     if (pi < pDim2)
-                        throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                     if (pDim1 < 0)
-                        throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 
                     if (pDim2 < 0)
-                        throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (p.GetLength(0) > 0 && p.GetLength(1) > 0)
@@ -382,17 +382,17 @@ namespace TalteRia
                 {
                     tFirstPageDim = t.GetLength(0);
                     if (tFirstPageDim < tDim1)
-                        throw new SelteRia("Invalid dimension for array t : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array t : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
     
                     ti = t.GetLength(1);
                     if (ti < tDim2)
-                        throw new SelteRia("Invalid dimension for array t : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array t : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                     if (tDim1 < 0)
-                        throw new SelteRia("Invalid dimension for array t : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array t : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 
                     if (tDim2 < 0)
-                        throw new SelteRia("Invalid dimension for array t : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array t : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (t.GetLength(0) > 0 && t.GetLength(1) > 0)
@@ -408,17 +408,17 @@ namespace TalteRia
                 {
                     cFirstPageDim = c.GetLength(0);
                     if (cFirstPageDim < cDim1)
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
     
                     ci = c.GetLength(1);
                     if (ci < cDim2)
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                     if (cDim1 < 0)
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 
                     if (cDim2 < 0)
-                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (c.GetLength(0) > 0 && c.GetLength(1) > 0)
@@ -434,17 +434,17 @@ namespace TalteRia
                 {
                     uFirstPageDim = u.GetLength(0);
                     if (uFirstPageDim < uDim1)
-                        throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
     
                     ui = u.GetLength(1);
                     if (ui < uDim2)
-                        throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                     if (uDim1 < 0)
-                        throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array u : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 
                     if (uDim2 < 0)
-                        throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array u : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (u.GetLength(0) > 0 && u.GetLength(1) > 0)
@@ -460,17 +460,17 @@ namespace TalteRia
                 {
                     ycvFirstPageDim = ycv.GetLength(0);
                     if (ycvFirstPageDim < ycvDim1)
-                        throw new SelteRia("Invalid dimension for array ycv : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array ycv : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
     
                     ycvi = ycv.GetLength(1);
                     if (ycvi < ycvDim2)
-                        throw new SelteRia("Invalid dimension for array ycv : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array ycv : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                     if (ycvDim1 < 0)
-                        throw new SelteRia("Invalid dimension for array ycv : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array ycv : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 
                     if (ycvDim2 < 0)
-                        throw new SelteRia("Invalid dimension for array ycv : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array ycv : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
 
                 if (ycv.GetLength(0) > 0 && ycv.GetLength(1) > 0)

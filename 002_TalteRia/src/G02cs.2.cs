@@ -450,39 +450,39 @@ namespace TalteRia
             {
                 // Argument checks throw SelteRia with -4000. The first catch below turns that code
                 // into ifail, so the native routine is never called.
-                throw new SelteRia("Invalid dimension for array bl : Supplied value for the first dimension is negative  ",-4000);
+                throw new SelteRia("Invalid dimension for array bl : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);
             }
             if (tdb<0) 
             {
-                throw new SelteRia("Invalid dimension for array bl : Supplied value for the second dimension is negative  ",-4000);
+                throw new SelteRia("Invalid dimension for array bl : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);
             }
             if (ntau<0) 
             {
-                throw new SelteRia("Invalid dimension for array bu : Supplied value for the first dimension is negative  ",-4000);
+                throw new SelteRia("Invalid dimension for array bu : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);
             }
             if (tdb<0) 
             {
-                throw new SelteRia("Invalid dimension for array bu : Supplied value for the second dimension is negative  ",-4000);
+                throw new SelteRia("Invalid dimension for array bu : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);
             }
             if (tdch<0) 
             {
-                throw new SelteRia("Invalid dimension for array ch : Supplied value for the first dimension is negative  ",-4000);
+                throw new SelteRia("Invalid dimension for array ch : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);
             }
             if (tdb<0) 
             {
-                throw new SelteRia("Invalid dimension for array ch : Supplied value for the second dimension is negative  ",-4000);
+                throw new SelteRia("Invalid dimension for array ch : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);
             }
             if (tdb<0) 
             {
-                throw new SelteRia("Invalid dimension for array ch : Supplied value for the third dimension is negative  ",-4000);
+                throw new SelteRia("Invalid dimension for array ch : Supplied value for the third dimension is negative  ",SelteRiaType.InvalidDimension);
             }
             if (sdres<0) 
             {
-                throw new SelteRia("Invalid dimension for array res : Supplied value for the first dimension is negative  ",-4000);
+                throw new SelteRia("Invalid dimension for array res : Supplied value for the first dimension is negative  ",SelteRiaType.InvalidDimension);
             }
             if (n<0) 
             {
-                throw new SelteRia("Invalid dimension for array res : Supplied value for the second dimension is negative  ",-4000);
+                throw new SelteRia("Invalid dimension for array res : Supplied value for the second dimension is negative  ",SelteRiaType.InvalidDimension);
             }
             // This status is passed by reference to the setup call and then again to the fit. The
             // fit therefore sees whatever value the setup left in it.

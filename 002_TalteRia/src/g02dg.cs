@@ -199,13 +199,13 @@ namespace TalteRia
                 if ((q.Length <= 0) && ((ip+1) == 1)) {
                     pdp = 1;
                 } else if (q .GetLength(0) < n1) {
-                    throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 } else if (q .GetLength(1) < ip+1) {
-                    throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 } else if ((n1) < 0) {
-                    throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 } else if ((ip+1) < 0) {
-                    throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // The native side expects column-major storage, so q is copied transposed into q1,
                 // which has ip+1 rows and n columns. For example q[2,1] lands in q1[1,2]. Only the
@@ -324,13 +324,13 @@ namespace TalteRia
                 // transpose uses the bounds already validated for q1.
                 if ((q.Length <= 0) && ((ip+1) == 1)) {
                 } else if (q .GetLength(0) < n1) {
-                    throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 } else if (q .GetLength(1) < ip+1) {
-                    throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 } else if ((n1) < 0) {
-                    throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array q : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 } else if ((ip+1) < 0) {
-                    throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array q : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // The orthogonal columns written by the native routine into q1 are transposed back
                 // into the caller's q. This copy-back runs even when ifail is nonzero, so q may

@@ -102,13 +102,13 @@ namespace TalteRia
                 // 1.
                 if ((c.Length <= 0) && (iconst == 1)) {
                 } else if (c .GetLength(0) < n) {
-                    throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 } else if (c .GetLength(1) < iconst) {
-                    throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 } else if ((n) < 0) {
-                    throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array c : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 } else if ((iconst) < 0) {
-                    throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array c : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // c is copied transposed into column-major storage for the native side. For
                 // example, with ip = 3 and iconst = 1, c1 is 1 by 3 and c[2,0] lands in c1[0,2].

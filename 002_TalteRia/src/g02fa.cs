@@ -48,7 +48,7 @@ namespace TalteRia
                 // sres has nres rows, one per residual examined, and 4 result columns.
                 int n3 = nres;
                 if (n3 < 0) {
-                    throw new SelteRia("Invalid dimension for array sres : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array sres : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // The results buffer is allocated column-major, 4 by nres, for the native side.
                 // The caller's sres is checked only after the call, so a too-small sres is
@@ -143,9 +143,9 @@ namespace TalteRia
                 // sres needs at least nres rows. Its column count is not checked, so fewer than 4
                 // columns would fail in the copy loop and be reported as -9000.
                 if (sres.GetLength(0) < n3) {
-                    throw new SelteRia("Invalid dimension for array sres : Supplied value for the first dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array sres : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 } else if (n3 < 0) {
-                    throw new SelteRia("Invalid dimension for array sres : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array sres : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // The copy back transposes sres1 into sres, so for example sres1[3,0] becomes
                 // sres[0,3]. It runs even when ifail is nonzero.

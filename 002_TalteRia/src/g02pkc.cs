@@ -38,24 +38,24 @@ namespace TalteRia
 				// to check or copy.
 				if ( x.GetLength( 0 ) < nx_dyn_0 )
 				{
-					throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000 );
+					throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension );
 				}
 
 				if ( x.GetLength(1) < m )
 				{
-					throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000 );
+					throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension );
 				}
 
 				// The negative checks come after the size checks. With a negative n, the first
 				// check already passes, because no length is less than a negative value.
 				if ( nx_dyn_0 < 0 )
 				{
-					throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000 );
+					throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension );
 				}
 
 				if ( m < 0 )
 				{
-					throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000 );
+					throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension );
 				}
 
 			}
@@ -285,22 +285,22 @@ namespace TalteRia
 			{
 				if ( x.GetLength( 0 ) < nx_dyn_0 )
 				{
-					throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000 );
+					throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension );
 				}
 
 				if ( x.GetLength(1) < m )
 				{
-					throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000 );
+					throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension );
 				}
 
 				if ( nx_dyn_0 < 0 )
 				{
-					throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000 );
+					throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension );
 				}
 
 				if ( m < 0 )
 				{
-					throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000 );
+					throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension );
 				}
 
 			}
@@ -677,22 +677,22 @@ namespace TalteRia
 				// empty and m is 1.
 				if ( x.GetLength( 0 ) < nx_dyn_0 )
 				{
-					throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000 );
+					throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension );
 				}
 
 				if ( x.GetLength(1) < m )
 				{
-					throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000 );
+					throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension );
 				}
 
 				if ( nx_dyn_0 < 0 )
 				{
-					throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000 );
+					throw new SelteRia( "Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension );
 				}
 
 				if ( m < 0 )
 				{
-					throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000 );
+					throw new SelteRia( "Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension );
 				}
 
 			}
