@@ -235,22 +235,22 @@ namespace TalteRia
                 {
                     if (x.GetLength(0) < n1)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value " , -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
                     }
 
                     if (x.GetLength(1) < m)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value " , -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
                     }
 
                     if (n1 < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  " , -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
                     }
 
                     if (m < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  " , -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
                     }
 
                 }
@@ -273,27 +273,27 @@ namespace TalteRia
 
                 if (lde < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array e : Supplied value for the second dimension is negative  " , -4000);
+                    throw new SelteRia("Invalid dimension for array e : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
                 }
 
                 if (nvar < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is negative  " , -4000);
+                    throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
                 }
 
                 if (ldp < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is negative  " , -4000);
+                    throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
                 }
 
                 if (nvar < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  " , -4000);
+                    throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
                 }
 
                 if (ldv < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  " , -4000);
+                    throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
                 }
 
                 // Allocate memory for array arguments
@@ -432,12 +432,12 @@ namespace TalteRia
                 // results already computed are not copied back.
                 if (e.GetLength(0) < lde)
                 {
-                    throw new SelteRia("Invalid dimension for array e : Supplied value for the first dimension is less than the required value " , -4000);
+                    throw new SelteRia("Invalid dimension for array e : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
                 }
 
                 if (lde < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array e : Supplied value for the first dimension is negative  " , -4000);
+                    throw new SelteRia("Invalid dimension for array e : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
                 }
 
                 if ((e.GetLength(0) > 0) && (e.GetLength(1) > 0))
@@ -458,22 +458,22 @@ namespace TalteRia
                 {
                     if (p.GetLength(0) < ldp)
                     {
-                        throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is less than the required value " , -4000);
+                        throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
                     }
 
                     if (p.GetLength(1) < nvar)
                     {
-                        throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is less than the required value " , -4000);
+                        throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
                     }
 
                     if (ldp < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is negative  " , -4000);
+                        throw new SelteRia("Invalid dimension for array p : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
                     }
 
                     if (nvar < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is negative  " , -4000);
+                        throw new SelteRia("Invalid dimension for array p : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
                     }
                 }
 
@@ -494,22 +494,22 @@ namespace TalteRia
                 {
                     if (v.GetLength(0) < ldv)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value " , -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
                     }
 
                     if (v.GetLength(1) < nvar)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value " , -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
                     }
 
                     if (ldv < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  " , -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
                     }
 
                     if (nvar < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  " , -4000);
+                        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
                     }
                 }
 

@@ -705,13 +705,13 @@ try{
             {
 // var must be at least k by k. Extra rows or columns are ignored when copying.
 if (@var.GetLength(0) < ldvar)
-                    throw new SelteRia("Invalid dimension for array var : Supplied value for the first dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array var : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 if (@var.GetLength(1) < k)
-                    throw new SelteRia("Invalid dimension for array var : Supplied value for the second dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array var : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 if (ldvar < 0)
-                    throw new SelteRia("Invalid dimension for array var : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array var : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (k < 0)
-                    throw new SelteRia("Invalid dimension for array var : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array var : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 }
                 // The native routine gets var in column-major order, so each element is transposed
                 // into varPass. For k = 2, var[0,1] lands in varPass[1,0]. If var is empty,
@@ -731,9 +731,9 @@ if (@var.GetLength(0) < ldvar)
 // n is checked before xPass is allocated, so a negative n reports -4000 here rather than failing
 // inside the array allocation.
 if (n < 0)
-                    throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (ldx < 0)
-                    throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
             // The native buffer uses the leading dimension ldx = k. Rows are observations and
             // columns are series components, which is the transpose of the caller's x.
             var xPass = new double[n, ldx];
@@ -818,13 +818,13 @@ g05state.Warning("\n  Message \n" + errMess + "\n    Call to    " + callName + "
                 if ((x.Length > 0) || (n != 1))
 		{
 				if (x.GetLength(0) < ldx)
-                    throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 if (x.GetLength(1) < n)
-                    throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 if (ldx < 0)
-                    throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (n < 0)
-                    throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 		}
                 // xPass comes back from the routine laid out as n rows of k, and x is filled
                 // transposed, as k rows of n. For k = 2 and n = 3, x[1,2] takes xPass[2,1].

@@ -124,13 +124,13 @@ namespace TalteRia
                 if (ldx1 < 0)
                 {
                     throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative " +
-                        " ", -4000);
+                        " ", SelteRiaType.InvalidDimension);
                 }
 
                 if (ldx2 < 0)
                 {
                     throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative " +
-                        " ", -4000);
+                        " ", SelteRiaType.InvalidDimension);
                 }
 
                 #endregion
@@ -398,13 +398,13 @@ namespace TalteRia
                 if (ldx1 < 0)
                 {
                     throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative " +
-                        " ", -4000);
+                        " ", SelteRiaType.InvalidDimension);
                 }
 
                 if (ldx2 < 0)
                 {
                     throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative " +
-                        " ", -4000);
+                        " ", SelteRiaType.InvalidDimension);
                 }
 
                 #endregion
@@ -654,13 +654,13 @@ namespace TalteRia
                 if (ldx1 < 0)
                 {
                     throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative " +
-                        " ", -4000);
+                        " ", SelteRiaType.InvalidDimension);
                 }
 
                 if (ldx2 < 0)
                 {
                     throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative " +
-                        " ", -4000);
+                        " ", SelteRiaType.InvalidDimension);
                 }
 
                 #endregion
@@ -907,13 +907,13 @@ namespace TalteRia
                 if (ldx1 < 0)
                 {
                     throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative " +
-                        " ", -4000);
+                        " ", SelteRiaType.InvalidDimension);
                 }
 
                 if (ldx2 < 0)
                 {
                     throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative " +
-                        " ", -4000);
+                        " ", SelteRiaType.InvalidDimension);
                 }
 
                 #endregion

@@ -136,10 +136,10 @@ namespace TalteRia {
             // native range check on n could report it.
             if(ldx < 0){
 
-                throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);}
+                throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);}
             if(maxk < 0){
 
-                throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);}
+                throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);}
 
             // Set ifail to one value for whole program, -399 used in library calls
             ifail = 1;            if (IntPtr.Size == 4) {
@@ -941,12 +941,12 @@ namespace TalteRia {
             // rejected here with -4000 before the native n check could report it.
             if(ifthen_tempvn3 < 0){
 
-                throw new SelteRia("Invalid dimension for array quas : Supplied value for the first dimension is negative  ", -4000);}
+                throw new SelteRia("Invalid dimension for array quas : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);}
             // This check raises -4000 only for a negative second extent, which can come from n
             // when rcord = 2 or from iref[1] when rcord = 1.
             if(ifthen_tempvn1 < 0){
 
-                throw new SelteRia("Invalid dimension for array quas : Supplied value for the second dimension is negative  ", -4000);}
+                throw new SelteRia("Invalid dimension for array quas : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);}
 
             // Set ifail to one value for whole program, -399 used in library calls
             ifail = 1;            if (IntPtr.Size == 4) {

@@ -569,8 +569,8 @@ int nppcl = nppc;
 // nppcl, because the native routine fills it column by column. The transposing copy further down
 // turns it back into the row-by-column layout of cm. The first dimension becomes npar + kfc, so
 // with three parameters and kfc = 1 it is 4.
-if((nppc = npar + kfc)<0 ) throw new SelteRia("Invalid dimension for array cm : Supplied value for the first dimension is negative  ", -4000);
-if(nppcl<0 ) throw new SelteRia("Invalid dimension for array cm : Supplied value for the second dimension is negative  ", -4000);
+if((nppc = npar + kfc)<0 ) throw new SelteRia("Invalid dimension for array cm : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+if(nppcl<0 ) throw new SelteRia("Invalid dimension for array cm : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 double [,] cmL   = new double[nppc, nppcl];
 ifail = 1;
 if(System.IntPtr.Size == 4)
@@ -679,11 +679,11 @@ if( ifail != 0)
 if(cm.Length!=0 || nppc != 1)
 {
 if( cm.GetLength(0)<nppcl) 
-	throw new SelteRia("Invalid dimension for array cm : Supplied value for the first dimension is less than the required value ", -4000);
+	throw new SelteRia("Invalid dimension for array cm : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 if( cm.GetLength(1)<nppc) 
-	throw new SelteRia("Invalid dimension for array cm : Supplied value for the second dimension is less than the required value ", -4000);
- if(nppcl<0 ) throw new SelteRia("Invalid dimension for array cm : Supplied value for the first dimension is negative  ", -4000);
- if(nppc<0 ) throw new SelteRia("Invalid dimension for array cm : Supplied value for the second dimension is negative  ", -4000);
+	throw new SelteRia("Invalid dimension for array cm : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
+ if(nppcl<0 ) throw new SelteRia("Invalid dimension for array cm : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
+ if(nppc<0 ) throw new SelteRia("Invalid dimension for array cm : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 }
 // This copy transposes the native buffer: element [j,i] of cmL becomes cm[i,j]. With nppcl = 4 and
 // nppc = 4, cmL[2,0] lands in cm[0,2]. The loop is skipped when either dimension of cm is zero, so

@@ -546,9 +546,9 @@ if (mt.Length!=0 || nser!=1) {
    // A SelteRia thrown here is caught below, where ifail is set to -4000, and the native
    // routine is never called.
    if (mt.GetLength(1) < nser)
-      throw new SelteRia("Invalid dimension for array mt : Supplied value for the second dimension is less than the required value ", -4000);
+      throw new SelteRia("Invalid dimension for array mt : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
    if (nser < 0)
-      throw new SelteRia("Invalid dimension for array mt : Supplied value for the second dimension is negative  ", -4000);
+      throw new SelteRia("Invalid dimension for array mt : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 }
 // The native routine takes mt as nser rows of 4, so each mt[i,j] moves to zmt_[j,i]; for example
 // mt[3,0] becomes zmt_[0,3].
@@ -564,13 +564,13 @@ if (mt.GetLength(0) > 0 && mt.GetLength(1) > 0) {
 // Copy xxy into a transposed array
 if (xxy.Length!=0 || nser!=1) {
    if (xxy.GetLength(0) < l_xxy)
-      throw new SelteRia("Invalid dimension for array xxy : Supplied value for the first dimension is less than the required value ", -4000);
+      throw new SelteRia("Invalid dimension for array xxy : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
    if (xxy.GetLength(1) < nser)
-      throw new SelteRia("Invalid dimension for array xxy : Supplied value for the second dimension is less than the required value ", -4000);
+      throw new SelteRia("Invalid dimension for array xxy : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
    if (l_xxy < 0)
-      throw new SelteRia("Invalid dimension for array xxy : Supplied value for the first dimension is negative  ", -4000);
+      throw new SelteRia("Invalid dimension for array xxy : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
    if (nser < 0)
-      throw new SelteRia("Invalid dimension for array xxy : Supplied value for the second dimension is negative  ", -4000);
+      throw new SelteRia("Invalid dimension for array xxy : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 }
 // zxxy_ holds the series one per row: xxy[t,k] moves to zxxy_[k,t]. For nxxy = 100 and nser = 2,
 // zxxy_ is 2 by 100.
@@ -584,9 +584,9 @@ if (xxy.GetLength(0) > 0 && xxy.GetLength(1) > 0) {
 // A negative npara would make the allocation below throw. The check turns that into a -4000
 // SelteRia with a message naming cm.
 if (npara < 0)
-   throw new SelteRia("Invalid dimension for array cm : Supplied value for the first dimension is negative  ", -4000);
+   throw new SelteRia("Invalid dimension for array cm : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 if (l_cm < 0)
-   throw new SelteRia("Invalid dimension for array cm : Supplied value for the second dimension is negative  ", -4000);
+   throw new SelteRia("Invalid dimension for array cm : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 // zcm_ is npara by npara and starts zeroed. The native routine fills it, and it is copied back
 // into cm transposed after the last call.
 double[,] zcm_=new double[npara,l_cm];
@@ -812,13 +812,13 @@ if (ifail !=0 ) {
 // Copy the transposed xxy back
 if (xxy.Length!=0 || nser!=1) {
    if (xxy.GetLength(0) < l_xxy)
-      throw new SelteRia("Invalid dimension for array xxy : Supplied value for the first dimension is less than the required value ", -4000);
+      throw new SelteRia("Invalid dimension for array xxy : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
    if (xxy.GetLength(1) < nser)
-      throw new SelteRia("Invalid dimension for array xxy : Supplied value for the second dimension is less than the required value ", -4000);
+      throw new SelteRia("Invalid dimension for array xxy : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
    if (l_xxy < 0)
-      throw new SelteRia("Invalid dimension for array xxy : Supplied value for the first dimension is negative  ", -4000);
+      throw new SelteRia("Invalid dimension for array xxy : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
    if (nser < 0)
-      throw new SelteRia("Invalid dimension for array xxy : Supplied value for the second dimension is negative  ", -4000);
+      throw new SelteRia("Invalid dimension for array xxy : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 }
 // This is the reverse of the entry transposition: zxxy_[k,t] goes back to xxy[t,k].
 if (xxy.GetLength(0) > 0 && xxy.GetLength(1) > 0) {
@@ -830,13 +830,13 @@ if (xxy.GetLength(0) > 0 && xxy.GetLength(1) > 0) {
 // Copy the transposed cm back
 if (cm.Length!=0 || npara!=1) {
    if (cm.GetLength(0) < l_cm)
-      throw new SelteRia("Invalid dimension for array cm : Supplied value for the first dimension is less than the required value ", -4000);
+      throw new SelteRia("Invalid dimension for array cm : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
    if (cm.GetLength(1) < npara)
-      throw new SelteRia("Invalid dimension for array cm : Supplied value for the second dimension is less than the required value ", -4000);
+      throw new SelteRia("Invalid dimension for array cm : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
    if (l_cm < 0)
-      throw new SelteRia("Invalid dimension for array cm : Supplied value for the first dimension is negative  ", -4000);
+      throw new SelteRia("Invalid dimension for array cm : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
    if (npara < 0)
-      throw new SelteRia("Invalid dimension for array cm : Supplied value for the second dimension is negative  ", -4000);
+      throw new SelteRia("Invalid dimension for array cm : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 }
 // zcm_[j,i] goes back to cm[i,j], so cm ends up npara by npara in row-major order.
 if (cm.GetLength(0) > 0 && cm.GetLength(1) > 0) {

@@ -376,13 +376,13 @@ namespace TalteRia
           if (qq.Length != 0 || k != 1)
           {
             if (qq.GetLength(0) < irqf)
-              throw new SelteRia("Invalid dimension for array qq : Supplied value for the first dimension is less than the required value ", -4000);
+              throw new SelteRia("Invalid dimension for array qq : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
             if (qq.GetLength(1) < k)
-              throw new SelteRia("Invalid dimension for array qq : Supplied value for the second dimension is less than the required value ", -4000);
+              throw new SelteRia("Invalid dimension for array qq : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
             if (irqf < 0)
-              throw new SelteRia("Invalid dimension for array qq : Supplied value for the first dimension is negative  ", -4000);
+              throw new SelteRia("Invalid dimension for array qq : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
             if (k < 0)
-              throw new SelteRia("Invalid dimension for array qq : Supplied value for the second dimension is negative  ", -4000);
+              throw new SelteRia("Invalid dimension for array qq : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
           }
           // The copy is transposed: qq1[j2, i1] = qq[i1, j2]. For example, with k = 2, qq[0, 1]
           // lands in qq1[1, 0].
@@ -401,13 +401,13 @@ namespace TalteRia
           if (w.Length != 0 || n != 1)
           {
             if (w.GetLength(0) < irqf)
-              throw new SelteRia("Invalid dimension for array w : Supplied value for the first dimension is less than the required value ", -4000);
+              throw new SelteRia("Invalid dimension for array w : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
             if (w.GetLength(1) < n)
-              throw new SelteRia("Invalid dimension for array w : Supplied value for the second dimension is less than the required value ", -4000);
+              throw new SelteRia("Invalid dimension for array w : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
             if (irqf < 0)
-              throw new SelteRia("Invalid dimension for array w : Supplied value for the first dimension is negative  ", -4000);
+              throw new SelteRia("Invalid dimension for array w : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
             if (n < 0)
-              throw new SelteRia("Invalid dimension for array w : Supplied value for the second dimension is negative  ", -4000);
+              throw new SelteRia("Invalid dimension for array w : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
           }
           // w1 is allocated as [n, irqf], swapping the caller's [irqf, n] layout. With k = 2 and n
           // = 3, w[1, 2] is copied to w1[2, 1].
@@ -423,13 +423,13 @@ namespace TalteRia
             }
           }
           if (n < 0)
-            throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
           if (irqf < 0)
-            throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
           if (npar < 0)
-            throw new SelteRia("Invalid dimension for array cm : Supplied value for the first dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array cm : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
           if (ldcm < 0)
-            throw new SelteRia("Invalid dimension for array cm : Supplied value for the second dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array cm : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
           // v1 and cm1 are output buffers, so they are allocated without copying anything in.
           // Their contents come only from the native call.
           v1 = new double[n, irqf];
@@ -520,13 +520,13 @@ namespace TalteRia
           if (qq.Length != 0 || k != 1)
           {
             if (qq.GetLength(0) < irqf)
-              throw new SelteRia("Invalid dimension for array qq : Supplied value for the first dimension is less than the required value ", -4000);
+              throw new SelteRia("Invalid dimension for array qq : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
             if (qq.GetLength(1) < k)
-              throw new SelteRia("Invalid dimension for array qq : Supplied value for the second dimension is less than the required value ", -4000);
+              throw new SelteRia("Invalid dimension for array qq : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
             if (irqf < 0)
-              throw new SelteRia("Invalid dimension for array qq : Supplied value for the first dimension is negative  ", -4000);
+              throw new SelteRia("Invalid dimension for array qq : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
             if (k < 0)
-              throw new SelteRia("Invalid dimension for array qq : Supplied value for the second dimension is negative  ", -4000);
+              throw new SelteRia("Invalid dimension for array qq : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
           }
           // The reverse transpose restores the caller's layout, qq[i2, i] = qq1[i, i2], so any
           // change made by the native code to qq1 becomes visible in qq.
@@ -545,13 +545,13 @@ namespace TalteRia
           if (v.Length != 0 || n != 1)
           {
             if (v.GetLength(0) < irqf)
-              throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", -4000);
+              throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
             if (v.GetLength(1) < n)
-              throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", -4000);
+              throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
             if (irqf < 0)
-              throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", -4000);
+              throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
             if (n < 0)
-              throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", -4000);
+              throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
           }
           // v gets v1 transposed back, v[i1, i5] = v1[i5, i1]. An empty v receives nothing.
           if (v.GetLength(0) > 0 && v.GetLength(1) > 0)
@@ -569,13 +569,13 @@ namespace TalteRia
           if (cm.Length != 0 || npar != 1)
           {
             if (cm.GetLength(0) < ldcm)
-              throw new SelteRia("Invalid dimension for array cm : Supplied value for the first dimension is less than the required value ", -4000);
+              throw new SelteRia("Invalid dimension for array cm : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
             if (cm.GetLength(1) < npar)
-              throw new SelteRia("Invalid dimension for array cm : Supplied value for the second dimension is less than the required value ", -4000);
+              throw new SelteRia("Invalid dimension for array cm : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
             if (ldcm < 0)
-              throw new SelteRia("Invalid dimension for array cm : Supplied value for the first dimension is negative  ", -4000);
+              throw new SelteRia("Invalid dimension for array cm : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
             if (npar < 0)
-              throw new SelteRia("Invalid dimension for array cm : Supplied value for the second dimension is negative  ", -4000);
+              throw new SelteRia("Invalid dimension for array cm : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
           }
           // cm is filled from cm1 by transposing, cm[i2, i3] = cm1[i3, i2], so the caller reads it
           // in row-first order.

@@ -73,19 +73,19 @@ if (z.Length!=0 || n!=1)
 {
     if (z.GetLength(0) < kmax)
     {
-        throw new SelteRia("Invalid dimension for array z : Supplied value for the first dimension is less than the required value ", -4000);
+        throw new SelteRia("Invalid dimension for array z : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
     }
     if (z.GetLength(1) < n)
     {
-        throw new SelteRia("Invalid dimension for array z : Supplied value for the second dimension is less than the required value ", -4000);
+        throw new SelteRia("Invalid dimension for array z : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
     }
     if (kmax < 0)
     {
-        throw new SelteRia("Invalid dimension for array z : Supplied value for the first dimension is negative  ", -4000);
+        throw new SelteRia("Invalid dimension for array z : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
     }
     if (n < 0)
     {
-        throw new SelteRia("Invalid dimension for array z : Supplied value for the second dimension is negative  ", -4000);
+        throw new SelteRia("Invalid dimension for array z : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
     }
 }
 double[,] z_mem1 = new double[n, kmax];
@@ -98,19 +98,19 @@ if (delta.Length!=0 || delta_mem_ncols!=1)
 {
     if (delta.GetLength(0) < kmax)
     {
-        throw new SelteRia("Invalid dimension for array delta : Supplied value for the first dimension is less than the required value ", -4000);
+        throw new SelteRia("Invalid dimension for array delta : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
     }
     if (delta.GetLength(1) < delta_mem_ncols)
     {
-        throw new SelteRia("Invalid dimension for array delta : Supplied value for the second dimension is less than the required value ", -4000);
+        throw new SelteRia("Invalid dimension for array delta : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
     }
     if (kmax < 0)
     {
-        throw new SelteRia("Invalid dimension for array delta : Supplied value for the first dimension is negative  ", -4000);
+        throw new SelteRia("Invalid dimension for array delta : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
     }
     if (delta_mem_ncols < 0)
     {
-        throw new SelteRia("Invalid dimension for array delta : Supplied value for the second dimension is negative  ", -4000);
+        throw new SelteRia("Invalid dimension for array delta : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
     }
 }
 double[,] delta_mem2 = new double[delta_mem_ncols, kmax];
@@ -123,19 +123,19 @@ if ((qq.Length!=0 || k!=1))
 {
     if (qq.GetLength(0) < kmax)
     {
-        throw new SelteRia("Invalid dimension for array qq : Supplied value for the first dimension is less than the required value ", -4000);
+        throw new SelteRia("Invalid dimension for array qq : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
     }
     if (qq.GetLength(1) < k)
     {
-        throw new SelteRia("Invalid dimension for array qq : Supplied value for the second dimension is less than the required value ", -4000);
+        throw new SelteRia("Invalid dimension for array qq : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
     }
     if (kmax < 0)
     {
-        throw new SelteRia("Invalid dimension for array qq : Supplied value for the first dimension is negative  ", -4000);
+        throw new SelteRia("Invalid dimension for array qq : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
     }
     if (k < 0)
     {
-        throw new SelteRia("Invalid dimension for array qq : Supplied value for the second dimension is negative  ", -4000);
+        throw new SelteRia("Invalid dimension for array qq : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
     }
 }
 double[,] qq_mem3 = new double[k, kmax];
@@ -150,19 +150,19 @@ if ((v.Length!=0 || System.Math.Max(1,n-imax)!=1))
 {
     if (v.GetLength(0) < kmax)
     {
-        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", -4000);
+        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
     }
     if (v.GetLength(1) < System.Math.Max(1,n-imax))
     {
-        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", -4000);
+        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
     }
     if (kmax < 0)
     {
-        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", -4000);
+        throw new SelteRia("Invalid dimension for array v : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
     }
     if (System.Math.Max(1,n-imax) < 0)
     {
-        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", -4000);
+        throw new SelteRia("Invalid dimension for array v : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
     }
 }
 double[,] v_mem4 = new double[System.Math.Max(1, n - imax), kmax];
@@ -175,19 +175,19 @@ if (v.GetLength(0) > 0 && v.GetLength(1) > 0)
 // are checked, and filled by transposing back, after the native call.
 if( lmax < 0)
 {
-throw new SelteRia( "Invalid dimension for array predz : Supplied value for the first dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array predz : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 if( kmax < 0)
 {
-throw new SelteRia( "Invalid dimension for array predz : Supplied value for the second dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array predz : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 if( lmax < 0)
 {
-throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the first dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 if( kmax < 0)
 {
-throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the second dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 
 		double[,] predz_mem = new double[ lmax,kmax];
@@ -414,19 +414,19 @@ if (qq.Length!=0 || k!=1)
 {
 if( qq.GetLength(0) < kmax )
 {
-throw new SelteRia( "Invalid dimension for array qq : Supplied value for the first dimension is less than the required value " , -4000);
+throw new SelteRia( "Invalid dimension for array qq : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
 }
 if( qq.GetLength(1) < k)
 {
-throw new SelteRia( "Invalid dimension for array qq : Supplied value for the second dimension is less than the required value " , -4000);
+throw new SelteRia( "Invalid dimension for array qq : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
 }
 if( kmax < 0)
 {
-throw new SelteRia( "Invalid dimension for array qq : Supplied value for the first dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array qq : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 if( k < 0)
 {
-throw new SelteRia( "Invalid dimension for array qq : Supplied value for the second dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array qq : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 };
 if( qq.GetLength(0) > 0 && qq.GetLength(1) > 0 )
@@ -437,19 +437,19 @@ if( predz.Length!=0 || lmax!=1 )
 {
 if( predz.GetLength(0) < kmax )
 {
-throw new SelteRia( "Invalid dimension for array predz : Supplied value for the first dimension is less than the required value " , -4000);
+throw new SelteRia( "Invalid dimension for array predz : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
 }
 if( predz.GetLength(1) < lmax)
 {
-throw new SelteRia( "Invalid dimension for array predz : Supplied value for the second dimension is less than the required value " , -4000);
+throw new SelteRia( "Invalid dimension for array predz : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
 }
 if( kmax < 0)
 {
-throw new SelteRia( "Invalid dimension for array predz : Supplied value for the first dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array predz : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 if( lmax < 0)
 {
-throw new SelteRia( "Invalid dimension for array predz : Supplied value for the second dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array predz : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 };
 // Copying back undoes the transposition. predz[i, j] is series i at forecast step j.
@@ -461,19 +461,19 @@ if( sefz.Length!=0 || lmax!=1 )
 {
 if( sefz.GetLength(0) < kmax )
 {
-throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the first dimension is less than the required value " , -4000);
+throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
 }
 if( sefz.GetLength(1) < lmax)
 {
-throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the second dimension is less than the required value " , -4000);
+throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
 }
 if( kmax < 0)
 {
-throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the first dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 if( lmax < 0)
 {
-throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the second dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 };
 if( sefz.GetLength(0) > 0 && sefz.GetLength(1) > 0 )
@@ -527,19 +527,19 @@ if( z.Length!=0 || m!=1 )
 {
 if( z.GetLength(0) < kmax )
 {
-throw new SelteRia( "Invalid dimension for array z : Supplied value for the first dimension is less than the required value " , -4000);
+throw new SelteRia( "Invalid dimension for array z : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
 }
 if( z.GetLength(1) < m )
 {
-throw new SelteRia( "Invalid dimension for array z : Supplied value for the second dimension is less than the required value " , -4000);
+throw new SelteRia( "Invalid dimension for array z : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
 }
 if( kmax < 0)
 {
-throw new SelteRia( "Invalid dimension for array z : Supplied value for the first dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array z : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 if( m < 0)
 {
-throw new SelteRia( "Invalid dimension for array z : Supplied value for the second dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array z : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 };
 double[,] z_mem1 = new double[ m,kmax];
@@ -551,19 +551,19 @@ if( predz.Length!=0 || lmax!=1 )
 {
 if( predz.GetLength(0) < kmax )
 {
-throw new SelteRia( "Invalid dimension for array predz : Supplied value for the first dimension is less than the required value " , -4000);
+throw new SelteRia( "Invalid dimension for array predz : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
 }
 if( predz.GetLength(1) < lmax)
 {
-throw new SelteRia( "Invalid dimension for array predz : Supplied value for the second dimension is less than the required value " , -4000);
+throw new SelteRia( "Invalid dimension for array predz : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
 }
 if( kmax < 0)
 {
-throw new SelteRia( "Invalid dimension for array predz : Supplied value for the first dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array predz : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 if( lmax < 0)
 {
-throw new SelteRia( "Invalid dimension for array predz : Supplied value for the second dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array predz : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 };
 double[,] predz_mem = new double[ lmax,kmax];
@@ -577,19 +577,19 @@ if( sefz.Length!=0 || lmax!=1 )
 {
 if( sefz.GetLength(0) < kmax )
 {
-throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the first dimension is less than the required value " , -4000);
+throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
 }
 if( sefz.GetLength(1) < lmax)
 {
-throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the second dimension is less than the required value " , -4000);
+throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
 }
 if( kmax < 0)
 {
-throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the first dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 if( lmax < 0)
 {
-throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the second dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 };
 double[,] sefz_mem = new double[ lmax,kmax];
@@ -599,11 +599,11 @@ if( sefz.GetLength(0) > 0 && sefz.GetLength(1) > 0 )
 }
 if( m < 0)
 {
-throw new SelteRia( "Invalid dimension for array v : Supplied value for the first dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array v : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 if( kmax < 0)
 {
-throw new SelteRia( "Invalid dimension for array v : Supplied value for the second dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array v : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 // v is filled only by the native call. It is sized m by k in native layout and copied back to the
 // caller after the call.
@@ -713,19 +713,19 @@ if( v.Length!=0 || m!=1 )
 {
 if( v.GetLength(0) < kmax )
 {
-throw new SelteRia( "Invalid dimension for array v : Supplied value for the first dimension is less than the required value " , -4000);
+throw new SelteRia( "Invalid dimension for array v : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
 }
 if( v.GetLength(1) < m )
 {
-throw new SelteRia( "Invalid dimension for array v : Supplied value for the second dimension is less than the required value " , -4000);
+throw new SelteRia( "Invalid dimension for array v : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
 }
 if( kmax < 0)
 {
-throw new SelteRia( "Invalid dimension for array v : Supplied value for the first dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array v : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 if( m < 0)
 {
-throw new SelteRia( "Invalid dimension for array v : Supplied value for the second dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array v : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 }
 if (v.GetLength(0)>0 && v.GetLength(1)>0)
@@ -739,19 +739,19 @@ if( predz.Length!=0 || lmax!=1 )
 {
 if( predz.GetLength(0) < kmax )
 {
-throw new SelteRia( "Invalid dimension for array predz : Supplied value for the first dimension is less than the required value " , -4000);
+throw new SelteRia( "Invalid dimension for array predz : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
 }
 if( predz.GetLength(1) < lmax)
 {
-throw new SelteRia( "Invalid dimension for array predz : Supplied value for the second dimension is less than the required value " , -4000);
+throw new SelteRia( "Invalid dimension for array predz : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
 }
 if( kmax < 0)
 {
-throw new SelteRia( "Invalid dimension for array predz : Supplied value for the first dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array predz : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 if( lmax < 0)
 {
-throw new SelteRia( "Invalid dimension for array predz : Supplied value for the second dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array predz : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 }
 if (predz.GetLength(0)>0 && predz.GetLength(1)>0)
@@ -765,19 +765,19 @@ if( sefz.Length!=0 || lmax!=1 )
 {
 if( sefz.GetLength(0) < kmax )
 {
-throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the first dimension is less than the required value " , -4000);
+throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the first dimension is less than the required value " , SelteRiaType.InvalidDimension);
 }
 if( sefz.GetLength(1) < lmax)
 {
-throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the second dimension is less than the required value " , -4000);
+throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the second dimension is less than the required value " , SelteRiaType.InvalidDimension);
 }
 if( kmax < 0)
 {
-throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the first dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 if( lmax < 0)
 {
-throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the second dimension is negative  " , -4000);
+throw new SelteRia( "Invalid dimension for array sefz : Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
 }
 }
 if (sefz.GetLength(0)>0 && sefz.GetLength(1)>0)

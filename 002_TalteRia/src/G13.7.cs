@@ -147,19 +147,19 @@ namespace TalteRia {
                 }
                 else if (x.GetLength(0) < def_num)
                 {
-                    throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 }
                 else if (x.GetLength(1) < nreg)
                 {
-                    throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 }
                 else if (def_num < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 else if (nreg < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // The copy has its indices swapped, [nreg, num] instead of [num, nreg], so each
                 // regressor's num values sit next to each other in memory. For example, with num =
@@ -182,11 +182,11 @@ namespace TalteRia {
                 // warning.
                 if (npar < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 else if (def_npar < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // Native code fills this square work copy of covr. It is copied back into the
                 // caller's array only after the dimension checks further down pass.
@@ -346,19 +346,19 @@ namespace TalteRia {
                 }
                 else if (covr.GetLength(0) < def_npar)
                 {
-                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 }
                 else if (covr.GetLength(1) < npar)
                 {
-                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 }
                 else if (def_npar < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 else if (npar < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 //Copy back the updated matrix to the input
                 if (covr.GetLength(0) > 0 && covr.GetLength(1) > 0)
@@ -645,19 +645,19 @@ namespace TalteRia {
                 }
                 else if (x.GetLength(0) < def_num)
                 {
-                    throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 }
                 else if (x.GetLength(1) < nreg)
                 {
-                    throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 }
                 else if (def_num < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 else if (nreg < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // Indices are swapped so each regressor's num values are contiguous. For example,
                 // x[4, 0] lands at dim_x_idx_0[0, 4].
@@ -675,11 +675,11 @@ namespace TalteRia {
                 }
                 if (npar < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 else if (def_npar < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // This square work copy receives covr from native code. It reaches the caller only
                 // after the later dimension checks pass.
@@ -825,19 +825,19 @@ namespace TalteRia {
                 }
                 else if (covr.GetLength(0) < def_npar)
                 {
-                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 }
                 else if (covr.GetLength(1) < npar)
                 {
-                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 }
                 else if (def_npar < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 else if (npar < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 //Copy back the updated matrix to the input
                 if (covr.GetLength(0) > 0 && covr.GetLength(1) > 0)

@@ -164,19 +164,19 @@ namespace TalteRia
         {
           if (x.GetLength(0) < num)
           {
-            throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
+            throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
           }
           if (x.GetLength(1) < nreg)
           {
-            throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
+            throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
           }
           if (num < 0)
           {
-            throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
           }
           if (nreg < 0)
           {
-            throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
           }
         }
         // The native routine takes x transposed, as nreg rows by num columns, so x[i, k] is copied
@@ -197,11 +197,11 @@ namespace TalteRia
         }
         if (npar < 0)
         {
-          throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is negative  ", -4000);
+          throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
         }
         if (ldcovr_local < 0)
         {
-          throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is negative  ", -4000);
+          throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
         }
         // covr_local is filled natively in the transposed layout and copied back into covr only
         // after the solve.
@@ -353,19 +353,19 @@ namespace TalteRia
         {
           if (covr.GetLength(0) < ldcovr_local)
           {
-            throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is less than the required value ", -4000);
+            throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
           }
           if (covr.GetLength(1) < npar)
           {
-            throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is less than the required value ", -4000);
+            throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
           }
           if (ldcovr_local < 0)
           {
-            throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
           }
           if (npar < 0)
           {
-            throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is negative  ", -4000);
+            throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
           }
         }
         // The copy transposes back from covr_local, so covr[i, j] = covr_local[j, i] for i and j

@@ -55,9 +55,9 @@ namespace TalteRia
 			if ( ! (mt.Length == 0 && nser == 1) )
 			{
 			if (  mt.GetLength(1) < nser ) 
-				throw new SelteRia("Invalid dimension for array mt : Supplied value for the second dimension is less than the required value ", -4000);
+				throw new SelteRia("Invalid dimension for array mt : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 			if (  nser < 0 ) 
-				throw new SelteRia("Invalid dimension for array mt : Supplied value for the second dimension is negative  ", -4000);
+				throw new SelteRia("Invalid dimension for array mt : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
 			}
 				
@@ -76,13 +76,13 @@ namespace TalteRia
 			if ( ! (xxyn.Length == 0 && nser == 1) )
 			{
 			if (  xxyn.GetLength(0) < nnv_local ) 
-				throw new SelteRia("Invalid dimension for array xxyn : Supplied value for the first dimension is less than the required value ", -4000);
+				throw new SelteRia("Invalid dimension for array xxyn : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 			if (  xxyn.GetLength(1) < nser ) 
-				throw new SelteRia("Invalid dimension for array xxyn : Supplied value for the second dimension is less than the required value ", -4000);
+				throw new SelteRia("Invalid dimension for array xxyn : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 			if (  nnv_local < 0 ) 
-				throw new SelteRia("Invalid dimension for array xxyn : Supplied value for the first dimension is negative  ", -4000);
+				throw new SelteRia("Invalid dimension for array xxyn : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 			if (  nser < 0 ) 
-				throw new SelteRia("Invalid dimension for array xxyn : Supplied value for the second dimension is negative  ", -4000);
+				throw new SelteRia("Invalid dimension for array xxyn : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
 			}
 				
@@ -204,13 +204,13 @@ namespace TalteRia
 			if( ! (xxyn.Length == 0 && nser == 1) )
 			{
 			if (  xxyn.GetLength(0) < nnv_local ) 
-				throw new SelteRia("Invalid dimension for array xxyn : Supplied value for the first dimension is less than the required value ", -4000);
+				throw new SelteRia("Invalid dimension for array xxyn : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 			if (  xxyn.GetLength(1) < nser ) 
-				throw new SelteRia("Invalid dimension for array xxyn : Supplied value for the second dimension is less than the required value ", -4000);
+				throw new SelteRia("Invalid dimension for array xxyn : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 			if (  nnv_local < 0 ) 
-				throw new SelteRia("Invalid dimension for array xxyn : Supplied value for the first dimension is negative  ", -4000);
+				throw new SelteRia("Invalid dimension for array xxyn : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 			if (  nser < 0 ) 
-				throw new SelteRia("Invalid dimension for array xxyn : Supplied value for the second dimension is negative  ", -4000);
+				throw new SelteRia("Invalid dimension for array xxyn : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
 			}
 				
@@ -321,9 +321,9 @@ namespace TalteRia
 			if ( ! (mt.Length == 0 && nser == 1) )
 			{
 			if (  mt.GetLength(1) < nser ) 
-				throw new SelteRia("Invalid dimension for array mt : Supplied value for the second dimension is less than the required value ", -4000);
+				throw new SelteRia("Invalid dimension for array mt : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 			if (  nser < 0 ) 
-				throw new SelteRia("Invalid dimension for array mt : Supplied value for the second dimension is negative  ", -4000);
+				throw new SelteRia("Invalid dimension for array mt : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
 			}
 				
@@ -339,13 +339,13 @@ namespace TalteRia
 			if ( ! (xxy.Length == 0 && nser == 1) )
 			{
 			if (  xxy.GetLength(0) < imws ) 
-				throw new SelteRia("Invalid dimension for array xxy : Supplied value for the first dimension is less than the required value ", -4000);
+				throw new SelteRia("Invalid dimension for array xxy : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 			if (  xxy.GetLength(1) < nser ) 
-				throw new SelteRia("Invalid dimension for array xxy : Supplied value for the second dimension is less than the required value ", -4000);
+				throw new SelteRia("Invalid dimension for array xxy : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 			if (  imws < 0 ) 
-				throw new SelteRia("Invalid dimension for array xxy : Supplied value for the first dimension is negative  ", -4000);
+				throw new SelteRia("Invalid dimension for array xxy : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 			if (  nser < 0 ) 
-				throw new SelteRia("Invalid dimension for array xxy : Supplied value for the second dimension is negative  ", -4000);
+				throw new SelteRia("Invalid dimension for array xxy : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
 			}
 				
@@ -362,9 +362,9 @@ namespace TalteRia
 			if ( mrx.Length != 0 || nser != 1 )
 			{
 			if (  mrx.GetLength(1) < nser ) 
-				throw new SelteRia("Invalid dimension for array mrx : Supplied value for the second dimension is less than the required value ", -4000);
+				throw new SelteRia("Invalid dimension for array mrx : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 			if (  nser < 0 ) 
-				throw new SelteRia("Invalid dimension for array mrx : Supplied value for the second dimension is negative  ", -4000);
+				throw new SelteRia("Invalid dimension for array mrx : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
 			}
 				
@@ -379,13 +379,13 @@ namespace TalteRia
 			if ( parx.Length != 0 || nser != 1 )
 			{
 			if (  parx.GetLength(0) < lh ) 
-				throw new SelteRia("Invalid dimension for array parx : Supplied value for the first dimension is less than the required value ", -4000);
+				throw new SelteRia("Invalid dimension for array parx : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 			if (  parx.GetLength(1) < nser ) 
-				throw new SelteRia("Invalid dimension for array parx : Supplied value for the second dimension is less than the required value ", -4000);
+				throw new SelteRia("Invalid dimension for array parx : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 			if (  lh < 0 ) 
-				throw new SelteRia("Invalid dimension for array parx : Supplied value for the first dimension is negative  ", -4000);
+				throw new SelteRia("Invalid dimension for array parx : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 			if (  nser < 0 ) 
-				throw new SelteRia("Invalid dimension for array parx : Supplied value for the second dimension is negative  ", -4000);
+				throw new SelteRia("Invalid dimension for array parx : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
 			}
 				
@@ -553,13 +553,13 @@ namespace TalteRia
 			if( ! (xxy.Length == 0 && nser == 1) )
 			{
 			if (  xxy.GetLength(0) < imws ) 
-				throw new SelteRia("Invalid dimension for array xxy : Supplied value for the first dimension is less than the required value ", -4000);
+				throw new SelteRia("Invalid dimension for array xxy : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 			if (  xxy.GetLength(1) < nser ) 
-				throw new SelteRia("Invalid dimension for array xxy : Supplied value for the second dimension is less than the required value ", -4000);
+				throw new SelteRia("Invalid dimension for array xxy : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 			if (  imws < 0 ) 
-				throw new SelteRia("Invalid dimension for array xxy : Supplied value for the first dimension is negative  ", -4000);
+				throw new SelteRia("Invalid dimension for array xxy : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
 			if (  nser < 0 ) 
-				throw new SelteRia("Invalid dimension for array xxy : Supplied value for the second dimension is negative  ", -4000);
+				throw new SelteRia("Invalid dimension for array xxy : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
 			}
 				
@@ -575,9 +575,9 @@ namespace TalteRia
 			if( ! (mrx.Length == 0 && nser == 1) )
 			{
 			if (  mrx.GetLength(1) < nser ) 
-				throw new SelteRia("Invalid dimension for array mrx : Supplied value for the second dimension is less than the required value ", -4000);
+				throw new SelteRia("Invalid dimension for array mrx : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
 			if (  nser < 0 ) 
-				throw new SelteRia("Invalid dimension for array mrx : Supplied value for the second dimension is negative  ", -4000);
+				throw new SelteRia("Invalid dimension for array mrx : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
 
 			}
 				

@@ -69,19 +69,19 @@ public static partial class G13
                 {
                     if (z.GetLength(0) < kmax)
                     {
-                        throw new SelteRia("Invalid dimension for array z : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array z : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (z.GetLength(1) < n)
                     {
-                        throw new SelteRia("Invalid dimension for array z : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array z : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (kmax < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array z : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array z : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (n < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array z : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array z : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // The native routine takes column-major storage, so the row-major z of kmax by n
@@ -103,19 +103,19 @@ public static partial class G13
                 {
                     if (delta.GetLength(0) < kmax)
                     {
-                        throw new SelteRia("Invalid dimension for array delta : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array delta : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (delta.GetLength(1) < ldelta)
                     {
-                        throw new SelteRia("Invalid dimension for array delta : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array delta : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (kmax < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array delta : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array delta : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (ldelta < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array delta : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array delta : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 double[,] deltaTransposed = new double[ldelta, kmax];
@@ -132,11 +132,11 @@ public static partial class G13
 
                 if (nw < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array w : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array w : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 if (k < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array w : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array w : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // Allocated empty and only filled by the native call; it is copied back into w
                 // after the call, transposed from nw by kmax to kmax by nw.
@@ -239,19 +239,19 @@ public static partial class G13
                 {
                     if (w.GetLength(0) < kmax)
                     {
-                        throw new SelteRia("Invalid dimension for array w : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array w : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (w.GetLength(1) < nw)
                     {
-                        throw new SelteRia("Invalid dimension for array w : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array w : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (kmax < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array w : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array w : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (nw < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array w : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array w : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // Copies the native column-major result back into row-major w, undoing the layout
@@ -476,19 +476,19 @@ public static partial class G13
                 {
                     if (x.GetLength(0) < ldx)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (x.GetLength(1) < nreg)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldx < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (nreg < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array x : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 double[,] xTransposed = new double[nreg, ldx];
@@ -505,11 +505,11 @@ public static partial class G13
 
                 if (npar < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 if (ldcovr < 0)
                 {
-                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is negative  ", -4000);
+                    throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // Holds the native column-major result, npar by ldcovr. Since ldcovr equals npar,
                 // the array is square.
@@ -685,19 +685,19 @@ public static partial class G13
                 {
                     if (covr.GetLength(0) < ldcovr)
                     {
-                        throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (covr.GetLength(1) < npar)
                     {
-                        throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
                     if (ldcovr < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array covr : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                     if (npar < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array covr : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
                 // Transposes the native result back into the caller's row-major covr.

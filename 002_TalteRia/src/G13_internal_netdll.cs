@@ -853,12 +853,12 @@ namespace TalteRia
                     int lrcm = m;
                     if (m < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array rcm : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array rcm : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                     if (lrcm < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array rcm : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array rcm : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
 
@@ -1019,13 +1019,13 @@ namespace TalteRia
                         // after the native results have already been produced. chi, idf and siglev
                         // keep their values, but ifail is replaced with -4000.
                         if (rcm.GetLength(0) < lrcm)
-                            throw new SelteRia("Invalid dimension for array rcm : Supplied value for the first dimension is less than the required value ", -4000);
+                            throw new SelteRia("Invalid dimension for array rcm : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                         if (rcm.GetLength(1) < m)
-                            throw new SelteRia("Invalid dimension for array rcm : Supplied value for the second dimension is less than the required value ", -4000);
+                            throw new SelteRia("Invalid dimension for array rcm : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                         if (lrcm < 0)
-                            throw new SelteRia("Invalid dimension for array rcm : Supplied value for the first dimension is negative  ", -4000);
+                            throw new SelteRia("Invalid dimension for array rcm : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                         if (m < 0)
-                            throw new SelteRia("Invalid dimension for array rcm : Supplied value for the second dimension is negative  ", -4000);
+                            throw new SelteRia("Invalid dimension for array rcm : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
 

@@ -175,16 +175,16 @@ namespace TalteRia
                 {
                     if (a.GetLength(0) < lda)
                         throw new SelteRia("Invalid dimension for array a" +
-                        " : Supplied value for the first dimension is less than the required value ", -4000);
+                        " : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     if (a.GetLength(1) < n)
                         throw new SelteRia("Invalid dimension for array a" +
-                        " : Supplied value for the second dimension is less than the required value ", -4000);
+                        " : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     if (lda < 0)
                         throw new SelteRia("Invalid dimension for array a" +
-                        " : Supplied value for the first dimension is negative  ", -4000);
+                        " : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     if (n < 0)
                         throw new SelteRia("Invalid dimension for array a" +
-                        " : Supplied value for the second dimension is negative  ", -4000);
+                        " : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // The scratch array is laid out n by m so that its row-major memory matches the
                 // native routine's column-major m by n matrix. Element (i, j) of the matrix lands
@@ -284,16 +284,16 @@ namespace TalteRia
                 {
                     if (a.GetLength(0) < lda)
                         throw new SelteRia("Invalid dimension for array a" +
-                        " : Supplied value for the first dimension is less than the required value ", -4000);
+                        " : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     if (a.GetLength(1) < n)
                         throw new SelteRia("Invalid dimension for array a" +
-                        " : Supplied value for the second dimension is less than the required value ", -4000);
+                        " : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     if (lda < 0)
                         throw new SelteRia("Invalid dimension for array a" +
-                        " : Supplied value for the first dimension is negative  ", -4000);
+                        " : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     if (n < 0)
                         throw new SelteRia("Invalid dimension for array a" +
-                        " : Supplied value for the second dimension is negative  ", -4000);
+                        " : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // The transposition is undone so that a[i, j] again holds matrix element (i, j).
                 // This runs even after a native error code, so a is overwritten in that case too.

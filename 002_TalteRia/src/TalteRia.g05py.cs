@@ -125,10 +125,10 @@ namespace TalteRia
                 // that pass here are rejected by the native routine with code 1.
                 if (n < 0)
                     throw new SelteRia("Invalid dimension for array c" +
-                    " : Supplied value for the first dimension is negative  ", -4000);
+                    " : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (ldc < 0)
                     throw new SelteRia("Invalid dimension for array c" +
-                    " : Supplied value for the second dimension is negative  ", -4000);
+                    " : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 // The scratch array is n by n and row-major, so it matches the native column-major
                 // layout once transposed. It is allocated fresh, so nothing from c is passed in.
                 output = new double[n, ldc];
@@ -213,16 +213,16 @@ namespace TalteRia
                 {
                     if (c.GetLength(0) < ldc)
                         throw new SelteRia("Invalid dimension for array c" +
-                        " : Supplied value for the first dimension is less than the required value ", -4000);
+                        " : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     if (c.GetLength(1) < n)
                         throw new SelteRia("Invalid dimension for array c" +
-                        " : Supplied value for the second dimension is less than the required value ", -4000);
+                        " : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     if (ldc < 0)
                         throw new SelteRia("Invalid dimension for array c" +
-                        " : Supplied value for the first dimension is negative  ", -4000);
+                        " : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     if (n < 0)
                         throw new SelteRia("Invalid dimension for array c" +
-                        " : Supplied value for the second dimension is negative  ", -4000);
+                        " : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // The copy back runs even when ifail is non-zero. In that case c receives whatever
                 // the native routine left in the scratch array.

@@ -180,10 +180,10 @@ namespace TalteRia
                 // left for the native routine to report as codes 2 and 3.
                 if (ncol < 0)
                     throw new SelteRia("Invalid dimension for array x" +
-                    " : Supplied value for the first dimension is negative  ", -4000);
+                    " : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                 if (ldx < 0)
                     throw new SelteRia("Invalid dimension for array x" +
-                    " : Supplied value for the second dimension is negative  ", -4000);
+                    " : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 // The scratch array is ncol by nrow and row-major. Table cell (i, j) ends up at
                 // output[j, i]. For example, with nrow 3 and ncol 2, row 2 of column 1 is
                 // output[1, 2].
@@ -285,16 +285,16 @@ namespace TalteRia
                 {
                     if (x.GetLength(0) < ldx)
                         throw new SelteRia("Invalid dimension for array x" +
-                        " : Supplied value for the first dimension is less than the required value ", -4000);
+                        " : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     if (x.GetLength(1) < ncol)
                         throw new SelteRia("Invalid dimension for array x" +
-                        " : Supplied value for the second dimension is less than the required value ", -4000);
+                        " : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     if (ldx < 0)
                         throw new SelteRia("Invalid dimension for array x" +
-                        " : Supplied value for the first dimension is negative  ", -4000);
+                        " : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     if (ncol < 0)
                         throw new SelteRia("Invalid dimension for array x" +
-                        " : Supplied value for the second dimension is negative  ", -4000);
+                        " : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                 }
                 // The table is copied back as x[i, j] = cell (i, j), even after a native error
                 // code.

@@ -426,11 +426,11 @@ namespace TalteRia
    // number as ifail. For example, n = -1 gives ifail -4000.
    if( max_atdim1_x_sorder < 0 )
    throw new SelteRia( "Invalid dimension for array x : " + 
-    "Supplied value for the first dimension is negative  " , -4000);
+    "Supplied value for the first dimension is negative  " , SelteRiaType.InvalidDimension);
    // GetLength never returns a negative value, so this check passes for any array that exists.
    if( second_dim_x < 0 )
    throw new SelteRia( "Invalid dimension for array x : " + 
-    "Supplied value for the second dimension is negative  " , -4000);
+    "Supplied value for the second dimension is negative  " , SelteRiaType.InvalidDimension);
 
    // The native routine sees ifail = 1 on entry, as in the other wrappers.
    ifail = 1;
