@@ -237,22 +237,22 @@ namespace TalteRia
                 {
                     if (a.GetLength(0) < lda)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (a.GetLength(1) < Math.Max(1, n))
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (lda < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                     if (Math.Max(1, n) < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
 
@@ -664,22 +664,22 @@ namespace TalteRia
                 {
                     if (a.GetLength(0) < lda)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (a.GetLength(1) < Math.Max(1, n))
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (lda < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                     if (Math.Max(1, n) < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
 
@@ -1449,22 +1449,22 @@ namespace TalteRia
                 {
                     if (a.GetLength(0) < lda)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (a.GetLength(1) < Math.Max(1, Math.Min(m + ku, n)))
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (lda < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                     if (Math.Max(1, Math.Min(m + ku, n)) < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
 
@@ -1691,22 +1691,22 @@ namespace TalteRia
                 {
                     if (a.GetLength(0) < lda)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (a.GetLength(1) < Math.Max(1, n))
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (lda < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                     if (Math.Max(1, n) < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
 
@@ -2084,22 +2084,22 @@ namespace TalteRia
                 {
                     if (a.GetLength(0) < lda)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (a.GetLength(1) < Math.Max(1, n))
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension);
                     }
 
                     if (lda < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
 
                     if (Math.Max(1, n) < 0)
                     {
-                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000);
+                        throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension);
                     }
                 }
 

@@ -67,18 +67,18 @@ namespace TalteRia
         // Each check throws SelteRia with -4000. The catch below turns that into ifail and a
         // warning, so the native call is never reached with a short array.
         if (a.GetLength(0) < lda) {
-          throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000) ;
+          throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension) ;
         }
         if (a.GetLength(1) < a_size2) {
-          throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000) ;
+          throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension) ;
         }
         
         if (lda < 0) {
-          throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000) ;
+          throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension) ;
         }
         
         if (a_size2 < 0) {
-          throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000) ;
+          throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension) ;
         }
 
         }

@@ -70,18 +70,18 @@ namespace TalteRia
       if (a.Length != 0 || a_size2 != 1)
       {
         if (a.GetLength(0) < lda) {
-          throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", -4000) ;
+          throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension) ;
         }
         if (a.GetLength(1) < a_size2) {
-          throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", -4000) ;
+          throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension) ;
         }
         
         if (lda < 0) {
-          throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", -4000) ;
+          throw new SelteRia("Invalid dimension for array a : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension) ;
         }
         
         if (a_size2 < 0) {
-          throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", -4000) ;
+          throw new SelteRia("Invalid dimension for array a : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension) ;
         }
 
         }
@@ -107,17 +107,17 @@ namespace TalteRia
       // h is always checked unless it is empty and n is 1. Its shape must be at least ldh by n.
       if (h.Length != 0 || h_size2 != 1)
       {
-        if (h.GetLength(0) < h_size1) { throw new SelteRia("Invalid dimension for array h : Supplied value for the first dimension is less than the required value ", -4000) ;
+        if (h.GetLength(0) < h_size1) { throw new SelteRia("Invalid dimension for array h : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension) ;
         }
-        if (h.GetLength(1) < h_size2) { throw new SelteRia("Invalid dimension for array h : Supplied value for the second dimension is less than the required value ", -4000) ;
+        if (h.GetLength(1) < h_size2) { throw new SelteRia("Invalid dimension for array h : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension) ;
         }
 	
         if (h_size1 < 0) {
-          throw new SelteRia("Invalid dimension for array h : Supplied value for the first dimension is negative  ", -4000) ;
+          throw new SelteRia("Invalid dimension for array h : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension) ;
         }
 	
         if (h_size2 < 0) {
-          throw new SelteRia("Invalid dimension for array h : Supplied value for the second dimension is negative  ", -4000) ;
+          throw new SelteRia("Invalid dimension for array h : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension) ;
         }
       }
       // Same transposed layout as a_local. For n=3, h[0,2] is stored at flat offset 2*3+0 = 6.

@@ -132,16 +132,16 @@ private static void  monith_h02cb_helper_delegate_method(H.H02CB_MONIT monit, re
         if (h.Length != 0 || h_size2 != 1)
         {
           if (h.GetLength(0) < ldh) {
-            throw new SelteRia("Invalid dimension for array h : Supplied value for the first dimension is less than the required value ", -4000) ;
+            throw new SelteRia("Invalid dimension for array h : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension) ;
           }
           if (h.GetLength(1) < h_size2) {
-            throw new SelteRia("Invalid dimension for array h : Supplied value for the second dimension is less than the required value ", -4000) ;
+            throw new SelteRia("Invalid dimension for array h : Supplied value for the second dimension is less than the required value ", SelteRiaType.InvalidDimension) ;
           }
           if (ldh < 0) {
-            throw new SelteRia("Invalid dimension for array h : Supplied value for the first dimension is negative  ", -4000) ;
+            throw new SelteRia("Invalid dimension for array h : Supplied value for the first dimension is negative  ", SelteRiaType.InvalidDimension) ;
           }
           if (h_size2 < 0) {
-            throw new SelteRia("Invalid dimension for array h : Supplied value for the second dimension is negative  ", -4000) ;
+            throw new SelteRia("Invalid dimension for array h : Supplied value for the second dimension is negative  ", SelteRiaType.InvalidDimension) ;
           }
         }
 
