@@ -73,7 +73,6 @@ long errbuf_len
             // tells it how much room there is.
             errbuf = new byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             try
             {
                 // ifail is set to 1 before the call, so the native side receives a set value on

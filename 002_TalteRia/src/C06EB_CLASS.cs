@@ -70,7 +70,6 @@ long errbuf_len
             // its capacity.
             errbuf = new byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             try
             {
                 // ifail is set to 1 before the call; the native routine writes its status back

@@ -102,7 +102,6 @@ long errbuf_len
             // The native routine writes error text into this 200-byte buffer.
             errbuf = new byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             try
             {
                 // An empty init is replaced by a blank, so one byte is always passed; the native

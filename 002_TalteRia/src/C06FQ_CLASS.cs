@@ -103,7 +103,6 @@ long errbuf_len
             // This 200-byte buffer receives the native error text.
             errbuf = new byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             try
             {
                 // An empty init becomes a blank, so a byte is always sent. A null init throws and

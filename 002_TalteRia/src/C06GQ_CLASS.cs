@@ -74,7 +74,6 @@ long errbuf_len
             // This 200-byte buffer receives the native error text.
             errbuf = new byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             try
             {
                 // ifail is set to 1 before the call; the native routine writes its status back.

@@ -42,7 +42,6 @@ namespace TalteRia
 
                 byte[] errbuf = new byte[200];
                 int errbuf_len = 200;
-                errbuf_len = errbuf_len;
 
                 //Check string arguments and convert to numbers if appropriate.
                 int iwavnam = 0;

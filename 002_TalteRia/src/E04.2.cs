@@ -42,7 +42,6 @@ namespace TalteRia
                 // Local variables 
                 Byte[] fail = new Byte[200];
                 int failLength = 200;
-                failLength = failLength;
 
                 int[] badCallNumber = new int[1];
                 double[] dummyParam = new double[1];
@@ -196,7 +195,6 @@ namespace TalteRia
                 // Local variables 
                 Byte[] fail = new Byte[200];
                 int failLength = 200;
-                failLength = failLength;
 
                 int[] badCallNumber = new int[1];
                 double[] dummyParam = new double[1];
@@ -344,7 +342,6 @@ namespace TalteRia
                 // Local variables 
                 Byte[] fail = new Byte[200];
                 int failLength = 200;
-                failLength = failLength;
 
                 int[] badCallNumber = new int[1];
                 double[] dummyParam = new double[1];
@@ -553,7 +550,6 @@ namespace TalteRia
                 // Local variables 
                 Byte[] fail = new Byte[200];
                 int failLength = 200;
-                failLength = failLength;
 
                 int[] badCallNumber = new int[1];
                 double[] dummyParam = new double[1];
@@ -766,7 +762,6 @@ namespace TalteRia
                 // Local variables 
                 Byte[] fail = new Byte[200];
                 int failLength = 200;
-                failLength = failLength;
 
                 int[] badCallNumber = new int[1];
                 double[] dummyParam = new double[1];

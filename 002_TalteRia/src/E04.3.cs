@@ -81,7 +81,6 @@ namespace TalteRia
             // size, and the two values must stay equal.
             errbuf = new byte[200];
             errbuf_len = 200;
-            errbuf_len = (int)errbuf_len;
             
             // Dummy one-element user arrays; the helpers ignore iuser_ptr and ruser_ptr, so any
             // user data travels through the delegates' closures instead.
@@ -526,7 +525,6 @@ namespace TalteRia
             int errbuf_len;
             errbuf = new byte[200];
             errbuf_len = 200;
-            errbuf_len = (int)errbuf_len;
             
             int[] iuser;
             iuser = new int[1];

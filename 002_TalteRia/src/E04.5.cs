@@ -66,7 +66,6 @@ namespace TalteRia
                 // decoded as ASCII only after a nonzero ifail.
                 byte[] p_cl1a = new byte[200];
                 int p_cl1alen = 200;
-                p_cl1alen = p_cl1alen; // Ignored
 
                 int[] iwsav = new int[1];
                 double[] rwsav = new double[1];
@@ -454,7 +453,6 @@ namespace TalteRia
             {
                 byte[] p_cl1a = new byte[200];
                 int p_cl1alen = 200;
-                p_cl1alen = p_cl1alen; // Ignored
 
                 int[] iwsav = new int[1];
                 double[] rwsav = new double[1];
@@ -740,7 +738,6 @@ namespace TalteRia
             {
                 byte[] p_cl1a = new byte[200];
                 int p_cl1alen = 200;
-                p_cl1alen = p_cl1alen; // Ignored
 
 
                 // ibndw carries n entries for bndinfo plus extra slots. For n = 3, nb = 5: indices
@@ -1045,7 +1042,6 @@ namespace TalteRia
             {
                 byte[] p_cl1a = new byte[200];
                 int p_cl1alen = 200;
-                p_cl1alen = p_cl1alen; // Ignored
             
                 int[] iwsav = new int[1];
                 double[] rwsav = new double[1];

@@ -158,7 +158,6 @@ try
  byte[] errbuf;
  int errbuf_len;
 errbuf_len = 200;
-errbuf_len = errbuf_len ;
 errbuf = new byte[200];
  int[] iuser;
  double[] ruser;

@@ -98,7 +98,6 @@ namespace TalteRia
                         ifail = 1;
 
                         Vstring_len = 200;
-Vstring_len = Vstring_len;
 
 			// IntPtr.Size is 4 in a 32-bit process and 8 in a 64-bit one. The two entry points
 			// take the buffer length and ifail in opposite order: length before ifail on 32-bit,
@@ -249,8 +248,6 @@ Vstring_len = Vstring_len;
                         ifail = 1;
 
                         Vstring_len = 200;
-// Vstring_len keeps the value 200, matching the buffer size.
-Vstring_len = Vstring_len;
 
 			// Same 32/64-bit argument order difference as in g01aa: the length comes before ifail
 			// on 32-bit and after it on 64-bit.
@@ -375,7 +372,6 @@ Vstring_len = Vstring_len;
                         ifail = 1;
 
                         Vstring_len = 200;
-Vstring_len = Vstring_len;
 
 			// iclass and cb are passed by reference or as arrays. cb is read by the routine only
 			// as its own rules decide.
@@ -557,7 +553,6 @@ Vstring_len = Vstring_len;
                         ifail = 1;
 
                         Vstring_len = 200;
-Vstring_len = Vstring_len;
 
 			// The 32/64-bit variants differ only in where Vstring_len and ifail sit, as in the
 			// other methods.
@@ -733,7 +728,6 @@ Vstring_len = Vstring_len;
                         ifail = 1;
 
                         Vstring_len = 200;
-Vstring_len = Vstring_len;
 
 			// Only n, x, the cen work array and res are passed. res must already be sized by the
 			// caller for whatever the routine writes.
@@ -832,7 +826,6 @@ Vstring_len = Vstring_len;
                         ifail = 1;
 
                         Vstring_len = 200;
-Vstring_len = Vstring_len;
 
 			// qv must be at least nq long. The routine writes one result per entry of q.
 			if ( IntPtr.Size == 4 )
@@ -951,7 +944,6 @@ Vstring_len = Vstring_len;
                         ifail = 1;
 
                         Vstring_len = 200;
-Vstring_len = Vstring_len;
 
 			// n, p and k go by reference to the native routine, which also checks their ranges.
 			if ( IntPtr.Size == 4 )
@@ -1063,7 +1055,6 @@ Vstring_len = Vstring_len;
                         ifail = 1;
 
                         Vstring_len = 200;
-Vstring_len = Vstring_len;
 
 			// rlamda and k go by reference, with the same 32/64-bit argument order difference as
 			// elsewhere.

@@ -69,7 +69,6 @@ namespace TalteRia
         // engine knows how many bytes it may write.
         buffer = new byte[200];
         bufferlen = buffer.Length;
-        bufferlen = bufferlen;
 
         // An empty tail becomes a single space, so the engine still gets one character and reports
         // it through its own tail check rather than this code throwing on Substring.
@@ -214,7 +213,6 @@ namespace TalteRia
         // write.
         buffer = new byte[200];
         bufferlen = buffer.Length;
-        bufferlen = bufferlen;
 
         // ifail is passed by reference; this is the value the engine sees on entry and it is
         // replaced by the returned status.
@@ -320,7 +318,6 @@ namespace TalteRia
       {
         buffer = new byte[200];
         bufferlen = buffer.Length;
-        bufferlen = bufferlen;
 
         // An empty tail becomes a space, so the engine reports an invalid tail instead of
         // Substring throwing.
@@ -436,7 +433,6 @@ namespace TalteRia
         // The engine writes its message text here on failure, up to bufferlen bytes.
         buffer = new byte[200];
         bufferlen = buffer.Length;
-        bufferlen = bufferlen;
 
         // ifail is passed by reference as both input and output of the engine call.
         ifail = 1;
@@ -537,7 +533,6 @@ namespace TalteRia
         // The engine writes its message text here, limited by bufferlen.
         buffer = new byte[200];
         bufferlen = buffer.Length;
-        bufferlen = bufferlen;
 
         // Checked before the allocation below, which would otherwise fail on a negative length.
         // The exception thrown here is caught by the general handler, so the caller sees ifail
@@ -635,7 +630,6 @@ namespace TalteRia
         // The engine writes its message text here, up to bufferlen bytes.
         buffer = new byte[200];
         bufferlen = buffer.Length;
-        bufferlen = bufferlen;
 
         // ifail is passed by reference and is overwritten by the engine's status.
         ifail = 1;
@@ -753,7 +747,6 @@ namespace TalteRia
         // The engine writes its message text here, up to bufferlen bytes.
         buffer = new byte[200];
         bufferlen = buffer.Length;
-        bufferlen = bufferlen;
 
         // ifail is passed by reference and is overwritten by the engine's status.
         ifail = 1;
@@ -844,7 +837,6 @@ namespace TalteRia
         // The engine writes its message text here, up to bufferlen bytes.
         buffer = new byte[200];
         bufferlen = buffer.Length;
-        bufferlen = bufferlen;
 
         // ifail is passed by reference and is overwritten by the engine's status.
         ifail = 1;
@@ -932,7 +924,6 @@ namespace TalteRia
         // The engine writes its message text here, up to bufferlen bytes.
         buffer = new byte[200];
         bufferlen = buffer.Length;
-        bufferlen = bufferlen;
 
         // ifail is passed by reference and is overwritten by the engine's status.
         ifail = 1;
@@ -1022,7 +1013,6 @@ namespace TalteRia
       {
         buffer = new byte[200];
         bufferlen = buffer.Length;
-        bufferlen = bufferlen;
 
         // An empty tail becomes a space, so the engine rejects it through its tail check with
         // ifail 1.

@@ -42,7 +42,6 @@ namespace TalteRia
 				// passes that capacity along with it.
 				byte[] fail = new byte[200];
 				int lfail = 200;
-				lfail = lfail;
 				// ifail is set to 1 before the call; the value passed in is what the native
 				// routine reads, and it is replaced by its result.
 				ifail = 1;
@@ -186,7 +185,6 @@ namespace TalteRia
 			{
 				byte[] fail = new byte[200];
 				int lfail = 200;
-				lfail = lfail;
 				ifail = 1;
 				if (IntPtr.Size == 4)
 				{
@@ -306,7 +304,6 @@ namespace TalteRia
 			{
 				byte[] fail = new byte[200];
 				int lfail = 200;
-				lfail = lfail;
 				ifail = 1;
 				if (IntPtr.Size == 4)
 				{
@@ -400,7 +397,6 @@ namespace TalteRia
 			{
 				byte[] fail = new byte[200];
 				int lfail = 200;
-				lfail = lfail;
 				// Only the first character of tail is sent, upper-cased; an empty string becomes a
 				// single space so a one-byte buffer can still be passed.
 				if (tail.Length == 0)
@@ -615,7 +611,6 @@ namespace TalteRia
 			{
 				byte[] fail = new byte[200];
 				int lfail = 200;
-				lfail = lfail;
 				// The workspace holds n + 2 * maxit doubles. With n = 3 and maxit = 300 that is
 				// 603 doubles. A negative total is rejected here with -8000 instead of letting the
 				// allocation throw.
@@ -750,7 +745,6 @@ namespace TalteRia
 			{
 				byte[] fail = new byte[200];
 				int lfail = 200;
-				lfail = lfail;
 				// As with tail in g01hb, only the first character of method is sent, upper-cased,
 				// and an empty string becomes a space.
 				if (method.Length == 0)
@@ -937,7 +931,6 @@ namespace TalteRia
 			{
 				byte[] fail = new byte[200];
 				int lfail = 200;
-				lfail = lfail;
 				ifail = 1;
 				if (IntPtr.Size == 4)
 				{

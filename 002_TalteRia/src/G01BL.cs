@@ -89,7 +89,6 @@ namespace TalteRia
                 cdata = new byte[200];
                 dummy = 200;
 
-                dummy = dummy;   // Remove warning, if not used.
 
                 // ifail is set to 1 before the call and passed by reference; the native routine
                 // reads it on entry, so it must be set here and not left at the 0 assigned above.

@@ -88,7 +88,6 @@ namespace TalteRia
                 dummy = 200;
 
 
-                dummy = dummy;   // Remove warning, if not used.
 
                 // Dummy call to the routine to get the required size of the 'iw' array.
                 len_iw = 1;

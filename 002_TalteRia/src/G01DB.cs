@@ -64,7 +64,6 @@ namespace TalteRia
                 dummy = 200;
 
 
-                dummy = dummy;   // Remove warning, if not used.
 
                 // The value 1 is put in ifail before the call because the native routine reads it
                 // on entry.

@@ -77,7 +77,6 @@ namespace TalteRia
                 dummy = 200;
 
 
-                dummy = dummy;   // Remove warning, if not used.
 
                 // ifail enters the native call as 1 by reference, so it must be set before either
                 // branch.

@@ -122,7 +122,6 @@ namespace TalteRia
                 int iCalwts = MelraFen.getIntValFromBool(calwts);
 
 
-                dummy = dummy;   // Remove warning, if not used.
 
                 // ifail is set to 1 on entry because the native routine reads it by reference.
                 ifail = 1;

@@ -151,7 +151,6 @@ namespace TalteRia
                 ln_scores = 1;
                 ln_ties = 1;
 
-                dummy = dummy;   // Remove warning, if not used.
 
                 // A negative n is rejected here because new Int32[n] would throw; SelteRia
                 // passes -8000 through as ifail.

@@ -91,7 +91,6 @@ namespace TalteRia
 
                 ln_tail = 1;
 
-                dummy = dummy;   // Remove warning, if not used.
 
                 // ifail is read on entry, so it is set to 1 before the call.
                 ifail = 1;

@@ -110,7 +110,6 @@ namespace TalteRia
                 temp_tail = new byte[1];
                 temp_tail = MelraFen.GetByteArrayFromString(tail, 1, temp_tail);
 
-                dummy = dummy;   // Remove warning, if not used.
 
                 ln_tail = 1;
 

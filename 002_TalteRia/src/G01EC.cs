@@ -110,7 +110,6 @@ namespace TalteRia
                 cdata = new byte[200];
                 dummy = 200;
 
-                dummy = dummy;   // Remove warning, if not used.
 
                 // An empty tail becomes a space that the native routine rejects. Otherwise only
                 // the first character, upper-cased, counts, so "c" gives 'C'. A null tail is

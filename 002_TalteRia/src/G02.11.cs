@@ -191,7 +191,6 @@ namespace TalteRia
                 // The buffer is passed to the native routine together with this length. The error
                 // text parsed after the call is read back from it.
                 errbuf_len = 200;
-                errbuf_len = errbuf_len; // Just for compiler warnings 
                 
                 // Set up character arguments for the routine
                 if (link.Length == 0)
@@ -723,7 +722,6 @@ namespace TalteRia
                 // Initialize
                 errbuf = new byte[200];
                 errbuf_len = 200;
-                errbuf_len = errbuf_len; // Just for compiler warnings 
                 
                 // Set up character arguments for the routine
                 if (link.Length == 0)

@@ -31,7 +31,6 @@ namespace TalteRia
 			{
 				System.Byte[] errbuf = new System.Byte[200];
 				System.Int32 errbuf_len = (System.Int32)errbuf.Length;
-				errbuf_len = errbuf_len;
 				System.Int32 sorder = 1;
 				System.Int32 ldx = n;
 				System.Int32 ldssp = nvars;
@@ -283,7 +282,6 @@ namespace TalteRia
 			try {
 				System.Byte[] errbuf = new System.Byte[200];
 				System.Int32 errbuf_len = (System.Int32)errbuf.Length;
-				errbuf_len = errbuf_len;
 				System.Int32 sorder = 1;
 				System.Int32 ldx = n;
 				System.Int32 ldssp = nvars;
@@ -508,7 +506,6 @@ namespace TalteRia
 			try {
 				System.Byte[] errbuf = new System.Byte[200];
 				System.Int32 errbuf_len = (System.Int32)errbuf.Length;
-				errbuf_len = errbuf_len;
 				System.Int32 sorder = 1;
 				System.Int32 ldx = n;
 				System.Int32 ldsspz = nvars;

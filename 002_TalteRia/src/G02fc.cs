@@ -46,7 +46,6 @@ namespace TalteRia
 
             try {
                 byte[] b1 = new byte[200]; var nag_comm_array_len = 200;
-                nag_comm_array_len = nag_comm_array_len;
                 // The workspace has length n, so a negative n is rejected before allocation.
                 if (n < 0) {
                     throw new SelteRia("The expression n evaluates to a negative value", -8000);

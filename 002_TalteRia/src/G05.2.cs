@@ -31,7 +31,6 @@ namespace TalteRia
 				// initialize local variables
 				buffer = new System.Byte[200];
 				buffer_length=200;
-				buffer_length=buffer_length;
 				seed_length = seed.GetLength(0);
 				// Set up state_size variable
 				if (genid == 1)
@@ -215,7 +214,6 @@ namespace TalteRia
 				// initialize local variables
 				buffer = new System.Byte[200];
 				buffer_length=200;
-				buffer_length=buffer_length;
 				// Set up state_size variable
 				if (genid == 1)
 				{
@@ -370,7 +368,6 @@ namespace TalteRia
 				// Warp output variables up
 				buffer = new System.Byte[200];
 				buffer_length=200;
-				buffer_length=buffer_length;
 				// Local variables
 			    int [] state = g05state.state;
 				// Reading element 0 throws on an empty state, so an uninitialised state is
@@ -494,7 +491,6 @@ namespace TalteRia
 				// Warp output variables up
 				buffer = new System.Byte[200];
 				buffer_length=200;
-				buffer_length=buffer_length;
 				// Local variables
 			    int [] state = g05state.state;
 				int state_value = state[0];
@@ -627,7 +623,6 @@ namespace TalteRia
 				// Warp output variables up
 				buffer = new System.Byte[200];
 				buffer_length=200;
-				buffer_length=buffer_length;
 				// Local variables
 			    int [] state = g05state.state;
 				int state_value = state[0];
@@ -759,7 +754,6 @@ namespace TalteRia
 				// Warp output variables up
 				buffer = new System.Byte[200];
 				buffer_length=200;
-				buffer_length=buffer_length;
 				// Local variables
 			    int [] state = g05state.state;
 				int state_value = state[0];
@@ -867,7 +861,6 @@ namespace TalteRia
 				// Warp output variables up
 				buffer = new System.Byte[200];
 				buffer_length=200;
-				buffer_length=buffer_length;
 				// Local variables
 				int[] state;
 				state = g05state.state;
@@ -984,7 +977,6 @@ namespace TalteRia
 				// Warp output variables up
 				buffer = new System.Byte[200];
 				buffer_length=200;
-				buffer_length=buffer_length;
 				// An empty dist becomes a single blank so that one byte is still passed; otherwise
 				// only the first character, in upper case, is used.
 				if (dist.Length == 0)

@@ -67,7 +67,6 @@ namespace TalteRia
             // tells it that size.
             byte[] messOut = new byte[200];
             int lmessout  = 200;
-            lmessout = lmessout;
 
             // dist is reduced to one uppercase character, or a single space when empty. For
             // example, "normal" becomes "N". That single byte is what cdist and lcdist = 1 carry.
@@ -239,7 +238,6 @@ g05state.Warning("\n  Message \n" + errMess + "\n    Call to    " + callName + "
             {
             byte[] messOut = new byte[200];
             int lmessout  = 200;
-            lmessout = lmessout;
 
             // Only the first character of dist is kept and uppercased, and an empty string becomes
             // " ". A null dist throws and is reported as -9000.
@@ -395,7 +393,6 @@ g05state.Warning("\n  Message \n" + errMess + "\n    Call to    " + callName + "
             {
             byte[] messOut = new byte[200];
             int lmessout  = 200;
-            lmessout = lmessout;
 
             // The distribution code is cut to one uppercase character, so "t" and "T" are passed
             // the same way.
@@ -547,7 +544,6 @@ g05state.Warning("\n  Message \n" + errMess + "\n    Call to    " + callName + "
 try{
             byte[] messOut = new byte[200];
             int lmessout  = 200;
-            lmessout = lmessout;
 
             // An empty state array throws at status[0], and the error is reported as -9000.
             int[] status = g05state.state;
@@ -685,7 +681,6 @@ g05state.Warning("\n  Message : " + ex.Message + "\n    Call to   " + callName +
 try{
             byte[] messOut = new byte[200];
             int lmessout  = 200;
-            lmessout = lmessout;
 
             var work = 1;
             // status[0] throws on an empty state array, so no native call is made.

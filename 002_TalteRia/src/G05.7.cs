@@ -60,7 +60,6 @@ namespace TalteRia
         // it may use.
         byte[] srname=new byte[200];
         int lsrname=srname.Length;
-        lsrname=lsrname; // For picky compilers ...
 
         int[] state=g05state.state;
         // Reading state[0] fails on a null or empty state array before any native call, so that
@@ -229,7 +228,6 @@ namespace TalteRia
       {
         byte[] srname=new byte[200];
         int lsrname=srname.Length;
-        lsrname=lsrname; // For picky compilers ...
 
         int[] state=g05state.state;
         int firstState=state[0];
@@ -363,7 +361,6 @@ namespace TalteRia
       {
         byte[] srname=new byte[200];
         int lsrname=srname.Length;
-        lsrname=lsrname; // For picky compilers ...
 
         int[] state=g05state.state;
         int firstState=state[0];
@@ -528,7 +525,6 @@ namespace TalteRia
       {
         byte[] srname=new byte[200];
         int lsrname=srname.Length;
-        lsrname=lsrname; // For picky compilers ...
 
         int[] state=g05state.state;
         int firstState=state[0];
@@ -713,7 +709,6 @@ namespace TalteRia
       {
         byte[] srname=new byte[200];
         int lsrname=srname.Length;
-        lsrname=lsrname; // For picky compilers ...
 
         int[] state=g05state.state;
         int firstState=state[0];
@@ -870,7 +865,6 @@ namespace TalteRia
       {
         byte[] srname=new byte[200];
         int lsrname=srname.Length;
-        lsrname=lsrname; // For picky compilers ...
 
         int[] state=g05state.state;
         int firstState=state[0];

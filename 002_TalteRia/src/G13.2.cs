@@ -39,7 +39,7 @@ try
 // The native routine writes its error text into this 200-byte buffer, and the length passed with
 // it must match the buffer size.
 byte[] cw = new byte[200];
-int StrLen = 200;StrLen=StrLen;
+int StrLen = 200;
 // ifail is set to 1 before each native call and passed by reference, so the value read afterwards
 // comes from this call alone.
 ifail = 1;
@@ -164,7 +164,7 @@ ifail = 0;
 try
 {
 byte[] cw = new byte[200];
-int StrLen = 200;StrLen=StrLen;
+int StrLen = 200;
 ifail = 1;
 if(System.IntPtr.Size == 4)
 {
@@ -249,7 +249,7 @@ ifail = 0;
 try
 {
 byte[] cw = new byte[200];
-int StrLen = 200;StrLen=StrLen;
+int StrLen = 200;
 ifail = 1;
 if(System.IntPtr.Size == 4)
 {
@@ -359,7 +359,7 @@ ifail = 0;
 try
 {
 byte[] cw = new byte[200];
-int StrLen = 200;StrLen=StrLen;
+int StrLen = 200;
 // npr is taken from the length of par, so par must have exactly p + q + P + Q elements. For
 // example, p = 1, q = 1, P = 0 and Q = 1 needs 3 elements.
 int npr = par.GetLength(0);
@@ -550,7 +550,7 @@ ifail = 0;
 try
 {
 byte[] cw = new byte[200];
-int StrLen = 200;StrLen=StrLen;
+int StrLen = 200;
 // npar is taken from the length of par rather than from mr, so par must already be sized to match
 // the orders.
 int npar = par.GetLength(0);
@@ -746,7 +746,7 @@ ifail = 0;
 try
 {
 byte[] cw = new byte[200];
-int StrLen = 200;StrLen=StrLen;
+int StrLen = 200;
 int npar = par.GetLength(0);
 int ws = 1;
 var wa = new double[ws];
@@ -884,7 +884,7 @@ ifail = 0;
 try
 {
 byte[] cw = new byte[200];
-int StrLen = 200;StrLen=StrLen;
+int StrLen = 200;
 int npar = par.GetLength(0);
 int ws = 1;
 var wa = new double[ws];

@@ -195,7 +195,6 @@ public static partial class G13
 				// This length goes to the native routine with the buffer and must equal the
 				// buffer's size, 200.
 				int ifailmessageLength = 200;
-				ifailmessageLength = ifailmessageLength;
 				// ifail is passed by reference, so the native routine sees 1 on entry. This must
 				// stay after the reset to 0 above and before the call.
 				ifail = 1;
@@ -713,7 +712,6 @@ public static partial class G13
 			try {
 
 				int ifailmessageLength = 200;
-				ifailmessageLength = ifailmessageLength;
 				// The native routine is given the actual length of xg as its array dimension (nxyg
 				// in the error texts). With a null xg this line throws, and the general catch
 				// reports -9000.
@@ -1119,7 +1117,6 @@ public static partial class G13
 			try {
 
 				int ifailmessageLength = 200;
-				ifailmessageLength = ifailmessageLength;
 				// The native routine sees ifail = 1 through the ref argument. Keep this between
 				// the reset and the call.
 				ifail = 1;
@@ -1455,7 +1452,6 @@ public static partial class G13
 			try {
 
 				int ifailmessageLength = 200;
-				ifailmessageLength = ifailmessageLength;
 				// The routine receives 1 through the ref argument. This must follow the reset and
 				// come before the call.
 				ifail = 1;
@@ -1734,7 +1730,6 @@ public static partial class G13
 			try {
 
 				int ifailmessageLength = 200;
-				ifailmessageLength = ifailmessageLength;
 				// The routine sees ifail = 1 through the ref argument. Keep this after the reset
 				// and before the call.
 				ifail = 1;

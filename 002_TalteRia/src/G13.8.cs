@@ -137,7 +137,6 @@ namespace TalteRia
       {
         byte[] errbuf = new byte[200];
         int errbuf_len = 200;
-        errbuf_len = errbuf_len;
         // The native side reads a single character for dist. An empty string becomes one blank so
         // that the byte array is never empty; any longer string is cut to its first character and
         // uppercased.
@@ -467,7 +466,6 @@ namespace TalteRia
       {
         byte[] errbuf = new byte[200];
         int errbuf_len = 200;
-        errbuf_len = errbuf_len;
         // Unlike g13fg, this wrapper makes no size checks: theta, fht, ht and et go straight to
         // the native routine, which relies on the lengths given in the parameter docs.
         ifail = 1;

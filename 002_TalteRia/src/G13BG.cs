@@ -47,7 +47,6 @@ namespace TalteRia
 			try{
 			comm = new byte[200];
 			lcomm = 200;
-			lcomm = lcomm;
 			int irev = 1;
 			nnv_local = nnv;
 			// An empty mt with nser = 1 skips the dimension checks. The copy below is then skipped
@@ -294,7 +293,6 @@ namespace TalteRia
 			try{
 			comm = new byte[200];
 			lcomm = 200;
-			lcomm = lcomm;
 			
 			irevcm = 1;
 			
@@ -639,7 +637,6 @@ namespace TalteRia
 			try{
 			comm = new byte[200];
 			lcomm = 200;
-			lcomm = lcomm;
 			// nxxg tells the native routine the real length of xg. Its error messages check this
 			// length against l, or against the larger of kc and l, depending on ic.
 			nxxg = xg.GetLength(0);

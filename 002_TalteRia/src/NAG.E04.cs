@@ -84,7 +84,6 @@ public static void e04mf(
   int L_error = 200;
   
   // Internal declarations
-  L_error = L_error;
 
   Int32 msglvl = 1;
 
@@ -473,7 +472,6 @@ public static void e04nc(
   int L_error = 200;
   
   // Internal declarations
-  L_error = L_error;
 
   Int32 msglvl = 1;
 

@@ -81,7 +81,6 @@ namespace TalteRia
             // because the native side writes at most that many bytes into it.
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             // This value of 1 is what the native routine receives in ifail, and the routine
             // overwrites it. If the call throws before writing, the catch block replaces it with
             // -9000.
@@ -203,7 +202,6 @@ namespace TalteRia
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -307,7 +305,6 @@ arbitrary but large magnitude.");
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -402,7 +399,6 @@ arbitrary but large magnitude.");
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -543,7 +539,6 @@ arbitrary but large magnitude.");
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -641,7 +636,6 @@ of sinh(x) at the closest argument for which a valid call could be made.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -738,7 +732,6 @@ of cosh(x) at the nearest valid argument.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -878,7 +871,6 @@ of cosh(x) at the nearest valid argument.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -975,7 +967,6 @@ arccosh(x) is not defined.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -1075,7 +1066,6 @@ The argument x < ( - xhi).");
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -1219,7 +1209,6 @@ for which Ci(x) is not defined.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -1345,7 +1334,6 @@ The function returns a large positive value.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -1447,7 +1435,6 @@ The function returns a large positive value.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -1568,7 +1555,6 @@ too large. x = {0}.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -1714,7 +1700,6 @@ too large. x = {0}.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -1851,7 +1836,6 @@ too large. x = {0}.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -2184,7 +2168,6 @@ too large. x = {0}.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -2298,7 +2281,6 @@ xneg = {1}.
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -2400,7 +2382,6 @@ xneg = {1}.
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -2513,7 +2494,6 @@ Math.Sqrt(2 / ( pi *x)).",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -2609,7 +2589,6 @@ J0 oscillation, Math.Sqrt(2 / ( pi * Math.Abs( x) )).",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -2706,7 +2685,6 @@ oscillation, Math.Sqrt(2 / ( pi * Math.Abs( x) )).",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -2809,7 +2787,6 @@ oscillation, Math.Sqrt(2 / ( pi * Math.Abs( x) )).",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -2912,7 +2889,6 @@ oscillation, Math.Sqrt(2 / ( pi * Math.Abs( x) )).",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -3015,7 +2991,6 @@ oscillation, Math.Sqrt(2 / ( pi * Math.Abs( x) )).",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -3124,7 +3099,6 @@ oscillation, Math.Sqrt(2 / ( pi * Math.Abs( x) )).",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -3368,7 +3342,6 @@ oscillation, Math.Sqrt(2 / ( pi * Math.Abs( x) )).",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
                 // Only the first character of each option is sent, upper-cased, so "analytic"
                 // becomes "A". An empty string becomes a single space, which the native side
                 // receives as an option character. A null string throws here and ends up as ifail
@@ -3626,7 +3599,6 @@ oscillation, Math.Sqrt(2 / ( pi * Math.Abs( x) )).",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
                 // Same option handling as s17dg: first character, upper-cased, with a space for an
                 // empty string.
                 if (deriv.Length == 0)
@@ -3779,7 +3751,6 @@ oscillation, Math.Sqrt(2 / ( pi * Math.Abs( x) )).",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -3874,7 +3845,6 @@ oscillation, Math.Sqrt(2 / ( pi * Math.Abs( x) )).",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -3979,7 +3949,6 @@ approximately the largest representable value.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -4075,7 +4044,6 @@ I0(x) at the nearest valid argument.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -4171,7 +4139,6 @@ I0(x) at the nearest valid argument.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -4265,7 +4232,6 @@ I0(x) at the nearest valid argument.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -4455,7 +4421,6 @@ permitted value of the argument.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -4551,7 +4516,6 @@ permitted value of the argument.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -4648,7 +4612,6 @@ permitted value of the argument.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -4754,7 +4717,6 @@ permitted value of the argument.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -4945,7 +4907,6 @@ permitted value of the argument.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -5048,7 +5009,6 @@ permitted value of the argument.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -5154,7 +5114,6 @@ permitted value of the argument.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -5287,7 +5246,6 @@ permitted value of the argument.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -5415,7 +5373,6 @@ permitted value of the argument.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -5527,7 +5484,6 @@ the integral is infinite.
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -5631,7 +5587,6 @@ the integral is undefined.
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -5747,7 +5702,6 @@ the integral is infinite.
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -5849,7 +5803,6 @@ the integral is infinite.
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -5947,7 +5900,6 @@ the integral is infinite.
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -6108,7 +6060,6 @@ it must be less than {1}.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -6229,7 +6180,6 @@ It must be less than {1}.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {
@@ -6349,7 +6299,6 @@ It must be less than {1}.",
             {
             errbuf = new Byte[200];
             errbuf_len = 200;
-            errbuf_len = errbuf_len;
             ifail = 1;
             if (IntPtr.Size == 4) //32 bit .NET
             {

@@ -255,9 +255,6 @@ namespace TalteRia
                 // The text is later parsed into tokens to fill in the message templates.
                 errbuf = new byte[200];
                 errbuf_len = 200;
-                // This self-assignment exists only to silence the compiler's unused-variable
-                // warning. It changes nothing at run time.
-                errbuf_len = errbuf_len;		//default expression to prevent unreferenced variable warning   
                 // state is the same array the G05State object holds, not a copy. The native call
                 // advances the generator inside the caller's G05State object.
                 state = g05state.state;

@@ -144,7 +144,6 @@ namespace TalteRia
             {
                 errbuf = new byte[200];
                 errbuf_len = 200;
-                errbuf_len = errbuf_len;		//default expression to prevent unreferenced variable warning   
                 // Only the first character is passed on, in upper case. An empty string becomes a
                 // single space, so the native routine gets a 1-byte argument and reports code 1 or
                 // 2 instead of the wrapper failing.

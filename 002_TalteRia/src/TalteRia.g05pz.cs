@@ -162,7 +162,6 @@ namespace TalteRia
             {
                 errbuf = new byte[200];
                 errbuf_len = 200;
-                errbuf_len = errbuf_len;		//default expression to prevent unreferenced variable warning   
                 sorder = 1;
                 state = g05state.state;
                 // nstate is never used after this. Reading it makes an empty state array throw

@@ -48,7 +48,6 @@ namespace TalteRia
 
                 byte[] errbuf = new byte[200];
                 int errbuf_len = 200;
-                errbuf_len = errbuf_len;
 
                 // Initialise communication arguments.
                 int[] icomm = communications.icomm;
@@ -190,7 +189,6 @@ namespace TalteRia
 
                 byte[] errbuf = new byte[200];
                 int errbuf_len = 200;
-                errbuf_len = errbuf_len;
 
                 // Initialise communication arguments.
 
@@ -313,7 +311,6 @@ namespace TalteRia
 
                 byte[] errbuf = new byte[200];
                 int errbuf_len = 200;
-                errbuf_len = errbuf_len;
 
                 // Initialise communication arguments.
                 int nwl = communications.resLevelCount;
@@ -449,7 +446,6 @@ namespace TalteRia
 
                 byte[] errbuf = new byte[200];
                 int errbuf_len = 200;
-                errbuf_len = errbuf_len;
                 // lenc comes from c and must be at least as large as the length the forward
                 // transform used, or error 2 is raised.
                 int lenc = c.GetLength(0);

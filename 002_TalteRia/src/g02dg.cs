@@ -171,7 +171,6 @@ namespace TalteRia
                 // failure. The same length is passed alongside it so the native side knows how
                 // much room it may write into.
                 byte[] b1 = new byte[200]; var nag_comm_array_len = 200;
-                nag_comm_array_len = nag_comm_array_len;
                 // Only the first character of weight is passed on, upper-cased, so "w", "W" and
                 // "weights" all arrive as 'W'. An empty string becomes a single blank rather than
                 // failing on Substring, and the native side then reports weight as not valid.

@@ -93,7 +93,6 @@ namespace TalteRia
             ifail = 0;
             try {
                 byte[] b1 = new byte[200]; var nag_comm_array_len = 200;
-                nag_comm_array_len = nag_comm_array_len;
                 int one = 1;
                 // c is expected to have ip rows, so the row count used for c and its transposed
                 // copy is ip.

@@ -110,7 +110,6 @@ namespace TalteRia
 
             try {
                 byte[] b1 = new byte[200]; var nag_comm_array_len = 200;
-                nag_comm_array_len = nag_comm_array_len;
                 int nag_enum_arg_est = 0;
                 // The workspace has length ip. A negative ip is caught here rather than surfacing
                 // as an overflow from new.

@@ -113,7 +113,6 @@ namespace TalteRia
 
             try {
                 byte[] b1 = new byte[200]; var nag_comm_array_len = 200;
-                nag_comm_array_len = nag_comm_array_len;
                 // These one-element arrays are passed as workspace. The native routine is given no
                 // length for them.
                 int[] wk_int_type = new int[1];

@@ -43,7 +43,6 @@ namespace TalteRia
             ifail = 0;
             try {
                 byte[] b1 = new byte[200]; var nag_comm_array_len = 200;
-                nag_comm_array_len = nag_comm_array_len;
                 int one = 1;
                 // sres has nres rows, one per residual examined, and 4 result columns.
                 int n3 = nres;

@@ -25,7 +25,6 @@ namespace TalteRia
    byte[] e_message = new byte[200];
    Int32 e_message_len=200;
 
-   e_message_len = e_message_len;
 
    Int32[] _state = g05state.state;
    // Reading the first element makes an empty state array fail here with IndexOutOfRangeException,
@@ -168,7 +167,6 @@ namespace TalteRia
    byte[] e_message = new byte[200];
    Int32 e_message_len=200;
 
-   e_message_len = e_message_len;
 
    Int32[] _state = g05state.state;
    // An empty or null state array fails here and is reported as -9000 before the native call.
@@ -284,7 +282,6 @@ namespace TalteRia
    byte[] e_message = new byte[200];
    Int32 e_message_len=200;
 
-   e_message_len = e_message_len;
 
    Int32[] _state = g05state.state;
    // An empty or null state array is reported as -9000 before the native call.
@@ -400,7 +397,6 @@ namespace TalteRia
    // sorder is fixed at 2, so the first dimension the native side is told about is n, not m.
    // Branches 7 and 71 below both depend on this value.
    Int32 sorder=2; 
-   e_message_len = e_message_len;
 
    Int32[] _state = g05state.state;
    int c_state = _state[0];
@@ -561,7 +557,6 @@ namespace TalteRia
    byte[] e_message = new byte[200];
    Int32 e_message_len=200;
 
-   e_message_len = e_message_len;
 
    Int32[] _state = g05state.state;
    // An empty or null state array is reported as -9000.
@@ -672,7 +667,6 @@ namespace TalteRia
    byte[] e_message = new byte[200];
    Int32 e_message_len=200;
 
-   e_message_len = e_message_len;
 
    Int32[] _state = g05state.state;
    // An empty or null state array is reported as -9000.
@@ -806,7 +800,6 @@ namespace TalteRia
    byte[] e_message = new byte[200];
    Int32 e_message_len=200;
 
-   e_message_len = e_message_len;
 
    Int32[] _state = g05state.state;
    // An empty or null state array is reported as -9000.
@@ -923,7 +916,6 @@ namespace TalteRia
    byte[] e_message = new byte[200];
    Int32 e_message_len=200;
 
-   e_message_len = e_message_len;
 
    Int32[] _state = g05state.state;
    // An empty or null state array is reported as -9000.
