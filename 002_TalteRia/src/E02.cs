@@ -702,7 +702,7 @@ E02DFFT64(ref iemode,
            errbuf_len);}
 // The integer workspace is sized from the value returned in iwrk_v[0], and liwrk is set to match
 // it.
-iwrk_v_len = (int)iwrk_v[0];
+iwrk_v_len = iwrk_v[0];
 iwrk = new Int32[iwrk_v_len];
 liwrk = iwrk_v_len;
 // The final call, with iemode 0, uses both full workspaces and writes the fitted values into the

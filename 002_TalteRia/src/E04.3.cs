@@ -18,9 +18,9 @@ namespace TalteRia
           
           double[] temp_fjac = new double[ldfjac*n]; 
           
-          System.Runtime.InteropServices.Marshal.Copy(xc_ptr,xc,(int)(0),(int)(n));
-          System.Runtime.InteropServices.Marshal.Copy(fvec_ptr,fvec,(int)(0),(int)(m));  
-          System.Runtime.InteropServices.Marshal.Copy(fjac_transpose_ptr,temp_fjac,(int)(0),(int)(ldfjac*n));
+          System.Runtime.InteropServices.Marshal.Copy(xc_ptr,xc,0,n);
+          System.Runtime.InteropServices.Marshal.Copy(fvec_ptr,fvec,0,m);  
+          System.Runtime.InteropServices.Marshal.Copy(fjac_transpose_ptr,temp_fjac,0,ldfjac*n);
           
           // Native code holds the Jacobian column-major (element (i,j) at j*ldfjac + i); this loop
           // rebuilds it row-major for the managed callback. Example: ldfjac=3, n=2, element (2,1)
@@ -29,7 +29,7 @@ namespace TalteRia
             for (int j = 0; j < n; j++) 
               fjac[i,j] = temp_fjac[j*ldfjac + i]; 
           
-          System.Runtime.InteropServices.Marshal.Copy(s_ptr,s,(int)(0),(int)(n));
+          System.Runtime.InteropServices.Marshal.Copy(s_ptr,s,0,n);
           
           lsqmon(m,n,xc,fvec,fjac,s,igrade,niter,nf); 
         }
@@ -101,13 +101,13 @@ namespace TalteRia
             // Workspace size must match what the native routine checks. Example: m=5, n=3 gives
             // 21+9+30+15+3 = 78. For n=1 a separate formula applies (m=5 gives 34). For n<1 lw is
             // 0 and the native routine reports the bad n.
-            if ((int)(n) > (int)(1))
+            if (n > 1)
             {
-              lw = (int)((int)(7*n) + (int)(n*n) + (int)(2*m*n) + (int)(3*m) + (int)(n*(n-1))/(int)(2));
+              lw = 7*n + n*n + 2*m*n + 3*m + n*(n-1)/2;
             }
-            else if ((int)(n) == (int)(1))
+            else if (n == 1)
             {
-              lw = (int)((int)(9) + (int)(5*m));
+              lw = 9 + 5*m;
             }
             else
               lw = 0;
@@ -212,13 +212,13 @@ namespace TalteRia
           double[] xc = new double[n];  
           double[] fvec = new double[m];
           
-          System.Runtime.InteropServices.Marshal.Copy(xc_ptr,xc,(int)(0),(int)(n));
-          System.Runtime.InteropServices.Marshal.Copy(fvec_ptr,fvec,(int)(0),(int)(m));  
+          System.Runtime.InteropServices.Marshal.Copy(xc_ptr,xc,0,n);
+          System.Runtime.InteropServices.Marshal.Copy(fvec_ptr,fvec,0,m);  
           
           lsfun1(m,n,xc,fvec); 
           // Only fvec is copied back; xc is input only, so changes the callback makes to xc never
           // reach native code.
-          System.Runtime.InteropServices.Marshal.Copy(fvec,(int)(0),fvec_ptr,(int)(m));
+          System.Runtime.InteropServices.Marshal.Copy(fvec,0,fvec_ptr,m);
         }
 
         public static void e04gd(int m, int n, E04GD_LSQFUN lsqfun, E04GD_LSQMON lsqmon, int iprint, int maxcal, double eta, double xtol, double stepmx, double[] x, out double fsumsq, double[] fvec, double[,] fjac, double[] s, double[,] v, out int niter, out int nf, out int ifail)
@@ -429,9 +429,9 @@ namespace TalteRia
           double[,] fjac = new double[ldfjac,n]; 
           double[] temp_fjac = new double[ldfjac*n]; 
           
-          System.Runtime.InteropServices.Marshal.Copy(xc_ptr,xc,(int)(0),(int)(n));
-          System.Runtime.InteropServices.Marshal.Copy(fvec_ptr,fvec,(int)(0),(int)(m));  
-          System.Runtime.InteropServices.Marshal.Copy(fjac_transpose_ptr,temp_fjac,(int)(0),(int)(ldfjac*n));
+          System.Runtime.InteropServices.Marshal.Copy(xc_ptr,xc,0,n);
+          System.Runtime.InteropServices.Marshal.Copy(fvec_ptr,fvec,0,m);  
+          System.Runtime.InteropServices.Marshal.Copy(fjac_transpose_ptr,temp_fjac,0,ldfjac*n);
           
           for (int i = 0; i < ldfjac; i++) 
             for (int j = 0; j < n; j++) 
@@ -449,8 +449,8 @@ namespace TalteRia
           
           // Both fvec and the repacked Jacobian must be copied out after lsqfun returns, since the
           // managed arrays are fresh copies and native memory is not updated otherwise.
-          System.Runtime.InteropServices.Marshal.Copy(fvec,(int)(0),fvec_ptr,(int)(m));
-          System.Runtime.InteropServices.Marshal.Copy(temp_fjac,(int)(0),fjac_transpose_ptr,(int)(ldfjac*n));
+          System.Runtime.InteropServices.Marshal.Copy(fvec,0,fvec_ptr,m);
+          System.Runtime.InteropServices.Marshal.Copy(temp_fjac,0,fjac_transpose_ptr,ldfjac*n);
         }
 
         /// <summary>
@@ -466,9 +466,9 @@ namespace TalteRia
           
           double[] temp_fjac = new double[ldfjac*n]; 
           
-          System.Runtime.InteropServices.Marshal.Copy(xc_ptr,xc,(int)(0),(int)(n));
-          System.Runtime.InteropServices.Marshal.Copy(fvec_ptr,fvec,(int)(0),(int)(m));  
-          System.Runtime.InteropServices.Marshal.Copy(fjac_transpose_ptr,temp_fjac,(int)(0),(int)(ldfjac*n));
+          System.Runtime.InteropServices.Marshal.Copy(xc_ptr,xc,0,n);
+          System.Runtime.InteropServices.Marshal.Copy(fvec_ptr,fvec,0,m);  
+          System.Runtime.InteropServices.Marshal.Copy(fjac_transpose_ptr,temp_fjac,0,ldfjac*n);
           
           // Column-major to row-major copy for the monitor; the monitor only reads, so nothing is
           // written back afterwards.
@@ -476,7 +476,7 @@ namespace TalteRia
             for (int j = 0; j < n; j++) 
               fjac[i,j] = temp_fjac[j*ldfjac + i]; 
           
-          System.Runtime.InteropServices.Marshal.Copy(s_ptr,s,(int)(0),(int)(n));
+          System.Runtime.InteropServices.Marshal.Copy(s_ptr,s,0,n);
           
           lsqmon(m,n,xc,fvec,fjac,s,igrade,niter,nf); 
         }
@@ -541,13 +541,13 @@ namespace TalteRia
             int lw;
             // Example: m=5, n=3 gives 24+18+30+15 = 87; n=1 with m=5 gives 36. This matches the lw
             // constraint in the 99996/99997 messages.
-            if ((int)(n) > (int)(1))
+            if (n > 1)
             {
-              lw = (int)((int)(8*n) + (int)(2*n*n) + (int)(2*m*n) + (int)(3*m));
+              lw = 8*n + 2*n*n + 2*m*n + 3*m;
             }
-            else if ((int)(n) == (int)(1))
+            else if (n == 1)
             {
-              lw = (int)((int)(11) + (int)(5*m));
+              lw = 11 + 5*m;
             }
             else
               lw = 0;
@@ -640,9 +640,9 @@ namespace TalteRia
           double[,] fjac = new double[ldfjac,n]; 
           double[] temp_fjac = new double[ldfjac*n]; 
           
-          System.Runtime.InteropServices.Marshal.Copy(xc_ptr,xc,(int)(0),(int)(n));
-          System.Runtime.InteropServices.Marshal.Copy(fvec_ptr,fvec,(int)(0),(int)(m));  
-          System.Runtime.InteropServices.Marshal.Copy(fjac_transpose_ptr,temp_fjac,(int)(0),(int)(ldfjac*n));
+          System.Runtime.InteropServices.Marshal.Copy(xc_ptr,xc,0,n);
+          System.Runtime.InteropServices.Marshal.Copy(fvec_ptr,fvec,0,m);  
+          System.Runtime.InteropServices.Marshal.Copy(fjac_transpose_ptr,temp_fjac,0,ldfjac*n);
           
           // Same column-major to row-major mapping as in the other helpers: element (i,j) comes
           // from index j*ldfjac + i, so temp_fjac must hold ldfjac*n values.
@@ -658,8 +658,8 @@ namespace TalteRia
             for (int j = 0; j < n; j++) 
               temp_fjac[j*ldfjac + i] = fjac[i,j]; 
           
-          System.Runtime.InteropServices.Marshal.Copy(fvec,(int)(0),fvec_ptr,(int)(m));
-          System.Runtime.InteropServices.Marshal.Copy(temp_fjac,(int)(0),fjac_transpose_ptr,(int)(ldfjac*n));
+          System.Runtime.InteropServices.Marshal.Copy(fvec,0,fvec_ptr,m);
+          System.Runtime.InteropServices.Marshal.Copy(temp_fjac,0,fjac_transpose_ptr,ldfjac*n);
         }
     }
 

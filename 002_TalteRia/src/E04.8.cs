@@ -210,7 +210,7 @@ routine_name_new_F77 = MelraFen.GetByteArrayFromString ( routine_name_new_CS ,ro
 
 // An empty a is accepted only when there are no linear constraints (tda is 1); any other shape
 // must be at least lda by tda or a SelteRia with code -4000 is raised.
-if(a.Length == 0 && (int)tda == 1)
+if(a.Length == 0 && tda == 1)
 {
 }
 else
@@ -256,7 +256,7 @@ if (a.GetLength (0) > 0 && a.GetLength (1) > 0)
 	}
 }
 
-if(cjac.Length == 0 && (int)tdcj == 1)
+if(cjac.Length == 0 && tdcj == 1)
 {
 }
 else
@@ -300,7 +300,7 @@ if (cjac.GetLength (0) > 0 && cjac.GetLength (1) > 0)
 	}
 }
 
-if(r.Length == 0 && (int)ldr == 1)
+if(r.Length == 0 && ldr == 1)
 {
 }
 else
@@ -593,7 +593,7 @@ options.Warning("\n  Message \n" + ErrorMessageString + "\n    Call to    " + Fu
 
 // The same dimension checks are repeated before copying back, so an invalid cjac never gets
 // written to.
-if(cjac.Length == 0 && (int)tdcj == 1)
+if(cjac.Length == 0 && tdcj == 1)
 {
 }
 else
@@ -631,7 +631,7 @@ if ( cjac.GetLength (0) > 0 && cjac.GetLength (1) > 0)
 	}
 }
 
-if(r.Length == 0 && (int)ldr == 1)
+if(r.Length == 0 && ldr == 1)
 {
 }
 else

@@ -342,7 +342,7 @@ namespace TalteRia
       }
       else if(ncnln == 0 && nclin  > 0)
       {
-        lwork = 2*((int)NagMaths.Power(n, 2)) + 20*n + 11*nclin +  m*(n + 3);
+        lwork = 2*NagMaths.Power(n, 2) + 20*n + 11*nclin +  m*(n + 3);
       }
       else if(ncnln >  0 &&  nclin >= 0)
       {

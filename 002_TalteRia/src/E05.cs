@@ -903,7 +903,7 @@ namespace TalteRia
 			obj = (double)0.0;
 			// The outputs are set before the try block, so they are defined even when an exception
 			// is caught below.
-			ifail = (int)0;
+			ifail = 0;
 			
 			try
 			{
@@ -1405,7 +1405,7 @@ namespace TalteRia
         public static void e05uc(int n, int nclin, int ncnln, double[,] a, double[] bl, double[] bu, E05UC_CONFUN confun, E05UC_OBJFUN objfun, int npts, double [,] x, E05UC_START start, bool repeat, int nb, double[] objf, double [,] objgrd, int[] iter, double[,] c, double [,,] cjac, int sdcjac, double [,,] r, int sdr, double [,] clamda, int[,] istate, e05ucOptions options, int [] info, out int ifail)
         {
 			// Out parameter initialization
-			ifail = (int)0;
+			ifail = 0;
 			
 			// Shape errors from managed code are caught below and become warnings with ifail set.
 			// They are not rethrown.
@@ -2922,7 +2922,7 @@ namespace TalteRia
             {
                 // ivalue is set first so the out parameter is assigned even if the native call
                 // leaves it unchanged.
-                ivalue = (int)0;
+                ivalue = 0;
                 double rvalue = (double)0.0;
                 // Room for 40 bytes of character value. The native side is told this length.
                 byte[] cvalue = new byte[40];
@@ -3231,7 +3231,7 @@ namespace TalteRia
         public static void e05us(int m, int n, int nclin, int ncnln, double[,] a, double[] bl, double[] bu, double[] y, E05US_CONFUN confun, E05US_OBJFUN objfun, int npts, double [,] x, E05US_START start, bool repeat1, int nb, double[] objf, double [,] f, double [,,] fjac, int sdfjac, int[] iter, double[,] c, double [,,] cjac, int sdcjac, double [,] clamda, int[,] istate, e05usOptions options, int [] info, out int ifail)
         {
 			// Out parameter initialization
-			ifail = (int)0;
+			ifail = 0;
 			
 			// Works like e05uc, with extra handling for m, y, the residuals f and their Jacobian
 			// fjac.
@@ -4634,7 +4634,7 @@ namespace TalteRia
             {
                 // Set first so the out parameter is assigned even if the native call leaves it
                 // unchanged.
-                ivalue = (int)0;
+                ivalue = 0;
                 double rvalue = (double)0.0;
                 byte[] cvalue = new byte[40];
                 int  cvalue_len = cvalue.Length; 

@@ -402,7 +402,7 @@ namespace TalteRia
         byte[] auxbyte_uplo_ = MelraFen.GetByteArrayFromString(uplo, 1, byte_uplo_);
         // With a row-major [,] array, the row length GetLength(1) is the stride between rows. For
         // example, a declared [3,5] gives lda=5 even when n is 3.
-        Int32 lda = (Int32)a.GetLength(1);
+        Int32 lda = a.GetLength(1);
         Int32 uplo_len = 1;
         // The fh delegate instance is passed as an argument to the native call. The marshaller
         // keeps it alive only for the duration of that call, so the native routine must not keep
@@ -839,7 +839,7 @@ namespace TalteRia
         byte[] byte_uplo_ = new byte[1];
         byte[] auxbyte_uplo_ = MelraFen.GetByteArrayFromString(uplo, 1, byte_uplo_);
         // Taken from a's actual shape rather than from n, so padding columns in a are accepted.
-        Int32 lda = (Int32)a.GetLength(1);
+        Int32 lda = a.GetLength(1);
         Int32 uplo_len = 1;
         // Must be created before the native call. The same rule as in f01ef applies: the native
         // routine may use the callback only during this call.

@@ -222,60 +222,60 @@ namespace TalteRia
               if( ( errID.CompareTo( "99990" ) == 0 && mcCount == 5 && ifail == 3 ) ) {
                 ErrorString = String.Format(
                     "Value returned by ucv function < 0:\nu({0}) = {1}.", // 99990
-                    ((string) mc[3].Value),
-                    ((string) mc[4].Value) );
+                    mc[3].Value,
+                    mc[4].Value );
               }
               else if( ( errID.CompareTo( "99991" ) == 0 && mcCount == 4 && ifail == 2 ) ) {
                 ErrorString = String.Format(
                     "On entry, bd = {0}.\n Constraint: bd > 0.0.", // 99991
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
               else if( ( errID.CompareTo( "99992" ) == 0 && mcCount == 4 && ifail == 2 ) ) {
                 ErrorString = String.Format(
                     "On entry, bl = {0}.\n Constraint: bl > 0.0.", // 99992
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
               else if( ( errID.CompareTo( "99993" ) == 0 && mcCount == 4 && ifail == 2 ) ) {
                 ErrorString = String.Format(
                     "On entry, maxit = {0}.\n Constraint: maxit > 0.", // 99993
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
               else if( ( errID.CompareTo( "99994" ) == 0 && mcCount == 4 && ifail == 2 ) ) {
                 ErrorString = String.Format(
                     "On entry, tol = {0}.\n Constraint: tol > 0.0.", // 99994
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
               else if( ( errID.CompareTo( "99995" ) == 0 && mcCount == 4 && ifail == 2 ) ) {
                 ErrorString = String.Format(
                     "On entry, diagonal element {0} of a is 0.", // 99995
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
               else if( ( errID.CompareTo( "99996" ) == 0 && mcCount == 5 && ifail == 1 ) ) {
                 ErrorString = String.Format(
                     "On entry, n = {0} and first dimension of array x = {1}.\n Constraint: first dimension of array x >= n.", // 99996
-                    ((string) mc[3].Value),
-                    ((string) mc[4].Value) );
+                    mc[3].Value,
+                    mc[4].Value );
               }
               else if( ( errID.CompareTo( "99997" ) == 0 && mcCount == 5 && ifail == 1 ) ) {
                 ErrorString = String.Format(
                     "On entry, n = {0} and m = {1}.\n Constraint: n >= m.", // 99997
-                    ((string) mc[3].Value),
-                    ((string) mc[4].Value) );
+                    mc[3].Value,
+                    mc[4].Value );
               }
               else if( ( errID.CompareTo( "99989" ) == 0 && mcCount == 4 && ifail == 4 ) ) {
                 ErrorString = String.Format(
                     "Iterations to calculate weights failed to converge\nin maxit iterations: maxit = {0}.", // 99989
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
               else if( ( errID.CompareTo( "99998" ) == 0 && mcCount == 4 && ifail == 1 ) ) {
                 ErrorString = String.Format(
                     "On entry, n = {0}.\n Constraint: n >= 2.", // 99998
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
               else if( ( errID.CompareTo( "99999" ) == 0 && mcCount == 4 && ifail == 1 ) ) {
                 ErrorString = String.Format(
                     "On entry, m = {0}.\n Constraint: m >= 1.", // 99999 
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
             }
           }
@@ -563,40 +563,40 @@ namespace TalteRia
               if( ( errID.CompareTo( "99990" ) == 0 && mcCount == 4 && ifail == 2 ) ) {
                 ErrorString = String.Format(
                     "On entry, beta = {0}.\n Constraint: beta > 0.0.", // 99990
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
               else if( ( errID.CompareTo( "99982" ) == 0 && mcCount == 5 && ifail == 9 ) ) {
                 ErrorString = String.Format(
                     "On entry, n = {0} and k = {1}.\n Constraint: n - k > 0.", // 99982
-                    ((string) mc[3].Value),
-                    ((string) mc[4].Value) );
+                    mc[3].Value,
+                    mc[4].Value );
               }
               else if( ( errID.CompareTo( "99991" ) == 0 && mcCount == 4 && ifail == 2 ) ) {
                 ErrorString = String.Format(
                     "On entry, sigma = {0}.\n Constraint: sigma > 0.0.", // 99991
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
               else if( ( errID.CompareTo( "99983" ) == 0 && mcCount == 4 && ifail == 7 ) ) {
                 ErrorString = String.Format(
                     "Weighted least squares equations not of full rank:\nrank = {0}.", // 99983
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
               else if( ( errID.CompareTo( "99992" ) == 0 && mcCount == 5 && ifail == 1 ) ) {
                 ErrorString = String.Format(
                     "On entry, n = {0} and first dimension of array x = {1}.\n Constraint: first dimension of array x >= n.", // 99992
-                    ((string) mc[3].Value),
-                    ((string) mc[4].Value) );
+                    mc[3].Value,
+                    mc[4].Value );
               }
               else if( ( errID.CompareTo( "99984" ) == 0 && mcCount == 4 && ifail == 8 ) ) {
                 ErrorString = String.Format(
                     "Iterations to calculate estimates of theta failed to\nconverge in maxit iterations: maxit = {0}.", // 99984
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
               else if( ( errID.CompareTo( "99993" ) == 0 && mcCount == 5 && ifail == 1 ) ) {
                 ErrorString = String.Format(
                     "On entry, n = {0} and m = {1}.\n Constraint: n > m.", // 99993
-                    ((string) mc[3].Value),
-                    ((string) mc[4].Value) );
+                    mc[3].Value,
+                    mc[4].Value );
               }
               else if( ( errID.CompareTo( "99985" ) == 0 && mcCount == 3 && ifail == 6 ) ) {
                 ErrorString = String.Format(
@@ -605,7 +605,7 @@ namespace TalteRia
               else if( ( errID.CompareTo( "99994" ) == 0 && mcCount == 4 && ifail == 1 ) ) {
                 ErrorString = String.Format(
                     "On entry, m = {0}.\n Constraint: m >= 1.", // 99994
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
               else if( ( errID.CompareTo( "99986" ) == 0 && mcCount == 3 && ifail == 5 ) ) {
                 ErrorString = String.Format(
@@ -614,23 +614,23 @@ namespace TalteRia
               else if( ( errID.CompareTo( "99995" ) == 0 && mcCount == 4 && ifail == 1 ) ) {
                 ErrorString = String.Format(
                     "On entry, n = {0}.\n Constraint: n >= 2.", // 99995
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
               else if( ( errID.CompareTo( "99987" ) == 0 && mcCount == 5 && ifail == 4 ) ) {
                 ErrorString = String.Format(
                     "Value given by chi function < 0:\n chi({0}) = {1}.", // 99987
-                    ((string) mc[3].Value),
-                    ((string) mc[4].Value) );
+                    mc[3].Value,
+                    mc[4].Value );
               }
               else if( ( errID.CompareTo( "99988" ) == 0 && mcCount == 4 && ifail == 3 ) ) {
                 ErrorString = String.Format(
                     "On entry, maxit = {0}.\n Constraint: maxit > 0.", // 99988
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
               else if( ( errID.CompareTo( "99989" ) == 0 && mcCount == 4 && ifail == 3 ) ) {
                 ErrorString = String.Format(
                     "On entry, tol = {0}.\n Constraint: tol > 0.0.", // 99989 
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
             }
           }
@@ -904,35 +904,35 @@ namespace TalteRia
               else if( ( errID.CompareTo( "99994" ) == 0 && mcCount == 4 && ifail == 2 ) ) {
                 ErrorString = String.Format(
                     "On entry, sigma = {0}.\n Constraint: sigma >= 0.0.", // 99994
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
               else if( ( errID.CompareTo( "99995" ) == 0 && mcCount == 5 && ifail == 1 ) ) {
                 ErrorString = String.Format(
                     "On entry, m = {0} and first dimension of array c = {1}.\n Constraint: first dimension of array c >= m.", // 99995
-                    ((string) mc[3].Value),
-                    ((string) mc[4].Value) );
+                    mc[3].Value,
+                    mc[4].Value );
               }
               else if( ( errID.CompareTo( "99996" ) == 0 && mcCount == 5 && ifail == 1 ) ) {
                 ErrorString = String.Format(
                     "On entry, n = {0} and first dimension of array x = {1}.\n Constraint: first dimension of array x >= n.", // 99996
-                    ((string) mc[3].Value),
-                    ((string) mc[4].Value) );
+                    mc[3].Value,
+                    mc[4].Value );
               }
               else if( ( errID.CompareTo( "99997" ) == 0 && mcCount == 5 && ifail == 1 ) ) {
                 ErrorString = String.Format(
                     "On entry, n = {0} and m = {1}.\n Constraint: n > m.", // 99997
-                    ((string) mc[3].Value),
-                    ((string) mc[4].Value) );
+                    mc[3].Value,
+                    mc[4].Value );
               }
               else if( ( errID.CompareTo( "99998" ) == 0 && mcCount == 4 && ifail == 1 ) ) {
                 ErrorString = String.Format(
                     "On entry, m = {0}.\n Constraint: m >= 1.", // 99998
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
               else if( ( errID.CompareTo( "99999" ) == 0 && mcCount == 4 && ifail == 1 ) ) {
                 ErrorString = String.Format(
                     "On entry, n = {0}.\n Constraint: n >= 2.", // 99999 
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
             }
           }
@@ -1146,7 +1146,7 @@ namespace TalteRia
               if( ( errID.CompareTo( "99990" ) == 0 && mcCount == 4 && ifail == 2 ) ) {
                 ErrorString = String.Format(
                     "Column {0} of x has constant value.", // 99990
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
               else if( ( errID.CompareTo( "99991" ) == 0 && mcCount == 3 && ifail == 4 ) ) {
                 ErrorString = String.Format(
@@ -1159,39 +1159,39 @@ namespace TalteRia
               else if( ( errID.CompareTo( "99993" ) == 0 && mcCount == 4 && ifail == 1 ) ) {
                 ErrorString = String.Format(
                     "On entry, maxit = {0}.\n Constraint: maxit > 0.", // 99993
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
               else if( ( errID.CompareTo( "99994" ) == 0 && mcCount == 4 && ifail == 1 ) ) {
                 ErrorString = String.Format(
                     "On entry, tol = {0}.\n Constraint: tol > 0.0.", // 99994
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
               else if( ( errID.CompareTo( "99995" ) == 0 && mcCount == 4 && ifail == 1 ) ) {
                 ErrorString = String.Format(
                     "On entry, eps < 0.0 or eps >= 1.0: eps = {0}.", // 99995
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
               else if( ( errID.CompareTo( "99996" ) == 0 && mcCount == 5 && ifail == 1 ) ) {
                 ErrorString = String.Format(
                     "On entry, first dimension of array x = {0} and n = {1}.\n Constraint: first dimension of array x >= n.", // 99996
-                    ((string) mc[3].Value),
-                    ((string) mc[4].Value) );
+                    mc[3].Value,
+                    mc[4].Value );
               }
               else if( ( errID.CompareTo( "99997" ) == 0 && mcCount == 5 && ifail == 1 ) ) {
                 ErrorString = String.Format(
                     "On entry, n = {0} and m = {1}.\n Constraint: n >= m.", // 99997
-                    ((string) mc[3].Value),
-                    ((string) mc[4].Value) );
+                    mc[3].Value,
+                    mc[4].Value );
               }
               else if( ( errID.CompareTo( "99998" ) == 0 && mcCount == 4 && ifail == 1 ) ) {
                 ErrorString = String.Format(
                     "On entry, n = {0}.\n Constraint: n >= 2.", // 99998
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
               else if( ( errID.CompareTo( "99999" ) == 0 && mcCount == 4 && ifail == 1 ) ) {
                 ErrorString = String.Format(
                     "On entry, m = {0}.\n Constraint: m >= 1.", // 99999 
-                    ((string) mc[3].Value) );
+                    mc[3].Value );
               }
             }
           }

@@ -285,64 +285,64 @@ namespace TalteRia
                         // ifail all match. Any other combination leaves Message empty, and the
                         // warning then shows only the ifail value.
                         if(errtype == "1" && info_length == 4 && ifail == 1) {
-                            Message = string.Format("On entry, n = {0}.\n Constraint: n > 1.",(string)info[3].Value);
+                            Message = string.Format("On entry, n = {0}.\n Constraint: n > 1.",info[3].Value);
                         }
                         else if(errtype == "2" && info_length == 4 && ifail == 1) {
-                            Message = string.Format("On entry, mx = {0}.\n Constraint: mx > 1.",(string)info[3].Value);
+                            Message = string.Format("On entry, mx = {0}.\n Constraint: mx > 1.",info[3].Value);
                         }
                         else if(errtype == "4" && info_length == 5 && ifail == 2) {
-                            Message = string.Format("On entry, first dimension of array x = {0} and n = {1}.\n Constraint: first dimension of array x >= n.",(string)info[3].Value,(string)info[4].Value);
+                            Message = string.Format("On entry, first dimension of array x = {0} and n = {1}.\n Constraint: first dimension of array x >= n.",info[3].Value,info[4].Value);
                         }
                         else if(errtype == "5" && info_length == 4 && ifail == 1) {
-                            Message = string.Format("On entry, element {0} of isx is invalid.",(string)info[3].Value);
+                            Message = string.Format("On entry, element {0} of isx is invalid.",info[3].Value);
                         }
                         else if(errtype == "6" && info_length == 5 && ifail == 2) {
-                            Message = string.Format("On entry, ip = {0} and mx = {1}.\n Constraint: 1 < ip <= mx.",(string)info[3].Value,(string)info[4].Value);
+                            Message = string.Format("On entry, ip = {0} and mx = {1}.\n Constraint: 1 < ip <= mx.",info[3].Value,info[4].Value);
                         }
                         else if(errtype == "7" && info_length == 4 && ifail == 1) {
-                            Message = string.Format("On entry, my = {0}.\n Constraint: my >= 1.",(string)info[3].Value);
+                            Message = string.Format("On entry, my = {0}.\n Constraint: my >= 1.",info[3].Value);
                         }
                         else if(errtype == "9" && info_length == 5 && ifail == 2) {
-                            Message = string.Format("On entry, first dimension of array y = {0} and n = {1}.\n Constraint: first dimension of array y >= n.",(string)info[3].Value,(string)info[4].Value);
+                            Message = string.Format("On entry, first dimension of array y = {0} and n = {1}.\n Constraint: first dimension of array y >= n.",info[3].Value,info[4].Value);
                         }
                         else if(errtype == "12" && info_length == 4 && ifail == 1) {
-                            Message = string.Format("On entry, iscale = {0}.\n Constraint: iscale = -1 , 1.",(string)info[3].Value);
+                            Message = string.Format("On entry, iscale = {0}.\n Constraint: iscale = -1 , 1.",info[3].Value);
                         }
                         else if(errtype == "15" && info_length == 5 && ifail == 2) {
-                            Message = string.Format("On entry, maxfac = {0} and ip = {1}.\n Constraint: 1 <= maxfac <= ip.",(string)info[3].Value,(string)info[4].Value);
+                            Message = string.Format("On entry, maxfac = {0} and ip = {1}.\n Constraint: 1 <= maxfac <= ip.",info[3].Value,info[4].Value);
                         }
                         else if(errtype == "16" && info_length == 5 && ifail == 2) {
-                            Message = string.Format("On entry, my = {0} and maxit = {1}.\n Constraint: if my > 1, maxit > 1.",(string)info[3].Value,(string)info[4].Value);
+                            Message = string.Format("On entry, my = {0} and maxit = {1}.\n Constraint: if my > 1, maxit > 1.",info[3].Value,info[4].Value);
                         }
                         else if(errtype == "17" && info_length == 4 && ifail == 2) {
-                            Message = string.Format("On entry, tau = {0}.\n Constraint: if my > 1, tau > 0.0.",(string)info[3].Value);
+                            Message = string.Format("On entry, tau = {0}.\n Constraint: if my > 1, tau > 0.0.",info[3].Value);
                         }
                         else if(errtype == "19" && info_length == 5 && ifail == 2) {
-                            Message = string.Format("On entry, first dimension of array xres = {0} and n = {1}.\n Constraint: first dimension of array xres >= n.",(string)info[3].Value,(string)info[4].Value);
+                            Message = string.Format("On entry, first dimension of array xres = {0} and n = {1}.\n Constraint: first dimension of array xres >= n.",info[3].Value,info[4].Value);
                         }
                         else if(errtype == "21" && info_length == 5 && ifail == 2) {
-                            Message = string.Format("On entry, first dimension of array yres = {0} and n = {1}.\n Constraint: first dimension of array yres < n.",(string)info[3].Value,(string)info[4].Value);
+                            Message = string.Format("On entry, first dimension of array yres = {0} and n = {1}.\n Constraint: first dimension of array yres < n.",info[3].Value,info[4].Value);
                         }
                         else if(errtype == "23" && info_length == 5 && ifail == 2) {
-                            Message = string.Format("On entry, first dimension of array w = {0} and ip = {1}.\n Constraint: first dimension of array w >= ip.",(string)info[3].Value,(string)info[4].Value);
+                            Message = string.Format("On entry, first dimension of array w = {0} and ip = {1}.\n Constraint: first dimension of array w >= ip.",info[3].Value,info[4].Value);
                         }
                         else if(errtype == "25" && info_length == 5 && ifail == 2) {
-                            Message = string.Format("On entry, first dimension of array p = {0} and ip = {1}.\n Constraint: first dimension of array p >= ip.",(string)info[3].Value,(string)info[4].Value);
+                            Message = string.Format("On entry, first dimension of array p = {0} and ip = {1}.\n Constraint: first dimension of array p >= ip.",info[3].Value,info[4].Value);
                         }
                         else if(errtype == "27" && info_length == 5 && ifail == 2) {
-                            Message = string.Format("On entry, first dimension of array t = {0} and n = {1}.\n Constraint: first dimension of array t >= n.",(string)info[3].Value,(string)info[4].Value);
+                            Message = string.Format("On entry, first dimension of array t = {0} and n = {1}.\n Constraint: first dimension of array t >= n.",info[3].Value,info[4].Value);
                         }
                         else if(errtype == "29" && info_length == 5 && ifail == 2) {
-                            Message = string.Format("On entry, first dimension of array c = {0} and my = {1}.\n Constraint: first dimension of array c >= my.",(string)info[3].Value,(string)info[4].Value);
+                            Message = string.Format("On entry, first dimension of array c = {0} and my = {1}.\n Constraint: first dimension of array c >= my.",info[3].Value,info[4].Value);
                         }
                         else if(errtype == "31" && info_length == 5 && ifail == 2) {
-                            Message = string.Format("On entry, first dimension of array u = {0} and n = {1}.\n Constraint: first dimension of array u >= n.",(string)info[3].Value,(string)info[4].Value);
+                            Message = string.Format("On entry, first dimension of array u = {0} and n = {1}.\n Constraint: first dimension of array u >= n.",info[3].Value,info[4].Value);
                         }
                         else if(errtype == "34" && info_length == 5 && ifail == 2) {
-                            Message = string.Format("On entry, first dimension of array ycv = {0} and\n maxfac = {1}.\n Constraint: first dimension of array ycv >= maxfac.",(string)info[3].Value,(string)info[4].Value);
+                            Message = string.Format("On entry, first dimension of array ycv = {0} and\n maxfac = {1}.\n Constraint: first dimension of array ycv >= maxfac.",info[3].Value,info[4].Value);
                         }
                         else if(errtype == "66" && info_length == 5 && ifail == 3) {
-                            Message = string.Format("On entry, ip is not equal to the sum of isx elements:\n ip = {0}, sum( isx) = {1}.",(string)info[3].Value,(string)info[4].Value);
+                            Message = string.Format("On entry, ip is not equal to the sum of isx elements:\n ip = {0}, sum( isx) = {1}.",info[3].Value,info[4].Value);
                         }
                         else if(info_length == 3 && ifail == -999) {
                             Message = string.Format("Dynamic memory allocation failed.");

@@ -224,12 +224,12 @@ namespace TalteRia
 				// arguments on the stack.
 				if (IntPtr.Size == 4) // howto: determine 32/64 bit in .NET
 				{
-					G02BEFT32( ref sorder,  ref n,  ref m,  (double[,])x_workspace, ref ldx,  (int[])miss,  (double[])xmiss,  (double[])xbar,  (double[])std,  (double[,])sspz_workspace, ref ldsspz,  (double[,])rz_workspace, ref ldrz, out ncases,  (byte[])errbuf,  (int)errbuf_len, ref ifail 
+					G02BEFT32( ref sorder,  ref n,  ref m,  x_workspace, ref ldx,  miss,  xmiss,  xbar,  std,  sspz_workspace, ref ldsspz,  rz_workspace, ref ldrz, out ncases,  errbuf,  errbuf_len, ref ifail 
 						  );
 				}
 				else
 				{
-					G02BEFT64( ref sorder,  ref n,  ref m,  (double[,])x_workspace, ref ldx,  (int[])miss,  (double[])xmiss,  (double[])xbar,  (double[])std,  (double[,])sspz_workspace, ref ldsspz,  (double[,])rz_workspace, ref ldrz, out ncases,  (byte[])errbuf, ref ifail,  (long)errbuf_len 
+					G02BEFT64( ref sorder,  ref n,  ref m,  x_workspace, ref ldx,  miss,  xmiss,  xbar,  std,  sspz_workspace, ref ldsspz,  rz_workspace, ref ldrz, out ncases,  errbuf, ref ifail,  (long)errbuf_len 
 						  );
 				}
 
@@ -635,12 +635,12 @@ namespace TalteRia
 				// placed after ifail.
 				if (IntPtr.Size == 4) // howto: determine 32/64 bit in .NET
 				{
-					G02BFFT32( ref sorder,  ref n,  ref m,  (double[,])x_workspace, ref ldx,  (int[])miss,  (double[])xmiss,  (double[])xbar,  (double[])std,  (double[,])sspz_workspace, ref ldsspz,  (double[,])rz_workspace, ref ldrz, out ncases,  (double[,])cnt_workspace, ref ldcnt,  (byte[])errbuf,  (int)errbuf_len, ref ifail 
+					G02BFFT32( ref sorder,  ref n,  ref m,  x_workspace, ref ldx,  miss,  xmiss,  xbar,  std,  sspz_workspace, ref ldsspz,  rz_workspace, ref ldrz, out ncases,  cnt_workspace, ref ldcnt,  errbuf,  errbuf_len, ref ifail 
 						  );
 				}
 				else
 				{
-					G02BFFT64( ref sorder,  ref n,  ref m,  (double[,])x_workspace, ref ldx,  (int[])miss,  (double[])xmiss,  (double[])xbar,  (double[])std,  (double[,])sspz_workspace, ref ldsspz,  (double[,])rz_workspace, ref ldrz, out ncases,  (double[,])cnt_workspace, ref ldcnt,  (byte[])errbuf, ref ifail,  (long)errbuf_len 
+					G02BFFT64( ref sorder,  ref n,  ref m,  x_workspace, ref ldx,  miss,  xmiss,  xbar,  std,  sspz_workspace, ref ldsspz,  rz_workspace, ref ldrz, out ncases,  cnt_workspace, ref ldcnt,  errbuf, ref ifail,  (long)errbuf_len 
 						  );
 				}
 
@@ -1026,12 +1026,12 @@ namespace TalteRia
 					// kvar is passed straight through without a local range or uniqueness check.
 					// Out-of-range entries are reported by the native routine through the kvar
 					// message below.
-					G02BGFT32( ref sorder,  ref n,  ref m,  (double[,])x_workspace, ref ldx, ref nvars,  (int[])kvar,  (double[])xbar,  (double[])std,  (double[,])ssp_workspace, ref ldssp,  (double[,])r_workspace, ref ldr,  (byte[])errbuf,  (int)errbuf_len, ref ifail 
+					G02BGFT32( ref sorder,  ref n,  ref m,  x_workspace, ref ldx, ref nvars,  kvar,  xbar,  std,  ssp_workspace, ref ldssp,  r_workspace, ref ldr,  errbuf,  errbuf_len, ref ifail 
 						  );
 				}
 				else
 				{
-					G02BGFT64( ref sorder,  ref n,  ref m,  (double[,])x_workspace, ref ldx, ref nvars,  (int[])kvar,  (double[])xbar,  (double[])std,  (double[,])ssp_workspace, ref ldssp,  (double[,])r_workspace, ref ldr,  (byte[])errbuf, ref ifail,  (long)errbuf_len 
+					G02BGFT64( ref sorder,  ref n,  ref m,  x_workspace, ref ldx, ref nvars,  kvar,  xbar,  std,  ssp_workspace, ref ldssp,  r_workspace, ref ldr,  errbuf, ref ifail,  (long)errbuf_len 
 						  );
 				}
 

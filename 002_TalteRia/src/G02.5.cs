@@ -30,7 +30,7 @@ namespace TalteRia
 			try
 			{
 				System.Byte[] errbuf = new System.Byte[200];
-				System.Int32 errbuf_len = (System.Int32)errbuf.Length;
+				System.Int32 errbuf_len = errbuf.Length;
 				System.Int32 sorder = 1;
 				System.Int32 ldx = n;
 				System.Int32 ldssp = nvars;
@@ -281,7 +281,7 @@ namespace TalteRia
 			ifail = 0;
 			try {
 				System.Byte[] errbuf = new System.Byte[200];
-				System.Int32 errbuf_len = (System.Int32)errbuf.Length;
+				System.Int32 errbuf_len = errbuf.Length;
 				System.Int32 sorder = 1;
 				System.Int32 ldx = n;
 				System.Int32 ldssp = nvars;
@@ -505,7 +505,7 @@ namespace TalteRia
 			ifail = 0;
 			try {
 				System.Byte[] errbuf = new System.Byte[200];
-				System.Int32 errbuf_len = (System.Int32)errbuf.Length;
+				System.Int32 errbuf_len = errbuf.Length;
 				System.Int32 sorder = 1;
 				System.Int32 ldx = n;
 				System.Int32 ldsspz = nvars;

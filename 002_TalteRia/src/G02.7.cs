@@ -22,7 +22,7 @@ namespace TalteRia
 				Int32  lcdummy = 200;
 				
 				// Auxiliary variables 
-				Int32 ca1 = (Int32) 1;
+				Int32 ca1 = 1;
 				Int32 ldx = n;
 				Int32 ldrr = m;
 				
@@ -294,7 +294,7 @@ namespace TalteRia
 				Int32  lcdummy = 200;
 				
 				// Auxiliary variables 
-				Int32 ca1 = (Int32) 1;
+				Int32 ca1 = 1;
 				Int32 ldx = n;
 				Int32 ldrr = m;
 				
@@ -492,7 +492,7 @@ namespace TalteRia
 				Int32  lcdummy = 200;
 				
 				// Auxiliary variables 
-				Int32 ca1 = (Int32) 1;
+				Int32 ca1 = 1;
 				Int32 ldx = n;
 				Int32 ldrr = m;
 				
@@ -707,7 +707,7 @@ namespace TalteRia
 				Int32  lcdummy = 200;
 				
 				// Auxiliary variables 
-				Int32 ca1 = (Int32) 1;
+				Int32 ca1 = 1;
 				Int32 ldx = n;
 				Int32 ldrr = m;
 				// cnt uses the same leading dimension as rr, m.

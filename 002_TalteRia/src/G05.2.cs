@@ -54,7 +54,7 @@ namespace TalteRia
 					// For genid 5 with subid > 0 the size grows with both parts of subid: e.g.
 					// subid 2003 gives (3+1)*(2+1)+9 = 21, which beats the floor of 14, plus 3
 					// gives 24; subid 1 gives max(2+9,14)+3 = 17.
-					state_size = (int)Math.Max((subid%1000+1)*(subid/1000+1)+9,14)+3;
+					state_size = Math.Max((subid%1000+1)*(subid/1000+1)+9,14)+3;
 				}
 				else if (genid == 5)
 				{
@@ -236,7 +236,7 @@ namespace TalteRia
 					// Same sizing rule as in g05kf for genid 5 with subid > 0: subid 2003 gives
 					// max(4*3+9,14)+3 = 24, and the array length must match what the native
 					// routine expects for that generator.
-					state_size = (int)Math.Max((subid%1000+1)*(subid/1000+1)+9,14)+3;
+					state_size = Math.Max((subid%1000+1)*(subid/1000+1)+9,14)+3;
 				}
 				else if (genid == 5)
 				{

@@ -209,7 +209,7 @@ namespace TalteRia
                 // The native side expects column-major storage, so q is copied transposed into q1,
                 // which has ip+1 rows and n columns. For example q[2,1] lands in q1[1,2]. Only the
                 // leading n by ip+1 block is copied; extra rows or columns in q are ignored.
-                double[,] q1 = (double[,])new double[ip+1, n1];
+                double[,] q1 = new double[ip+1, n1];
                 if ((q.GetLength(0) > 0 && q.GetLength(1) > 0)) {
                     for (int i2 = 0; i2 < n1; i2++) {
                         for (int j2 = 0; j2 < (ip+1); j2++) {

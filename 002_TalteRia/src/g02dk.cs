@@ -111,7 +111,7 @@ namespace TalteRia
                 }
                 // c is copied transposed into column-major storage for the native side. For
                 // example, with ip = 3 and iconst = 1, c1 is 1 by 3 and c[2,0] lands in c1[0,2].
-                double[,] c1 = (double[,])new double[iconst, n];
+                double[,] c1 = new double[iconst, n];
                 if ((c.GetLength(0) > 0 && c.GetLength(1) > 0)) {
                     for (int i2 = 0; i2 < n; i2++) {
                         for (int j2 = 0; j2 < iconst; j2++) {

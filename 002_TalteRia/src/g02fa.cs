@@ -52,7 +52,7 @@ namespace TalteRia
                 // The results buffer is allocated column-major, 4 by nres, for the native side.
                 // The caller's sres is checked only after the call, so a too-small sres is
                 // reported only after the native routine has run.
-                double[,] sres1 = (double[,])new double[4, n3];
+                double[,] sres1 = new double[4, n3];
                 ifail = 1;
                 if (IntPtr.Size == 4) {
                     G02FAFT32(ref one, ref n, ref ip, ref nres, res, h, ref rms, sres1, ref n3, b1, nag_comm_array_len, ref ifail);
