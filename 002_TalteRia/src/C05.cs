@@ -326,8 +326,7 @@ in the search for the zero.");
         /// </summary>
         private static double fh_c05au_helper_delegate_method(C05.C05AU_F f, ref double x, System.IntPtr iuser_ptr, System.IntPtr ruser_ptr)
         {
-            double y = f(x);
-            return y;
+            return f(x);
         }
 
         /// <summary>
@@ -588,8 +587,7 @@ Consider using the method c05axf instead and setting scal in routine c05ax.");
         /// </summary>
         private static double fh_c05aw_helper_delegate_method(C05.C05AW_F f, ref double x, System.IntPtr iuser_ptr, System.IntPtr ruser_ptr)
         {
-            double y = f(x);
-            return y;
+            return f(x);
         }
 
         /// <summary>
@@ -869,8 +867,7 @@ The final value of x returned is an accurate approximation to the zero."
         /// </summary>
         private static double fh_c05ay_helper_delegate_method(C05.C05AY_F f, ref double x, System.IntPtr iuser_ptr, System.IntPtr ruser_ptr)
         {
-            double y = f(x);
-            return y;
+            return f(x);
         }
 
         /// <summary>

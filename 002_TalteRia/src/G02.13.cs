@@ -22,8 +22,7 @@ namespace TalteRia
       IntPtr ruser_ptr) {
       // The native routine passes t by reference. Only its value is forwarded, and the two pointer
       // arguments are ignored.
-      double d = ucv(t);
-      return d;
+      return ucv(t);
     }
 
     /// <summary>
@@ -333,8 +332,7 @@ namespace TalteRia
       ref double t,
       IntPtr iuser_ptr,
       IntPtr ruser_ptr) {
-      double d = chi(t);
-      return d;
+      return chi(t);
     }
 
     /// <summary>
@@ -347,8 +345,7 @@ namespace TalteRia
       ref double t,
       IntPtr iuser_ptr,
       IntPtr ruser_ptr) {
-      double d = psi(t);
-      return d;
+      return psi(t);
     }
 
     /// <summary>
@@ -692,8 +689,7 @@ namespace TalteRia
       ref double t,
       IntPtr iuser_ptr,
       IntPtr ruser_ptr) {
-      double d = psi(t);
-      return d;
+      return psi(t);
     }
 
     /// <summary>
@@ -706,8 +702,7 @@ namespace TalteRia
       ref double t,
       IntPtr iuser_ptr,
       IntPtr ruser_ptr) {
-      double d = psp(t);
-      return d;
+      return psp(t);
     }
 
     /// <summary>
