@@ -4,7 +4,7 @@ using Xunit;
 
 namespace TalteRia.Tests
 {
-    /// <summary>E04 part 1 through the public wrappers: one-variable, unconstrained, least-squares and
+    /// <summary>E04 through the public wrappers: the one-variable, unconstrained, least-squares and
     /// bound-constrained minimisers, dense LP and derivative estimation, then their error paths.</summary>
     public class E04MinTests
     {
