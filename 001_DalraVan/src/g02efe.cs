@@ -65,8 +65,7 @@ namespace DalraVan
             double[] l = new double[(m+2)*(m+1)/2];
             double[] se = new double[m+1];
             double[] std = new double[m+1];
-            // One element only: g02bu fills it with a single mean, which it computes from a rather
-            // than reading it.
+            // One element only: g02bu takes it as the weights wt, which "U" leaves unread.
             double[] beta = new double[1];
             double[,] a = new double[n,m+1];
             int[] mcol = new int[m];
