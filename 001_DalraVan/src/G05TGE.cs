@@ -20,24 +20,24 @@ namespace DalraVan
             {
 
                 Int32 genid, j, l, mtot, subid;
-                // mmax and doc size R as mmax rows by doc columns, and both go to g05tg, so they
+                // mmax and k size R as mmax rows by k columns, and both go to g05tg, so they
                 // must stay in step with the array.
                 Int32 mmax = 20;
-                Int32 doc = 4;
+                Int32 k = 4;
                 Int32 njcmax = 6007;
-                Double[] exo = new double[doc];
+                Double[] p = new double[k];
                 Double[] p1 = new Double[njcmax];
                 Int32[] state = new Int32[1];
-                Int32[,] R = new Int32[mmax, doc];
+                Int32[,] R = new Int32[mmax, k];
 
                 //Initialize variables
                 Console.WriteLine("g05tg Example Program Results");
                 Console.WriteLine("");
                 // The four probabilities sum to 1.0.
-                exo[0] = 0.08;
-                exo[1] = 0.1;
-                exo[2] = 0.8;
-                exo[3] = 0.02;
+                p[0] = 0.08;
+                p[1] = 0.1;
+                p[2] = 0.8;
+                p[3] = 0.02;
                 // Each vector's four entries are counts that sum to mtot = 6000.
                 mtot = 6000;
                 state[0] = 1762543;
@@ -55,16 +55,16 @@ namespace DalraVan
                 }
 
                 //Generate the variates
-                G05.g05tg(2, mmax, mtot, doc, exo, p1, g05state, R, out ifail);
+                G05.g05tg(2, mmax, mtot, k, p, p1, g05state, R, out ifail);
                 if (ifail != 0)
                 {
                     Console.WriteLine("   ** G05.g05tg returned with ifail = {0,5:D}", ifail);
                     return;
                 }
-                // Each line of output is one vector of doc counts.
+                // Each line of output is one vector of k counts.
                 for (j = 1; j <= mmax; j++)
                 {
-                    for (l = 1; l <= doc; l++)
+                    for (l = 1; l <= k; l++)
                     {
                         Console.Write(" {0,8:d}", R[j - 1, l - 1]);
                     }

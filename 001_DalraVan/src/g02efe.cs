@@ -64,13 +64,13 @@ namespace DalraVan
             // and the response: (m+2)(m+1)/2 entries. For example, m = 3 gives 10.
             double[] l = new double[(m+2)*(m+1)/2];
             double[] se = new double[m+1];
-            double[] std = new double[m+1];
-            // One element only: g02bu takes it as the weights wt, which "U" leaves unread.
-            double[] beta = new double[1];
+            double[] wmean = new double[m+1];
+            // One element only: with "U" g02bu does not read the weights.
+            double[] wt = new double[1];
             double[,] a = new double[n,m+1];
             int[] mcol = new int[m];
 
-            double sigma,rmse,wt;
+            double sigma,rmse,sw;
             int nvar,ifail;
 
             // Stepwise selection is run only when there are at least two observations and at least
@@ -92,11 +92,11 @@ namespace DalraVan
               }
 
               // "M" makes g02bu correct for the mean and "U" makes it unweighted; it produces the
-              // std and l that g02ef needs.
-              TalteRia.G02.g02bu("M", "U", n, m + 1, a, beta, out wt, std, l, out ifail);
+              // wmean and l that g02ef needs.
+              TalteRia.G02.g02bu("M", "U", n, m + 1, a, wt, out sw, wmean, l, out ifail);
 
               if (ifail == 0) {
-                TalteRia.G02.g02ef(m, n, std, l, wt, mcol, penter, premov, lweigh, b, se, out sigma, out rmse, out nvar, method, monitor_fun, out ifail);
+                TalteRia.G02.g02ef(m, n, wmean, l, sw, mcol, penter, premov, lweigh, b, se, out sigma, out rmse, out nvar, method, monitor_fun, out ifail);
 
                 if(ifail == 0){
                   Console.WriteLine(" ");

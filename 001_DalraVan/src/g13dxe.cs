@@ -34,22 +34,22 @@ namespace DalraVan
           coef_[j - 1] = double.Parse(reader.Next(), 
                                       CultureInfo.InvariantCulture);
         // There are nop*l eigenvalues in total, one slot each.
-        double[] wkre = new double[nop * l];
-        double[] wkim = new double[nop * l];
-        double[] zerro = new double[nop * l];
-        TalteRia.G13.g13dx(nop, l, coef_, zerro, wkre, wkim, out jfail);
+        double[] ri = new double[nop * l];
+        double[] rmod = new double[nop * l];
+        double[] rr = new double[nop * l];
+        TalteRia.G13.g13dx(nop, l, coef_, rr, ri, rmod, out jfail);
         Console.WriteLine("");
         Console.WriteLine(" {0}", "        Eigenvalues       Moduli");
         Console.WriteLine(" {0}", "        -----------       ------");
         for (j = 1; j <= nop * l; j++)
         {
           // The sign is printed by hand so the imaginary magnitude prints without its minus sign.
-          if (wkre[j - 1] >= 0.0)
+          if (ri[j - 1] >= 0.0)
             Console.WriteLine("{0,10:f3}  + {1,6:f3} i  {2,8:f3}",
-                              zerro[j - 1], wkre[j - 1], wkim[j - 1]);
+                              rr[j - 1], ri[j - 1], rmod[j - 1]);
           else
             Console.WriteLine("{0,10:f3}  - {1,6:f3} i  {2,8:f3}",
-                              zerro[j - 1], -wkre[j - 1], wkim[j - 1]);
+                              rr[j - 1], -ri[j - 1], rmod[j - 1]);
         }
       }
       catch (Exception ex)

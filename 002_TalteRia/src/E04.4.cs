@@ -98,7 +98,7 @@ try
 {
 //.. Local Scalars ..//
       byte [] fail = new byte [200];
-      int maybe200 = 200;
+      int fail_len = 200;
 
 //.. Arrays ..//
       int [] iuser = new int [1];
@@ -125,7 +125,7 @@ try
        E04GZFT32( ref e04gzLdfjac, ref m, ref n, lsfun2,
                   lsfn2h, x, out fsumsq, w, ref lw,
                   iuser, ruser,
-                  fail, maybe200,
+                  fail, fail_len,
                   ref ifail);
       }
       else
@@ -134,7 +134,7 @@ try
                   lsfn2h, x, out fsumsq, w, ref lw,
                   iuser, ruser,
                   fail,
-                  ref ifail, maybe200);
+                  ref ifail, fail_len);
       }
 if( ifail != 0)
 {
@@ -311,7 +311,7 @@ try
 {
 //.. Local Scalars ..//
       byte [] fail = new byte [200];
-      int maybe200 = 200;
+      int fail_len = 200;
 
 //.. Arrays ..//
       int [] iuser = new int [1];
@@ -336,7 +336,7 @@ try
        E04HCFT32( ref n, funct,
                   functh, x, out f, g,
                   iw, ref liw, w, ref lw, iuser, ruser,
-                  fail, maybe200,
+                  fail, fail_len,
                   ref ifail);
       }
       else
@@ -345,7 +345,7 @@ try
                   functh, x, out f, g,
                   iw, ref liw, w, ref lw, iuser, ruser,
                   fail,
-                  ref ifail, maybe200);
+                  ref ifail, fail_len);
       }
 if( ifail != 0)
 {
@@ -488,7 +488,7 @@ try
 //.. Local Scalars ..//
       int lh;
       byte [] fail = new byte [200];
-      int maybe200 = 200;
+      int fail_len = 200;
 
 //.. Arrays ..//
       int [] iuser = new int [1];
@@ -514,13 +514,13 @@ try
       {
        E04HDFT32( ref n, funct, functh, h, hh, x, g, hesl,
                   ref lh, hesd, iw, ref liw, w, ref lw, iuser,
-                  ruser, fail, maybe200, ref ifail);
+                  ruser, fail, fail_len, ref ifail);
       }
       else
       {
        E04HDFT64( ref n, funct, functh, h, hh, x, g, hesl,
                   ref lh, hesd, iw, ref liw, w, ref lw, iuser,
-                  ruser, fail, ref ifail, maybe200);
+                  ruser, fail, ref ifail, fail_len);
       }
 if( ifail != 0)
 {
@@ -698,7 +698,7 @@ try
 {
 //.. Local Scalars ..//
       byte [] fail = new byte [200];
-      int maybe200 = 200;
+      int fail_len = 200;
 
       int e04heLdfjac;
       int e04heLdfjac_1;
@@ -750,7 +750,7 @@ double[,] v_ = new double[ n, e04heLde04heV_1  ];
                 out niter, out nf,
                 iw, ref liw, w, ref lw,
                 iuser, ruser,
-                fail, maybe200,
+                fail, fail_len,
                 ref ifail);
       }
       else
@@ -763,7 +763,7 @@ double[,] v_ = new double[ n, e04heLde04heV_1  ];
                 iw, ref liw, w, ref lw,
                 iuser, ruser,
                 fail,
-                ref ifail, maybe200);
+                ref ifail, fail_len);
       }
 if( ifail != 0)
 {

@@ -60,8 +60,8 @@ namespace TalteRia
 
                 String rname = "E04WBF";
                 int rnamelen = rname.Length;
-                String son = "E04UCF";
-                int ernamelen = son.Length;
+                String solverName = "E04UCF";
+                int ernamelen = solverName.Length;
                 String ername = "E04UCF";
                 int ername_len = ername.Length;
 

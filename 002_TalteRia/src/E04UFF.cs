@@ -57,8 +57,8 @@ namespace TalteRia
 
                 String rname = "E04WBF";
                 int rnamelen = rname.Length;
-                String son = "E04UFF";
-                int ernamelen = son.Length;
+                String solverName = "E04UFF";
+                int ernamelen = solverName.Length;
                 String ername = "E04UFF";
                 int ername_len = ername.Length;
 

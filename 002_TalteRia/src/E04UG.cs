@@ -70,11 +70,11 @@ namespace TalteRia
 			string msssg = "";
 			string funname = "e04ug";
 			System.Text.ASCIIEncoding enc = new System.Text.ASCIIEncoding();
-			string MyString = enc.GetString(errbuf);
+			string errbufText = enc.GetString(errbuf);
 			// The pattern splits the raw error buffer into alphanumeric, dot, plus and hyphen
 			// tokens; token 1 is a sub-code and tokens 3 onward are values substituted into the
 			// message, so each branch requires the token count that its format string consumes.
-			MatchCollection matches = Regex.Matches(MyString, @"[a-zA-Z0-9---.\+]+");
+			MatchCollection matches = Regex.Matches(errbufText, @"[a-zA-Z0-9---.\+]+");
 			int matchnum = matches.Count;
 
 			// -399 is checked before any parsing and needs no tokens from the buffer.

@@ -275,11 +275,11 @@ namespace TalteRia
                     {
                         string messageText;
                         string functionName;
-                        ASCIIEncoding great = new ASCIIEncoding();
+                        ASCIIEncoding ascii = new ASCIIEncoding();
                         // The whole 200-byte buffer is decoded, including unused trailing bytes.
                         // Those bytes fall outside the token pattern below, so they never become
                         // tokens.
-                        string fails = great.GetString(fail);
+                        string fails = ascii.GetString(fail);
                         messageText = "";
 
 
@@ -574,8 +574,8 @@ namespace TalteRia
                     {
                         string messageText;
                         string functionName;
-                        ASCIIEncoding great = new ASCIIEncoding();
-                        string fails = great.GetString(fail);
+                        ASCIIEncoding ascii = new ASCIIEncoding();
+                        string fails = ascii.GetString(fail);
                         messageText = "";
 
 
@@ -941,8 +941,8 @@ namespace TalteRia
                     {
                         string messageText;
                         string functionName;
-                        ASCIIEncoding great = new ASCIIEncoding();
-                        string fails = great.GetString(fail);
+                        ASCIIEncoding ascii = new ASCIIEncoding();
+                        string fails = ascii.GetString(fail);
                         messageText = "";
 
 
@@ -1224,8 +1224,8 @@ namespace TalteRia
                     {
                         string messageText;
                         string functionName;
-                        ASCIIEncoding great = new ASCIIEncoding();
-                        string fails = great.GetString(fail);
+                        ASCIIEncoding ascii = new ASCIIEncoding();
+                        string fails = ascii.GetString(fail);
                         messageText = "";
 
 
@@ -1484,8 +1484,8 @@ namespace TalteRia
                     {
                         string messageText;
                         string functionName;
-                        ASCIIEncoding great = new ASCIIEncoding();
-                        string fails = great.GetString(fail);
+                        ASCIIEncoding ascii = new ASCIIEncoding();
+                        string fails = ascii.GetString(fail);
                         messageText = "";
 
 
