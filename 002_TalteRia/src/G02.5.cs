@@ -30,8 +30,7 @@ namespace TalteRia
 			try
 			{
 				System.Byte[] errbuf = new System.Byte[200];
-				System.Int32 errbuf_len = (System.Int32)errbuf.Length;
-				errbuf_len = errbuf_len;
+				System.Int32 errbuf_len = errbuf.Length;
 				System.Int32 sorder = 1;
 				System.Int32 ldx = n;
 				System.Int32 ldssp = nvars;
@@ -290,8 +289,7 @@ namespace TalteRia
 			ifail = 0;
 			try {
 				System.Byte[] errbuf = new System.Byte[200];
-				System.Int32 errbuf_len = (System.Int32)errbuf.Length;
-				errbuf_len = errbuf_len;
+				System.Int32 errbuf_len = errbuf.Length;
 				System.Int32 sorder = 1;
 				System.Int32 ldx = n;
 				System.Int32 ldssp = nvars;
@@ -521,8 +519,7 @@ namespace TalteRia
 			ifail = 0;
 			try {
 				System.Byte[] errbuf = new System.Byte[200];
-				System.Int32 errbuf_len = (System.Int32)errbuf.Length;
-				errbuf_len = errbuf_len;
+				System.Int32 errbuf_len = errbuf.Length;
 				System.Int32 sorder = 1;
 				System.Int32 ldx = n;
 				System.Int32 ldsspz = nvars;

@@ -31,7 +31,6 @@ namespace TalteRia
 				// initialize local variables
 				buffer = new System.Byte[200];
 				buffer_length=200;
-				buffer_length=buffer_length;
 				seed_length = seed.GetLength(0);
 				// Set up state_size variable
 				if (genid == 1)
@@ -55,7 +54,7 @@ namespace TalteRia
 					// For genid 5 with subid > 0 the size grows with both parts of subid: e.g.
 					// subid 2003 gives (3+1)*(2+1)+9 = 21, which beats the floor of 14, plus 3
 					// gives 24; subid 1 gives max(2+9,14)+3 = 17.
-					state_size = (int)Math.Max((subid%1000+1)*(subid/1000+1)+9,14)+3;
+					state_size = Math.Max((subid%1000+1)*(subid/1000+1)+9,14)+3;
 				}
 				else if (genid == 5)
 				{
@@ -215,7 +214,6 @@ namespace TalteRia
 				// initialize local variables
 				buffer = new System.Byte[200];
 				buffer_length=200;
-				buffer_length=buffer_length;
 				// Set up state_size variable
 				if (genid == 1)
 				{
@@ -238,7 +236,7 @@ namespace TalteRia
 					// Same sizing rule as in g05kf for genid 5 with subid > 0: subid 2003 gives
 					// max(4*3+9,14)+3 = 24, and the array length must match what the native
 					// routine expects for that generator.
-					state_size = (int)Math.Max((subid%1000+1)*(subid/1000+1)+9,14)+3;
+					state_size = Math.Max((subid%1000+1)*(subid/1000+1)+9,14)+3;
 				}
 				else if (genid == 5)
 				{
@@ -370,7 +368,6 @@ namespace TalteRia
 				// Warp output variables up
 				buffer = new System.Byte[200];
 				buffer_length=200;
-				buffer_length=buffer_length;
 				// Local variables
 			    int [] state = g05state.state;
 				// Reading element 0 throws on an empty state, so an uninitialised state is
@@ -494,7 +491,6 @@ namespace TalteRia
 				// Warp output variables up
 				buffer = new System.Byte[200];
 				buffer_length=200;
-				buffer_length=buffer_length;
 				// Local variables
 			    int [] state = g05state.state;
 				int state_value = state[0];
@@ -627,7 +623,6 @@ namespace TalteRia
 				// Warp output variables up
 				buffer = new System.Byte[200];
 				buffer_length=200;
-				buffer_length=buffer_length;
 				// Local variables
 			    int [] state = g05state.state;
 				int state_value = state[0];
@@ -759,7 +754,6 @@ namespace TalteRia
 				// Warp output variables up
 				buffer = new System.Byte[200];
 				buffer_length=200;
-				buffer_length=buffer_length;
 				// Local variables
 			    int [] state = g05state.state;
 				int state_value = state[0];
@@ -867,7 +861,6 @@ namespace TalteRia
 				// Warp output variables up
 				buffer = new System.Byte[200];
 				buffer_length=200;
-				buffer_length=buffer_length;
 				// Local variables
 				int[] state;
 				state = g05state.state;
@@ -984,7 +977,6 @@ namespace TalteRia
 				// Warp output variables up
 				buffer = new System.Byte[200];
 				buffer_length=200;
-				buffer_length=buffer_length;
 				// An empty dist becomes a single blank so that one byte is still passed; otherwise
 				// only the first character, in upper case, is used.
 				if (dist.Length == 0)

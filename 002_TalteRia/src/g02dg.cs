@@ -171,7 +171,6 @@ namespace TalteRia
                 // failure. The same length is passed alongside it so the native side knows how
                 // much room it may write into.
                 byte[] b1 = new byte[200]; var nag_comm_array_len = 200;
-                nag_comm_array_len = nag_comm_array_len;
                 // Only the first character of weight is passed on, upper-cased, so "w", "W" and
                 // "weights" all arrive as 'W'. An empty string becomes a single blank rather than
                 // failing on Substring, and the native side then reports weight as not valid.
@@ -210,7 +209,7 @@ namespace TalteRia
                 // The native side expects column-major storage, so q is copied transposed into q1,
                 // which has ip+1 rows and n columns. For example q[2,1] lands in q1[1,2]. Only the
                 // leading n by ip+1 block is copied; extra rows or columns in q are ignored.
-                double[,] q1 = (double[,])new double[ip+1, n1];
+                double[,] q1 = new double[ip+1, n1];
                 if ((q.GetLength(0) > 0 && q.GetLength(1) > 0)) {
                     for (int i2 = 0; i2 < n1; i2++) {
                         for (int j2 = 0; j2 < (ip+1); j2++) {

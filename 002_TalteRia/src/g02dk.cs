@@ -93,7 +93,6 @@ namespace TalteRia
             ifail = 0;
             try {
                 byte[] b1 = new byte[200]; var nag_comm_array_len = 200;
-                nag_comm_array_len = nag_comm_array_len;
                 int one = 1;
                 // c is expected to have ip rows, so the row count used for c and its transposed
                 // copy is ip.
@@ -112,7 +111,7 @@ namespace TalteRia
                 }
                 // c is copied transposed into column-major storage for the native side. For
                 // example, with ip = 3 and iconst = 1, c1 is 1 by 3 and c[2,0] lands in c1[0,2].
-                double[,] c1 = (double[,])new double[iconst, n];
+                double[,] c1 = new double[iconst, n];
                 if ((c.GetLength(0) > 0 && c.GetLength(1) > 0)) {
                     for (int i2 = 0; i2 < n; i2++) {
                         for (int j2 = 0; j2 < iconst; j2++) {
