@@ -1065,11 +1065,11 @@ namespace TalteRia
         double[,] r2 = new double[m, ldr];
         if (xbar.Length < m)
         {
-          throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", -4000);
+          throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
         }
         else if (std.Length < m)
         {
-          throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", -4000);
+          throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
         }
         ifail = 1;
         if (IntPtr.Size == 4)

@@ -92,8 +92,8 @@ namespace TalteRia
 	    		sspT = new double[m,ldssp];
 	    		
 	    		rT = new double[m,ldr];
-	    	if (xbar.Length < m) throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", -4000);
-	    	if (std.Length < m) throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", -4000);
+	    	if (xbar.Length < m) throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    	if (std.Length < m) throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 	    
 	    	// ifail is passed in as 1, and the native routine overwrites it with its status.
 	    	callername = "g02bb"; ifail = 1;
@@ -311,8 +311,8 @@ namespace TalteRia
 	    		// The native routine writes cntT in column-major order, and its contents are
 	    		// transposed into cnt after the call.
 	    		cntT = new double[m,ldcnt];
-	    	if (xbar.Length < m) throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", -4000);
-	    	if (std.Length < m) throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", -4000);
+	    	if (xbar.Length < m) throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    	if (std.Length < m) throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 	    
 	    	callername = "g02bc"; ifail = 1;
 	    	// The 32-bit and 64-bit signatures differ in where errbuf_len sits relative to ifail.
@@ -520,8 +520,8 @@ namespace TalteRia
 	    		sspzT = new double[m,ldsspz];
 	    		
 	    		rzT = new double[m,ldrz];
-	    	if (xbar.Length < m) throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", -4000);
-	    	if (std.Length < m) throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", -4000);
+	    	if (xbar.Length < m) throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+	    	if (std.Length < m) throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 	    
 	    	callername = "g02bd"; ifail = 1;
 	    	// The argument order differs between the 32-bit and 64-bit entry points.

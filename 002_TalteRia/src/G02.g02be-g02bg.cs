@@ -216,11 +216,11 @@ namespace TalteRia
 				double[,] rz_workspace = new double[m, ldrz];
 				if (xbar.Length < m)
 				{
-					throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", -4000);
+					throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 				}
 				if (std.Length < m)
 				{
-					throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", -4000);
+					throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 				}
 
 				// The native routine receives ifail = 1 on entry and overwrites it with its own
@@ -638,11 +638,11 @@ namespace TalteRia
 				double[,] cnt_workspace = new double[m, ldcnt];
 				if (xbar.Length < m)
 				{
-					throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", -4000);
+					throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 				}
 				if (std.Length < m)
 				{
-					throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", -4000);
+					throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 				}
 
 				// Same convention as g02be: ifail = 1 on entry, and the native status replaces it.
@@ -1034,11 +1034,11 @@ namespace TalteRia
 				double[,] r_workspace = new double[nvars, ldr];
 				if (xbar.Length < nvars)
 				{
-					throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", -4000);
+					throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 				}
 				if (std.Length < nvars)
 				{
-					throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", -4000);
+					throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 				}
 
 				// ifail = 1 on entry, as in the other wrappers.

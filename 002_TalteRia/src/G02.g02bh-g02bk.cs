@@ -95,11 +95,11 @@ namespace TalteRia
 				System.Double[,] rw = new System.Double[nvars,ldr];
 				if (xbar.Length < nvars)
 				{
-					throw new TalteRia.SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value " , -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 					}
 				if (std.Length < nvars)
 				{
-					throw new TalteRia.SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value " , -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 					}
 				// The native routine receives ifail = 1 on entry. Only the value it holds after
 				// the call decides whether a message is built.
@@ -342,10 +342,10 @@ namespace TalteRia
 				// cntw follows the same transposed [nvars, ld] layout as the other work arrays.
 				System.Double[,] cntw = new System.Double[nvars,ldcnt];
 				if (xbar.Length < nvars) {
-					throw new TalteRia.SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value " , -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 					}
 				if (std.Length < nvars) {
-					throw new TalteRia.SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value " , -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 					}
 				// The native routine receives ifail = 1 on entry, and its value after the call
 				// selects the message.
@@ -565,10 +565,10 @@ namespace TalteRia
 				System.Double[,] sspzw = new System.Double[nvars,ldsspz];
 				System.Double[,] rzw = new System.Double[nvars,ldrz];
 				if (xbar.Length < nvars) {
-					throw new TalteRia.SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value " , -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 					}
 				if (std.Length < nvars) {
-					throw new TalteRia.SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value " , -4000);
+					throw new TalteRia.SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value " , TalteRia.SelteRiaType.InvalidDimension);
 					}
 				// The native routine receives ifail = 1 on entry, and its value after the call
 				// selects the message.

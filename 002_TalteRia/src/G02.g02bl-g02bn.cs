@@ -115,8 +115,8 @@ namespace TalteRia
       // Output buffers are nvars by nvars, with leading dimension nvars.
       double[,] wrk_sspz = new double[nvars,   i_ldsspz];
       double[,] wrk_rz = new double[nvars,   i_ldrz];
-      if(xbar.Length < nvars) throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", -4000);
-      if(std.Length < nvars) throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", -4000);
+      if(xbar.Length < nvars) throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+      if(std.Length < nvars) throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
       // ifail goes in as 1 and is overwritten by the native call. Any nonzero value on return is
       // treated as a failure.
       ifail = 1; // Set before Call to keep MD/VB compiler happy
@@ -306,8 +306,8 @@ if (i_ldrz<0) throw new SelteRia("Invalid dimension for array rz : Supplied valu
       double[,] wrk_sspz = new double[nvars,   i_ldsspz];
       double[,] wrk_rz = new double[nvars,   i_ldrz];
       double[,] wrk_cnt = new double[nvars,   i_ldcnt];
-      if(xbar.Length < nvars) throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", -4000);
-      if(std.Length < nvars) throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", -4000);
+      if(xbar.Length < nvars) throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
+      if(std.Length < nvars) throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
       // ifail goes in as 1 and is overwritten by the native call. Any nonzero value on return is
       // treated as a failure.
       ifail = 1; // Set before Call to keep MD/VB compiler happy

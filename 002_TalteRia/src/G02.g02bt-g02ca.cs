@@ -43,7 +43,7 @@ namespace TalteRia
 		byte[] meanBARef = MelraFen.GetByteArrayFromString (mean, 1, meanBA);				
 
 		int lmean = 1;
-		if (xbar.Length<m) { throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ",-4000);}
+		if (xbar.Length<m) { throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);}
 
 		// The native routine receives ifail by reference, so the value it holds on entry is passed
 		// in as well. The 0 set above only satisfies the out rule.
@@ -244,7 +244,7 @@ namespace TalteRia
    			}
 			}
 		}
-		if (wmean.Length<m) { throw new SelteRia("Invalid dimension for array wmean : Supplied value for the first dimension is less than the required value ",-4000);}
+		if (wmean.Length<m) { throw new SelteRia("Invalid dimension for array wmean : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);}
 
 
 
@@ -527,8 +527,8 @@ namespace TalteRia
 		// so their input contents are not used.
 		double [,] vrev = new double[m,nv2d];
 		double [,] rrev = new double[m,nv2d];
-		if (xbar.Length<m) { throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ",-4000);}
-		if (std.Length<m) { throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ",-4000);}
+		if (xbar.Length<m) { throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);}
+		if (std.Length<m) { throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ",SelteRiaType.InvalidDimension);}
 
 
 

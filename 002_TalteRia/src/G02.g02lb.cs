@@ -244,19 +244,19 @@ namespace TalteRia
                 double[,] dwork_ycv = new double[my, maxfac];
                 if (xbar.Length < ip)
                 {
-                    throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 }
                 if (ybar.Length < my)
                 {
-                    throw new SelteRia("Invalid dimension for array ybar : Supplied value for the first dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array ybar : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 }
                 if (iscale == 1 && xstd.Length < ip)
                 {
-                    throw new SelteRia("Invalid dimension for array xstd : Supplied value for the first dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array xstd : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 }
                 if (iscale == 1 && ystd.Length < my)
                 {
-                    throw new SelteRia("Invalid dimension for array ystd : Supplied value for the first dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array ystd : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 }
                 // Set to 1 before the call. In this library's convention, a nonzero input ifail
                 // selects the quiet error mode, so the native routine returns a code instead of

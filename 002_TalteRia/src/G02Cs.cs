@@ -479,11 +479,11 @@ namespace TalteRia
                 double[,] IMPLICIT39 = new double[m, ldr2];
                 if (xbar2.Length < m)
                 {
-                    throw new SelteRia("Invalid dimension for array xbar2 : Supplied value for the first dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array xbar2 : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 }
                 if (std2.Length < m)
                 {
-                    throw new SelteRia("Invalid dimension for array std2 : Supplied value for the first dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array std2 : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 }
 
                 ifail = 1;
@@ -754,11 +754,11 @@ namespace TalteRia
                 Int32[] kwork = new Int32[n];
                 if (xbar.Length < n)
                 {
-                    throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 }
                 if (std.Length < n)
                 {
-                    throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array std : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
                 }
 
                 ifail = 1;

@@ -211,16 +211,16 @@ namespace TalteRia
                 ycv_x = new double[ycvDim2, ycvDim1];
 
                 if (xbar.Length < ip)
-                    throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array xbar : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                 if (ybar.Length < my)
-                    throw new SelteRia("Invalid dimension for array ybar : Supplied value for the first dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array ybar : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                 if (iscale == 1 && xstd.Length < ip)
-                    throw new SelteRia("Invalid dimension for array xstd : Supplied value for the first dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array xstd : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                 if (iscale == 1 && ystd.Length < my)
-                    throw new SelteRia("Invalid dimension for array ystd : Supplied value for the first dimension is less than the required value ", -4000);
+                    throw new SelteRia("Invalid dimension for array ystd : Supplied value for the first dimension is less than the required value ", SelteRiaType.InvalidDimension);
 
                 ifail = 1;
 
