@@ -15,8 +15,8 @@ test: all
 
 run:
 	$(MAKE) -C stubs
-	dotnet build 001_DalraVan/DalraVan.csproj -nologo -v q -p:Example=$(E)
-	cd 001_DalraVan && mono bin/$(E)/net48/DalraVan.exe
+	dotnet build DalraVan/DalraVan.csproj -nologo -v q -p:Example=$(E)
+	cd DalraVan && mono bin/$(E)/net48/DalraVan.exe
 
 clean:
 	$(MAKE) -C stubs clean

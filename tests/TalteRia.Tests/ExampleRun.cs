@@ -13,16 +13,16 @@ namespace TalteRia.Tests
 {
     /// <summary>
     /// Runs code with the console captured, from the folder that holds ExampleData/, as a user
-    /// starts an example from 001_DalraVan.
+    /// starts an example from DalraVan.
     /// </summary>
     public static class ExampleRun
     {
         static string ExampleFolder()
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (dir != null && !File.Exists(Path.Combine(dir, "001_DalraVan", "DalraVan.csproj")))
+            while (dir != null && !File.Exists(Path.Combine(dir, "DalraVan", "DalraVan.csproj")))
                 dir = Path.GetDirectoryName(dir);
-            return Path.Combine(dir, "001_DalraVan");
+            return Path.Combine(dir, "DalraVan");
         }
 
         public static string Capture(Action run)
