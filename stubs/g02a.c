@@ -92,7 +92,10 @@ static int ncm_newton(int n, const double *G, const double *b, double tol, int m
             double tn = ncm_dual(n, G, b, yn, Qn, ln, Fn);
             ++*feval;
             if (isnan(tn)) { st = 4; break; }
-            if (tn <= th + 1e-4 * a * gd) {
+            double fn = 0;
+            for (int i = 0; i < n; i++) fn += Fn[i] * Fn[i];
+            /* near the solution theta's decrease falls below its rounding: a full step that shrinks |F| is taken */
+            if (tn <= th + 1e-4 * a * gd || (a == 1 && sqrt(fn) < *nrm)) {
                 th = tn;
                 memcpy(y, yn, n * sizeof *y); memcpy(l, ln, n * sizeof *l); memcpy(F, Fn, n * sizeof *F);
                 double *t = Q; Q = Qn; Qn = t;
