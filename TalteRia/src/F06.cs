@@ -1303,7 +1303,8 @@ namespace TalteRia
             }
             catch (Exception e)
             {
-                // For an unexpected exception this path prints a warning but leaves ifail at 0.
+                // Any other exception, such as a failed native load, sets the code the warning names.
+                ifail = 999999;
                 String methodName = "f06ya";
                 PrintManager.Warning("\n  Message : " + e.Message + "\n   routine  " + methodName + " returned with  ifail 999999");
             }
