@@ -1169,7 +1169,7 @@ namespace TalteRia
         ///  <dt>ifail=0</dt>
         /// <dd> No error.</dd>
         ///  <dt>Otherwise</dt>
-        /// <dd> The parameters were invalid; a warning message is printed.</dd>
+        /// <dd> The parameters were invalid (6000) or the call failed (999999); a warning message is printed.</dd>
         /// </dl>
         /// </param>
         public static void f06ya(string transa, string transb, int m, int n, int k, double alpha, double[,] a, double[,] b, double beta, double[,] c, out int ifail)
